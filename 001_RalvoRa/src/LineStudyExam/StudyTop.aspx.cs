@@ -1,0 +1,93 @@
+using System;
+using System.Drawing;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace RalvoRa.LineStudyExam
+{
+	public class StudyTop : System.Web.UI.Page 
+	{
+		protected System.Web.UI.WebControls.Image ImageStudy;
+		protected System.Web.UI.WebControls.Image ImageTask;
+		protected System.Web.UI.WebControls.Image ImageTestExam;
+		protected System.Web.UI.WebControls.Image ImageExam;
+		protected System.Web.UI.WebControls.Image ImgRacing;
+		protected System.Web.UI.WebControls.Image ImgZiExam;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			this.myUserCode=new System.Web.HttpCookie("ExamUserCode");
+			this.myUserCode=Request.Cookies["ExamUserCode"];
+			this.myUserName=new System.Web.HttpCookie("ExamUserName");
+			this.myUserName=Request.Cookies["ExamUserName"];
+			this.myDeptID=new System.Web.HttpCookie("ExamDeptID");
+			this.myDeptID=Request.Cookies["ExamDeptID"];
+			this.myUserStyle=new System.Web.HttpCookie("ExamUserStyleInfo");
+			this.myUserStyle=Request.Cookies["ExamUserStyleInfo"];
+			this.myUserSex=new System.Web.HttpCookie("ExamUserSex");
+			this.myUserSex=Request.Cookies["ExamUserSex"];
+			if(myUserCode==null || myUserCode.Value=="")
+				Response.Write ("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+			else
+			{
+				myUserCode.Value=Server.UrlDecode(myUserCode.Value);
+				myUserName.Value=Server.UrlDecode(myUserName.Value);
+				myDeptID.Value=Server.UrlDecode(myDeptID.Value);
+				myUserSex.Value=Server.UrlDecode(myUserSex.Value);
+				myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
+				if(!IsPostBack)
+				{
+					if(objFun.CheckInfo()!="Yes")
+						Response.Write("<script>alert('此版本暂未授权,请拔打(0)13800000000手机号进行授权！')</script>");
+					else
+					{
+						if(myUserStyle.Value=="Y")
+						{
+							this.ImageStudy.ImageUrl="../image/BigImg/Head/OnlineStudyB.gif";
+							this.ImageTask.ImageUrl="../image/BigImg/Head/OnLineTaskA.gif";
+							this.ImageTestExam.ImageUrl="../image/BigImg/Head/OnLineTestExamA.gif";
+							this.ImageExam.ImageUrl="../image/BigImg/Head/OnLineExamA.gif";
+							this.ImgRacing.ImageUrl="../image/BigImg/Head/RacingA.gif";
+						}
+						string sIsShowJS=objFun.GetValues("select ParmValue from SysParmInfo where ParmMemo='IsShowJS'","ParmValue").Trim();
+						string sIsShowDZ=objFun.GetValues("select ParmValue from SysParmInfo where ParmMemo='IsShowDZ'","ParmValue").Trim();
+						if(sIsShowJS=="N") this.ImgRacing.Visible=false;
+						else this.ImgRacing.Visible=true;
+						if(sIsShowDZ=="N") this.ImgZiExam.Visible=false;
+						else this.ImgZiExam.Visible=true;
+					}
+				}
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		private HttpCookie myUserCode=null;
+		private HttpCookie myUserName=null;
+		private HttpCookie myUserSex=null;
+		private HttpCookie myDeptID=null;
+		private HttpCookie myUserStyle=null;
+		private PublicFun objFun=new PublicFun();
+
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using System.Configuration;
+
+using BrisaVel;
+
+namespace RalvoRa.OnLineInter
+{
+	public class PollInfoList : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.Image ImgBrowPoll;
+		protected System.Web.UI.WebControls.Image ImgPollManage;
+		protected System.Web.UI.WebControls.DataGrid DataGridInfo;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			//在此处放置用户代码以初始化页面
+			myUserCode=new HttpCookie("ExamUserCode");
+			myUserCode=Request.Cookies["ExamUserCode"];
+			myUserName=new HttpCookie("ExamUserName");
+			myUserName=Request.Cookies["ExamUserName"];
+			myDeptID=new HttpCookie("ExamDeptID");
+			myDeptID=Request.Cookies["ExamDeptID"];
+			myUserStyle=new HttpCookie("ExamUserStyleInfo");
+			myUserStyle=Request.Cookies["ExamUserStyleInfo"];
+			myUserSex=new HttpCookie("ExamUserSex");
+			myUserSex=Request.Cookies["ExamUserSex"];
+			myUserLevel=new HttpCookie("ExamUserLevel");
+			myUserLevel=Request.Cookies["ExamUserLevel"];
+
+			if(myUserCode==null || myUserCode.Value=="")
+				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+			else
+			{
+				myUserCode.Value=Server.UrlDecode(myUserCode.Value);
+				myUserName.Value=Server.UrlDecode(myUserName.Value);
+				myDeptID.Value=Server.UrlDecode(myDeptID.Value);
+				myUserSex.Value=Server.UrlDecode(myUserSex.Value);
+				myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
+				myUserLevel.Value=Server.UrlDecode(myUserLevel.Value);
+				
+				if(!IsPostBack)
+				{
+					if(objFun.CheckInfo()!="Yes")
+						Response.Write("<script>alert('此版本暂未授权,请拔打(0)13800000000手机号进行授权！')</script>");
+					else
+					{
+						LoadInfo();
+						if(myUserLevel.Value=="A")
+							ImgPollManage.Visible=false;
+					}
+				}
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.DataGridInfo.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.DataGridInfo_PageIndexChanged);
+			this.DataGridInfo.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGridInfo_ItemDataBound);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private HttpCookie myUserCode = null;
+		private HttpCookie myUserName = null;
+		private HttpCookie myUserSex = null;
+		private HttpCookie myDeptID = null;
+		private HttpCookie myUserStyle = null;
+		private HttpCookie myUserLevel = null;
+		private PublicFun objFun = new PublicFun();
+
+		private void LoadInfo()
+		{
+			objFun.ExecuteSql("update OnlineQuest set Status='C' where Convert(dateTime,EndTime)<Convert(dateTime,'"+System.DateTime.Now.ToString()+"')");
+
+			string connectionString = ConfigurationSettings.AppSettings["strConn"];
+			SqlConnection Conn=new SqlConnection(connectionString);
+			SqlDataAdapter MyCmd=new SqlDataAdapter("select ID,TitleInfo,Convert(Char(10),EndTime,120) as EndTime,CreatUser,"+
+				"Status=case Status when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from OnlineQuest "+
+				"where Status<>'A' order by ID desc",Conn);
+			DataSet MyDataSet=new DataSet();
+			MyCmd.Fill(MyDataSet,"OnlineQuest");
+			DataGridInfo.DataSource=MyDataSet.Tables["OnlineQuest"].DefaultView;
+			DataGridInfo.DataBind();
+			MyCmd.Dispose();
+			MyDataSet.Dispose();
+			Conn.Dispose();
+		}
+
+		private void DataGridInfo_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
+		{ 
+			DataGridInfo.CurrentPageIndex=e.NewPageIndex;
+			LoadInfo();
+		}
+
+		private void DataGridInfo_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
+		{
+			//增加当鼠标轨迹移动“时”及“离开”时的背景色改变
+			if(e.Item.ItemIndex != -1)
+			{
+				e.Item.Attributes.Add("onmouseover","this.bgColor='#ebf5fa'");
+				if(e.Item.ItemIndex %2==0)
+				{
+					e.Item.Attributes.Add("bgcolor","#FFFFFF");
+					e.Item.Attributes.Add("onmouseout","this.bgColor=document.getElementById('DataGridInfo').getAttribute('singleValue')");
+				}
+				else
+				{
+					e.Item.Attributes.Add("bgcolor","#FFFFFF");
+					e.Item.Attributes.Add("onmouseout","this.bgColor=document.getElementById('DataGridInfo').getAttribute('oldValue')");
+				}
+			}
+			else
+			{
+				DataGridInfo.Attributes.Add("oldValue","#FFFFFF");
+				DataGridInfo.Attributes.Add("singleValue","#FFFFFF");
+			}
+
+			if(e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.Item)
+			{
+				if(e.Item.Cells[1].Text.Trim().Length>35)
+					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Trim().Substring(0,35)+"…</a>";
+				else
+					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Trim()+"</a>";
+
+				e.Item.Cells[2].Text="<a href='#' onclick=javascript:LookQuestInfo('"+e.Item.Cells[0].Text+"');><font color='#ff6600'>投票查看</font></a>";
+			}
+		}
+	}
+}

@@ -1,0 +1,39 @@
+namespace RalvoRa.StudyInfo
+{
+	using System;
+	using System.Data.SqlClient;
+	using System.Data.SqlTypes;
+	/// <summary>
+	/// 下载文件查看
+	/// </summary>
+	public class FrmShowMD : System.Web.UI.Page
+	{
+		protected string strFileName="";
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			strFileName=Server.HtmlDecode(Request["strName"]);
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.Load += new System.EventHandler(this.Page_Load);
+			
+		}
+		#endregion
+	}
+}
