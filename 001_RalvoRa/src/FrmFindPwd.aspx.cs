@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.Web.Mail;
-using Code21cn.Business;
 
 namespace RalvoRa
 {

@@ -5,7 +5,6 @@ namespace RalvoRa.GradeInfo
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using PubFun21cn;
 	using System.Data.SqlClient;
 	using System.IO;
 	using System.Management;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Configuration;  
 using System.Data.SqlClient; 
-using Openlab.Common;  
 
 namespace RalvoRa.LineStudyExam
 {

@@ -1,13 +1,6 @@
 using System.Web;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Openlab.Common;
-using Openlab.Common.Logic;
-using Openlab.Web;
-using Openlab.Web.Logic;
-using Openlab.NetExam;
-using Openlab.NetExam.Logic;
-using RalvoRa.RenleDorCommon;
 
 namespace RalvoRa.LineStudyExam {
 	public partial class JoinExam : System.Web.UI.Page

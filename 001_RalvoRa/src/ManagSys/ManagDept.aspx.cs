@@ -8,7 +8,6 @@ namespace RalvoRa.ManagSys
 	using System.Web.UI.HtmlControls;
 	using System.Data.SqlClient;
 	using Microsoft.Web.UI.WebControls;
-	using Microsoft.Web.UI;
 	using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 	public class ManagDept : System.Web.UI.Page

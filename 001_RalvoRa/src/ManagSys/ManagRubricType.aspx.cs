@@ -10,7 +10,6 @@ using System.Data.SqlClient;
 using Code21cnChart;
 using FredCK.FCKeditorV2;
 using Microsoft.Web.UI.WebControls;
-using Openlab.Web.Upload;
 
 namespace RalvoRa.ManagSys
 {

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using Cookies_Process;
 using System.Configuration;
 //导入csv格式需要的包
 using System.IO;

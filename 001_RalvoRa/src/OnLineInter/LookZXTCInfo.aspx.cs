@@ -341,7 +341,6 @@ namespace RalvoRa.OnLineInter
                 for (int i = 0; i < arrRole.Length; i++)
                 {
                     //取记录人
-                    string strRecordUser;
                     strRecordUser = objFun.GetValues("select RecordUser from ZXTCItem where UPID=" + strID + "  and ItemName='" + SqlText(arrRole[i].Trim()) + "'", "RecordUser");
                     strRecordUser = strRecordUser + myUserName.Value + ",";
 

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Configuration;
 
-using BrisaVel;
 
 namespace RalvoRa.OnLineInter
 {

@@ -35,7 +35,7 @@ namespace RalvoRa.OnLineInter
 		private HttpCookie myUserSex=null;
 		private HttpCookie myDeptID=null;
 		private HttpCookie myUserStyle=null;
-		private RalvoRa.OnLineInter.PublicFun objFun=new PublicFun();
+		private RalvoRa.PublicFun objFun=new PublicFun();
 		protected int intUPID=0;
 		private int intID=0;
 		private string strPower="N";

@@ -1,7 +1,6 @@
 using System;
 using System.Web.UI.WebControls;
 using System.Text.RegularExpressions;
-using BasicFaramwork;
 
 namespace RalvoRa.OnlineExam
 {

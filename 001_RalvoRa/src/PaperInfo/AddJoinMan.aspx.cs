@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Configuration;
 using System.Data.SqlClient;
-using RalvoRa.Core;
 namespace RalvoRa.PaperInfo
 {
 	/// <summary>

@@ -6,7 +6,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Microsoft.Web.UI;
 using Microsoft.Web.UI.WebControls;
 using System.Configuration;
 

@@ -9,6 +9,7 @@ namespace RalvoRa.RubricInfo
 	using System.Configuration;
 	using System.Data.SqlClient;
 	using Microsoft.Web.UI.WebControls;
+	using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
     
 	/// <summary>
 	///        Summary description for FrmSubjectTree.

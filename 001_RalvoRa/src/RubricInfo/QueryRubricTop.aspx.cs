@@ -7,7 +7,6 @@ namespace RalvoRa.RubricInfo
     using System.Web.UI.WebControls;
     using System.Web.UI.HtmlControls;
     using System.Data.SqlClient;
-    using Openlab.Web.Upload;
 	/// <summary>
 	///        Summary description for QueryRubricTop.
 	/// </summary>

@@ -8,7 +8,6 @@ namespace RalvoRa.RubricInfo
     using System.Web.UI.HtmlControls;
     using System.Configuration;
     using System.Data.SqlClient;
-    using Openlab.Web.Upload;
 	/// <summary>
 	///        Summary description for ShowItemInfo.
 	/// </summary>

@@ -1,5 +1,4 @@
 namespace RalvoRa.WorkExam {
-	using RalvoRa.Util;
 	using System;
 	using System.Data;
 	using System.Web;
