@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # RalvoRa: build everything, then either run the tests (./run.sh test) or serve the site (./run.sh start).
 # Both start PostgreSQL, the SQL Server stand-in, stage the site as the setup package lays it out,
-# run the setup custom action (DBCustomAction) with Mono's installutil, serve the staged site with
+# run the setup custom action (DBCustomAction) through stubs/InstallUtil, serve the staged site with
 # fastcgi-mono-server4 behind nginx on 127.0.0.1, and stop what they started when they end.
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -44,7 +44,7 @@ cp 001_RalvoRa/db/ExamV3.sql "$SITE/ExamV3"
 echo > "$WORK/empty.cs"
 for d in eWebEditorAdmin eWebEditorControl eWebEditorServer; do mcs -nologo -target:library -out:"$SITE/$d.dll" "$WORK/empty.cs"; done
 : > "$SITE/FrmUserFile.aspx"; : > "$SITE/PaperTemp.aspx"
-(cd "$WORK" && mono /usr/lib/mono/4.5/installutil.exe /server=127.0.0.1,$TDS_PORT /user=sa /pwd=sa /dbname=ExamV3 \
+(cd "$WORK" && mono "$ROOT/stubs/InstallUtil/bin/Debug/net48/InstallUtil.exe" /server=127.0.0.1,$TDS_PORT /user=sa /pwd=sa /dbname=ExamV3 \
 	/targetdir="$SITE" "$ROOT/002_DBCustomAction/bin/Debug/net48/DBCustomAction.dll" > "$WORK/installer.log" 2>&1) \
 	|| { cat "$WORK/installer.log"; exit 1; }
 

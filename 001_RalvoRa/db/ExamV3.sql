@@ -1,0 +1,1037 @@
+-- ExamV3: database of the RalvoRa online exam system, as a plain T-SQL script.
+-- "RESTORE DATABASE [x] FROM DISK='.../ExamV3'" on the SQL Server stand-in runs this file.
+-- Part 1: tables (alphabetical), built from every table and column the code-behind SQL names.
+-- Part 2: seed rows a first start needs. Part 3 (end of file): the menu rows of the shell.
+-- Identity columns number the seed rows 1,2,3 in insert order; later rows refer to those numbers.
+
+-- BookInfo: 教材/课程书目 (study books: StudyInfo subject list)
+CREATE TABLE BookInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  SubjectName nvarchar(100) NULL,
+  DocMemo ntext NULL,
+  SubjectTypeID int NULL,
+  SortInfo int NULL,
+  SubjectNumber nvarchar(50) NULL,
+  InputUnit nvarchar(200) NULL,
+  InputTime datetime NULL,
+  InputUser nvarchar(50) NULL,
+  MainCheckUser nvarchar(100) NULL,
+  ReCheckUser nvarchar(100) NULL,
+  PageDisaUser nvarchar(100) NULL,
+  KeyWork nvarchar(200) NULL,
+  PageNum int NULL,
+  ZiNum int NULL,
+  OtherMemo ntext NULL,
+  EditUserCode ntext NULL
+);
+
+-- BookItem: 教材章节 (chapters of a BookInfo book)
+CREATE TABLE BookItem (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  ItemName nvarchar(200) NULL,
+  UPID int NULL,
+  SubjectID int NULL,
+  SortInfo int NULL,
+  ItemContent ntext NULL
+);
+
+-- CheckPaper: 考试答卷与批改 (an examinee's answers, per-question scores and checkers per paper)
+CREATE TABLE CheckPaper (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  RubricSWrite ntext NULL,
+  UserCode nvarchar(50) NULL,
+  PaperID int NULL,
+  RubricSFen ntext NULL,
+  CheckUserS nvarchar(50) NULL,
+  RubricDWrite ntext NULL,
+  RubricDFen ntext NULL,
+  CheckUserD nvarchar(50) NULL,
+  RubricBWrite ntext NULL,
+  RubricBFen ntext NULL,
+  CheckUserB nvarchar(50) NULL,
+  RubricFWrite ntext NULL,
+  RubricFFen ntext NULL,
+  CheckUserF nvarchar(50) NULL,
+  RubricAWrite ntext NULL,
+  RubricAFen ntext NULL,
+  CheckUserA nvarchar(50) NULL,
+  RubricCWrite ntext NULL,
+  RubricCFen ntext NULL,
+  CheckUserC nvarchar(50) NULL,
+  RubricTWrite ntext NULL,
+  RubricTFen ntext NULL,
+  CheckUserT nvarchar(50) NULL,
+  RubricANWrite ntext NULL,
+  RubricANFen ntext NULL,
+  CheckUserAN nvarchar(50) NULL,
+  RubricOWrite ntext NULL,
+  RubricOFen ntext NULL,
+  CheckUserO nvarchar(50) NULL,
+  RubricJWrite ntext NULL,
+  RubricJFen ntext NULL,
+  CheckUserJ nvarchar(50) NULL,
+  RubricSOK ntext NULL,
+  RubricDOK ntext NULL,
+  RubricBOK ntext NULL,
+  RubricFOK ntext NULL,
+  RubricAOK ntext NULL,
+  RubricCOK ntext NULL,
+  RubricTOK ntext NULL,
+  RubricANOK ntext NULL,
+  RubricOOK ntext NULL,
+  RubricJOK ntext NULL,
+  CheckStatus nvarchar(10) NULL,
+  LastCheckUser nvarchar(50) NULL,
+  RubricUserAFen ntext NULL,
+  RubricUserTFen ntext NULL,
+  RubricUserAnFen ntext NULL
+);
+
+-- ChildMenu: 子菜单 (menu items under a MainMenu group; URL relative to the site root)
+CREATE TABLE ChildMenu (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  MenuTitle nvarchar(100) NULL,
+  MenuURL nvarchar(300) NULL,
+  TrgetFlag nvarchar(10) NULL DEFAULT '0',
+  UPID int NULL,
+  IsHide nvarchar(10) NULL DEFAULT 'N',
+  MenuSort int NULL DEFAULT 0,
+  MenuICO nvarchar(200) NULL
+);
+
+-- CombSendInfo: 手机短信发送记录 (SMS queue)
+CREATE TABLE CombSendInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  GetUserName nvarchar(50) NULL,
+  GetInfoNumber nvarchar(50) NULL,
+  GetInfoTxt nvarchar(1000) NULL,
+  SendTime datetime NULL,
+  SMSType nvarchar(10) NULL,
+  SendUserCode nvarchar(50) NULL,
+  Flag nvarchar(10) NULL
+);
+
+-- DCItem: 在线调查题目 (items of an OnlineDC survey)
+CREATE TABLE DCItem (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  DCID int NULL,
+  ItemTitle nvarchar(500) NULL,
+  ItemInfo ntext NULL,
+  IsSing nvarchar(10) NULL
+);
+
+-- DCUser: 在线调查投票记录 (answers of users to a survey)
+CREATE TABLE DCUser (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  DCID int NULL,
+  ChooseUserCode nvarchar(50) NULL,
+  ChooseIP nvarchar(50) NULL,
+  ItemID int NULL,
+  ChooseValue nvarchar(1000) NULL,
+  ChooseUserName nvarchar(50) NULL
+);
+
+-- DeptInfo: 部门/单位 (departments, tree by UPID)
+CREATE TABLE DeptInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  DeptName nvarchar(100) NULL,
+  UPID int NULL,
+  SortInfo int NULL
+);
+
+-- ExamRubricInfo: 归档试题 (archived copies of RubricInfo rows used by archived papers)
+CREATE TABLE ExamRubricInfo (
+  ID int NULL,
+  SubjectID int NULL,
+  RubricType nvarchar(10) NULL,
+  RubricTitle ntext NULL,
+  OptionAnswer ntext NULL,
+  RubricFileName nvarchar(200) NULL,
+  VodFileName nvarchar(200) NULL,
+  OKAnswer ntext NULL,
+  OKMemo ntext NULL,
+  LoreName nvarchar(100) NULL,
+  Difficulty nvarchar(10) NULL,
+  IsShare nvarchar(10) NULL,
+  IsCheck nvarchar(10) NULL,
+  Flag nvarchar(10) NULL,
+  IsUse nvarchar(10) NULL,
+  RndNumber int NULL,
+  CreatTime datetime NULL,
+  CreatNumberNO nvarchar(50) NULL,
+  IsDel nvarchar(10) NULL
+);
+
+-- ExamUser: 考生考试记录 (examinee assignment and result per paper)
+CREATE TABLE ExamUser (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  ExamType nvarchar(10) NULL,
+  Flag nvarchar(10) NULL,
+  IsSave nvarchar(10) NULL DEFAULT 'N',
+  PaperID int NULL,
+  UserCode nvarchar(50) NULL,
+  ExamName nvarchar(100) NULL,
+  Subject nvarchar(100) NULL,
+  GetCountFen float NULL DEFAULT 0,
+  StartTime datetime NULL,
+  EndTime datetime NULL,
+  LastDate datetime NULL,
+  LoginIP nvarchar(50) NULL,
+  JoinExamNum int NULL DEFAULT 0,
+  GetOldCountFen float NULL DEFAULT 0
+);
+
+-- ForumList: 论坛帖子 (forum posts and replies)
+CREATE TABLE ForumList (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  TitleInfo nvarchar(200) NULL,
+  TypeID int NULL,
+  UPID int NULL,
+  Flag nvarchar(10) NULL,
+  UpdateTime datetime NULL,
+  ReadNum int NULL DEFAULT 0,
+  UserImg nvarchar(200) NULL,
+  InputUser nvarchar(50) NULL,
+  ContentInfo ntext NULL
+);
+
+-- ForumType: 论坛版块 (forum boards)
+CREATE TABLE ForumType (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  IsAnony nvarchar(10) NULL,
+  TypeName nvarchar(100) NULL,
+  TypeInfo nvarchar(1000) NULL,
+  Manager ntext NULL,
+  TipInfo nvarchar(1000) NULL,
+  InputUser nvarchar(50) NULL
+);
+
+-- GradeArchiveFile: 成绩归档 (archived exam results with answers)
+CREATE TABLE GradeArchiveFile (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  FolderID int NULL,
+  UserCode nvarchar(50) NULL,
+  UserName nvarchar(50) NULL,
+  ExamName nvarchar(100) NULL,
+  SubjectName nvarchar(100) NULL,
+  GetCountFen float NULL,
+  Flag nvarchar(10) NULL,
+  PaperFen float NULL,
+  GetOldCountFen float NULL,
+  InputTime datetime NULL,
+  LastDate datetime NULL,
+  PaperDiff nvarchar(50) NULL,
+  RubricDist nvarchar(1000) NULL,
+  FenDist nvarchar(1000) NULL,
+  LoreDist nvarchar(2000) NULL,
+  MemoDist nvarchar(2000) NULL,
+  ExamTime int NULL,
+  StartTime datetime NULL,
+  EndTime datetime NULL,
+  RubricS ntext NULL,
+  RubricD ntext NULL,
+  RubricB ntext NULL,
+  RubricF ntext NULL,
+  RubricA ntext NULL,
+  RubricC ntext NULL,
+  RubricT ntext NULL,
+  RubricAN ntext NULL,
+  RubricO ntext NULL,
+  SortInfo ntext NULL,
+  RubricSWrite ntext NULL,
+  RubricSOK ntext NULL,
+  RubricSFen ntext NULL,
+  RubricDWrite ntext NULL,
+  RubricDOK ntext NULL,
+  RubricDFen ntext NULL,
+  RubricBWrite ntext NULL,
+  RubricBOK ntext NULL,
+  RubricBFen ntext NULL,
+  RubricFWrite ntext NULL,
+  RubricFOK ntext NULL,
+  RubricFFen ntext NULL,
+  RubricAWrite ntext NULL,
+  RubricAOK ntext NULL,
+  RubricAFen ntext NULL,
+  RubricCWrite ntext NULL,
+  RubricCOK ntext NULL,
+  RubricCFen ntext NULL,
+  RubricTWrite ntext NULL,
+  RubricTOK ntext NULL,
+  RubricTFen ntext NULL,
+  RubricANWrite ntext NULL,
+  RubricANOK ntext NULL,
+  RubricANFen ntext NULL,
+  RubricOWrite ntext NULL,
+  RubricOOK ntext NULL,
+  RubricOFen ntext NULL,
+  CheckUserS nvarchar(50) NULL,
+  CheckUserD nvarchar(50) NULL,
+  CheckUserB nvarchar(50) NULL,
+  CheckUserF nvarchar(50) NULL,
+  CheckUserA nvarchar(50) NULL,
+  CheckUserC nvarchar(50) NULL,
+  CheckUserT nvarchar(50) NULL,
+  CheckUserAN nvarchar(50) NULL,
+  CheckUserO nvarchar(50) NULL,
+  InputUser nvarchar(50) NULL,
+  RubricJ ntext NULL,
+  RubricJWrite ntext NULL,
+  RubricJOK ntext NULL,
+  RubricJFen ntext NULL,
+  CheckUserJ nvarchar(50) NULL,
+  RubricUserAFen ntext NULL,
+  RubricUserTFen ntext NULL,
+  RubricUserAnFen ntext NULL
+);
+
+-- GradeFolder: 成绩归档文件夹 (folders of archived grades)
+CREATE TABLE GradeFolder (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  FolderName nvarchar(100) NULL,
+  UPID int NULL,
+  EditUserCode ntext NULL,
+  FolderNumber nvarchar(50) NULL,
+  BrowUserCode ntext NULL,
+  BrowUserName ntext NULL,
+  EditUserName ntext NULL,
+  InputUser nvarchar(50) NULL,
+  InputTime datetime NULL
+);
+
+-- GradeReule: 评分等级标准 (grade bands per paper; PaperID=0 = system default)
+CREATE TABLE GradeReule (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  StudyFen int NULL,
+  PaperID int NULL,
+  MinValue float NULL,
+  MaxValue float NULL,
+  StandFlag nvarchar(10) NULL,
+  ReuleName nvarchar(50) NULL
+);
+
+-- ItemInfo: 学习资料内容 (study material items, with files)
+CREATE TABLE ItemInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  ItemID int NULL,
+  TitleInfo nvarchar(200) NULL,
+  ContentInfo ntext NULL,
+  ItemFileName nvarchar(200) NULL,
+  TextFileName nvarchar(200) NULL,
+  VodFileName nvarchar(200) NULL,
+  ReadNum int NULL DEFAULT 0,
+  InputMan nvarchar(50) NULL,
+  InputTime datetime NULL
+);
+
+-- JoinExamTemp: 参考人员模板 (saved lists of exam participants)
+CREATE TABLE JoinExamTemp (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  TemplateName nvarchar(100) NULL,
+  DeptDist ntext NULL,
+  UserDist ntext NULL,
+  JoinUserCount int NULL,
+  InputMan nvarchar(50) NULL,
+  InputTime datetime NULL
+);
+
+-- LessionInfo: 课件信息 (courseware)
+CREATE TABLE LessionInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  LessionTypeID int NULL,
+  LessionName nvarchar(200) NULL,
+  SortInfo int NULL,
+  InputUnit nvarchar(200) NULL,
+  DoUser nvarchar(100) NULL,
+  MainCheckUser nvarchar(100) NULL,
+  KeyWord nvarchar(200) NULL,
+  DocMemo ntext NULL,
+  OtherMemo ntext NULL,
+  EditUserCode ntext NULL,
+  LessionLoadFile nvarchar(200) NULL,
+  LessionCustFile nvarchar(200) NULL
+);
+
+-- MainMenu: 主菜单 (menu groups of the shell; Flag A = examinee group)
+CREATE TABLE MainMenu (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  MenuTitle nvarchar(100) NULL,
+  MenuLength int NULL DEFAULT 0,
+  Flag nvarchar(10) NULL,
+  IsHide nvarchar(10) NULL DEFAULT 'N',
+  MenuSort int NULL DEFAULT 0,
+  MenuICO nvarchar(200) NULL
+);
+
+-- MemberLevel: 会员等级 (member levels and point deduction rules)
+CREATE TABLE MemberLevel (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  RemoveValue int NULL DEFAULT 0,
+  LevelRemove nvarchar(10) NULL,
+  LevelName nvarchar(50) NULL,
+  LevelFen int NULL DEFAULT 0
+);
+
+-- NewsForum: 新闻评论 (comments on news)
+CREATE TABLE NewsForum (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  NewsID int NULL,
+  ContentInfo ntext NULL,
+  InputUser nvarchar(50) NULL,
+  InputTime datetime NULL
+);
+
+-- NewsInfo: 新闻公告 (news / notices)
+CREATE TABLE NewsInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  TitleInfo nvarchar(200) NULL,
+  IsCheck nvarchar(10) NULL,
+  BrowUserCode ntext NULL,
+  IsTop nvarchar(10) NULL,
+  ContentInfo ntext NULL,
+  FileName nvarchar(200) NULL,
+  BrowUserName ntext NULL,
+  Flag nvarchar(10) NULL,
+  InputUser nvarchar(50) NULL,
+  BrowNum int NULL DEFAULT 0,
+  InputTime datetime NULL,
+  ReadUser ntext NULL
+);
+
+-- OnlineDC: 在线调查 (online surveys)
+CREATE TABLE OnlineDC (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  Status nvarchar(10) NULL,
+  EndTime datetime NULL,
+  TitleInfo nvarchar(200) NULL,
+  CreatUser nvarchar(50) NULL,
+  CreatTime datetime NULL,
+  DCUserCode ntext NULL,
+  DCUserName ntext NULL,
+  IsAnyUser nvarchar(10) NULL,
+  IsLook nvarchar(10) NULL,
+  IsIP nvarchar(10) NULL
+);
+
+-- OnlineQuest: 在线问卷 (old poll table, only deleted from)
+CREATE TABLE OnlineQuest (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  TitleInfo nvarchar(200) NULL,
+  Status nvarchar(10) NULL,
+  IsAllLook nvarchar(10) NULL,
+  InputUser nvarchar(50) NULL,
+  EndTime datetime NULL,
+  CreatUser nvarchar(50) NULL,
+  CreatTime datetime NULL
+);
+
+-- PaperData: 考生试卷题目 (question ID lists per examinee and paper)
+CREATE TABLE PaperData (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  PaperID int NULL,
+  UserCode nvarchar(50) NULL,
+  RubricS ntext NULL,
+  RubricD ntext NULL,
+  RubricB ntext NULL,
+  RubricF ntext NULL,
+  RubricA ntext NULL,
+  RubricC ntext NULL,
+  RubricT ntext NULL,
+  RubricAN ntext NULL,
+  RubricO ntext NULL,
+  RubricJ ntext NULL,
+  SortInfo ntext NULL
+);
+
+-- PaperDataTmp: 试卷题目模板 (question ID lists of a paper before assignment)
+CREATE TABLE PaperDataTmp (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  PaperID int NULL,
+  RubricS ntext NULL,
+  RubricD ntext NULL,
+  RubricB ntext NULL,
+  RubricF ntext NULL,
+  RubricA ntext NULL,
+  RubricC ntext NULL,
+  RubricT ntext NULL,
+  RubricAN ntext NULL,
+  RubricO ntext NULL,
+  RubricJ ntext NULL
+);
+
+-- PaperInfo: 试卷信息 (exam papers)
+CREATE TABLE PaperInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  StudyPlanID int NULL,
+  OutPutType nvarchar(10) NULL,
+  SubjectName nvarchar(100) NULL,
+  ExamName nvarchar(100) NULL,
+  PaperFen float NULL,
+  ExamTime int NULL,
+  PaperStartTime datetime NULL,
+  PaperEndTime datetime NULL,
+  IsCheck nvarchar(10) NULL,
+  PaperStatus nvarchar(10) NULL,
+  RubricTypeName nvarchar(1000) NULL,
+  LastJoin nvarchar(10) NULL,
+  MemberFen int NULL DEFAULT 0,
+  Flag nvarchar(10) NULL,
+  RubricDist nvarchar(1000) NULL,
+  FenDist nvarchar(1000) NULL,
+  MemoDist nvarchar(2000) NULL,
+  InputMan nvarchar(50) NULL,
+  PaperDiff nvarchar(50) NULL,
+  LoreDist nvarchar(2000) NULL,
+  CheckMan nvarchar(50) NULL,
+  InputTime datetime NULL
+);
+
+-- PaperRule: 组卷规则 (paper generation rules)
+CREATE TABLE PaperRule (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  PaperID int NULL,
+  RuleValue nvarchar(200) NULL,
+  GetNum int NULL,
+  RubricType nvarchar(10) NULL,
+  RuleName nvarchar(200) NULL,
+  RuleCust nvarchar(200) NULL,
+  RuleType nvarchar(10) NULL,
+  GetPercNum float NULL
+);
+
+-- QuestItem: 问卷选项 (items of OnlineQuest, only deleted from)
+CREATE TABLE QuestItem (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  UPID int NULL
+);
+
+-- RacingSetInfo: 竞赛设置 (quiz contest levels)
+CREATE TABLE RacingSetInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  RacingName nvarchar(50) NULL,
+  RacingNum int NULL,
+  RacingOK int NULL,
+  RacingTime int NULL,
+  RacingFen int NULL
+);
+
+-- Restrict: 访问限制 (IP ranges Flag A, forbidden time windows Flag B; empty = no limit)
+CREATE TABLE [Restrict] (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  Flag nvarchar(10) NULL,
+  StartSet nvarchar(50) NULL,
+  EndSet nvarchar(50) NULL
+);
+
+-- RubricInfo: 题库 (question bank)
+CREATE TABLE RubricInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  SubjectID int NULL,
+  RubricFileName nvarchar(200) NULL,
+  VodFileName nvarchar(200) NULL,
+  OptionAnswer ntext NULL,
+  OKAnswer ntext NULL,
+  RubricType nvarchar(10) NULL,
+  RubricTitle ntext NULL,
+  LoreName nvarchar(100) NULL,
+  Difficulty nvarchar(10) NULL,
+  IsShare nvarchar(10) NULL,
+  IsCheck nvarchar(10) NULL,
+  Flag nvarchar(10) NULL,
+  IsUse nvarchar(10) NULL,
+  OKMemo ntext NULL,
+  CreatNumberNO nvarchar(50) NULL,
+  IsDel nvarchar(10) NULL DEFAULT 'N',
+  CreatTime datetime NULL,
+  RndNumber int NULL DEFAULT 0
+);
+
+-- StudyHistory: 练习记录 (per-user practice history per subject and knowledge point)
+CREATE TABLE StudyHistory (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  RubricYS ntext NULL,
+  UserCode nvarchar(50) NULL,
+  SubjectID int NULL,
+  LoreName nvarchar(100) NULL,
+  RubricNS ntext NULL,
+  RubricYD ntext NULL,
+  RubricND ntext NULL,
+  RubricYB ntext NULL,
+  RubricNB ntext NULL,
+  RubricYF ntext NULL,
+  RubricNF ntext NULL,
+  RubricYA ntext NULL,
+  RubricNA ntext NULL,
+  RubricYC ntext NULL,
+  RubricNC ntext NULL,
+  RubricYT ntext NULL,
+  RubricNT ntext NULL,
+  RubricYAN ntext NULL,
+  RubricNAN ntext NULL,
+  RubricCountYS int NULL,
+  RubricCountNS int NULL,
+  RubricCountYD int NULL,
+  RubricCountYB int NULL,
+  RubricCountNB int NULL,
+  RubricCountND int NULL,
+  RubricCountYF int NULL,
+  RubricCountNF int NULL,
+  RubricCountYA int NULL,
+  RubricCountNA int NULL,
+  RubricCountYC int NULL,
+  RubricCountNC int NULL,
+  RubricCountYT int NULL,
+  RubricCountNT int NULL,
+  RubricCountYAN int NULL,
+  RubricCountNAN int NULL
+);
+
+-- StudyPlanInfo: 学习任务 (study plans)
+CREATE TABLE StudyPlanInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  StudyLongTime float NULL,
+  PlanStartTime datetime NULL,
+  PlanEndTime datetime NULL,
+  StudyDocID int NULL,
+  StudyType nvarchar(10) NULL,
+  PlanName nvarchar(200) NULL,
+  InputTime datetime NULL,
+  InputMan nvarchar(50) NULL,
+  StudyFen int NULL,
+  PlanMemo ntext NULL,
+  StudyUserCode ntext NULL,
+  StudyUserName ntext NULL,
+  IsCheck nvarchar(10) NULL,
+  CheckMan nvarchar(50) NULL
+);
+
+-- StudyUser: 学习任务人员 (users assigned to study plans, time spent)
+CREATE TABLE StudyUser (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  CountTime float NULL DEFAULT 0,
+  UserCode nvarchar(50) NULL,
+  PlanID int NULL,
+  LoginIP nvarchar(50) NULL,
+  LastDate datetime NULL,
+  PlanName nvarchar(200) NULL
+);
+
+-- SubjectInfo: 科目 (subjects; knowledge points are SysParmInfo rows ParmMemo=LoreInfo)
+CREATE TABLE SubjectInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  SubjectName nvarchar(100) NULL,
+  BrowUserCode ntext NULL,
+  EditUserCode ntext NULL,
+  EditUserName ntext NULL,
+  BrowUserName ntext NULL,
+  CreatUserName nvarchar(50) NULL,
+  CreatTime datetime NULL
+);
+
+-- SubjectItem: 科目章节 (subject chapters)
+CREATE TABLE SubjectItem (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  SubjectID int NULL,
+  ItemName nvarchar(200) NULL,
+  InputUser nvarchar(50) NULL,
+  UPID int NULL,
+  InputTime datetime NULL
+);
+
+-- SysInfo: 系统信息 (one row: logo, copyright image, exam notice text)
+CREATE TABLE SysInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  ExamEemo ntext NULL,
+  SysLog image NULL,
+  SysCopyRight image NULL
+);
+
+-- SysLogInfo: 系统日志 (system log)
+CREATE TABLE SysLogInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  LogDisp nvarchar(1000) NULL,
+  EditUser nvarchar(50) NULL,
+  EditDate datetime NULL
+);
+
+-- SysParmInfo: 系统参数 (settings, job titles, question type names, knowledge points, keyed by ParmMemo)
+CREATE TABLE SysParmInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  ParmValue nvarchar(200) NULL,
+  ParmMemo nvarchar(50) NULL,
+  ParmName nvarchar(200) NULL
+);
+
+-- SysTip: 系统提示/消息 (notices to users)
+CREATE TABLE SysTip (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  GetNumber nvarchar(50) NULL,
+  FormTable nvarchar(50) NULL,
+  FormID int NULL,
+  InfoTitle nvarchar(200) NULL,
+  InfoURL nvarchar(300) NULL,
+  FormType nvarchar(10) NULL,
+  InfoContent ntext NULL,
+  InputTime datetime NULL,
+  Flag nvarchar(10) NULL DEFAULT 'A',
+  SendNumber nvarchar(50) NULL
+);
+
+-- TemplatePaper: 试卷模板 (paper templates)
+CREATE TABLE TemplatePaper (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  TemplateName nvarchar(100) NULL,
+  PaperSumFen float NULL,
+  Difficult nvarchar(50) NULL,
+  RubricDist nvarchar(1000) NULL,
+  FenDist nvarchar(1000) NULL,
+  MemoDist nvarchar(2000) NULL,
+  ExamTime int NULL,
+  InputMan nvarchar(50) NULL,
+  InputTime datetime NULL
+);
+
+-- TypeList: 分类树 (category trees, kind in Flag)
+CREATE TABLE TypeList (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  TypeName nvarchar(100) NULL,
+  Flag nvarchar(10) NULL,
+  UPID int NULL,
+  InputUser nvarchar(50) NULL,
+  BrowUserCode ntext NULL,
+  EditUserCode ntext NULL,
+  BrowUserName ntext NULL,
+  EditUserName ntext NULL,
+  InputTime datetime NULL,
+  InputDeptID int NULL
+);
+
+-- UserGroup: 用户组 (user groups)
+CREATE TABLE UserGroup (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  UserName ntext NULL,
+  UserCode ntext NULL,
+  GroupName nvarchar(100) NULL,
+  EditUser nvarchar(50) NULL,
+  EditDate datetime NULL
+);
+
+-- UserInfo: 用户 (users; UserLevel A examinee, B teacher, C administrator)
+CREATE TABLE UserInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  UserName nvarchar(50) NULL,
+  UserCode nvarchar(50) NULL,
+  UserLevel nvarchar(10) NULL DEFAULT 'A',
+  HandCombNO nvarchar(50) NULL,
+  DeptID int NULL,
+  Worker nvarchar(50) NULL,
+  UserPwd nvarchar(50) NULL,
+  SysManager nvarchar(10) NULL DEFAULT 'N',
+  UserFen int NULL DEFAULT 0,
+  UpdateTime datetime NULL DEFAULT getdate(),
+  UserMember int NULL DEFAULT 1,
+  Flag nvarchar(10) NULL DEFAULT 'A',
+  UserSex nvarchar(10) NULL,
+  StyleInfo nvarchar(10) NULL DEFAULT 'N',
+  UserPhoto nvarchar(200) NULL,
+  InputUnit datetime NULL,
+  RacingFen int NULL DEFAULT 0,
+  UserAge int NULL,
+  UserGW nvarchar(50) NULL
+);
+
+-- UserPower: 用户权限 (one row per user, Y/N per power)
+CREATE TABLE UserPower (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  UserCode nvarchar(50) NULL,
+  LookPaper char(1) NULL DEFAULT 'N',
+  ManagRubric char(1) NULL DEFAULT 'N',
+  AddText char(1) NULL DEFAULT 'N',
+  ManagText char(1) NULL DEFAULT 'N',
+  AddRubric char(1) NULL DEFAULT 'N',
+  CheckRubric char(1) NULL DEFAULT 'N',
+  AddPaper char(1) NULL DEFAULT 'N',
+  ManagSubject char(1) NULL DEFAULT 'N',
+  ManagPaper char(1) NULL DEFAULT 'N',
+  ManagRacing char(1) NULL DEFAULT 'N',
+  AddNews char(1) NULL DEFAULT 'N',
+  ManagNews char(1) NULL DEFAULT 'N',
+  ManagForum char(1) NULL DEFAULT 'N',
+  AddForum char(1) NULL DEFAULT 'N',
+  ManagPoll char(1) NULL DEFAULT 'N',
+  ManagPower char(1) NULL DEFAULT 'N',
+  CheckPaperID ntext NULL,
+  LookPaperID ntext NULL,
+  CheckRubricF char(1) NULL DEFAULT 'N',
+  CheckRubricO char(1) NULL DEFAULT 'N',
+  CheckRubricA char(1) NULL DEFAULT 'N',
+  CheckRubricC char(1) NULL DEFAULT 'N',
+  CheckRubricT char(1) NULL DEFAULT 'N',
+  CheckRubricAN char(1) NULL DEFAULT 'N',
+  CheckRubricJ char(1) NULL DEFAULT 'N',
+  ManagExam char(1) NULL DEFAULT 'N',
+  PaperTemple char(1) NULL DEFAULT 'N',
+  CheckPaper char(1) NULL DEFAULT 'N',
+  AddPoll char(1) NULL DEFAULT 'N',
+  AddSubject char(1) NULL DEFAULT 'N',
+  ManagUser char(1) NULL DEFAULT 'N',
+  ManagMenu char(1) NULL DEFAULT 'N',
+  ManagSysSet char(1) NULL DEFAULT 'N',
+  ManagFolder char(1) NULL DEFAULT 'N'
+);
+
+-- UserStudyFen: 学分记录 (study credit per exam/study)
+CREATE TABLE UserStudyFen (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  UserCode nvarchar(50) NULL,
+  FormID int NULL,
+  ExamStudyName nvarchar(200) NULL,
+  StudyFen float NULL,
+  InputDate datetime NULL,
+  ExamOrStudy nvarchar(10) NULL
+);
+
+-- WorkCheckPaper: 作业答卷 (homework answers)
+CREATE TABLE WorkCheckPaper (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  PaperID int NULL,
+  UserCode nvarchar(50) NULL,
+  RubricSWrite ntext NULL,
+  RubricSFen ntext NULL
+);
+
+-- WorkExamUser: 作业人员 (homework assignment and result)
+CREATE TABLE WorkExamUser (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  PaperID int NULL,
+  UserCode nvarchar(50) NULL,
+  ExamName nvarchar(100) NULL,
+  SubjectName nvarchar(100) NULL,
+  GetCountFen float NULL DEFAULT 0,
+  Flag nvarchar(10) NULL,
+  LoginIP nvarchar(50) NULL,
+  LastDate datetime NULL
+);
+
+-- WorkGradeReule: 作业评分标准 (homework grade bands)
+CREATE TABLE WorkGradeReule (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  PaperID int NULL,
+  ReuleName nvarchar(50) NULL,
+  MinValue float NULL,
+  MaxValue float NULL
+);
+
+-- WorkPaperData: 作业题目 (homework question lists)
+CREATE TABLE WorkPaperData (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  PaperID int NULL,
+  UserCode nvarchar(50) NULL,
+  RubricS ntext NULL,
+  SortInfo ntext NULL,
+  RubricD ntext NULL
+);
+
+-- WorkPaperInfo: 作业信息 (homework papers)
+CREATE TABLE WorkPaperInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  LastJoin nvarchar(10) NULL,
+  ExamName nvarchar(100) NULL,
+  SubjectName nvarchar(100) NULL,
+  RubricDist nvarchar(1000) NULL,
+  LoreDist nvarchar(2000) NULL,
+  MemoDist nvarchar(2000) NULL,
+  PaperStartTime datetime NULL,
+  PaperEndTime datetime NULL,
+  InputMan nvarchar(50) NULL,
+  InputTime datetime NULL
+);
+
+-- WorkRubric: 作业题库 (homework questions)
+CREATE TABLE WorkRubric (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  RubricTitle ntext NULL,
+  LoreName nvarchar(100) NULL,
+  SubjectID int NULL,
+  RubricType nvarchar(10) NULL,
+  IsDel nvarchar(10) NULL,
+  OptionAnswer ntext NULL,
+  OKAnswer ntext NULL,
+  CreatTime datetime NULL,
+  CreatNumberNO nvarchar(50) NULL
+);
+
+-- ZiGradeInfo: 打字/汉字录入考试成绩 (typing test results)
+CREATE TABLE ZiGradeInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  UserCode nvarchar(50) NULL,
+  UserName nvarchar(50) NULL,
+  Worker nvarchar(50) NULL,
+  AgeInfo nvarchar(50) NULL,
+  FenValue float NULL,
+  ResultFen nvarchar(50) NULL,
+  IsPass nvarchar(10) NULL,
+  ExamDate datetime NULL,
+  ExamType nvarchar(50) NULL,
+  RightNum float NULL
+);
+
+-- ZiRubricInfo: 打字考试文章 (typing test texts)
+CREATE TABLE ZiRubricInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  InputUser nvarchar(50) NULL,
+  RubricDoc ntext NULL,
+  InputTime datetime NULL,
+  Flag nvarchar(10) NULL
+);
+
+-- ZiSetInfo: 打字考试设置 (typing test settings, one row)
+CREATE TABLE ZiSetInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  ExamTime int NULL,
+  ExamStart nvarchar(50) NULL,
+  ExamEnd nvarchar(50) NULL,
+  JoinNum int NULL
+);
+
+-- ZiStandInfo: 打字考试评定标准 (typing test grading standard)
+CREATE TABLE ZiStandInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  Worker nvarchar(50) NULL,
+  PassNum float NULL,
+  AgeStart int NULL,
+  AgeEnd int NULL,
+  FenValue float NULL,
+  LevelName nvarchar(50) NULL
+);
+
+-- ZXTCInfo: 在线投票 (online votes)
+CREATE TABLE ZXTCInfo (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  TitleInfo nvarchar(200) NULL,
+  RecordUser ntext NULL,
+  LostUser ntext NULL,
+  AllowUserCode ntext NULL,
+  EndTime datetime NULL,
+  IsChoosed nvarchar(10) NULL,
+  IsDept nvarchar(10) NULL,
+  AllowNum int NULL,
+  InputIP nvarchar(50) NULL,
+  InputTime datetime NULL,
+  IsAnony nvarchar(10) NULL,
+  IsAllLook nvarchar(10) NULL,
+  AllowUserName ntext NULL,
+  Flag nvarchar(10) NULL,
+  StartTime datetime NULL,
+  CreatUser nvarchar(50) NULL,
+  CreatTime datetime NULL
+);
+
+-- ZXTCItem: 在线投票选项 (vote options)
+CREATE TABLE ZXTCItem (
+  ID int IDENTITY(1,1) PRIMARY KEY,
+  ItemName nvarchar(200) NULL,
+  SumNum int NULL DEFAULT 0,
+  UPID int NULL,
+  RecordUser ntext NULL,
+  InputIP nvarchar(50) NULL,
+  InputTime datetime NULL
+);
+
+GO
+
+-- ================================================================ seed rows
+-- DeptInfo 1: the root department (UPID 0 = top level).
+INSERT INTO DeptInfo (DeptName,UPID,SortInfo) VALUES ('总公司',0,1);
+-- MemberLevel 1: default member level, LevelRemove A = 不做任何扣除 (UserInfo.UserMember defaults to 1).
+INSERT INTO MemberLevel (LevelName,LevelFen,LevelRemove,RemoveValue) VALUES ('普通会员',0,'A',0);
+-- UserInfo: admin/000000 (administrator, super-admin) and test/000000 (examinee).
+-- UserPwd = first 20 hex chars (upper case) of MD5 over the UTF-8 bytes of the password, as FrmLogin stores it.
+INSERT INTO UserInfo (UserCode,UserName,UserPwd,UserSex,DeptID,Worker,UserPhoto,UserLevel,SysManager,Flag,StyleInfo,HandCombNO,UserMember,UserFen,RacingFen,UpdateTime,InputUnit) VALUES ('admin','系统管理员','670B14728AD9902AECBA','男',1,'管理员','','C','Y','A','N','',1,0,0,getdate(),getdate());
+INSERT INTO UserInfo (UserCode,UserName,UserPwd,UserSex,DeptID,Worker,UserPhoto,UserLevel,SysManager,Flag,StyleInfo,HandCombNO,UserMember,UserFen,RacingFen,UpdateTime,InputUnit) VALUES ('test','测试考生','670B14728AD9902AECBA','男',1,'职员','','A','N','A','N','',1,0,0,getdate(),getdate());
+-- UserPower: one row per user; admin has every power, test none.
+INSERT INTO UserPower (UserCode,LookPaper,ManagRubric,AddText,ManagText,AddRubric,CheckRubric,AddPaper,ManagSubject,ManagPaper,ManagRacing,AddNews,ManagNews,ManagForum,AddForum,ManagPoll,ManagPower,CheckRubricF,CheckRubricO,CheckRubricA,CheckRubricC,CheckRubricT,CheckRubricAN,CheckRubricJ,ManagExam,PaperTemple,CheckPaper,AddPoll,AddSubject,ManagUser,ManagMenu,ManagSysSet,ManagFolder,LookPaperID,CheckPaperID) VALUES ('admin','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','Y','','');
+INSERT INTO UserPower (UserCode,LookPaper,ManagRubric,AddText,ManagText,AddRubric,CheckRubric,AddPaper,ManagSubject,ManagPaper,ManagRacing,AddNews,ManagNews,ManagForum,AddForum,ManagPoll,ManagPower,CheckRubricF,CheckRubricO,CheckRubricA,CheckRubricC,CheckRubricT,CheckRubricAN,CheckRubricJ,ManagExam,PaperTemple,CheckPaper,AddPoll,AddSubject,ManagUser,ManagMenu,ManagSysSet,ManagFolder,LookPaperID,CheckPaperID) VALUES ('test','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','N','','');
+-- SysInfo: the single settings row (updates have no WHERE). SysLog/SysCopyRight images stay NULL.
+INSERT INTO SysInfo (ExamEemo) VALUES ('1、请在规定时间内独立完成考试。<br>2、考试期间不得离开考试页面。<br>3、交卷后不能再修改答案。');
+-- RacingSetInfo: the five contest levels FrmSetRacing updates by RacingName.
+INSERT INTO RacingSetInfo (RacingName,RacingNum,RacingOK,RacingTime,RacingFen) VALUES ('容易',10,6,10,100);
+INSERT INTO RacingSetInfo (RacingName,RacingNum,RacingOK,RacingTime,RacingFen) VALUES ('较易',10,6,10,200);
+INSERT INTO RacingSetInfo (RacingName,RacingNum,RacingOK,RacingTime,RacingFen) VALUES ('中等',10,6,10,300);
+INSERT INTO RacingSetInfo (RacingName,RacingNum,RacingOK,RacingTime,RacingFen) VALUES ('较难',10,6,10,400);
+INSERT INTO RacingSetInfo (RacingName,RacingNum,RacingOK,RacingTime,RacingFen) VALUES ('最难',10,6,10,500);
+
+-- SysParmInfo: settings read by ParmMemo, each with the value the code uses when the row is missing.
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('考试注意事项显示','Y','ExamWarnShow');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('允许考生自测试卷','Y','IsTestPaper');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('显示竞赛模块','Y','IsShowJS');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('显示打字模块','Y','IsShowDZ');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('填空题人工批改','N','IsCheckDRubric');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('综合题人工批改','N','IsCheckJRubric');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('多选题答案区分顺序','Y','IsCheckBRubric');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('成绩查询含自测考试','N','IsLookTestExam');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('成绩排名含模拟考试','N','IsGradeSort');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('考生可查看成绩','Y','IsGradeLook');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('允许设置补考','N','IsSetReExam');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('练习每次题数','10','StudyRubricSum');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('注册用户需审核','Y','IsRegUserCheck');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('补考人员范围','A','IsLastExam');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('考生可修改个人信息','Y','IsStuEdit');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('单选多选题型判断','Y','BRubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('成绩报表显示比例','Y','GradeReport');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('补考试卷类型','Y','RExamPaperType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('成绩排名汇总','Y','SumGradeSort');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('考试限时','Y','IsTimeAllow');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('循环显示考生','N','IsLoopExam');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('考生可查看练习试卷','N','IsLookPaper');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('手机短信','0','HandComb');
+-- Question type names (ParmValue A..J = RubricInfo.RubricType).
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('单选题','A','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('多选题','B','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('判断题','C','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('填空题','D','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('简答题','E','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('作文题','F','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('论述题','G','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('分析题','H','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('操作题','I','RubricType');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('综合题','J','RubricType');
+-- Job titles (职务): ParmName = ParmValue = the title, as ManagWorker writes them.
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('管理员','管理员','Worker');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('职员','职员','Worker');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('教师','教师','Worker');
+-- Knowledge points of subject 1 (ParmValue = SubjectInfo.ID), referred to by RubricInfo.LoreName.
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('计算机硬件','1','LoreInfo');
+INSERT INTO SysParmInfo (ParmName,ParmValue,ParmMemo) VALUES ('计算机软件','1','LoreInfo');
+
+-- SubjectInfo 1: sample subject, editable by admin, visible to everyone (formats as ManagSubjectInfo writes them).
+INSERT INTO SubjectInfo (SubjectName,CreatUserName,CreatTime,EditUserName,EditUserCode,BrowUserName,BrowUserCode) VALUES ('计算机基础','系统管理员',getdate(),',系统管理员,',',admin,',',所有人员',',所有人员');
+-- RubricInfo: sample questions of subject 1 (adding questions through the pages is a trial limit).
+-- RubricType A 单选: OptionAnswer = options joined by #, OKAnswer = letter; B 多选: OKAnswer = letters joined by #;
+-- C 判断: OKAnswer Y/N; D 填空: one answer per blank joined by #; E 简答: reference answer text.
+-- Flag A = 正规题库, IsCheck 'No' = 已审核 (approved), IsShare A = shared, Difficulty C = 中等.
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','计算机中央处理器的英文简称是（ ）。','计算机硬件','C','CPU#RAM#ROM#USB','A','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','下列设备中属于输入设备的是（ ）。','计算机硬件','C','显示器#键盘#打印机#音箱','B','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'B','下列属于存储设备的有（ ）。','计算机硬件','C','硬盘#内存#U盘#鼠标','A#B#C','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'B','下列属于操作系统的有（ ）。','计算机软件','C','Windows#Linux#Word#Excel','A#B','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'C','CPU是计算机的核心部件。','计算机硬件','C','','Y','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'C','1KB等于1000个字节。','计算机软件','C','','N','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'D','1KB等于（ ）个字节。','计算机软件','C','','1024','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'D','计算机硬件由运算器、（ ）、存储器、输入设备和（ ）组成。','计算机硬件','C','','控制器#输出设备','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'E','简述操作系统的主要功能。','计算机软件','C','','处理器管理、存储器管理、文件管理、设备管理和提供用户接口。','','A','No','','','A','N',0,getdate(),'admin','N');
+GO
+
+-- ================================================================ menu (MainMenu / ChildMenu)
+-- Other parts add their menu rows below. MainMenu.Flag A = shown to examinees (UserLevel A) too; other
+-- groups only to B/C users. MenuLength = pixel height of the opened group in FrmMenu (25 per item).
+-- ChildMenu.UPID = MainMenu.ID (identity order below), MenuURL relative to the site root,
+-- TrgetFlag 0 = open in frame mainFrame, 1 = new window; IsHide N = shown.
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES ('个人信息',50,'A','N',1,'image/MenuICO/Menu01.gif');
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES ('系统管理',100,'B','N',90,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) VALUES (1,'我的考试学习','FrmExamStudy.aspx','0','N',1,'image/MenuICO/Menu03.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) VALUES (1,'修改个人信息','Persion/EditPersionInfo.aspx','0','N',2,'image/MenuICO/Menu03.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) VALUES (2,'用户管理','ManagSys/ManagUserList.aspx','0','N',1,'image/MenuICO/Menu03.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) VALUES (2,'部门管理','ManagSys/ManagDept.aspx','0','N',2,'image/MenuICO/Menu03.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) VALUES (2,'系统日志','ManagSys/SysLogInfo.aspx','0','N',3,'image/MenuICO/Menu03.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) VALUES (2,'系统参数设置','ManagSys/ManagSetSys.aspx','0','N',4,'image/MenuICO/Menu03.gif');
+
