@@ -11,6 +11,7 @@ SITE=$WORK/site
 SITE_PORT=${SITE_PORT:-8080}
 TDS_PORT=${TDS_PORT:-1433}
 FCGI_PORT=${FCGI_PORT:-9000}
+export DB_NAME=${DB_NAME:-ExamV3}
 export TDS_PORT PG_CONN=${PG_CONN:-Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres}
 export MONO_IOMAP=all SITE_URL=http://127.0.0.1:$SITE_PORT/
 
@@ -44,7 +45,7 @@ cp 001_RalvoRa/db/ExamV3.sql "$SITE/ExamV3"
 echo > "$WORK/empty.cs"
 for d in eWebEditorAdmin eWebEditorControl eWebEditorServer; do mcs -nologo -target:library -out:"$SITE/$d.dll" "$WORK/empty.cs"; done
 : > "$SITE/FrmUserFile.aspx"; : > "$SITE/PaperTemp.aspx"
-(cd "$WORK" && mono "$ROOT/stubs/InstallUtil/bin/Debug/net48/InstallUtil.exe" /server=127.0.0.1,$TDS_PORT /user=sa /pwd=sa /dbname=ExamV3 \
+(cd "$WORK" && mono "$ROOT/stubs/InstallUtil/bin/Debug/net48/InstallUtil.exe" /server=127.0.0.1,$TDS_PORT /user=sa /pwd=sa /dbname=$DB_NAME \
 	/targetdir="$SITE" "$ROOT/002_DBCustomAction/bin/Debug/net48/DBCustomAction.dll" > "$WORK/installer.log" 2>&1) \
 	|| { cat "$WORK/installer.log"; exit 1; }
 
@@ -60,8 +61,8 @@ test)
 	export SITE_DIR=$SITE
 	status=0
 	dotnet test tests/RalvoRa.Tests/RalvoRa.Tests.csproj --no-build -nologo --logger "console;verbosity=normal" | tee "$WORK/test.log" || status=$?
-	summary=$(grep -E "Failed: +[0-9]+, Passed: +[0-9]+" "$WORK/test.log" | tail -1)
-	echo "$(sed -E 's/.*Passed: +([0-9]+).*/\1/' <<<"$summary") passed, $(sed -E 's/.*Failed: +([0-9]+).*/\1/' <<<"$summary") failed"
+	count() { grep -oE "^ +$1: +[0-9]+" "$WORK/test.log" | tail -1 | grep -oE "[0-9]+" || echo 0; }
+	echo "$(count Passed) passed, $(count Failed) failed"
 	exit $status ;;
 start)
 	echo "RalvoRa is served at ${SITE_URL}Index.htm  (administrator: admin / 000000). Ctrl-C stops it."

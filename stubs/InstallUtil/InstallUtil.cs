@@ -2,10 +2,9 @@
 // Mono's installutil.exe neither takes /key=value parameters nor sets the installer's Context.
 // Usage: mono InstallUtil.exe /server=… /user=… /pwd=… /dbname=… /targetdir=… DBCustomAction.dll
 // It creates each [RunInstaller(true)] Installer in the assembly, hands it the parameters through
-// its Context, and calls Install, then Commit; on an error it calls Rollback and exits with 1.
+// its Context (filled here: Mono's InstallContext lowercases the values it parses), and calls Install, then Commit; on an error it calls Rollback and exits with 1.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration.Install;
 using System.Reflection;
@@ -14,11 +13,12 @@ class InstallUtil
 {
 	static int Main(string[] args)
 	{
-		List<string> parameters = new List<string>();
+		InstallContext context = new InstallContext();
 		string assemblyPath = null;
 		foreach (string arg in args)
 		{
-			if (arg.StartsWith("/") && arg.Contains("=")) parameters.Add(arg.Substring(1));
+			int eq = arg.IndexOf('=');
+			if (arg.StartsWith("/") && eq > 0) context.Parameters[arg.Substring(1, eq - 1)] = arg.Substring(eq + 1);
 			else assemblyPath = arg;
 		}
 		foreach (Type type in Assembly.LoadFrom(assemblyPath).GetTypes())
@@ -26,7 +26,7 @@ class InstallUtil
 			RunInstallerAttribute run = (RunInstallerAttribute)Attribute.GetCustomAttribute(type, typeof(RunInstallerAttribute));
 			if (run == null || !run.RunInstaller || !typeof(Installer).IsAssignableFrom(type)) continue;
 			Installer installer = (Installer)Activator.CreateInstance(type);
-			installer.Context = new InstallContext(null, parameters.ToArray());
+			installer.Context = context;
 			IDictionary state = new Hashtable();
 			try
 			{

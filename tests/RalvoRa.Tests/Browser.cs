@@ -87,7 +87,7 @@ namespace RalvoRa.Tests
 	{
 		private static NpgsqlConnection Open()
 		{
-			var c = new NpgsqlConnection((System.Environment.GetEnvironmentVariable("PG_CONN") ?? "Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres") + ";Database=examv3");
+			var c = new NpgsqlConnection((System.Environment.GetEnvironmentVariable("PG_CONN") ?? "Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres") + ";Database=" + (System.Environment.GetEnvironmentVariable("DB_NAME") ?? "ExamV3").ToLower());
 			c.Open();
 			return c;
 		}

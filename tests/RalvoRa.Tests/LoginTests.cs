@@ -27,7 +27,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public void InstallerRestoredTheDatabaseAndWroteStrConn()
 		{
-			Assert.Contains("server=127.0.0.1,1433;database=ExamV3;uid=sa;pwd=sa", File.ReadAllText(Path.Combine(SiteDir, "Web.config")));
+			Assert.Contains($"database={System.Environment.GetEnvironmentVariable("DB_NAME") ?? "ExamV3"};uid=sa;pwd=sa", File.ReadAllText(Path.Combine(SiteDir, "Web.config")));
 			Assert.True(File.Exists(Path.Combine(SiteDir, "bin", "RalvoRa.dll")));
 			Assert.Equal("admin", Db.Scalar("select usercode from userinfo where usercode='admin'")?.ToString());
 		}
