@@ -18,7 +18,7 @@ namespace RalvoRa.Tests
 		public Page(string url, string html)
 		{
 			Url = url; Html = html;
-			foreach (Match m in Regex.Matches(html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+			foreach (Match m in Regex.Matches(html, @"<input\b(?:[^>""']|""[^""]*""|'[^']*')*>", RegexOptions.IgnoreCase))
 			{
 				string tag = m.Value, name = Attr(tag, "name"), type = (Attr(tag, "type") ?? "text").ToLower();
 				if (name == null || type == "submit" || type == "image" || type == "button") continue;
