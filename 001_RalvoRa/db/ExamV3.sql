@@ -167,7 +167,7 @@ CREATE TABLE ExamUser (
   ID int IDENTITY(1,1) PRIMARY KEY,
   ExamType nvarchar(10) NULL,
   Flag nvarchar(10) NULL,
-  IsSave nvarchar(10) NULL DEFAULT 'N',
+  IsSave nvarchar(10) NULL DEFAULT '0',
   PaperID int NULL,
   UserCode nvarchar(50) NULL,
   ExamName nvarchar(100) NULL,
@@ -1010,10 +1010,10 @@ INSERT INTO SubjectInfo (SubjectName,CreatUserName,CreatTime,EditUserName,EditUs
 -- RubricType A 单选: OptionAnswer = options joined by #, OKAnswer = letter; B 多选: OKAnswer = letters joined by #;
 -- C 判断: OKAnswer Y/N; D 填空: one answer per blank joined by #; E 简答: reference answer text.
 -- Flag A = 正规题库, IsCheck 'No' = 已审核 (approved), IsShare A = shared, Difficulty C = 中等.
-INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','计算机中央处理器的英文简称是（ ）。','计算机硬件','C','CPU#RAM#ROM#USB','A','','A','No','','','A','N',0,getdate(),'admin','N');
-INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','下列设备中属于输入设备的是（ ）。','计算机硬件','C','显示器#键盘#打印机#音箱','B','','A','No','','','A','N',0,getdate(),'admin','N');
-INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'B','下列属于存储设备的有（ ）。','计算机硬件','C','硬盘#内存#U盘#鼠标','A#B#C','','A','No','','','A','N',0,getdate(),'admin','N');
-INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'B','下列属于操作系统的有（ ）。','计算机软件','C','Windows#Linux#Word#Excel','A#B','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','计算机中央处理器的英文简称是（ ）。','计算机硬件','C','CPU#RAM#ROM#USB##','A','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','下列设备中属于输入设备的是（ ）。','计算机硬件','C','显示器#键盘#打印机#音箱##','B','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'B','下列属于存储设备的有（ ）。','计算机硬件','C','硬盘#内存#U盘#鼠标##','A#B#C','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'B','下列属于操作系统的有（ ）。','计算机软件','C','Windows#Linux#Word#Excel##','A#B','','A','No','','','A','N',0,getdate(),'admin','N');
 INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'C','CPU是计算机的核心部件。','计算机硬件','C','','Y','','A','No','','','A','N',0,getdate(),'admin','N');
 INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'C','1KB等于1000个字节。','计算机软件','C','','N','','A','No','','','A','N',0,getdate(),'admin','N');
 INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'D','1KB等于（ ）个字节。','计算机软件','C','','1024','','A','No','','','A','N',0,getdate(),'admin','N');
@@ -1035,3 +1035,93 @@ INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO)
 INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) VALUES (2,'系统日志','ManagSys/SysLogInfo.aspx','0','N',3,'image/MenuICO/Menu03.gif');
 INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) VALUES (2,'系统参数设置','ManagSys/ManagSetSys.aspx','0','N',4,'image/MenuICO/Menu03.gif');
 
+
+GO
+
+-- ExamV3.ManagSys.sql: seed rows for the system administration pages (ManagSys, CheckPaper).
+-- Run after ExamV3.sql. No schema changes are needed by these pages.
+
+-- Menu: the entry pages that are not reached from 系统管理 (用户管理/部门管理/系统日志/系统参数设置) or from the tab strips
+-- (职务管理, 审核用户, 禁止时间, 限制IP, 考试须知, 题型名称, 单位徽标 are tabs of those pages; AddUserInfo, SendInfo,
+-- FrmShowCountUser and the Back* exports are opened from ManagUserList / FrmMemberList / SysLogInfo; SetLoreInfo from
+-- ManagSubjectInfo; CheckInfoing from CheckPaperList).
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'系统维护',150,'B','N',91,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'批改试卷','CheckPaper/CheckPaperList.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'系统维护';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'科目管理','ManagSys/ManagSubjectInfo.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'系统维护';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'用户组管理','ManagSys/UserGroup.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'系统维护';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'会员管理','ManagSys/FrmMemberList.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'系统维护';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'成绩档案柜','ManagSys/ManagArchiveInfo.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'系统维护';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'系统菜单管理','ManagSys/SysMenuFrame.htm','0','N',6,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'系统维护';
+
+-- A second membership level (ID 1 普通会员 is in ExamV3.sql); level C clears the points after 30 days.
+INSERT INTO MemberLevel (LevelName,LevelFen,LevelRemove,RemoveValue) VALUES (N'高级会员',100,'C',30);
+-- A user group, empty until members are set through SetTypeUser.
+INSERT INTO UserGroup (GroupName,UserCode,UserName,EditUser,EditDate) VALUES (N'教师组','','',N'系统管理员',getdate());
+-- A top-level grade archive cabinet managed by admin and browsed by everyone (formats as ManagArchiveInfo writes them).
+INSERT INTO GradeFolder (FolderNumber,FolderName,UPID,BrowUserCode,BrowUserName,EditUserCode,EditUserName,InputUser,InputTime) VALUES ('A001',N'成绩档案柜一',0,N',,所有人员,',N',,所有人员,',',admin,',N',系统管理员,',N'系统管理员',getdate());
+
+-- A self-registered user waiting for approval (Flag B) for CheckUser.
+INSERT INTO UserInfo (UserCode,UserName,UserPwd,UserSex,DeptID,Worker,UserPhoto,UserLevel,SysManager,Flag,StyleInfo,HandCombNO,UserMember,UserFen,RacingFen,UpdateTime,InputUnit) VALUES ('reg01',N'待审考生','670B14728AD9902AECBA',N'女',1,N'职员','','A','N','B','N','13800000001',1,0,0,getdate(),getdate());
+INSERT INTO UserPower (UserCode,LookPaperID,CheckPaperID) VALUES ('reg01','','');
+
+-- A submitted exam waiting to be graded (CheckPaperList / CheckInfoing): examinee stu01 answered the 简答题 of
+-- subject 1 on paper 主观题批改示例; the answer is in CheckPaper.RubricAWrite and CheckUserA is 还未批改.
+INSERT INTO UserInfo (UserCode,UserName,UserPwd,UserSex,DeptID,Worker,UserPhoto,UserLevel,SysManager,Flag,StyleInfo,HandCombNO,UserMember,UserFen,RacingFen,UpdateTime,InputUnit) VALUES ('stu01',N'示例考生','670B14728AD9902AECBA',N'男',1,N'职员','','A','N','A','N','13800000002',1,0,0,getdate(),getdate());
+INSERT INTO UserPower (UserCode,LookPaperID,CheckPaperID) VALUES ('stu01','','');
+INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime)
+  VALUES (0,'A',N'计算机基础',N'主观题批改示例',10,30,getdate(),getdate(),'Y','A',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','0#0#0#0#1#0#0#0#0#0','0#0#0#0#10#0#0#0#0#0','#####按要点给分#####',N'系统管理员','C','',N'系统管理员',getdate());
+INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ)
+  SELECT p.ID,'','','','',CAST(r.ID AS nvarchar(20)),'','','','','' FROM PaperInfo p, RubricInfo r WHERE p.ExamName=N'主观题批改示例' AND r.RubricTitle LIKE N'简述操作系统的主要功能%';
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo)
+  SELECT PaperID,'stu01',RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,'ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperDataTmp WHERE PaperID=(SELECT ID FROM PaperInfo WHERE ExamName=N'主观题批改示例');
+INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,StartTime,EndTime,LastDate,LoginIP,JoinExamNum)
+  SELECT 'A','C','Y',ID,'stu01',ExamName,SubjectName,0,getdate(),getdate(),getdate(),'127.0.0.1',1 FROM PaperInfo WHERE ExamName=N'主观题批改示例';
+INSERT INTO CheckPaper (UserCode,PaperID,RubricAWrite,RubricAFen,CheckUserA,CheckStatus,LastCheckUser)
+  SELECT 'stu01',ID,N'处理器管理、存储器管理、文件管理、设备管理。','',N'还未批改','A','' FROM PaperInfo WHERE ExamName=N'主观题批改示例';
+
+GO
+
+-- ExamV3.Shell.sql: seed rows of the shell and the personal pages (root, SysInfoSet, Persion); run after ExamV3.sql.
+-- Rows refer to other rows by name, not by identity number.
+
+-- ================================================================ menu rows
+-- Examinee group 个人信息 (Flag A): the personal pages that no code opens by itself.
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'考试记录','Persion/ExamHistoryList.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'个人信息';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'练习记录','Persion/StudyHistoryList.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'个人信息';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'学习积分','Persion/FrmStudyFen.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'个人信息';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'学习任务进度','Persion/StudyingList.aspx','0','N',6,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'个人信息';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'求助信息','Persion/HelpInfoList.aspx','0','N',7,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'个人信息';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'发送求助信息','Persion/AddHelpSysUser.aspx?UserCode=&TitleInfo=','1','N',8,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'个人信息';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'信息门户','WebForm1.aspx','0','N',9,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'个人信息';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'系统操作说明','FrmOpertionInfo.aspx','0','N',10,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'个人信息';
+UPDATE MainMenu SET MenuLength=250 WHERE MenuTitle=N'个人信息';
+-- Administrators' group 系统管理: the product registration page.
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'系统注册信息','SysInfoSet/RegInfo.aspx','0','N',20,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'系统管理';
+
+-- ================================================================ sample rows for the examinee test
+-- A paper assigned to test and not yet taken (FrmExamStudy lists it): 判断题 5,6 and 填空题 7,8 of ExamV3.sql.
+INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime) VALUES (0,'Y',N'计算机基础',N'计算机基础知识考试',40,60,'2020-01-01 00:00:00','2099-12-31 23:59:59','no','A',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','0#0#2#2#0#0#0#0#0#0','0#0#10#10#0#0#0#0#0#0','#########',N'系统管理员','C','','',getdate());
+INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ) SELECT ID,'','','5#6','7#8','','','','','','' FROM PaperInfo WHERE ExamName=N'计算机基础知识考试';
+INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,JoinExamNum,GetOldCountFen) SELECT 'A','A','0',ID,'test',ExamName,SubjectName,0,0,0 FROM PaperInfo WHERE ExamName=N'计算机基础知识考试';
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6','7#8','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础知识考试';
+
+-- A finished and graded exam of test (ExamHistoryList, LookSelfPaper): 30 of 40 points.
+INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime) VALUES (0,'Y',N'计算机基础',N'计算机基础期中考试',40,60,'2020-01-01 00:00:00','2099-12-31 23:59:59','no','C',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','0#0#2#2#0#0#0#0#0#0','0#0#10#10#0#0#0#0#0#0','#########',N'系统管理员','C','','',getdate());
+INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,StartTime,EndTime,LastDate,LoginIP,JoinExamNum,GetOldCountFen) SELECT 'A','E','1',ID,'test',ExamName,SubjectName,30,'2024-03-01 09:00:00','2024-03-01 09:40:00','2024-03-01','127.0.0.1',1,30 FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6','7#8','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
+INSERT INTO CheckPaper (UserCode,PaperID,RubricSWrite,RubricSFen,CheckUserS,RubricDWrite,RubricDFen,CheckUserD,RubricBWrite,RubricBFen,CheckUserB,RubricFWrite,RubricFFen,CheckUserF,RubricAWrite,RubricAFen,CheckUserA,RubricCWrite,RubricCFen,CheckUserC,RubricTWrite,RubricTFen,CheckUserT,RubricANWrite,RubricANFen,CheckUserAN,RubricOWrite,RubricOFen,CheckUserO,RubricJWrite,RubricJFen,CheckUserJ,CheckStatus,LastCheckUser,RubricUserAFen,RubricUserTFen,RubricUserAnFen) SELECT 'test',ID,'','',N'还未批改','','',N'还未批改','Y|Y','10|0','admin',N'1024|控制器#输出设备','10|10','admin','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','E','admin','','','' FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
+
+-- A finished practice of test (StudyHistoryList, LookSelfPaper): 20 of 40 points.
+INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime) VALUES (0,'Y',N'计算机基础',N'计算机基础自测练习',40,30,'2020-01-01 00:00:00','2099-12-31 23:59:59','no','B',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'B','0#0#2#2#0#0#0#0#0#0','0#0#10#10#0#0#0#0#0#0','#########','test','C','','',getdate());
+INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,StartTime,EndTime,LastDate,LoginIP,JoinExamNum,GetOldCountFen) SELECT 'B','E','1',ID,'test',ExamName,SubjectName,20,'2024-02-01 10:00:00','2024-02-01 10:20:00','2024-02-01','127.0.0.1',1,20 FROM PaperInfo WHERE ExamName=N'计算机基础自测练习';
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6','7#8','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础自测练习';
+INSERT INTO CheckPaper (UserCode,PaperID,RubricSWrite,RubricSFen,CheckUserS,RubricDWrite,RubricDFen,CheckUserD,RubricBWrite,RubricBFen,CheckUserB,RubricFWrite,RubricFFen,CheckUserF,RubricAWrite,RubricAFen,CheckUserA,RubricCWrite,RubricCFen,CheckUserC,RubricTWrite,RubricTFen,CheckUserT,RubricANWrite,RubricANFen,CheckUserAN,RubricOWrite,RubricOFen,CheckUserO,RubricJWrite,RubricJFen,CheckUserJ,CheckStatus,LastCheckUser,RubricUserAFen,RubricUserTFen,RubricUserAnFen) SELECT 'test',ID,'','',N'还未批改','','',N'还未批改','N|N','0|10','admin',N'1024|运算器#输入设备','10|0','admin','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','E','admin','','','' FROM PaperInfo WHERE ExamName=N'计算机基础自测练习';
+
+-- A study plan of test, half done (FrmExamStudy, StudyingList, ShowStudyPlanInfo): 2 hours asked, 60 minutes studied.
+INSERT INTO BookInfo (SubjectName,DocMemo,SubjectTypeID,SortInfo,SubjectNumber,InputUnit,InputTime,InputUser,PageNum,ZiNum,EditUserCode) VALUES (N'计算机基础教程',N'计算机基础知识电子教材',0,1,'JC001',N'总公司',getdate(),'admin',1,0,',admin,');
+INSERT INTO StudyPlanInfo (StudyLongTime,PlanStartTime,PlanEndTime,StudyDocID,StudyType,PlanName,InputTime,InputMan,StudyFen,PlanMemo,StudyUserCode,StudyUserName,IsCheck,CheckMan) SELECT 2,'2020-01-01 00:00:00','2099-12-31 23:59:59',ID,'A',N'计算机基础学习任务',getdate(),'admin',5,N'学习计算机基础教程，累计学习2小时。',',test',N',测试考生','Y','admin' FROM BookInfo WHERE SubjectName=N'计算机基础教程';
+INSERT INTO StudyUser (CountTime,UserCode,PlanID,LoginIP,LastDate,PlanName) SELECT 60,'test',ID,'127.0.0.1','2024-03-02 10:00:00',PlanName FROM StudyPlanInfo WHERE PlanName=N'计算机基础学习任务';
+
+-- Study points of test (FrmStudyFen): 8 points in all.
+INSERT INTO UserStudyFen (UserCode,FormID,ExamStudyName,StudyFen,InputDate,ExamOrStudy) SELECT 'test',ID,ExamName,5,'2024-03-01 09:40:00','E' FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
+INSERT INTO UserStudyFen (UserCode,FormID,ExamStudyName,StudyFen,InputDate,ExamOrStudy) SELECT 'test',ID,PlanName,3,'2024-03-02 10:00:00','S' FROM StudyPlanInfo WHERE PlanName=N'计算机基础学习任务';

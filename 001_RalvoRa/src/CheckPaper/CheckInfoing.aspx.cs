@@ -25,7 +25,6 @@ namespace RalvoRa.CheckPaper
 		protected System.Web.UI.WebControls.DataGrid DataGridG;
 		protected System.Web.UI.WebControls.Label labHTitle;
 		protected System.Web.UI.WebControls.DataGrid DataGridH;
-		protected System.Web.UI.WebControls.DataGrid DatagridI;
 		protected System.Web.UI.WebControls.ImageButton ImgButDefault;
 		protected System.Web.UI.WebControls.Label labFFen;
 		protected System.Web.UI.WebControls.DataGrid DataGridI;

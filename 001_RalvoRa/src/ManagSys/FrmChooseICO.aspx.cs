@@ -24,10 +24,10 @@ namespace RalvoRa.ManagSys
 				Response.Expires=0;
 				int iOrder=1;
 				//以目录方式列表所有的文件夹
-				DirectoryInfo di=new DirectoryInfo(Server.MapPath("../Image/MenuICO"));
+				DirectoryInfo di=new DirectoryInfo(Server.MapPath("../image/MenuICO"));
 				//以名称搜寻相符的文件，并将之放至阵列内
-				FileInfo[] allFile=di.GetFiles("*.jpg ");
-				FileInfo[] allFile1=di.GetFiles("*.gif ");
+				FileInfo[] allFile=di.GetFiles("*.jpg");
+				FileInfo[] allFile1=di.GetFiles("*.gif");
 				
 				foreach(FileInfo fi in allFile)
 				{

@@ -79,7 +79,7 @@ namespace RalvoRa.Persion
 					SqlCommand objCmd=new SqlCommand("select * from UserInfo where UserCode=@UserCode" ,objConn);
 					objCmd.Parameters.AddWithValue("@UserCode", myUserCode.Value);
 					objConn.Open();
-					SqlDataReader objRead=objCmd.ExecuteReader(CommandBehavior.SequentialAccess);
+					SqlDataReader objRead=objCmd.ExecuteReader(CommandBehavior.Default);
 					if(objRead.Read())
 					{
 						txtHandComb.Text=objRead["HandCombNO"].ToString();

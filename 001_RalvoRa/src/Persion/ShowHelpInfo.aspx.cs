@@ -91,7 +91,7 @@ namespace RalvoRa.Persion
 			myConn111.Open();
 			SqlCommand myComm111=new SqlCommand("select InfoTitle,InfoContent,SendNumber,InputTime from SysTip where ID="+intID,myConn111);
 			SqlDataReader objRecord;
-			objRecord=myComm111.ExecuteReader(CommandBehavior.SequentialAccess);
+			objRecord=myComm111.ExecuteReader(CommandBehavior.Default);
 			if(objRecord.Read())
 			{
 				labTitleInfo.Text=objRecord["InfoTitle"].ToString();

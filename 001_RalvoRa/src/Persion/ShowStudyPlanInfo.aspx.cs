@@ -39,7 +39,7 @@ namespace RalvoRa.Persion
 			myConn111.Open();
 			SqlCommand myComm111=new SqlCommand("select PlanName,PlanMemo,StudyUserCode,StudyUserName,StudyType,StudyDocID,StudyLongTime,PlanStartTime,PlanEndTime from StudyPlanInfo where ID=" + strID,myConn111);
 			SqlDataReader objRecord;
-			objRecord=myComm111.ExecuteReader(CommandBehavior.SequentialAccess);
+			objRecord=myComm111.ExecuteReader(CommandBehavior.Default);
 			if(objRecord.Read())
 			{
 				labTime.Text=objRecord["StudyLongTime"].ToString();
