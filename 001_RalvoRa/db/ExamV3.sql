@@ -188,7 +188,7 @@ CREATE TABLE ForumList (
   TypeID int NULL,
   UPID int NULL,
   Flag nvarchar(10) NULL,
-  UpdateTime datetime NULL,
+  UpdateTime datetime NULL DEFAULT getdate(),
   ReadNum int NULL DEFAULT 0,
   UserImg nvarchar(200) NULL,
   InputUser nvarchar(50) NULL,
@@ -378,7 +378,7 @@ CREATE TABLE NewsForum (
   NewsID int NULL,
   ContentInfo ntext NULL,
   InputUser nvarchar(50) NULL,
-  InputTime datetime NULL
+  InputTime datetime NULL DEFAULT getdate()
 );
 
 -- NewsInfo: 新闻公告 (news / notices)
@@ -394,7 +394,7 @@ CREATE TABLE NewsInfo (
   Flag nvarchar(10) NULL,
   InputUser nvarchar(50) NULL,
   BrowNum int NULL DEFAULT 0,
-  InputTime datetime NULL,
+  InputTime datetime NULL DEFAULT getdate(),
   ReadUser ntext NULL
 );
 
@@ -405,7 +405,7 @@ CREATE TABLE OnlineDC (
   EndTime datetime NULL,
   TitleInfo nvarchar(200) NULL,
   CreatUser nvarchar(50) NULL,
-  CreatTime datetime NULL,
+  CreatTime datetime NULL DEFAULT getdate(),
   DCUserCode ntext NULL,
   DCUserName ntext NULL,
   IsAnyUser nvarchar(10) NULL,
@@ -909,15 +909,15 @@ CREATE TABLE ZiStandInfo (
 CREATE TABLE ZXTCInfo (
   ID int IDENTITY(1,1) PRIMARY KEY,
   TitleInfo nvarchar(200) NULL,
-  RecordUser ntext NULL,
-  LostUser ntext NULL,
+  RecordUser ntext NULL DEFAULT '',
+  LostUser ntext NULL DEFAULT '',
   AllowUserCode ntext NULL,
   EndTime datetime NULL,
   IsChoosed nvarchar(10) NULL,
   IsDept nvarchar(10) NULL,
   AllowNum int NULL,
-  InputIP nvarchar(50) NULL,
-  InputTime datetime NULL,
+  InputIP ntext NULL,
+  InputTime ntext NULL,
   IsAnony nvarchar(10) NULL,
   IsAllLook nvarchar(10) NULL,
   AllowUserName ntext NULL,
@@ -933,7 +933,7 @@ CREATE TABLE ZXTCItem (
   ItemName nvarchar(200) NULL,
   SumNum int NULL DEFAULT 0,
   UPID int NULL,
-  RecordUser ntext NULL,
+  RecordUser ntext NULL DEFAULT '',
   InputIP nvarchar(50) NULL,
   InputTime datetime NULL
 );
@@ -1125,3 +1125,105 @@ INSERT INTO StudyUser (CountTime,UserCode,PlanID,LoginIP,LastDate,PlanName) SELE
 -- Study points of test (FrmStudyFen): 8 points in all.
 INSERT INTO UserStudyFen (UserCode,FormID,ExamStudyName,StudyFen,InputDate,ExamOrStudy) SELECT 'test',ID,ExamName,5,'2024-03-01 09:40:00','E' FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
 INSERT INTO UserStudyFen (UserCode,FormID,ExamStudyName,StudyFen,InputDate,ExamOrStudy) SELECT 'test',ID,PlanName,3,'2024-03-02 10:00:00','S' FROM StudyPlanInfo WHERE PlanName=N'计算机基础学习任务';
+
+GO
+
+-- ExamV3.Inter.sql: seed rows and schema gaps of the OnLineInter pages (news, forum, surveys, polls, online
+-- recommendations); run after ExamV3.sql. Rows refer to other rows by name, not by identity number.
+
+-- ================================================================ menu rows
+-- Examinee group 在线交流 (Flag A). The managers' pages (ManagNews, ForumType, FrmOnlineDCMList, PollInfoManag,
+-- ZXTCGLList) are the second tab of each list page, hidden for level A.
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'在线交流',125,'A','N',4,'image/MenuICO/Menu01.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'新闻公告','OnLineInter/NewsInfoList.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'在线交流';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'论坛','OnLineInter/ForumInfoList.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'在线交流';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'在线调查','OnLineInter/FrmDCUserList.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'在线交流';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'在线投票','OnLineInter/PollInfoList.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'在线交流';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'在线推荐','OnLineInter/ZXTCTPList.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'在线交流';
+
+-- ================================================================ sample rows
+-- A published notice for everyone, comments allowed (BrowUserCode as AddNewsInfo writes it: ','+codes).
+INSERT INTO NewsInfo (TitleInfo,ContentInfo,FileName,Flag,InputUser,IsCheck,IsTop,BrowNum,BrowUserName,BrowUserCode,InputTime,ReadUser) VALUES (N'关于开展计算机基础知识学习的通知',N'请各位学员按时完成计算机基础知识的学习和考试。','','Y',N'系统管理员','Y','Y',0,N',所有人员',N',所有人员',getdate(),'');
+-- A forum board moderated by admin (anonymous posts allowed) with one topic.
+INSERT INTO ForumType (TypeName,TypeInfo,Manager,TipInfo,IsAnony,InputUser) VALUES (N'学习交流',N'交流学习心得和考试经验','admin',N'请文明发言。','Y','admin');
+INSERT INTO ForumList (TitleInfo,ContentInfo,ReadNum,UserImg,InputUser,TypeID,UPID,Flag,UpdateTime) SELECT N'欢迎来到学习交流版块',N'欢迎大家在这里交流学习心得。',0,'../image/boy.gif',N'系统管理员',ID,0,'A',getdate() FROM ForumType WHERE TypeName=N'学习交流';
+-- A running survey for everyone (results visible to all) with a single- and a multiple-choice item.
+INSERT INTO OnlineDC (Status,EndTime,TitleInfo,CreatUser,CreatTime,DCUserCode,DCUserName,IsAnyUser,IsLook,IsIP) VALUES ('B','2099-12-31 00:00:00',N'学习系统使用情况调查',N'系统管理员',getdate(),N',所有人员,',N',所有人员,','N','Y','N');
+INSERT INTO DCItem (DCID,ItemTitle,ItemInfo,IsSing) SELECT ID,N'您对本系统的总体评价',N'很满意#满意#一般#不满意','N' FROM OnlineDC WHERE TitleInfo=N'学习系统使用情况调查';
+INSERT INTO DCItem (DCID,ItemTitle,ItemInfo,IsSing) SELECT ID,N'您经常使用的功能',N'在线考试#电子教材#电子课件#论坛','Y' FROM OnlineDC WHERE TitleInfo=N'学习系统使用情况调查';
+-- A running poll of the old poll table (PollInfoList / PollInfoManag).
+INSERT INTO OnlineQuest (TitleInfo,Status,IsAllLook,InputUser,EndTime,CreatUser,CreatTime) VALUES (N'年度优秀学员评选','B','Y','admin','2099-12-31 00:00:00',N'系统管理员',getdate());
+-- A published recommendation vote for everyone with three fixed candidates, one vote each.
+INSERT INTO ZXTCInfo (TitleInfo,RecordUser,LostUser,AllowUserCode,AllowUserName,EndTime,StartTime,IsChoosed,IsDept,AllowNum,InputIP,InputTime,IsAnony,IsAllLook,Flag,CreatUser,CreatTime) VALUES (N'推荐本季度学习标兵','','',N',所有人员,',N',所有人员,','2099-12-31 23:00:00','2020-01-01 00:00:00','Y','N',1,'','','N','N','B',N'系统管理员',getdate());
+INSERT INTO ZXTCItem (ItemName,SumNum,UPID,RecordUser,InputIP) SELECT N'张三',0,ID,'','' FROM ZXTCInfo WHERE TitleInfo=N'推荐本季度学习标兵';
+INSERT INTO ZXTCItem (ItemName,SumNum,UPID,RecordUser,InputIP) SELECT N'李四',0,ID,'','' FROM ZXTCInfo WHERE TitleInfo=N'推荐本季度学习标兵';
+INSERT INTO ZXTCItem (ItemName,SumNum,UPID,RecordUser,InputIP) SELECT N'王五',0,ID,'','' FROM ZXTCInfo WHERE TitleInfo=N'推荐本季度学习标兵';
+
+GO
+
+-- ExamV3.Rubric.sql: seed rows for the question bank (RubricInfo) and permission (PowerInfo) pages.
+-- Run after ExamV3.sql.
+
+-- Menu: the question-bank module (frameset pages with tabs, tree and list) and the permission pages.
+-- Groups for B/C users only (Flag B); MenuLength = 25 per item.
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'题库管理',150,'B','N',30,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'题库查询','RubricInfo/QueryRubricInfo.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'题库管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'试题编辑','RubricInfo/EditRubricInfo.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'题库管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'试题审核管理','RubricInfo/ManagRubricInfo.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'题库管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'试题批量操作','RubricInfo/FrmMoreOpertionRubric.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'题库管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'题库统计','RubricInfo/CountRubricInfo.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'题库管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'书籍管理','RubricInfo/ManagBook.aspx','0','N',6,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'题库管理';
+
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'权限管理',275,'B','N',80,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'题库权限','PowerInfo/ManagRubricInfo.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'书籍权限','PowerInfo/ManagBookInfo.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'科目权限','PowerInfo/ManagSubjectInfo.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'试卷权限','PowerInfo/ManagPaperInfo.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'查看试卷权限','PowerInfo/ManagLookPaper.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'批改试卷权限','PowerInfo/ManagCheckPaper.aspx','0','N',6,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'在线监考权限','PowerInfo/ManagLookExam.aspx','0','N',7,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'新闻权限','PowerInfo/ManagNewsInfo.aspx','0','N',8,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'论坛权限','PowerInfo/ManagForumInfo.aspx','0','N',9,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'在线调查权限','PowerInfo/ManagPollInfo.aspx','0','N',10,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'系统管理权限','PowerInfo/ManagUser.aspx','0','N',11,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'权限管理';
+
+-- Study book of subject 1: one chapter (SubjectItem, UPID 0 = top level; InputUser = the creator's user NAME,
+-- as FrmBookInfo writes and filters it) with one section (ItemInfo; InputMan = the creator's user CODE).
+INSERT INTO SubjectItem (SubjectID,ItemName,InputUser,UPID,InputTime) VALUES (1,N'第一章 计算机概述',N'系统管理员',0,getdate());
+INSERT INTO ItemInfo (ItemID,TitleInfo,ContentInfo,ItemFileName,TextFileName,VodFileName,ReadNum,InputMan,InputTime) SELECT ID,N'1.1 计算机的组成',N'计算机由运算器、控制器、存储器、输入设备和输出设备五部分组成。','','','',0,'admin',getdate() FROM SubjectItem WHERE ItemName=N'第一章 计算机概述';
+
+GO
+
+-- ExamV3.Study.sql: seed rows of the StudyInfo pages (e-textbooks, courseware, study tasks); run after ExamV3.sql.
+-- Rows refer to other rows by name, not by identity number. TypeList.Flag: SubjectType = 教材体系, LessionType =
+-- 课件体系; Brow/EditUserCode as the category editors write them: ','+codes+','.
+
+-- ================================================================ menu rows
+-- Examinee group 学习中心 (Flag A): my study tasks, the textbook and courseware readers (two-frame pages
+-- SysMenuLeft = tree, SysMenuMain = list).
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'学习中心',75,'A','N',3,'image/MenuICO/Menu01.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'我的学习任务','StudyInfo/FrmStudyList.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习中心';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'电子教材','StudyInfo/ShowSubjectTypeFrame.htm','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习中心';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'电子课件','StudyInfo/ShowLessionTypeFrame.htm','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习中心';
+-- Managers' group 学习管理 (Flag B): categories, textbooks, courseware, study tasks and progress.
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'学习管理',150,'B','N',40,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'教材体系管理','StudyInfo/SubjectManagTypeFrame.htm','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'电子教材管理','StudyInfo/SubjectTypeFrame.htm','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'课件体系管理','StudyInfo/LessionManagTypeFrame.htm','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'电子课件管理','StudyInfo/LessionTypeFrame.htm','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'学习任务管理','StudyInfo/PlanList.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'学习进度跟踪','StudyInfo/FrmUserStudying.aspx','0','N',6,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'学习管理';
+
+-- ================================================================ sample rows
+-- A textbook category and a courseware category, visible to everyone, editable by admin.
+INSERT INTO TypeList (TypeName,Flag,UPID,InputUser,BrowUserCode,BrowUserName,EditUserCode,EditUserName,InputTime,InputDeptID) VALUES (N'计算机基础教材','SubjectType',0,'admin',N',所有人员,',N',所有人员,',',admin,',N',系统管理员,',getdate(),0);
+INSERT INTO TypeList (TypeName,Flag,UPID,InputUser,BrowUserCode,BrowUserName,EditUserCode,EditUserName,InputTime,InputDeptID) VALUES (N'计算机基础课件','LessionType',0,'admin',N',所有人员,',N',所有人员,',',admin,',N',系统管理员,',getdate(),0);
+-- An e-textbook of that category with a chapter and a section (BookItem.UPID 0 = top chapter).
+INSERT INTO BookInfo (SubjectName,DocMemo,SubjectTypeID,SortInfo,SubjectNumber,InputUnit,InputTime,InputUser,MainCheckUser,ReCheckUser,PageDisaUser,KeyWork,PageNum,ZiNum,OtherMemo,EditUserCode) SELECT N'计算机应用基础',N'介绍计算机的组成和基本操作。',ID,1,'JC002',N'总公司',getdate(),N'系统管理员','','','',N'计算机',10,5000,'','admin' FROM TypeList WHERE TypeName=N'计算机基础教材' AND Flag='SubjectType';
+INSERT INTO BookItem (ItemName,UPID,SubjectID,SortInfo,ItemContent) SELECT N'第一章 计算机概述',0,ID,1,N'计算机是一种能够按照程序自动处理信息的电子设备。' FROM BookInfo WHERE SubjectName=N'计算机应用基础';
+INSERT INTO BookItem (ItemName,UPID,SubjectID,SortInfo,ItemContent) SELECT N'1.1 计算机的组成',b.ID,b.SubjectID,1,N'计算机硬件由运算器、控制器、存储器、输入设备和输出设备组成。' FROM BookItem b WHERE b.ItemName=N'第一章 计算机概述';
+-- A courseware item of the courseware category (the file is played by FrmShowMD).
+INSERT INTO LessionInfo (LessionTypeID,LessionName,SortInfo,InputUnit,DoUser,MainCheckUser,KeyWord,DocMemo,OtherMemo,EditUserCode,LessionLoadFile,LessionCustFile) SELECT ID,N'计算机入门视频',1,N'总公司',N'系统管理员','',N'计算机',N'计算机入门教学视频。','','admin','SampleLession.wmv','SampleLession.wmv' FROM TypeList WHERE TypeName=N'计算机基础课件' AND Flag='LessionType';
+-- A study task for test on that textbook: 1 hour asked, 2 credits, nothing studied yet.
+INSERT INTO StudyPlanInfo (StudyLongTime,PlanStartTime,PlanEndTime,StudyDocID,StudyType,PlanName,InputTime,InputMan,StudyFen,PlanMemo,StudyUserCode,StudyUserName,IsCheck,CheckMan) SELECT 1,'2020-01-01 00:00:00','2099-12-31 23:59:59',ID,'A',N'计算机应用基础学习',getdate(),'admin',2,N'阅读计算机应用基础电子教材1小时。',',test,',N',测试考生,','Y','' FROM BookInfo WHERE SubjectName=N'计算机应用基础';
+INSERT INTO StudyUser (CountTime,UserCode,PlanID,LoginIP,LastDate,PlanName) SELECT 0,'test',ID,'','1900-01-01',PlanName FROM StudyPlanInfo WHERE PlanName=N'计算机应用基础学习';

@@ -231,10 +231,14 @@ namespace SqlServerStandIn
         {
             var o = new List<string>();
             string limit = null;
+            bool inOrder = false, desc = false;   // SQL Server sorts NULL lowest: first ascending, last descending
             int i = s;
             while (i < e)
             {
                 var k = t[i];
+                if (k.Is("order") && i + 1 < e && t[i + 1].Is("by")) { o.Add("order by"); i += 2; inOrder = true; desc = false; continue; }
+                if (inOrder && k.IsOp(",")) { o.Add(desc ? "nulls last" : "nulls first"); desc = false; }
+                if (inOrder && k.Is("desc")) desc = true;
                 if (k.Is("select")) { i = EmitSelect(i, e, o, ref limit); continue; }
                 if (k.IsOp("("))
                 {
@@ -265,6 +269,7 @@ namespace SqlServerStandIn
                 o.Add(Simple(k));
                 i++;
             }
+            if (inOrder) o.Add(desc ? "nulls last" : "nulls first");
             if (limit != null) o.Add("limit " + limit);
             return Join(o);
         }
