@@ -226,8 +226,8 @@ CREATE TABLE GradeArchiveFile (
   LoreDist nvarchar(2000) NULL,
   MemoDist nvarchar(2000) NULL,
   ExamTime int NULL,
-  StartTime datetime NULL,
-  EndTime datetime NULL,
+  StartTime nvarchar(50) NULL,
+  EndTime nvarchar(50) NULL,
   RubricS ntext NULL,
   RubricD ntext NULL,
   RubricB ntext NULL,
@@ -568,22 +568,22 @@ CREATE TABLE StudyHistory (
   RubricNT ntext NULL,
   RubricYAN ntext NULL,
   RubricNAN ntext NULL,
-  RubricCountYS int NULL,
-  RubricCountNS int NULL,
-  RubricCountYD int NULL,
-  RubricCountYB int NULL,
-  RubricCountNB int NULL,
-  RubricCountND int NULL,
-  RubricCountYF int NULL,
-  RubricCountNF int NULL,
-  RubricCountYA int NULL,
-  RubricCountNA int NULL,
-  RubricCountYC int NULL,
-  RubricCountNC int NULL,
-  RubricCountYT int NULL,
-  RubricCountNT int NULL,
-  RubricCountYAN int NULL,
-  RubricCountNAN int NULL
+  RubricCountYS ntext NULL,
+  RubricCountNS ntext NULL,
+  RubricCountYD ntext NULL,
+  RubricCountYB ntext NULL,
+  RubricCountNB ntext NULL,
+  RubricCountND ntext NULL,
+  RubricCountYF ntext NULL,
+  RubricCountNF ntext NULL,
+  RubricCountYA ntext NULL,
+  RubricCountNA ntext NULL,
+  RubricCountYC ntext NULL,
+  RubricCountNC ntext NULL,
+  RubricCountYT ntext NULL,
+  RubricCountNT ntext NULL,
+  RubricCountYAN ntext NULL,
+  RubricCountNAN ntext NULL
 );
 
 -- StudyPlanInfo: 学习任务 (study plans)
@@ -854,7 +854,7 @@ CREATE TABLE WorkRubric (
   LoreName nvarchar(100) NULL,
   SubjectID int NULL,
   RubricType nvarchar(10) NULL,
-  IsDel nvarchar(10) NULL,
+  IsDel nvarchar(10) NULL DEFAULT 'N',
   OptionAnswer ntext NULL,
   OKAnswer ntext NULL,
   CreatTime datetime NULL,
@@ -1227,3 +1227,199 @@ INSERT INTO LessionInfo (LessionTypeID,LessionName,SortInfo,InputUnit,DoUser,Mai
 -- A study task for test on that textbook: 1 hour asked, 2 credits, nothing studied yet.
 INSERT INTO StudyPlanInfo (StudyLongTime,PlanStartTime,PlanEndTime,StudyDocID,StudyType,PlanName,InputTime,InputMan,StudyFen,PlanMemo,StudyUserCode,StudyUserName,IsCheck,CheckMan) SELECT 1,'2020-01-01 00:00:00','2099-12-31 23:59:59',ID,'A',N'计算机应用基础学习',getdate(),'admin',2,N'阅读计算机应用基础电子教材1小时。',',test,',N',测试考生,','Y','' FROM BookInfo WHERE SubjectName=N'计算机应用基础';
 INSERT INTO StudyUser (CountTime,UserCode,PlanID,LoginIP,LastDate,PlanName) SELECT 0,'test',ID,'','1900-01-01',PlanName FROM StudyPlanInfo WHERE PlanName=N'计算机应用基础学习';
+
+GO
+
+-- ================================================================ Exam area (issue 10): taking exams, practice, invigilation, racing
+-- Run after ExamV3.sql. Pages: LineStudyExam/*, OnlineExam/*, RacingInfo/*.
+
+GO
+
+
+-- Menu: the examinee group (Flag A) and the invigilation group (admins only).
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES ('在线学习考试',150,'A','N',2,'image/MenuICO/Menu01.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'参加考试','LineStudyExam/ExamInfoList.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='在线学习考试';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'模拟考试','LineStudyExam/TestExamList.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='在线学习考试';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'在线练习','LineStudyExam/TaskInfoList.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='在线学习考试';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'错题重做','LineStudyExam/FrmWoringList.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='在线学习考试';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'学习资料','LineStudyExam/StudyInfoList.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='在线学习考试';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'知识竞赛','RacingInfo/FrmEnter.aspx','0','N',6,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='在线学习考试';
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES ('考试监控',75,'B','N',20,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'在线监考','OnlineExam/ExamList.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='考试监控';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'练习监控','OnlineExam/StudyList.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='考试监控';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'竞赛级别设置','RacingInfo/FrmSetRacing.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='考试监控';
+
+-- Questions the exam pages need beyond ExamV3.sql:
+-- a fill-in question whose blanks are written ___ (JoinExam shows one text box per ___);
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'D','1KB等于___个字节。','计算机软件','C','','1024','','A','No','','','A','N',0,getdate(),'admin','N');
+-- practice bank (Flag B) of knowledge point 计算机硬件 (TaskInfoList/JoinStudy);
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','练习：内存的英文简称是（ ）。','计算机硬件','C','RAM#CPU#ROM#USB','A','','A','No','','','B','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','练习：下列属于输出设备的是（ ）。','计算机硬件','C','键盘#鼠标#打印机#扫描仪','C','','A','No','','','B','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','练习：断电后数据会丢失的存储器是（ ）。','计算机硬件','C','ROM#RAM#硬盘#光盘','B','','A','No','','','B','N',0,getdate(),'admin','N');
+-- racing bank (Flag D) at level 容易 (Difficulty E), eleven single-choice questions (FrmEnter needs more than RacingNum),
+-- options always in six #-parts as JoinRacing reads them.
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛1：计算机的大脑是（ ）。','计算机硬件','E','CPU#内存#硬盘#显示器##','A','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛2：鼠标属于（ ）。','计算机硬件','E','输入设备#输出设备#存储设备#运算器##','A','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛3：显示器属于（ ）。','计算机硬件','E','输入设备#输出设备#存储设备#运算器##','B','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛4：1字节等于（ ）位。','计算机软件','E','8#16#4#32##','A','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛5：Windows是一种（ ）。','计算机软件','E','操作系统#字处理软件#数据库#浏览器##','A','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛6：键盘属于（ ）。','计算机硬件','E','输出设备#输入设备#存储设备#控制器##','B','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛7：硬盘属于（ ）。','计算机硬件','E','外存储器#内存储器#运算器#控制器##','A','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛8：Word是一种（ ）。','计算机软件','E','操作系统#字处理软件#数据库#杀毒软件##','B','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛9：1KB等于（ ）字节。','计算机软件','E','1000#1024#512#2048##','B','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛10：U盘属于（ ）。','计算机硬件','E','存储设备#输出设备#运算器#控制器##','A','','A','No','','','D','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'A','竞赛11：打印机属于（ ）。','计算机硬件','E','输出设备#输入设备#存储设备#运算器##','A','','A','No','','','D','N',0,getdate(),'admin','N');
+GO
+
+-- Sample papers. RubricDist/FenDist/MemoDist: counts, score per question, note of types A..J joined by #;
+-- RubricTypeName: section titles A..J; PaperData/PaperDataTmp RubricS(A 单选) RubricD(B 多选) RubricB(C 判断) RubricF(D 填空):
+-- question IDs joined by #; SortInfo: the ORDER BY of each section.
+-- Paper 1: formal exam (PaperStatus A), all on one page (OutPutType Y): 2 单选 + 1 多选 + 1 判断 + 1 填空, 20 each = 100.
+INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime)
+ VALUES (0,'Y','计算机基础','计算机基础正规考试',100,60,dateadd(day,-1,getdate()),dateadd(day,365,getdate()),'No','A','单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','2#1#1#1#0#0#0#0#0#0','20#20#20#20#0#0#0#0#0#0','#########','系统管理员','C','','',getdate());
+-- Paper 2: formal exam one question at a time (OutPutType N): 1 单选 + 1 判断, 50 each.
+INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime)
+ VALUES (0,'N','计算机基础','计算机基础逐题考试',100,60,dateadd(day,-1,getdate()),dateadd(day,365,getdate()),'No','A','单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','1#0#1#0#0#0#0#0#0#0','50#0#50#0#0#0#0#0#0#0','#########','系统管理员','C','','',getdate());
+-- Paper 3: a practice paper (PaperStatus B) that test has sat with one wrong answer (FrmWoringList/LookSelfPaper).
+INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime)
+ VALUES (0,'Y','计算机基础','计算机基础在线练习',100,60,dateadd(day,-1,getdate()),dateadd(day,365,getdate()),'No','B','单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','2#0#0#0#0#0#0#0#0#0','50#0#0#0#0#0#0#0#0#0','#########','系统管理员','C','','',getdate());
+GO
+-- Question lists of the papers (PaperDataTmp: the paper's template, copied to PaperData per examinee when assigned).
+INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ)
+ SELECT p.ID,
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列设备中属于输入设备的是（ ）。') AS nvarchar(10)),
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列属于存储设备的有（ ）。') AS nvarchar(10)),
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='CPU是计算机的核心部件。') AS nvarchar(10)),
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='1KB等于___个字节。') AS nvarchar(10)),'','','','','',''
+ FROM PaperInfo p WHERE p.ExamName='计算机基础正规考试';
+INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ)
+ SELECT p.ID,
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10)),'',
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='CPU是计算机的核心部件。') AS nvarchar(10)),'','','','','','',''
+ FROM PaperInfo p WHERE p.ExamName='计算机基础逐题考试';
+INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ)
+ SELECT p.ID,
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列设备中属于输入设备的是（ ）。') AS nvarchar(10)),
+  '','','','','','','','',''
+ FROM PaperInfo p WHERE p.ExamName='计算机基础在线练习';
+-- PaperRule: the fixed-question rule of each section (RuleType A = 指定试题), as the paper editor records it.
+INSERT INTO PaperRule (PaperID,RuleValue,GetNum,RubricType,RuleName,RuleCust,RuleType,GetPercNum) SELECT ID,'计算机硬件',2,'A','单选题','', 'A',0 FROM PaperInfo WHERE ExamName='计算机基础正规考试';
+INSERT INTO PaperRule (PaperID,RuleValue,GetNum,RubricType,RuleName,RuleCust,RuleType,GetPercNum) SELECT ID,'计算机硬件',1,'B','多选题','', 'A',0 FROM PaperInfo WHERE ExamName='计算机基础正规考试';
+INSERT INTO PaperRule (PaperID,RuleValue,GetNum,RubricType,RuleName,RuleCust,RuleType,GetPercNum) SELECT ID,'计算机硬件',1,'C','判断题','', 'A',0 FROM PaperInfo WHERE ExamName='计算机基础正规考试';
+INSERT INTO PaperRule (PaperID,RuleValue,GetNum,RubricType,RuleName,RuleCust,RuleType,GetPercNum) SELECT ID,'计算机软件',1,'D','填空题','', 'A',0 FROM PaperInfo WHERE ExamName='计算机基础正规考试';
+-- Assignment of the papers to the examinee test: ExamUser (Flag A = 未参加考试, IsSave 0 = nothing saved yet) and
+-- PaperData (the examinee's own copy of the question lists, every section ordered by ID).
+INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,JoinExamNum,GetOldCountFen)
+ SELECT 'A','A','0',ID,'test',ExamName,SubjectName,0,0,0 FROM PaperInfo WHERE ExamName IN ('计算机基础正规考试','计算机基础逐题考试');
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo)
+ SELECT t.PaperID,'test',t.RubricS,t.RubricD,t.RubricB,t.RubricF,t.RubricA,t.RubricC,t.RubricT,t.RubricAN,t.RubricO,t.RubricJ,'ID#ID#ID#ID#ID#ID#ID#ID#ID#ID'
+ FROM PaperDataTmp t, PaperInfo p WHERE t.PaperID=p.ID AND p.ExamName IN ('计算机基础正规考试','计算机基础逐题考试','计算机基础在线练习');
+-- The practice paper test has finished (Flag E) with the second question wrong.
+INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,StartTime,EndTime,LastDate,JoinExamNum,GetOldCountFen)
+ SELECT 'B','E','0',ID,'test',ExamName,SubjectName,50,dateadd(hour,-2,getdate()),dateadd(hour,-1,getdate()),getdate(),1,0 FROM PaperInfo WHERE ExamName='计算机基础在线练习';
+INSERT INTO CheckPaper (PaperID,UserCode,RubricSWrite,RubricSOK,RubricSFen,RubricDWrite,RubricDOK,RubricDFen,RubricBWrite,RubricBOK,RubricBFen,RubricFWrite,RubricFOK,RubricFFen,RubricAFen,RubricCFen,RubricTFen,RubricANFen,RubricOWrite,RubricOOK,RubricOFen,CheckUserS,CheckUserD,CheckUserB,CheckUserF,CheckUserA,CheckUserC,CheckUserT,CheckUserAN,CheckUserO,RubricJWrite,RubricJOK,RubricJFen,CheckUserJ)
+ SELECT ID,'test','A|C|','A|B|','50|0|','','','','','','','','','','','','','','','','','系统自动批改','','','','','','','','','','','','' FROM PaperInfo WHERE ExamName='计算机基础在线练习';
+GO
+
+GO
+
+-- ExamV3.Grade.sql: seed rows for the grade pages (GradeInfo/*, issue 9). Run after ExamV3.sql.
+
+-- Menu: the grade group (B/C users only) and a group of its own (Flag A) for the examinee's own study credits.
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'成绩管理',125,'B','N',60,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'成绩查询','GradeInfo/QueryGradeList.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'成绩管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'考试分析','GradeInfo/ANExamList.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'成绩管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'成绩排行','GradeInfo/GradeSortList.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'成绩管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'成绩档案','GradeInfo/GradeArchiveList.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'成绩管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'学分管理','GradeInfo/ManagStudyFen.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'成绩管理';
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'我的学分',25,'A','N',5,'image/MenuICO/Menu01.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'学分明细','GradeInfo/FrmUserStudyFenList.aspx?UserCode=&StartDate=2000-01-01&EndDate=2099-12-31','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'我的学分';
+
+-- A sample exam already taken and marked, so the grade pages have results to show.
+-- PaperInfo: 2 single-choice (questions 1,2, column RubricS) and 2 true/false (questions 5,6, column RubricB), 10 points each.
+INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime)
+ VALUES (0,'Y',N'计算机基础',N'计算机基础样例考试',40,60,dateadd(day,-7,getdate()),dateadd(day,7,getdate()),'No','A',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','2#0#2#0#0#0#0#0#0#0','10#0#10#0#0#0#0#0#0#0','#########',N'系统管理员','C',N'计算机硬件#计算机软件','',getdate());
+INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ) SELECT ID,'1#2#','','5#6#','','','','','','','' FROM PaperInfo WHERE ExamName=N'计算机基础样例考试';
+-- (Study credits: the grade pages show test's UserStudyFen rows of ExamV3.Shell.sql; none are added here.)
+-- test's copy of the paper, the answers (| per question: A,C and Y,N) with points per question, and the result (30 of 40, Flag E = 考试批改完成).
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','1#2#','','5#6#','','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础样例考试';
+INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,StartTime,EndTime,LastDate,LoginIP,JoinExamNum,GetOldCountFen) SELECT 'A','E','Y',ID,'test',ExamName,SubjectName,30,dateadd(minute,-50,getdate()),dateadd(minute,-20,getdate()),getdate(),'127.0.0.1',1,30 FROM PaperInfo WHERE ExamName=N'计算机基础样例考试';
+INSERT INTO CheckPaper (PaperID,UserCode,RubricSWrite,RubricSFen,RubricSOK,CheckUserS,RubricDWrite,RubricDFen,RubricBWrite,RubricBFen,RubricBOK,CheckUserB,RubricFWrite,RubricFFen,RubricAWrite,RubricAFen,RubricCWrite,RubricCFen,RubricTWrite,RubricTFen,RubricANWrite,RubricANFen,RubricOWrite,RubricOFen,RubricJWrite,RubricJFen,CheckStatus,LastCheckUser)
+ SELECT ID,'test','A|C|','10|0|','Y|N|',N'系统','','','Y|N|','10|10|','Y|Y|',N'系统','','','','','','','','','','','','','','','Y',N'系统' FROM PaperInfo WHERE ExamName=N'计算机基础样例考试';
+
+-- GradeFolder: one archive folder that admin may edit and everyone may browse (user codes as ,code, lists).
+INSERT INTO GradeFolder (FolderName,UPID,EditUserCode,FolderNumber,BrowUserCode,BrowUserName,EditUserName,InputUser,InputTime) VALUES (N'样例成绩档案柜',0,',admin,','001',',所有人员',N',所有人员',N',系统管理员,',N'系统管理员',getdate());
+-- One archived result of test (an earlier exam) with the archived copies of its questions (ExamRubricInfo).
+INSERT INTO GradeArchiveFile (FolderID,UserCode,UserName,ExamName,SubjectName,GetCountFen,Flag,PaperFen,GetOldCountFen,InputTime,LastDate,PaperDiff,RubricDist,FenDist,LoreDist,MemoDist,ExamTime,StartTime,EndTime,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,SortInfo,RubricSWrite,RubricSOK,RubricSFen,RubricDWrite,RubricDFen,RubricBWrite,RubricBFen,RubricFWrite,RubricFFen,RubricAWrite,RubricAFen,RubricCWrite,RubricCFen,RubricTWrite,RubricTFen,RubricANWrite,RubricANFen,RubricOWrite,RubricOFen,CheckUserS,InputUser,RubricJ,RubricJWrite,RubricJFen)
+ SELECT ID,'test',N'测试考生',N'计算机基础归档样例',N'计算机基础',20,'E',20,20,getdate(),getdate(),'C','2#0#0#0#0#0#0#0#0#0','10#0#0#0#0#0#0#0#0#0',N'计算机硬件','#########',30,dateadd(day,-30,getdate()),dateadd(day,-30,getdate()),'1#2#','','','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID','A|B|','Y|Y|','10|10|','','','','','','','','','','','','','','','','',N'系统',N'系统管理员','','','' FROM GradeFolder WHERE FolderName=N'样例成绩档案柜';
+INSERT INTO ExamRubricInfo (ID,SubjectID,RubricType,RubricTitle,OptionAnswer,RubricFileName,VodFileName,OKAnswer,OKMemo,LoreName,Difficulty,IsShare,IsCheck,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel)
+ SELECT ID,SubjectID,RubricType,RubricTitle,OptionAnswer,RubricFileName,VodFileName,OKAnswer,OKMemo,LoreName,Difficulty,IsShare,IsCheck,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel FROM RubricInfo WHERE ID IN (1,2);
+
+GO
+
+-- ExamV3.Paper.sql: seed rows for the paper pages (PaperInfo/*, issue 8). Run after ExamV3.sql.
+
+-- Menu: the paper group (B/C users only). MenuLength = 25 per item.
+-- RndAddPaper / CustomAddPaper are the first steps of the random and the hand-picked paper;
+-- New=1 starts a fresh hand-picked paper (CustomAddPaper keeps its form in Session while questions are picked).
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'试卷管理',150,'B','N',50,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'随机组卷','PaperInfo/RndAddPaper.aspx?ID=0','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'试卷管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'人工组卷','PaperInfo/CustomAddPaper.aspx?ID=0&New=1','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'试卷管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'试卷审核','PaperInfo/CheckPaperList.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'试卷管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'试卷发布管理','PaperInfo/ManagPaperList.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'试卷管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'试卷模板','PaperInfo/TemplPaperList.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'试卷管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,N'参考人员模板','PaperInfo/FrmJoinExamUser.aspx','0','N',6,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle=N'试卷管理';
+
+-- TemplatePaper: one sample paper template (counts, points and notes per question type A..J joined by #).
+INSERT INTO TemplatePaper (TemplateName,PaperSumFen,Difficult,RubricDist,FenDist,MemoDist,ExamTime,InputMan,InputTime) VALUES (N'计算机基础标准模板',100,'C','2#2#2#2#1#0#0#0#0#0','10#10#10#10#20#0#0#0#0#0',N'单选#多选#判断#填空#简答#####',60,N'系统管理员',getdate());
+-- JoinExamTemp: one sample examinee template (department IDs and examinee counts joined by #).
+INSERT INTO JoinExamTemp (TemplateName,DeptDist,UserDist,JoinUserCount,InputMan,InputTime) VALUES (N'总公司全员',N'1#',N'1#',1,N'系统管理员',getdate());
+
+
+GO
+
+-- ================================================================ Work area (issue 11): typing tests (ZiExam) and evaluations (WorkExam)
+-- Run after ExamV3.sql.
+
+-- Menu: the examinee entries (Flag A) and the administration group.
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES ('测评与打字测试',50,'A','N',3,'image/MenuICO/Menu01.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'我的测评','WorkExam/FrmMyWorkExamList.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='测评与打字测试';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'打字测试','ZiExam/ExamInput.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='测评与打字测试';
+INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES ('测评与打字管理',125,'B','N',30,'image/MenuICO/Menu02.gif');
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'测评试卷管理','WorkExam/FrmWorkPaperList.aspx','0','N',1,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='测评与打字管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'测评题库','WorkExam/FrmWorkRubricList.aspx','0','N',2,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='测评与打字管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'测评成绩查询','WorkExam/FrmWorkGradeList.aspx','0','N',3,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='测评与打字管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'打字测试管理','ZiExam/RubricList.aspx','0','N',4,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='测评与打字管理';
+INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO) SELECT ID,'打字测试成绩','ZiExam/GradeList.aspx','0','N',5,'image/MenuICO/Menu03.gif' FROM MainMenu WHERE MenuTitle='测评与打字管理';
+
+-- Typing test: the text banks (Flag A 正规题库 for assessments, B 练习题库 for practice), the pass standard per job and
+-- age band (PassNum characters per minute to pass, FenValue the full score), and the single settings row
+-- (ExamTime minutes, the assessment window ExamStart..ExamEnd as 'yyyy-mm-dd H:mm', JoinNum attempts in that window).
+INSERT INTO ZiRubricInfo (InputUser,RubricDoc,InputTime,Flag) VALUES ('系统管理员','计算机是一种能够按照程序运行，自动、高速处理海量数据的现代化智能电子设备。',getdate(),'A');
+INSERT INTO ZiRubricInfo (InputUser,RubricDoc,InputTime,Flag) VALUES ('系统管理员','学习使用键盘进行中文录入，需要反复练习，做到准确而且快速。',getdate(),'B');
+INSERT INTO ZiStandInfo (Worker,PassNum,AgeStart,AgeEnd,FenValue,LevelName) VALUES ('职员',20,18,60,100,'合格');
+INSERT INTO ZiStandInfo (Worker,PassNum,AgeStart,AgeEnd,FenValue,LevelName) VALUES ('管理员',15,18,65,100,'合格');
+INSERT INTO ZiSetInfo (ExamTime,ExamStart,ExamEnd,JoinNum) VALUES (10,'2020-01-01 0:00','2099-12-31 23:59',100);
+
+-- Evaluation (测评) question bank: single-choice questions (RubricType A, IsDel N) whose options (OptionAnswer) each
+-- carry their own score (OKAnswer, same order, joined by #), always six #-parts as the editor writes them; LoreName is a
+-- knowledge point of the subject.
+INSERT INTO WorkRubric (RubricTitle,LoreName,SubjectID,RubricType,IsDel,OptionAnswer,OKAnswer,CreatTime,CreatNumberNO) VALUES ('遇到不会用的软件功能时，您通常会（ ）。','计算机软件',1,'A','N','查阅帮助文档#请教同事#放弃使用###','10#6#0#0#0#0',getdate(),'admin');
+INSERT INTO WorkRubric (RubricTitle,LoreName,SubjectID,RubricType,IsDel,OptionAnswer,OKAnswer,CreatTime,CreatNumberNO) VALUES ('电脑出现故障时，您会（ ）。','计算机硬件',1,'A','N','先检查电源和连线#直接报修#不予理会###','10#6#0#0#0#0',getdate(),'admin');
+INSERT INTO WorkRubric (RubricTitle,LoreName,SubjectID,RubricType,IsDel,OptionAnswer,OKAnswer,CreatTime,CreatNumberNO) VALUES ('您备份重要文件的频率是（ ）。','计算机软件',1,'A','N','每天#每周#从不###','10#5#0#0#0#0',getdate(),'admin');
+GO
+-- A sample evaluation paper with its result bands, assigned to test (WorkPaperData: the template row with UserCode ''
+-- and the examinee's own copy; WorkExamUser Flag A = not yet taken).
+INSERT INTO WorkPaperInfo (LastJoin,ExamName,SubjectName,RubricDist,LoreDist,MemoDist,PaperStartTime,PaperEndTime,InputMan,InputTime)
+ VALUES ('N','计算机使用习惯测评','计算机基础','2','计算机软件#计算机硬件','请根据实际情况选择',dateadd(day,-1,getdate()),dateadd(day,365,getdate()),'系统管理员',getdate());
+INSERT INTO WorkPaperData (PaperID,UserCode,RubricS,SortInfo,RubricD)
+ SELECT p.ID,'',CAST((SELECT MIN(ID) FROM WorkRubric WHERE RubricTitle='遇到不会用的软件功能时，您通常会（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM WorkRubric WHERE RubricTitle='电脑出现故障时，您会（ ）。') AS nvarchar(10)),'ID',''
+ FROM WorkPaperInfo p WHERE p.ExamName='计算机使用习惯测评';
+INSERT INTO WorkPaperData (PaperID,UserCode,RubricS,SortInfo,RubricD)
+ SELECT PaperID,'test',RubricS,'ID',RubricD FROM WorkPaperData WHERE UserCode='' AND PaperID=(SELECT MIN(ID) FROM WorkPaperInfo WHERE ExamName='计算机使用习惯测评');
+INSERT INTO WorkGradeReule (PaperID,ReuleName,MinValue,MaxValue) SELECT ID,'优秀',15,20 FROM WorkPaperInfo WHERE ExamName='计算机使用习惯测评';
+INSERT INTO WorkGradeReule (PaperID,ReuleName,MinValue,MaxValue) SELECT ID,'一般',6,14.99 FROM WorkPaperInfo WHERE ExamName='计算机使用习惯测评';
+INSERT INTO WorkGradeReule (PaperID,ReuleName,MinValue,MaxValue) SELECT ID,'较差',0,5.99 FROM WorkPaperInfo WHERE ExamName='计算机使用习惯测评';
+INSERT INTO WorkExamUser (PaperID,UserCode,ExamName,SubjectName,GetCountFen,Flag,LoginIP)
+ SELECT ID,'test',ExamName,SubjectName,0,'A','' FROM WorkPaperInfo WHERE ExamName='计算机使用习惯测评';
+GO

@@ -21,7 +21,9 @@ CREATE FUNCTION newid() RETURNS uuid LANGUAGE sql VOLATILE AS $$ SELECT gen_rand
 
 CREATE FUNCTION tsql_datetime(timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT $1 $$;
 CREATE FUNCTION tsql_datetime(text) RETURNS timestamp LANGUAGE sql STABLE
-  AS $$ SELECT CASE WHEN btrim($1) = '' THEN timestamp '1900-01-01' ELSE $1::timestamp END $$;
+  AS $$ SELECT CASE WHEN btrim($1) = '' THEN timestamp '1900-01-01'
+                     WHEN btrim($1) ~ '^[0-9]{1,2}:[0-9]{1,2}(:[0-9]{1,2}([.][0-9]*)?)?$' THEN ('1900-01-01 ' || btrim($1))::timestamp
+                     ELSE $1::timestamp END $$;
 
 -- @@IDENTITY: the last identity value made on this connection, NULL before any
 CREATE FUNCTION tsql_identity() RETURNS numeric LANGUAGE plpgsql VOLATILE

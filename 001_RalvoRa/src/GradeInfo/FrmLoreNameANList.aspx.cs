@@ -157,7 +157,7 @@ namespace RalvoRa.GradeInfo
 				SqlConnection mycon1=new SqlConnection(strCon1);
 				mycon1.Open();
 				SqlCommand com1=new SqlCommand(strSql1,mycon1);
-				SqlDataReader theReader1=com1.ExecuteReader(CommandBehavior.SequentialAccess);
+				SqlDataReader theReader1=com1.ExecuteReader(CommandBehavior.Default);
 				while(theReader1.Read())
 				{
 					strTableGetCountFen=Convert.ToDouble(theReader1["GetCountFen"].ToString());
@@ -315,7 +315,7 @@ namespace RalvoRa.GradeInfo
 			SqlConnection mycon=new SqlConnection(strCon);
 			mycon.Open();
 			SqlCommand com=new SqlCommand(strTmpSql,mycon);
-			SqlDataReader theReader=com.ExecuteReader(CommandBehavior.SequentialAccess);
+			SqlDataReader theReader=com.ExecuteReader(CommandBehavior.Default);
 			if (theReader.Read()) 
 			{
 				//试卷总分

@@ -150,7 +150,7 @@ namespace RalvoRa.GradeInfo
 				SqlConnection cn=new SqlConnection(strConn);
 				cn.Open();
 				SqlCommand cmd=new SqlCommand("select top 1 RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ from PaperData where PaperID="+strPaperID,cn);	
-				SqlDataReader dr=cmd.ExecuteReader(CommandBehavior.SequentialAccess);	
+				SqlDataReader dr=cmd.ExecuteReader(CommandBehavior.Default);	
 				if(dr.Read())
 				{        				
 					 strSumRubricList=dr["RubricS"].ToString()+dr["RubricD"].ToString()+dr["RubricB"].ToString()+dr["RubricF"].ToString()+dr["RubricA"].ToString()+dr["RubricC"].ToString()+dr["RubricT"].ToString()+dr["RubricAN"].ToString()+dr["RubricO"].ToString()+dr["RubricJ"].ToString();
@@ -252,7 +252,7 @@ namespace RalvoRa.GradeInfo
 			cnSort.Open();
 			SqlCommand cmdSort=new SqlCommand("select a.RubricDist,a.ExamName,b.RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo,c.RubricSFen,c.RubricDFen,c.RubricBFen,c.RubricFFen,c.RubricAFen,c.RubricCFen,c.RubricTFen,c.RubricANFen,c.RubricOFen,c.RubricJFen from PaperInfo a,PaperData b,CheckPaper c where c.PaperID=a.ID and b.UserCode=c.UserCode and  a.ID=b.PaperID and a.ID="+strPaperID,cnSort);
 			
-			SqlDataReader drSort=cmdSort.ExecuteReader(CommandBehavior.SequentialAccess);	
+			SqlDataReader drSort=cmdSort.ExecuteReader(CommandBehavior.Default);	
 			while(drSort.Read())
 			{
 				strArrSort=drSort["SortInfo"].ToString();

@@ -162,7 +162,7 @@ namespace RalvoRa.GradeInfo
 			myComm.Parameters.AddWithValue("@EndDate",txtEndDate.Text.Trim());
 			myComm.Parameters.AddWithValue("@Query",txtQuery.Text.Trim());
 			System.Data.SqlClient.SqlDataReader DataRead;
-			DataRead=myComm.ExecuteReader(System.Data.CommandBehavior.SequentialAccess);
+			DataRead=myComm.ExecuteReader(System.Data.CommandBehavior.Default);
 			while(DataRead.Read())
 			{	
 				strData="";

@@ -1639,7 +1639,7 @@ namespace RalvoRa.LineStudyExam {
             System.Data.SqlClient.SqlConnection myConn = new System.Data.SqlClient.SqlConnection(strConn);
             myConn.Open();
             System.Data.SqlClient.SqlCommand myCmd = new System.Data.SqlClient.SqlCommand("select RubricSFen,RubricDFen,RubricBFen,RubricFFen,RubricAFen,RubricCFen,RubricTFen,RubricANFen,RubricOFen,RubricJFen from CheckPaper where UserCode='" + strUserCode + "' and PaperID='" + strPaperID + "'", myConn);
-            System.Data.SqlClient.SqlDataReader myDataReader = myCmd.ExecuteReader(System.Data.CommandBehavior.SequentialAccess);
+            System.Data.SqlClient.SqlDataReader myDataReader = myCmd.ExecuteReader(System.Data.CommandBehavior.Default);
             if (myDataReader.Read()) {
                 if (myDataReader["RubricAFen"].ToString().Trim() != "" || myDataReader["RubricCFen"].ToString().Trim() != "" || myDataReader["RubricTFen"].ToString().Trim() != "" || myDataReader["RubricANFen"].ToString().Trim() != "" || myDataReader["RubricOFen"].ToString().Trim() != "")
                     strUserFlag = "D";
@@ -1723,7 +1723,7 @@ namespace RalvoRa.LineStudyExam {
             System.Data.SqlClient.SqlConnection myConn = new System.Data.SqlClient.SqlConnection(strConn);
             myConn.Open();
             System.Data.SqlClient.SqlCommand myCmd = new System.Data.SqlClient.SqlCommand("select a.Flag,a.ExamName,b.SortInfo,a.RubricDist,a.FenDist,a.MemoDist,b.RubricS,b.RubricD,b.RubricB,b.RubricF,b.RubricA,b.RubricC,b.RubricT,b.RubricAN,b.RubricO,b.RubricJ  from PaperInfo a ,PaperData b where a.PaperStatus='" + strExamType + "' and b.UserCode='" + myUserCode.Value + "' and a.ID=b.PaperID and a.ID=" + intPaperID + "", myConn);
-            System.Data.SqlClient.SqlDataReader myDataReader = myCmd.ExecuteReader(System.Data.CommandBehavior.SequentialAccess);
+            System.Data.SqlClient.SqlDataReader myDataReader = myCmd.ExecuteReader(System.Data.CommandBehavior.Default);
             if (myDataReader.Read()) {
                 ViewState["PaperFlag"] = myDataReader["Flag"].ToString();
                 strExamName = myDataReader["ExamName"].ToString();

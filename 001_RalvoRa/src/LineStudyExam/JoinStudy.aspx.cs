@@ -259,7 +259,7 @@ namespace RalvoRa.LineStudyExam
 			SqlConnection conn = new SqlConnection(strConn);
 			conn.Open();
 			SqlCommand cmd = new SqlCommand("select * from StudyHistory where UserCode='" + SqlText(myUserCode.Value) + "' and SubjectID=" + intSubjectID + " and LoreName='" + SqlText(strLoreName) + "'",conn);	
-			SqlDataReader sdr = cmd.ExecuteReader(CommandBehavior.SequentialAccess);			
+			SqlDataReader sdr = cmd.ExecuteReader(CommandBehavior.Default);			
 			if (sdr.Read())
 			{	
 				labCountWriteSY.Text = sdr["RubricCountYS"].ToString();

@@ -499,7 +499,7 @@ namespace RalvoRa.OnlineExam
 			System.Data.SqlClient.SqlConnection objConn=new System.Data.SqlClient.SqlConnection(strConn);
 			objConn.Open();
 			System.Data.SqlClient.SqlCommand cmd=new System.Data.SqlClient.SqlCommand("select a.LastDate,b.ExamTime,a.UserCode,a.PaperID,a.StartTime from ExamUser a,PaperInfo b where b.ID=a.PaperID and  (a.ExamType='A' or a.ExamType='B') and a.Flag='B'",objConn);
-			System.Data.SqlClient.SqlDataReader objDr=cmd.ExecuteReader(System.Data.CommandBehavior.SequentialAccess);
+			System.Data.SqlClient.SqlDataReader objDr=cmd.ExecuteReader(System.Data.CommandBehavior.Default);
 			while(objDr.Read())
 			{
 				string strLastDate=objDr["LastDate"].ToString().Replace("&nbsp;","");
@@ -551,7 +551,7 @@ namespace RalvoRa.OnlineExam
 			System.Data.SqlClient.SqlConnection objConn=new System.Data.SqlClient.SqlConnection(strConn);
 			objConn.Open();
 			System.Data.SqlClient.SqlCommand cmd=new System.Data.SqlClient.SqlCommand("select RubricSFen,RubricDFen,RubricBFen,RubricFFen,RubricAFen,RubricCFen,RubricTFen,RubricANFen,RubricOFen from CheckPaper where UserCode='" + strUserCode + "' and PaperID='" + strPaperID + "'",objConn);
-			System.Data.SqlClient.SqlDataReader objDr=cmd.ExecuteReader(System.Data.CommandBehavior.SequentialAccess);
+			System.Data.SqlClient.SqlDataReader objDr=cmd.ExecuteReader(System.Data.CommandBehavior.Default);
 			if (objDr.Read())
 			{
 				if (objDr["RubricAFen"].ToString().Trim()!="" || objDr["RubricCFen"].ToString().Trim()!="" || objDr["RubricTFen"].ToString().Trim()!="" || objDr["RubricANFen"].ToString().Trim()!="" || objDr["RubricOFen"].ToString().Trim()!="" )
@@ -760,7 +760,7 @@ namespace RalvoRa.OnlineExam
 			System.Data.SqlClient.SqlConnection objConn=new System.Data.SqlClient.SqlConnection(strConn);
             objConn.Open();
             System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(strSql, objConn);
-			System.Data.SqlClient.SqlDataReader objDr=cmd.ExecuteReader(System.Data.CommandBehavior.SequentialAccess);
+			System.Data.SqlClient.SqlDataReader objDr=cmd.ExecuteReader(System.Data.CommandBehavior.Default);
 			while(objDr.Read())
 			{
                 strValue = "";

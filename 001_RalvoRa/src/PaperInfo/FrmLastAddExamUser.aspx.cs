@@ -151,11 +151,11 @@ namespace RalvoRa.PaperInfo
 						SqlDataReader sqlDr=sqlComm.ExecuteReader(System.Data.CommandBehavior.SequentialAccess);
 						if(sqlDr.Read())
 						{
+							strPaperStatus=sqlDr["PaperStatus"].ToString();
 							strRubricDist=sqlDr["RubricDist"].ToString();
 							strLoreDist=sqlDr["LoreDist"].ToString();
 							strSubjectName=sqlDr["SubjectName"].ToString();
 							strPaperDiff=sqlDr["PaperDiff"].ToString();
-							strPaperStatus=sqlDr["PaperStatus"].ToString();
 						}
 						sqlDr.Close();
 						sqlComm.Dispose();//释放此实例占用的所有资源

@@ -418,8 +418,8 @@ namespace RalvoRa.PaperInfo
 				else
 					labEdit.Text="<a href='RndAddPaper.aspx?ID="+e.Item.Cells[8].Text+"'>"+labEdit.Text+"</a>";;
 				labActive.Text="<a href='CustomAddPaper.aspx?ID="+e.Item.Cells[8].Text+"'>"+labActive.Text+"</a>";
-				labPrintPaper.Text="<a href='PrintPaperInfo.aspx?ID="+e.Item.Cells[8].Text+"' target='_blank'>试卷</a>";
-				labPrintAnswer.Text="<a href='PrintAnswerInfo.aspx?ID="+e.Item.Cells[8].Text+"' target='_blank'>答案</a>";
+				labPrintPaper.Text="<a href='PrintWebPaperInfo.aspx?ID="+e.Item.Cells[8].Text+"' target='_blank'>试卷</a>";
+				labPrintAnswer.Text="<a href='PrintWebAnswerInfo.aspx?ID="+e.Item.Cells[8].Text+"' target='_blank'>答案</a>";
 
 				switch (e.Item.Cells[5].Text.Trim())
 				{

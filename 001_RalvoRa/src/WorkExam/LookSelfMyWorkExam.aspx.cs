@@ -116,7 +116,7 @@ namespace RalvoRa.WorkExam {
 			objConn.Open();
 			SqlCommand objCmd=new SqlCommand("select c.GetCountFen,b.SortInfo,a.ExamName,a.SubjectName,a.RubricDist,a.MemoDist,b.RubricS from WorkPaperInfo a ,WorkPaperData b,WorkExamUser c ,WorkCheckPaper d where d.PaperID=a.ID and d.UserCode=c.UserCode and  c.PaperID=b.PaperID and c.UserCode=b.UserCode and a.ID=b.PaperID  and b.UserCode=@UserCode and a.ID="+intPaperID,objConn);
 			objCmd.Parameters.Add(new SqlParameter("@UserCode",myUserCode.Value));
-			SqlDataReader objReader=objCmd.ExecuteReader(CommandBehavior.SequentialAccess);
+			SqlDataReader objReader=objCmd.ExecuteReader(CommandBehavior.Default);
 			if(objReader.Read())
 			{
 				labExamName.Text=objReader["ExamName"].ToString();

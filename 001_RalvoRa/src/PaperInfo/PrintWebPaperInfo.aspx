@@ -1,0 +1,81 @@
+<%@ Page language="c#" Codebehind="PrintWebPaperInfo.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.PaperInfo.PrintWebPaperInfo" %>
+<html>
+<head>
+<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+<title>打印试卷</title>
+<script type="text/javascript">
+function ShowVodInfo(file) { window.open('../FrmVodInfo.aspx?VodFile=' + file, 'VodInfo', 'width=420,height=380,resizable=yes'); }
+</script>
+</head>
+<body>
+<form id="Form1" method="post" runat="server">
+<table width="100%" border="0" cellpadding="3">
+<tr><td><asp:Label id="labExamName" runat="server"></asp:Label></td></tr>
+<tr><td><asp:Label id="labSubject" runat="server"></asp:Label></td></tr>
+<tr><td><asp:Label id="labHeadInfo" runat="server"></asp:Label></td></tr>
+<tr><td><asp:Label id="labFen" runat="server"></asp:Label></td></tr>
+<tr><td><asp:Label id="labTime" runat="server"></asp:Label></td></tr>
+<tr><td><asp:Label id="labATitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridA" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labADataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labAFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labAVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labChooseDataA" runat="server"></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labBTitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridB" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labBDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labBVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labBFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labChooseDataB" runat="server"></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labCTitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridC" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labCDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labCFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labCVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labChooseDataC" runat="server"></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labDTitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridD" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labDDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labChooseDataD" runat="server"></asp:Label><br><asp:Label id="labDFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labDVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labETitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridE" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labEDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labEFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labEVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labChooseDataE" runat="server"></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labFTitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridF" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labFDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labFFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labFVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labChooseDataF" runat="server"></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labGTitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridG" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labGDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labGFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labGVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labChooseDataG" runat="server"></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labHTitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridH" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labHDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labHFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labHVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labChooseDataH" runat="server"></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labITitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DatagridI" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labIDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labIFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labIVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labIAnswer" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"OptionAnswer") %>'></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labJTitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridJ" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labJDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labJFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labJVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labJAnswer" runat="server"></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+</table>
+</form>
+</body>
+</html>

@@ -1,0 +1,12 @@
+<%@ Page language="c#" Codebehind="AddJoinManA.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.WorkExam.AddJoinManA" %>
+<html>
+<head>
+<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+<title>选择测评人员</title>
+</head>
+<body>
+<form id="Form1" method="post" runat="server">
+<table cellpadding="4"><tr><td colspan="3"><asp:Image id="ImageManagPaper" runat="server" ImageUrl="../image/BigImg/Head/ManagPaperA.gif"></asp:Image> <b><asp:Label id="labExamUserTip" runat="server">第三步：选择参加测评的人员</asp:Label></b></td></tr><tr><td colspan="3"><asp:Label id="labChooseTip" runat="server">选择方式：</asp:Label><asp:RadioButtonList id="RBLChoose" runat="server" AutoPostBack="True" RepeatDirection="Horizontal"><asp:ListItem Value="A" Selected="True">按单位</asp:ListItem><asp:ListItem Value="B">按用户组</asp:ListItem></asp:RadioButtonList></td></tr><tr><td colspan="3"><asp:Label id="labDeptTip" runat="server">单位：</asp:Label><asp:DropDownList id="DDLDept" runat="server" AutoPostBack="True"></asp:DropDownList> <asp:Label id="labUserGroupTip" runat="server">用户组：</asp:Label><asp:DropDownList id="DDLUserGroup" runat="server" AutoPostBack="True"></asp:DropDownList> <asp:Label id="labUserTip" runat="server">用户：</asp:Label><asp:TextBox id="txtQuery" runat="server"></asp:TextBox><asp:ImageButton id="ImgButQuery" runat="server" ImageUrl="../image/button/ImgButQuery.gif" AlternateText="查询"></asp:ImageButton></td></tr><tr><td><asp:Label id="labSelectUserTip" runat="server">待选人员</asp:Label><br><asp:ListBox id="LBSelect" runat="server" SelectionMode="Multiple" Rows="10" Width="200"></asp:ListBox></td><td align="center"><asp:Button id="butAllSelect" runat="server" Text=">>"></asp:Button><br><asp:Button id="butOneSelect" runat="server" Text=">"></asp:Button><br><asp:Button id="butOneDel" runat="server" Text="<"></asp:Button><br><asp:Button id="butAllDel" runat="server" Text="<<"></asp:Button></td><td><asp:Label id="labSelectedUserTip" runat="server">已选人员</asp:Label><br><asp:ListBox id="LBSelected" runat="server" SelectionMode="Multiple" Rows="10" Width="200"></asp:ListBox></td></tr><tr><td colspan="3"><asp:Label id="Label1" runat="server"></asp:Label><asp:CheckBox id="CBLastUse" runat="server" Text="新增用户自动参加"></asp:CheckBox> <asp:Label id="labHandSetTip" runat="server"></asp:Label><asp:CheckBox id="CBHandSet" runat="server" Text="发送手机短信"></asp:CheckBox></td></tr><tr><td colspan="3"><asp:ImageButton id="ImgBugNext" runat="server" ImageUrl="../image/button/ImgBugNext.gif" AlternateText="完成"></asp:ImageButton></td></tr></table>
+</form>
+</body>
+</html>

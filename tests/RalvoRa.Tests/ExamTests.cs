@@ -1,0 +1,413 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace RalvoRa.Tests
+{
+	/// <summary>Helpers of the Exam and Work tests: form field names inside grids, and saving/restoring rows.</summary>
+	public static class ExamHelp
+	{
+		/// <summary>The distinct names of the form fields whose name ends with the given id (grid controls are named Grid$ctlNN$id).</summary>
+		public static List<string> Names(Page p, string id) =>
+			Regex.Matches(p.Html, @"<(?:input|select|textarea)\b[^>]*\bname=""([^""]*\$" + Regex.Escape(id) + @")""", RegexOptions.IgnoreCase)
+				.Select(m => m.Groups[1].Value).Distinct().ToList();
+
+		/// <summary>The names of the boxes of the CheckBoxLists named …$id, list by list: each list's boxes id$0, id$1, ….</summary>
+		public static List<List<string>> Boxes(Page p, string id) =>
+			Regex.Matches(p.Html, @"\bname=""([^""]*\$" + Regex.Escape(id) + @")\$(\d+)""")
+				.Select(m => (list: m.Groups[1].Value, name: m.Groups[1].Value + "$" + m.Groups[2].Value))
+				.GroupBy(x => x.list).Select(g => g.Select(x => x.name).Distinct().ToList()).ToList();
+
+		public static int Id(string sql, params (string, object)[] args) => System.Convert.ToInt32(Db.Scalar(sql, args));
+
+		public static long MaxId(string table) => System.Convert.ToInt64(Db.Scalar("select coalesce(max(id),0) from " + table));
+
+		/// <summary>Copies the rows of a table that match a condition, to put them back with Restore.</summary>
+		public static void Save(string table, string where, string tag) =>
+			Db.Execute($"drop table if exists {tag}; create table {tag} as select * from {table} where {where}");
+
+		public static void Restore(string table, string where, string tag) =>
+			Db.Execute($"delete from {table} where {where}; insert into {table} select * from {tag}; drop table {tag}");
+
+		/// <summary>Deletes the log rows written after the given id.</summary>
+		public static void DropLogs(long after) => Db.Execute("delete from sysloginfo where id>@i", ("i", after));
+	}
+
+	/// <summary>Taking exams (one page and one question at a time), simulated exams, practice, wrong answers, study material,
+	/// invigilation, practice monitoring and the knowledge racing.</summary>
+	public class ExamTests
+	{
+		private static int Paper(string name) => ExamHelp.Id("select id from paperinfo where examname=@n", ("n", name));
+
+		private static object Cell(string sql, int paper) => Db.Scalar(sql, ("p", paper));
+
+		/// <summary>Runs body with the test examinee's rows of the paper saved and put back afterwards.</summary>
+		private static async Task WithPaper(int paper, System.Func<Task> body)
+		{
+			string w = "usercode='test' and paperid=" + paper;
+			long log = ExamHelp.MaxId("sysloginfo");
+			ExamHelp.Save("examuser", w, "t_exam_eu"); ExamHelp.Save("checkpaper", w, "t_exam_cp");
+			ExamHelp.Save("userstudyfen", "usercode='test'", "t_exam_sf");
+			try { await body(); }
+			finally
+			{
+				ExamHelp.Restore("examuser", w, "t_exam_eu"); ExamHelp.Restore("checkpaper", w, "t_exam_cp");
+				ExamHelp.Restore("userstudyfen", "usercode='test'", "t_exam_sf");
+				ExamHelp.DropLogs(log);
+			}
+		}
+
+		private static async Task<(Browser, Page)> OpenExam(int paper, string type = "A")
+		{
+			var b = new Browser();
+			await b.Login("test");
+			return (b, await b.Get($"LineStudyExam/JoinExam.aspx?LoadInfo=0&ExamType={type}&IsLook=N&PaperID={paper}"));
+		}
+
+		[Fact]
+		public async Task FormalExamOnOnePageIsGradedAndStored()
+		{
+			int p = Paper("计算机基础正规考试");
+			await WithPaper(p, async () =>
+			{
+				var b = new Browser();
+				await b.Login("test");
+				Page list = await b.Get("LineStudyExam/ExamInfoList.aspx");
+				Assert.Contains("计算机基础正规考试", list.Html);
+				Assert.Contains("JoinExam.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID=" + p, list.Html);
+				Page exam = await b.Get($"LineStudyExam/JoinExam.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID={p}");
+				Assert.Equal("B", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
+				var single = ExamHelp.Names(exam, "RBLAData");
+				Assert.Equal(2, single.Count);
+				var v = new Dictionary<string, string>
+				{
+					[single[0]] = "A", [single[1]] = "A",                    // right, wrong
+					[ExamHelp.Names(exam, "RBLCData")[0]] = "Y",              // right
+					[ExamHelp.Names(exam, "txtDAnswerA")[0]] = "1024",        // right
+					["txtHideComm"] = "EndExam",
+				};
+				var boxes = ExamHelp.Boxes(exam, "CBLBData")[0];
+				v[boxes[0]] = "A"; v[boxes[1]] = "B"; v[boxes[2]] = "C";   // A#B#C, right
+				Page done = await b.Post(exam, null, v);
+				Assert.Contains("ExamHistoryList.aspx", done.Html);
+				Assert.Equal("E", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
+				Assert.Equal(80.0, System.Convert.ToDouble(Cell("select getcountfen from examuser where usercode='test' and paperid=@p", p)));
+				Assert.Equal("20|0|", Cell("select rubricsfen from checkpaper where usercode='test' and paperid=@p", p));
+				Assert.Equal("A|A|", Cell("select rubricswrite from checkpaper where usercode='test' and paperid=@p", p));
+			});
+		}
+
+		[Fact]
+		public async Task FormalExamOneQuestionAtATime()
+		{
+			int p = Paper("计算机基础逐题考试");
+			await WithPaper(p, async () =>
+			{
+				var b = new Browser();
+				await b.Login("test");
+				Page list = await b.Get("LineStudyExam/ExamInfoList.aspx");
+				Assert.Contains("JoinExamS.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID=" + p, list.Html);
+				Page frames = await b.Get($"LineStudyExam/JoinExamS.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID={p}");
+				Assert.Contains($"FrmShowJoinExamRubric.aspx?PaperID={p}&ExamType=A", frames.Html);
+				Page parm = await b.Get($"LineStudyExam/FrmShowJoinExamParm.aspx?PaperID={p}&ExamType=A");
+				Assert.Contains("计算机基础逐题考试", parm.Html);
+				Page q1 = await b.Get($"LineStudyExam/FrmShowJoinExamRubric.aspx?PaperID={p}&ExamType=A");
+				Assert.Contains("计算机中央处理器", q1.Html);
+				Page q2 = await b.Post(q1, null, new Dictionary<string, string> { [ExamHelp.Names(q1, "RBLData")[0]] = "A", ["txtSubPaper"] = "1" });
+				Assert.Contains("CPU是计算机的核心部件", q2.Html);
+				Page end = await b.Post(q2, null, new Dictionary<string, string> { [ExamHelp.Names(q2, "RBLData")[0]] = "N", ["txtSubPaper"] = "1", ["txtHideComm"] = "EndExam" });
+				Assert.Contains("top.self.close()", end.Html);
+				Assert.Equal("E", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
+				Assert.Equal("50|", Cell("select rubricsfen from checkpaper where usercode='test' and paperid=@p", p));
+				Assert.Equal("0|", Cell("select rubricbfen from checkpaper where usercode='test' and paperid=@p", p));
+			});
+		}
+
+		[Fact]
+		public async Task SimulatedExamIsMadeAndTaken()
+		{
+			long paperBefore = ExamHelp.MaxId("paperinfo"), log = ExamHelp.MaxId("sysloginfo");
+			try
+			{
+				var b = new Browser();
+				await b.Login("test");
+				Page list = await b.Get("LineStudyExam/TestExamList.aspx");
+				Page add = await b.Post(list, "ImgButAddTestPaper");
+				Assert.Contains("AddTestPaper.aspx", add.Url);
+				Page made = await b.Post(add, "ButSave", new Dictionary<string, string> { ["txtExamName"] = "我的模拟", ["txtNumA"] = "2", ["txtNumB"] = "0", ["txtNumC"] = "1", ["txtFen"] = "10" }, imageButton: false);
+				Assert.Contains("TestExamList.aspx", made.Url);
+				Assert.Contains("我的模拟", made.Html);
+				int p = ExamHelp.Id("select id from paperinfo where examname='我的模拟' and paperstatus='C'");
+				Assert.Contains($"JoinExam.aspx?LoadInfo=0&ExamType=C&IsLook=N&PaperID={p}", made.Html);
+				Page exam = await b.Get($"LineStudyExam/JoinExam.aspx?LoadInfo=0&ExamType=C&IsLook=N&PaperID={p}");
+				Assert.Equal(2, ExamHelp.Names(exam, "RBLAData").Count);
+				Page done = await b.Post(exam, null, new Dictionary<string, string> { ["txtHideComm"] = "EndExam" });
+				Assert.Contains("TestExamList.aspx", done.Html);
+				Assert.Equal("E", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
+				Assert.Equal(0.0, System.Convert.ToDouble(Cell("select getcountfen from examuser where usercode='test' and paperid=@p", p)));
+			}
+			finally
+			{
+				foreach (var t in new[] { "examuser", "paperdata", "paperdatatmp", "checkpaper" })
+					Db.Execute($"delete from {t} where paperid>@p", ("p", paperBefore));
+				Db.Execute("delete from userstudyfen where formid>@p", ("p", paperBefore));
+				Db.Execute("delete from paperinfo where id>@p", ("p", paperBefore));
+				ExamHelp.DropLogs(log);
+			}
+		}
+
+		[Fact]
+		public async Task PractiseByKnowledgePointWrongAnswersComeBackFirst()
+		{
+			ExamHelp.Save("studyhistory", "usercode='test'", "t_exam_sh");
+			long log = ExamHelp.MaxId("sysloginfo");
+			try
+			{
+				var b = new Browser();
+				await b.Login("test");
+				Page task = await b.Get("LineStudyExam/TaskInfoList.aspx");
+				task = await b.Post(task, null, new Dictionary<string, string> { ["DDLSubject"] = "1", ["__EVENTTARGET"] = "DDLSubject", ["__EVENTARGUMENT"] = "" });
+				Assert.Contains("计算机硬件", task.Html);
+				Page study = await b.Post(task, "ImgDefault", new Dictionary<string, string> { ["DDLLoreName"] = "计算机硬件", ["DDLRubricType"] = "A", ["__EVENTTARGET"] = "" });
+				Assert.Contains("JoinStudy.aspx", study.Url);
+				var q = ExamHelp.Names(study, "RBLAData");
+				Assert.Equal(3, q.Count);
+				// 内存 RAM = A right, 输出设备 = A wrong, 断电丢失 = B right
+				Page next = await b.Post(study, null, new Dictionary<string, string> { [q[0]] = "A", [q[1]] = "A", [q[2]] = "B", ["txtHideComm"] = "EndExam" });
+				string url = Regex.Match(next.Html, @"window.location.href='(FrmSetNextTask.aspx[^']*)'").Groups[1].Value;
+				Assert.NotEqual("", url);
+				int wrong = ExamHelp.Id("select id from rubricinfo where rubrictitle like '练习：下列属于输出设备%'");
+				Assert.Contains(wrong + ",", Db.Scalar("select rubricns from studyhistory where usercode='test' and lorename='计算机硬件'")?.ToString());
+				Page set = await b.Get("LineStudyExam/" + url);
+				Assert.Contains("练习：下列属于输出设备", set.Html);
+				Page back = await b.Post(set, null, new Dictionary<string, string> { ["txtHideComm"] = "EndExam" });
+				Assert.Contains("TaskInfoList.aspx", back.Html);
+				task = await b.Post(await b.Get("LineStudyExam/TaskInfoList.aspx"), null, new Dictionary<string, string> { ["DDLSubject"] = "1", ["__EVENTTARGET"] = "DDLSubject", ["__EVENTARGUMENT"] = "" });
+				Page again = await b.Post(task, "ImgDefault", new Dictionary<string, string> { ["__EVENTTARGET"] = "" });
+				Assert.Contains("练习：下列属于输出设备", again.Html);      // the wrong one comes back,
+				Assert.DoesNotContain("练习：内存", again.Html);            // the mastered ones do not
+				Assert.Single(ExamHelp.Names(again, "RBLAData"));
+			}
+			finally
+			{
+				ExamHelp.Restore("studyhistory", "usercode='test'", "t_exam_sh");
+				ExamHelp.DropLogs(log);
+			}
+		}
+
+		[Fact]
+		public async Task WrongAnswersOfAPracticePaperAreRedone()
+		{
+			int p = Paper("计算机基础在线练习");
+			await WithPaper(p, async () =>
+			{
+				var b = new Browser();
+				await b.Login("test");
+				Page list = await b.Get("LineStudyExam/FrmWoringList.aspx");
+				Assert.Contains("LookSelfPaper.aspx?PaperID=" + p, list.Html);
+				Page redo = await b.Get("LineStudyExam/LookSelfPaper.aspx?PaperID=" + p);
+				var q = ExamHelp.Names(redo, "RBLAData");
+				Assert.Single(q);
+				Assert.Contains("下列设备中属于输入设备", redo.Html);
+				Assert.DoesNotContain("计算机中央处理器", redo.Html);
+				Page done = await b.Post(redo, null, new Dictionary<string, string> { [q[0]] = "B", ["txtHideComm"] = "EndExam" });
+				Assert.Equal("50|50|", Cell("select rubricsfen from checkpaper where usercode='test' and paperid=@p", p));
+				Assert.Equal(100.0, System.Convert.ToDouble(Cell("select getcountfen from examuser where usercode='test' and paperid=@p", p)));
+				Assert.DoesNotContain("LookSelfPaper.aspx?PaperID=" + p + "'", (await b.Get("LineStudyExam/FrmWoringList.aspx")).Html);
+			});
+		}
+
+		[Fact]
+		public async Task StudyMaterialIsBrowsedBySubjectChapterAndSection()
+		{
+			var b = new Browser();
+			await b.Login("test");
+			Page frames = await b.Get("LineStudyExam/StudyInfoList.aspx");
+			Assert.Contains("name=\"mainStudyFrame\"", frames.Html);
+			Assert.Contains("StudyTop.aspx", frames.Html);
+			Page tree = await b.Get("LineStudyExam/FrmStudyTree.aspx");
+			Assert.Contains("计算机基础", tree.Html);
+			var m = Regex.Match(tree.Html, @"FrmStudyItemInfo\.aspx\?SubjectID=(\d+)&(?:amp;)?ItemID=(\d+)");
+			Assert.True(m.Success);
+			Page chapters = await b.Get("LineStudyExam/FrmStudyInfo.aspx?SubjectID=" + m.Groups[1].Value + "&ItemID=0");
+			Assert.Contains("FrmStudyItemInfo.aspx?SubjectID=" + m.Groups[1].Value, chapters.Html);
+			Page items = await b.Get($"LineStudyExam/FrmStudyItemInfo.aspx?SubjectID={m.Groups[1].Value}&ItemID={m.Groups[2].Value}");
+			Assert.Contains("ShowItemInfo('", items.Html);
+			Assert.Contains("function ShowItemInfo", items.Html);
+		}
+
+		[Fact]
+		public async Task InvigilatorListsPapersAndResetsAnExaminee()
+		{
+			int p = Paper("计算机基础正规考试");
+			await WithPaper(p, async () =>
+			{
+				Db.Execute("update examuser set flag='E',getcountfen=80 where usercode='test' and paperid=@p", ("p", p));
+				var b = new Browser();
+				await b.Login("admin");
+				Page list = await b.Get("OnlineExam/ExamList.aspx");
+				Assert.Contains($"FrmLookExamUser.aspx?PaperID={p}&Flag=C", list.Html);
+				Page users = await b.Get($"OnlineExam/FrmLookExamUser.aspx?PaperID={p}&Flag=C");
+				Assert.Contains("test", users.Html);
+				string box = ExamHelp.Names(users, "CheckBoxSelect")[0];
+				Page reset = await b.Post(users, null, new Dictionary<string, string> { [box] = "on", ["__EVENTTARGET"] = "LBSet", ["__EVENTARGUMENT"] = "" });
+				Assert.Equal("A", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
+				Assert.Equal(0.0, System.Convert.ToDouble(Cell("select getcountfen from examuser where usercode='test' and paperid=@p", p)));
+				Page print = await b.Get($"OnlineExam/PrintUserInfo.aspx?DeptID=1&SubjectID=1&SubjectName=计算机基础");
+				Assert.Contains("计算机基础正规考试", print.Html);
+			});
+		}
+
+		[Fact]
+		public async Task PracticeIsWatchedByKnowledgePoint()
+		{
+			var b = new Browser();
+			await b.Login("admin");
+			Page watch = await b.Get("OnlineExam/StudyList.aspx");
+			Assert.Contains("计算机硬件", watch.Html);
+			Assert.Contains("测试考生", watch.Html);
+		}
+
+		[Fact]
+		public async Task RacingIsEnteredAnsweredAndRanked()
+		{
+			long log = ExamHelp.MaxId("sysloginfo");
+			try
+			{
+				var b = new Browser();
+				await b.Login("test");
+				Page enter = await b.Get("RacingInfo/FrmEnter.aspx");
+				Page chosen = await b.Post(enter, null, new Dictionary<string, string> { ["DDLSubject"] = "1", ["__EVENTTARGET"] = "DDLSubject", ["__EVENTARGUMENT"] = "" });
+				string url = Regex.Match(chosen.Html, @"'(JoinRacing\.aspx\?[^']*)'").Groups[1].Value.Replace("&amp;", "&");
+				Assert.Contains("Level=E", url);
+				Page race = await b.Get("RacingInfo/" + url);
+				var q = ExamHelp.Names(race, "RBLAData");
+				Assert.Equal(10, q.Count);
+				var v = new Dictionary<string, string> { ["txtHideComm"] = "EndExam" };
+				string[] right = { "A", "A", "B", "A", "A", "B", "A", "B", "B", "A" };
+				for (int i = 0; i < 10; i++) v[q[i]] = right[i];
+				Page done = await b.Post(race, null, v);
+				Assert.Contains("FrmEnter.aspx", done.Html);
+				Assert.Equal(100, System.Convert.ToInt32(Db.Scalar("select racingfen from userinfo where usercode='test'")));
+				Page ranked = await b.Get("RacingInfo/FrmEnter.aspx");
+				Assert.Contains("测试考生", ranked.Html);
+				Assert.Contains("较易", ranked.Html);
+			}
+			finally
+			{
+				Db.Execute("update userinfo set racingfen=0 where usercode='test'");
+				ExamHelp.DropLogs(log);
+			}
+		}
+
+		[Fact]
+		public async Task RacingLevelsAreConfigured()
+		{
+			long log = ExamHelp.MaxId("sysloginfo");
+			try
+			{
+				var b = new Browser();
+				await b.Login("admin");
+				Page set = await b.Get("RacingInfo/FrmSetRacing.aspx");
+				Assert.Equal("10", set.Fields["txtRacingNumE"]);
+				await b.Post(set, "ImgButDefault", new Dictionary<string, string> { ["txtRacingNumE"] = "8", ["txtRacingSuccE"] = "5" });
+				Assert.Equal(8, System.Convert.ToInt32(Db.Scalar("select racingnum from racingsetinfo where racingname='容易'")));
+			}
+			finally
+			{
+				Db.Execute("update racingsetinfo set racingnum=10,racingok=6 where racingname='容易'");
+				ExamHelp.DropLogs(log);
+			}
+		}
+
+		// ---- rules the jobs rest on
+
+		[Fact]
+		public async Task ASubmittedFormalExamCannotBeEnteredAgain()
+		{
+			int p = Paper("计算机基础正规考试");
+			await WithPaper(p, async () =>
+			{
+				Db.Execute("update examuser set flag='E' where usercode='test' and paperid=@p", ("p", p));
+				var (_, exam) = await OpenExam(p);
+				Assert.Contains("已经交卷或停考", exam.Html);
+				Assert.Empty(ExamHelp.Names(exam, "RBLAData"));
+			});
+		}
+
+		[Fact]
+		public async Task ReenteringAnExamKeepsOnlyTheTimeLeft()
+		{
+			int p = Paper("计算机基础正规考试");
+			await WithPaper(p, async () =>
+			{
+				Db.Execute("update examuser set flag='A',starttime='2026-01-01 10:00:00',endtime='2026-01-01 10:50:00' where usercode='test' and paperid=@p", ("p", p));
+				var (_, exam) = await OpenExam(p);
+				Assert.Equal("10", exam.Fields["SumTime"]);
+			});
+		}
+
+		[Fact]
+		public async Task AMultipleChoiceWithAMissingOptionScoresNothing()
+		{
+			int p = Paper("计算机基础正规考试");
+			await WithPaper(p, async () =>
+			{
+				var (b, exam) = await OpenExam(p);
+				var boxes = ExamHelp.Boxes(exam, "CBLBData")[0];
+				await b.Post(exam, null, new Dictionary<string, string> { [boxes[0]] = "A", [boxes[1]] = "B", ["txtHideComm"] = "EndExam" });
+				Assert.Equal("0|", Cell("select rubricdfen from checkpaper where usercode='test' and paperid=@p", p));
+				Assert.Equal("A#B|", Cell("select rubricdwrite from checkpaper where usercode='test' and paperid=@p", p));
+			});
+		}
+
+		[Fact]
+		public async Task AWrongFillInAnswerScoresNothing()
+		{
+			int p = Paper("计算机基础正规考试");
+			await WithPaper(p, async () =>
+			{
+				var (b, exam) = await OpenExam(p);
+				await b.Post(exam, null, new Dictionary<string, string> { [ExamHelp.Names(exam, "txtDAnswerA")[0]] = "1000", ["txtHideComm"] = "EndExam" });
+				Assert.Equal("0.00|", Cell("select rubricffen from checkpaper where usercode='test' and paperid=@p", p));
+				Assert.Equal("1000|", Cell("select rubricfwrite from checkpaper where usercode='test' and paperid=@p", p));
+			});
+		}
+
+		[Fact]
+		public async Task AnAbandonedExamIsSettledByTheInvigilator()
+		{
+			int p = Paper("计算机基础正规考试");
+			await WithPaper(p, async () =>
+			{
+				Db.Execute("update examuser set flag='B',starttime=now()-interval '3 hours',lastdate=now()-interval '1 day' where usercode='test' and paperid=@p", ("p", p));
+				var b = new Browser();
+				await b.Login("admin");
+				Page users = await b.Get($"OnlineExam/FrmLookExamUser.aspx?PaperID={p}&Flag=B");
+				Assert.Contains("异常退出考场", users.Html);
+				Page settled = await b.Post(users, null, new Dictionary<string, string> { ["__EVENTTARGET"] = "LBSelect", ["__EVENTARGUMENT"] = "" });
+				Assert.Contains("统一结算成功", settled.Html);
+				Assert.Equal("E", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
+			});
+		}
+
+		[Fact]
+		public async Task ExamineesWhoHaveNotSatAreExported()
+		{
+			int p = Paper("计算机基础逐题考试");
+			var b = new Browser();
+			await b.Login("admin");
+			Page users = await b.Get($"OnlineExam/FrmLookExamUser.aspx?PaperID={p}&Flag=A");
+			Page exported = await b.Post(users, "ImgButExp");
+			Assert.Contains("ShowExpInfo()", exported.Html);
+			var http = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { CookieContainer = b.Cookies });
+			byte[] csv = await http.GetByteArrayAsync(Browser.Site + "FrmDownLoad.aspx?FileName=NoJoinExamUser.csv");
+			System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+			string text = System.Text.Encoding.GetEncoding("GB2312").GetString(csv);
+			Assert.Contains("test,测试考生", text);
+			Assert.Contains("计算机基础逐题考试", text);
+		}
+	}
+}

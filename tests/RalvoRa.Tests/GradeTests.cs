@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace RalvoRa.Tests
+{
+	/// <summary>The grade pages (GradeInfo): results, analysis, ranking, archive, study credits.
+	/// They rest on the sample exam of ExamV3.Grade.sql: 计算机基础样例考试, taken by test (30 of 40 points).</summary>
+	public class GradeTests
+	{
+		private const string SampleExam = "计算机基础样例考试";
+
+		// ---------------------------------------------------------------- helpers of this area
+
+		private static readonly string[] Tables = { "paperinfo", "paperdata", "examuser", "checkpaper", "gradearchivefile", "sysloginfo", "combsendinfo" };
+
+		private static async Task<Browser> As(string user) { var b = new Browser(); await b.Login(user); return b; }
+
+		private static Dictionary<string, long> Marks() => Tables.ToDictionary(t => t, t => Convert.ToInt64(Db.Scalar($"select coalesce(max(id),0) from {t}")));
+
+		private static void Reset(Dictionary<string, long> marks)
+		{
+			foreach (var kv in marks) Db.Execute($"delete from {kv.Key} where id > @m", ("m", kv.Value));
+		}
+
+		private static int SamplePaper => Convert.ToInt32(Db.Scalar("select id from paperinfo where examname=@n", ("n", SampleExam)));
+
+		private static string Row(Page p, string text) => p.Html.Split("<tr").Last(r => r.Contains(text));
+
+		private static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
+
+		private static Task<Page> Event(Browser b, Page p, string target, Dictionary<string, string> values = null)
+		{
+			var v = values ?? new Dictionary<string, string>();
+			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = "";
+			return b.Post(p, null, v);
+		}
+
+		/// <summary>A copy of the sample exam as another paper, with test's paper, answers and result; returns its id.</summary>
+		private static int CopySampleExam(string name)
+		{
+			int sample = SamplePaper;
+			Db.Execute("insert into paperinfo (outputtype,subjectname,examname,paperfen,examtime,paperstarttime,paperendtime,ischeck,paperstatus,rubrictypename,lastjoin,memberfen,flag,rubricdist,fendist,memodist,inputman,paperdiff,loredist,checkman,inputtime) " +
+				"select outputtype,subjectname,@n,paperfen,examtime,paperstarttime,paperendtime,ischeck,paperstatus,rubrictypename,lastjoin,memberfen,flag,rubricdist,fendist,memodist,inputman,paperdiff,loredist,checkman,inputtime from paperinfo where id=@s", ("n", name), ("s", sample));
+			int id = Convert.ToInt32(Db.Scalar("select max(id) from paperinfo"));
+			Db.Execute("insert into paperdata (paperid,usercode,rubrics,rubricd,rubricb,rubricf,rubrica,rubricc,rubrict,rubrican,rubrico,rubricj,sortinfo) select @p,usercode,rubrics,rubricd,rubricb,rubricf,rubrica,rubricc,rubrict,rubrican,rubrico,rubricj,sortinfo from paperdata where paperid=@s", ("p", id), ("s", sample));
+			Db.Execute("insert into examuser (examtype,flag,issave,paperid,usercode,examname,subject,getcountfen,starttime,endtime,lastdate,loginip,joinexamnum,getoldcountfen) select examtype,flag,issave,@p,usercode,@n,subject,getcountfen,starttime,endtime,lastdate,loginip,joinexamnum,getoldcountfen from examuser where paperid=@s", ("p", id), ("n", name), ("s", sample));
+			Db.Execute("insert into checkpaper (paperid,usercode,rubricswrite,rubricsfen,rubricsok,checkusers,rubricbwrite,rubricbfen,rubricbok,checkuserb,checkstatus,lastcheckuser) select @p,usercode,rubricswrite,rubricsfen,rubricsok,checkusers,rubricbwrite,rubricbfen,rubricbok,checkuserb,checkstatus,lastcheckuser from checkpaper where paperid=@s", ("p", id), ("s", sample));
+			return id;
+		}
+
+		// ---------------------------------------------------------------- jobs
+
+		[Fact]
+		public async Task QueryResults_ListViewPrintAndAnalyseTheExaminee()
+		{
+			var b = await As("admin");
+			Page list = await b.Get("GradeInfo/QueryGradeList.aspx");
+			int paper = SamplePaper;
+			string row = Row(list, "LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test");
+			Assert.Contains(">30<", row);
+			Assert.Contains("ShowGradeInfo('" + paper + "','test')", row);
+
+			Page look = await b.Get("GradeInfo/LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"));
+			Assert.Contains("计算机中央处理器的英文简称是", look.Html);
+			Assert.Contains(SampleExam, look.Html);
+			Page print = await b.Get("GradeInfo/PrintUserGrade.aspx?PaperID=" + paper + "&UserCode=test");
+			Assert.Contains("测试考生", print.Html);
+			Assert.Contains("30", print.Html);
+			Page an = await b.Get("GradeInfo/LookAnGrade.aspx?PaperID=" + paper + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生") + "&CountNum=30");
+			Assert.Contains("计算机硬件", an.Html);
+		}
+
+		[Fact]
+		public async Task QueryResults_ExportAndBackup()
+		{
+			var b = await As("admin");
+			Page list = await b.Get("GradeInfo/QueryGradeList.aspx");
+			Page exp = await b.Post(list, "ImgExp");
+			Assert.Contains("ShowExpInfo()", exp.Html);
+			Page file = await b.Get("FrmDownLoad.aspx?FileName=ExpGradeInfo.csv");
+			Assert.Contains("test", file.Html);
+			Page back = await b.Get("GradeInfo/BackExcel.aspx?SubjectID=&DeptID=0&SDate=&EDate=");
+			Assert.Contains("FileName=ExamRec.csv", back.Html);
+			Assert.Contains("FileName=", (await b.Get("GradeInfo/BackTxt.aspx?SubjectID=&DeptID=0&SDate=&EDate=")).Html);
+		}
+
+		[Fact]
+		public async Task QueryResults_SendTheResultBySms()
+		{
+			var marks = Marks();
+			try
+			{
+				Db.Execute("update userinfo set handcombno='13900000000' where usercode='test'");
+				var b = await As("admin");
+				Page list = await b.Get("GradeInfo/QueryGradeList.aspx");
+				string row = Row(list, "LookUserPaper.aspx?PaperID=" + SamplePaper + "&UserCode=test");
+				list.Fields[NameIn(row, "CheckBoxSelect")] = "on";
+				await Event(b, list, "LBSend");
+				Assert.Equal(1L, Db.Scalar("select count(*) from combsendinfo where getinfonumber='13900000000' and getinfotxt like '%30%'"));
+			}
+			finally { Db.Execute("update userinfo set handcombno='' where usercode='test'"); Reset(marks); }
+		}
+
+		[Fact]
+		public async Task QueryResults_ArchiveTheSelectedResult()
+		{
+			var marks = Marks();
+			var rubrics = Db.Scalar("select string_agg(id::text, ',') from examrubricinfo")?.ToString() ?? "";
+			try
+			{
+				int paper = CopySampleExam("归档测试考试");
+				var b = await As("admin");
+				Page list = await b.Get("GradeInfo/QueryGradeList.aspx");
+				string row = Row(list, "LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test");
+				list.Fields[NameIn(row, "CheckBoxSelect")] = "on";
+				list.Fields["DDLArchiveFolder"] = Db.Scalar("select id from gradefolder where foldername='样例成绩档案柜'").ToString();
+				await Event(b, list, "LBDel");
+				Assert.Equal(1L, Db.Scalar("select count(*) from gradearchivefile where examname='归档测试考试' and usercode='test'"));
+				Assert.Equal(0L, Db.Scalar("select count(*) from examuser where paperid=@p", ("p", paper)));
+			}
+			finally
+			{
+				Reset(marks);
+				if (rubrics != "") Db.Execute($"delete from examrubricinfo where id not in ({rubrics})");
+			}
+		}
+
+		[Fact]
+		public async Task AnalyseExam_ChartReportsAndQuestionAnalysis()
+		{
+			var b = await As("admin");
+			int paper = SamplePaper;
+			Page list = await b.Get("GradeInfo/ANExamList.aspx");
+			string row = Row(list, "ShowANExamInfo('" + paper + "')");
+			Assert.Contains("CountReport.aspx", row);
+			Assert.Contains("FrmLoreNameANList.aspx", row);
+
+			Page chart = await b.Get("GradeInfo/ShowANExamInfo.aspx?PaperID=" + paper);
+			Assert.Contains("labCountType", chart.Html);
+			Page scores = await Event(b, chart, "DDLType", new Dictionary<string, string> { ["DDLType"] = "F" });
+			Assert.Contains("分绩分析", scores.Html);
+
+			Assert.Contains("计算机基础样例考试", (await b.Get("GradeInfo/CountReport.aspx?DeptID=1&DeptName=" + Uri.EscapeDataString("总公司") + "&Level=C&PaperID=" + paper)).Html);
+			Assert.Contains("测试考生", (await b.Get("GradeInfo/FrmLoreNameANList.aspx?DeptID=1&ExamName=x&Level=C&PaperID=" + paper)).Html);
+			Assert.Contains("计算机中央处理器的英文简称是", (await b.Get("GradeInfo/FrmRubricList.aspx?ExamName=x&PaperID=" + paper)).Html);
+		}
+
+		[Fact]
+		public async Task RankScores_ExamineeRankedFirstInTheSubject()
+		{
+			var b = await As("admin");
+			Page list = await b.Get("GradeInfo/GradeSortList.aspx");
+			string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
+			Assert.NotEqual("", subject);
+			Page ranked = await Event(b, list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+			string row = Row(ranked, SampleExam);
+			Assert.Contains("测试考生", row);
+			Assert.Matches(@"labSort_\d+"">\d+<", row);
+			Assert.Contains("labSort_0\">1<", ranked.Html);   // ranks count from 1 down the sorted list
+		}
+
+		[Fact]
+		public async Task GradeArchive_ListHistoryPaperAndBackup()
+		{
+			var b = await As("admin");
+			Page list = await b.Get("GradeInfo/GradeArchiveList.aspx");
+			string row = Row(list, "计算机基础归档样例");
+			Assert.Contains("LookUserHistory.aspx?UserCode=test", row);
+			string id = Db.Scalar("select id from gradearchivefile where examname='计算机基础归档样例'").ToString();
+			Assert.Contains("LookArchiveUserPaper.aspx?ID=" + id, row);
+
+			Page history = await b.Get("GradeInfo/LookUserHistory.aspx?UserCode=test");
+			Assert.Contains("计算机基础归档样例", history.Html);
+			Page paper = await b.Get("GradeInfo/LookArchiveUserPaper.aspx?ID=" + id + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"));
+			Assert.Contains("计算机中央处理器的英文简称是", paper.Html);
+			string folder = Db.Scalar("select id from gradefolder where foldername='样例成绩档案柜'").ToString();
+			Assert.Contains("FileName=", (await b.Get("GradeInfo/BackFolderExcel.aspx?FolderID=" + folder)).Html);
+			Assert.Contains("FileName=ExamFolderRec.txt", (await b.Get("GradeInfo/BackFolderTxt.aspx?FolderID=" + folder)).Html);
+		}
+
+		[Fact]
+		public async Task StudyCredits_ManagerListAndExamineesOwnList()
+		{
+			var b = await As("admin");
+			Page list = await b.Get("GradeInfo/ManagStudyFen.aspx");
+			list.Fields["txtStartDate"] = "2000-01-01"; list.Fields["txtEndDate"] = "2099-12-31";
+			Page found = await b.Post(list, "ImgButQuery");
+			string row = Row(found, "ShowExamGrade('test'");
+			object sum = Db.Scalar("select sum(studyfen) from userstudyfen where usercode='test'");
+			Assert.Contains(">" + Convert.ToDouble(sum) + "<", row);
+
+			var t = await As("test");
+			Page own = await t.Get("GradeInfo/FrmUserStudyFenList.aspx?UserCode=&StartDate=2000-01-01&EndDate=2099-12-31");
+			Assert.Contains(Db.Scalar("select examstudyname from userstudyfen where usercode='test' order by id limit 1").ToString(), own.Html);
+		}
+
+		// ---------------------------------------------------------------- rules the jobs rest on
+
+		[Fact]
+		public async Task QueryResults_ClosedToExaminees()
+		{
+			var t = await As("test");
+			Page p = await t.Get("GradeInfo/QueryGradeList.aspx");
+			Assert.Contains("成绩查询权限未开放", p.Html);
+			Assert.DoesNotContain("LookUserPaper.aspx", p.Html);
+		}
+
+		[Fact]
+		public async Task StudyCredits_ExamineeSeesOnlyOwnCredits()
+		{
+			var t = await As("test");
+			Page p = await t.Get("GradeInfo/FrmUserStudyFenList.aspx?UserCode=admin&StartDate=2000-01-01&EndDate=2099-12-31");
+			Assert.Contains("〖test〗", p.Html);
+		}
+
+		[Fact]
+		public async Task GradeArchive_RowsOfFoldersNotEditableCannotBeTicked()
+		{
+			try
+			{
+				Db.Execute("update gradefolder set editusercode=',nobody,' where foldername='样例成绩档案柜'");
+				var b = await As("admin");
+				Page list = await b.Get("GradeInfo/GradeArchiveList.aspx");
+				string row = Row(list, "计算机基础归档样例");
+				Assert.Matches("disabled", Regex.Match(row, "<input[^>]*CheckBoxSelect[^>]*>|<span[^>]*disabled[^>]*>").Value);
+			}
+			finally { Db.Execute("update gradefolder set editusercode=',admin,' where foldername='样例成绩档案柜'"); }
+		}
+	}
+}

@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace RalvoRa.Tests
+{
+	/// <summary>The paper pages (PaperInfo): building papers, review, management, printing, templates.</summary>
+	public class PaperTests
+	{
+		private const string Notice = "此版本为试用，此功能暂未开放";
+
+		// ---------------------------------------------------------------- helpers of this area
+
+		private static readonly string[] Tables = { "paperinfo", "paperdata", "paperdatatmp", "examuser", "systip", "sysloginfo", "paperrule", "gradereule", "checkpaper", "templatepaper", "joinexamtemp", "combsendinfo", "userstudyfen" };
+
+		private static async Task<Browser> As(string user) { var b = new Browser(); await b.Login(user); return b; }
+
+		/// <summary>Highest id of each table the paper pages write.</summary>
+		private static Dictionary<string, long> Marks() => Tables.ToDictionary(t => t, t => Convert.ToInt64(Db.Scalar($"select coalesce(max(id),0) from {t}")));
+
+		/// <summary>Deletes the rows added since the marks.</summary>
+		private static void Reset(Dictionary<string, long> marks)
+		{
+			foreach (var kv in marks) Db.Execute($"delete from {kv.Key} where id > @m", ("m", kv.Value));
+		}
+
+		/// <summary>The grid row (from its &lt;tr to the next) that shows the text.</summary>
+		private static string Row(Page p, string text) => p.Html.Split("<tr").Last(r => r.Contains(text));
+
+		private static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
+
+		private static Task<Page> Event(Browser b, Page p, string target, Dictionary<string, string> values = null)
+		{
+			var v = values ?? new Dictionary<string, string>();
+			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = "";
+			return b.Post(p, null, v);
+		}
+
+		/// <summary>A published paper of one single-choice question (question 1) taken by nobody yet, with test as examinee.</summary>
+		private static int AddPaper(string name, string isCheck = "No", string checkMan = "")
+		{
+			Db.Execute("insert into paperinfo (studyplanid,outputtype,subjectname,examname,paperfen,examtime,paperstarttime,paperendtime,ischeck,paperstatus,rubrictypename,lastjoin,memberfen,flag,rubricdist,fendist,memodist,inputman,paperdiff,loredist,checkman,inputtime) " +
+				"values (0,'Y','计算机基础',@n,10,30,now()-interval '1 day',now()+interval '7 day',@c,'A','单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','1#0#0#0#0#0#0#0#0#0','10#0#0#0#0#0#0#0#0#0','#########','系统管理员','C','计算机硬件#计算机软件',@m,now())",
+				("n", name), ("c", isCheck), ("m", checkMan));
+			int id = Convert.ToInt32(Db.Scalar("select max(id) from paperinfo"));
+			Db.Execute("insert into paperdatatmp (paperid,rubrics,rubricd,rubricb,rubricf,rubrica,rubricc,rubrict,rubrican,rubrico,rubricj) values (@p,'1#','','','','','','','','','')", ("p", id));
+			Db.Execute("insert into paperdata (paperid,usercode,rubrics,rubricd,rubricb,rubricf,rubrica,rubricc,rubrict,rubrican,rubrico,rubricj,sortinfo) values (@p,'test','1#','','','','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID')", ("p", id));
+			Db.Execute("insert into examuser (usercode,paperid,examname,subject,getcountfen,examtype,flag) values ('test',@p,@n,'计算机基础',0,'A','A')", ("p", id), ("n", name));
+			return id;
+		}
+
+		/// <summary>The first-step form of both paper builders, filled for subject 1 with the counts given (type letter → count).</summary>
+		private static Dictionary<string, string> PaperForm(string name, Dictionary<string, int> counts)
+		{
+			var v = new Dictionary<string, string> { ["txtExamName"] = name, ["hidSubjectID"] = "1", ["txtLoreName"] = "计算机硬件,计算机软件", ["txtExamTime"] = "30" };
+			foreach (var kv in counts) { v["txtSum" + kv.Key] = kv.Value.ToString(); v["txtFen" + kv.Key] = "10"; }
+			return v;
+		}
+
+		/// <summary>On AddJoinMan/AddJoinManA: moves test to the chosen list and generates the paper in the mode given.</summary>
+		private static async Task<Page> AssignTest(Browser b, Page join, string mode)
+		{
+			Assert.Contains("LBSelect", join.Html);
+			Page p = await b.Post(join, "butOneSelect", new Dictionary<string, string> { ["LBSelect"] = "test" }, imageButton: false);
+			Assert.Contains("value=\"test\"", Regex.Match(p.Html, "<select[^>]*LBSelected.*?</select>", RegexOptions.Singleline).Value);
+			p.Fields["RBLExamType"] = mode;
+			return await b.Post(p, "ImgBugNext");
+		}
+
+		// ---------------------------------------------------------------- jobs
+
+		[Fact]
+		public async Task RandomPaper_RulesDrawQuestions_AndTheExamineeGetsTheExam()
+		{
+			var marks = Marks();
+			try
+			{
+				var b = await As("admin");
+				Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
+				Page rules = await b.Post(first, "ImgButNext", PaperForm("随机组卷测试", new Dictionary<string, int> { ["A"] = 1, ["C"] = 1 }), imageButton: false);
+				Assert.Contains("AddPaperRubricWhere.aspx", rules.Url);
+				int id = Convert.ToInt32(Db.Scalar("select id from paperinfo where examname='随机组卷测试'"));
+				Assert.Equal("1#0#1#0#0#0#0#0#0#0", Db.Scalar("select rubricdist from paperinfo where id=@i", ("i", id)));
+
+				Page join = await b.Post(rules, "ImgBugNext", new Dictionary<string, string> { ["RBLCustName"] = "A" });
+				Assert.Contains("AddJoinMan.aspx", join.Url);
+				Page done = await AssignTest(b, join, "C");
+				Assert.Contains("考试试卷生成成功", done.Html);
+
+				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@i and usercode='test'", ("i", id)));
+				string rubricS = Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", id))?.ToString() ?? "";
+				string rubricB = Db.Scalar("select rubricb from paperdata where paperid=@i and usercode='test'", ("i", id))?.ToString() ?? "";
+				Assert.Matches(@"^\d+#$", rubricS);   // one single-choice question drawn
+				Assert.Matches(@"^\d+#$", rubricB);   // one true/false question drawn
+
+				var t = await As("test");
+				Page list = await t.Get("LineStudyExam/ExamInfoList.aspx");
+				Assert.Contains("随机组卷测试", list.Html);
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task HandPickedPaper_ChosenQuestionsBecomeTheExamineesPaper()
+		{
+			var marks = Marks();
+			try
+			{
+				var b = await As("admin");
+				Page subjects = await b.Get("PaperInfo/FrmChooseSubject.aspx");
+				Assert.Contains("计算机基础", subjects.Html);
+				Assert.Contains("计算机硬件", subjects.Html);
+				Assert.Contains("ChooseOK", (await b.Get("PaperInfo/FrmChooseLore.aspx")).Html);
+				Assert.Contains("SumRecord", (await b.Get("PaperInfo/FrmShowSelectTypeJ.aspx?SubjectID=1&LoreName=" + Uri.EscapeDataString("计算机硬件") + "&ExamType=A&ReadOther=0")).Html);
+
+				Page first = await b.Get("PaperInfo/CustomAddPaper.aspx?ID=0&New=1");
+				Page choose = await Event(b, first, "LBChooseA", PaperForm("人工组卷测试", new Dictionary<string, int> { ["A"] = 1 }));
+				Assert.Contains("ChooseRubricInfo.aspx", choose.Url);
+				Assert.Contains("计算机中央处理器的英文简称是", choose.Html);
+
+				string box = NameIn(Row(choose, "计算机中央处理器的英文简称是"), "CheckBoxSelect");
+				choose.Fields[box] = "on";
+				Page back = await b.Post(choose, "ImgButEnter");
+				Assert.Contains("CustomAddPaper.aspx", back.Url);
+				Assert.Equal("人工组卷测试", back.Fields["txtExamName"]);
+				Assert.Equal("1#", back.Fields["txtRubricA"]);
+
+				Page join = await b.Post(back, "ImgButNext", imageButton: false);
+				Assert.Contains("AddJoinManA.aspx", join.Url);
+				int id = Convert.ToInt32(Db.Scalar("select id from paperinfo where examname='人工组卷测试'"));
+				await AssignTest(b, join, "A");
+				Assert.Equal("1#", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", id)));
+				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@i and usercode='test'", ("i", id)));
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task PaperReview_CheckerApprovesTheWaitingPaper()
+		{
+			var marks = Marks();
+			try
+			{
+				int id = AddPaper("待审核试卷测试", "Yes", "admin");
+				var b = await As("admin");
+				Page list = await b.Get("PaperInfo/CheckPaperList.aspx");
+				string row = Row(list, "待审核试卷测试");
+				Assert.Contains("ShowPaperInfo('" + id + "')", row);
+				Assert.Contains("待审核试卷测试", (await b.Get("PaperInfo/ShowPaperInfo.aspx?ID=" + id)).Html);
+
+				list.Fields[NameIn(row, "CheckBoxSelect")] = "on";
+				Page after = await Event(b, list, "LBCheck");
+				Assert.Equal("No", Db.Scalar("select ischeck from paperinfo where id=@i", ("i", id)));
+				Assert.DoesNotContain("待审核试卷测试", after.Html);
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task ManagePapers_ListViewAndDeleteThePaper()
+		{
+			var marks = Marks();
+			try
+			{
+				int id = AddPaper("试卷管理测试");
+				var b = await As("admin");
+				Page list = await b.Get("PaperInfo/ManagPaperList.aspx");
+				string row = Row(list, "试卷管理测试");
+				Assert.Contains("PrintWebPaperInfo.aspx?ID=" + id, row);
+				Assert.Contains("AddJoinExamUser('" + id + "'", row);
+
+				list.Fields[NameIn(row, "CheckBoxSelect")] = "on";
+				Page after = await Event(b, list, "LBDel");
+				Assert.Equal(0L, Db.Scalar("select count(*) from paperinfo where id=@i", ("i", id)));
+				Assert.Equal(0L, Db.Scalar("select count(*) from examuser where paperid=@i", ("i", id)));
+				Assert.DoesNotContain("试卷管理测试", after.Html);
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task ManagePapers_LateExamineeIsAdded()
+		{
+			var marks = Marks();
+			try
+			{
+				int id = AddPaper("补录人员测试");
+				Db.Execute("delete from examuser where paperid=@i", ("i", id));
+				Db.Execute("delete from paperdata where paperid=@i", ("i", id));
+				var b = await As("admin");
+				Page p = await b.Get("PaperInfo/FrmLastAddExamUser.aspx?ID=" + id + "&ExamName=" + Uri.EscapeDataString("补录人员测试"));
+				Page done = await b.Post(p, "ImgBugNext", new Dictionary<string, string> { ["txtusername"] = "test", ["txtname"] = "测试考生", ["RBLExamType"] = "A" });
+				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@i and usercode='test'", ("i", id)));
+				Assert.Equal("1#", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", id)));
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task ManagePapers_MakeUpPaperIsGenerated()
+		{
+			var marks = Marks();
+			try
+			{
+				int id = AddPaper("补考测试");
+				Db.Execute("update examuser set flag='E',getcountfen=0 where paperid=@i", ("i", id));
+				var b = await As("admin");
+				Page list = await b.Get("PaperInfo/ManagPaperList.aspx");
+				string target = Regex.Match(Row(list, "补考测试"), @"__doPostBack\((?:'|&#39;|&#039;)([^'&]+LBExam)").Groups[1].Value;
+				Assert.NotEqual("", target);
+				await Event(b, list, target);
+				Assert.Equal(1L, Db.Scalar("select count(*) from paperinfo where examname='补考测试（补考）'"));
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task PrintPaper_PaperAndAnswerKey()
+		{
+			var marks = Marks();
+			try
+			{
+				int id = AddPaper("打印试卷测试");
+				var b = await As("admin");
+				Page paper = await b.Get("PaperInfo/PrintWebPaperInfo.aspx?ID=" + id);
+				Assert.Contains("计算机中央处理器的英文简称是", paper.Html);
+				Assert.Contains("CPU", paper.Html);
+				Page answer = await b.Get("PaperInfo/PrintWebAnswerInfo.aspx?ID=" + id);
+				Assert.Contains("计算机中央处理器的英文简称是", answer.Html);
+				Assert.Contains("打印试卷测试", answer.Html);
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task PaperTemplate_AddedFromTheListAndShown()
+		{
+			var marks = Marks();
+			try
+			{
+				var b = await As("admin");
+				Page list = await b.Get("PaperInfo/TemplPaperList.aspx");
+				Assert.Contains("计算机基础标准模板", list.Html);
+				Page edit = await b.Get("PaperInfo/EditTempInfo.aspx?ID=0");
+				await b.Post(edit, "ImgDefault", new Dictionary<string, string> { ["txtTempName"] = "模板测试", ["txtPaperSumFen"] = "20", ["txtExamTime"] = "30", ["txtRubricASum"] = "2", ["txtRubricAFen"] = "10" });
+				object id = Db.Scalar("select id from templatepaper where templatename='模板测试'");
+				Assert.NotNull(id);
+				Page show = await b.Get("PaperInfo/ShowTempInfo.aspx?ID=" + id);
+				Assert.Contains("模板测试", show.Html);
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task ExamineeTemplate_AddedAndOfferedWhenAssigning()
+		{
+			var marks = Marks();
+			try
+			{
+				var b = await As("admin");
+				Assert.Contains("总公司全员", (await b.Get("PaperInfo/FrmJoinExamUser.aspx")).Html);
+				Page edit = await b.Get("PaperInfo/EditJoinExamTempInfo.aspx?ID=0");
+				string box = NameIn(Row(edit, "总公司"), "txtJoinUser");
+				await b.Post(edit, "ImgDefault", new Dictionary<string, string> { ["txtTempName"] = "人员模板测试", ["txtUserSumFen"] = "1", [box] = "1" });
+				Assert.Equal("1#", Db.Scalar("select userdist from joinexamtemp where templatename='人员模板测试'")?.ToString());
+				int id = AddPaper("人员模板使用测试");
+				Page join = await b.Get("PaperInfo/AddJoinManA.aspx?ID=" + id + "&ExamType=A");
+				Assert.Contains("人员模板测试", join.Html);
+			}
+			finally { Reset(marks); }
+		}
+
+		// ---------------------------------------------------------------- rules the jobs rest on
+
+		[Fact]
+		public async Task HandPickedPaper_WrongNumberOfPicksIsRefused()
+		{
+			var b = await As("admin");
+			Page first = await b.Get("PaperInfo/CustomAddPaper.aspx?ID=0&New=1");
+			Page choose = await Event(b, first, "LBChooseA", PaperForm("选题数测试", new Dictionary<string, int> { ["A"] = 2 }));
+			choose.Fields[NameIn(Row(choose, "计算机中央处理器的英文简称是"), "CheckBoxSelect")] = "on";
+			Page answer = await b.Post(choose, "ImgButEnter");
+			Assert.Contains("请选足2道试题", answer.Html);
+		}
+
+		[Fact]
+		public async Task RandomPaper_NeedsASubject()
+		{
+			var marks = Marks();
+			try
+			{
+				var b = await As("admin");
+				Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
+				var form = PaperForm("无科目测试", new Dictionary<string, int> { ["A"] = 1 });
+				form["hidSubjectID"] = "";
+				Page answer = await b.Post(first, "ImgButNext", form, imageButton: false);
+				Assert.Contains("请选择考试科目", answer.Html);
+				Assert.Equal(0L, Db.Scalar("select count(*) from paperinfo where examname='无科目测试'"));
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task PaperReview_WithoutThePowerListsNothing()
+		{
+			var marks = Marks();
+			try
+			{
+				AddPaper("无权审核测试", "Yes", "test");
+				var t = await As("test");
+				Page list = await t.Get("PaperInfo/CheckPaperList.aspx");
+				Assert.DoesNotContain("无权审核测试", list.Html);
+			}
+			finally { Reset(marks); }
+		}
+
+		[Fact]
+		public async Task ExamineeTemplate_TotalMustMatchTheDepartments()
+		{
+			var marks = Marks();
+			try
+			{
+				var b = await As("admin");
+				Page edit = await b.Get("PaperInfo/EditJoinExamTempInfo.aspx?ID=0");
+				string box = NameIn(Row(edit, "总公司"), "txtJoinUser");
+				Page answer = await b.Post(edit, "ImgDefault", new Dictionary<string, string> { ["txtTempName"] = "人数不符测试", ["txtUserSumFen"] = "5", [box] = "1" });
+				Assert.Contains("参考人员总数与人员分布总数不符", answer.Html);
+				Assert.Equal(0L, Db.Scalar("select count(*) from joinexamtemp where templatename='人数不符测试'"));
+			}
+			finally { Reset(marks); }
+		}
+	}
+}
