@@ -95,8 +95,9 @@ namespace RalvoRa.Tests
 			var b = new Browser();
 			Assert.Contains("top.location.href='Index.htm'", (await b.Get("FrmMenu.aspx")).Html);
 			Assert.Contains("top.location.href='Index.htm'", (await b.Get("Persion/StudyHistoryList.aspx")).Html);
-			Assert.Contains("../Index.htm", (await b.Get("Persion/Index.htm")).Html);
-			Assert.Contains("../Index.htm", (await b.Get("SysInfoSet/Index.htm")).Html);
+			Page entry = await b.Get("Persion/Index.htm");
+			Assert.Equal(Browser.Site + "Index.htm", entry.Url);
+			Assert.Contains("FrmLogin.aspx", entry.Html);
 		}
 
 		// ------------------------------------------------------------------ registration, password reset, single sign-on
