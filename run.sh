@@ -24,6 +24,7 @@ stop() {
 	[ -n "${PG_STARTED:-}" ] && pg_ctlcluster 15 main stop || true
 }
 trap stop EXIT
+trap "exit 130" INT TERM
 
 echo "== build"
 dotnet build RalvoRa.slnx -v q -nologo
