@@ -4,7 +4,6 @@
 <script runat="server">
 // 新闻审核：列出待审核(IsCheck='N')的新闻公告，审核通过置 IsCheck='Y' 并删除相应的系统提示。
 string strPower = "N";
-RalvoRa.PublicFun objFun = new RalvoRa.PublicFun();
 
 void Page_Load(object sender, EventArgs e)
 {
@@ -14,7 +13,11 @@ void Page_Load(object sender, EventArgs e)
 		Response.Write("<script language=javascript>top.location.href='../Index.htm';self.close();</" + "script>");
 		return;
 	}
-	strPower = objFun.GetValues("select ManagNews from UserPower where UserCode='" + Server.UrlDecode(myUserCode.Value).Replace("'", "''") + "'", "ManagNews");
+	SqlCommand cmd = new SqlCommand("select ManagNews from UserPower where UserCode=@UserCode", Conn());
+	cmd.Parameters.AddWithValue("@UserCode", Server.UrlDecode(myUserCode.Value));
+	cmd.Connection.Open();
+	strPower = Convert.ToString(cmd.ExecuteScalar());
+	cmd.Connection.Close();
 	if (!IsPostBack)
 	{
 		if (strPower != "Y")

@@ -18,7 +18,11 @@
 		strUserCode = Server.UrlDecode(myUserCode.Value);
 		RalvoRa.PublicFun objFun = new RalvoRa.PublicFun();
 		string strIsLookPaper = objFun.GetValues("select ParmValue from SysParmInfo where ParmMemo='IsLookPaper'", "ParmValue").Trim();
-		string strPower = objFun.GetValues("select LookPaper from UserPower where UserCode='" + strUserCode.Replace("'", "''") + "'", "LookPaper").Trim();
+		SqlCommand cmd = new SqlCommand("select LookPaper from UserPower where UserCode=@UserCode", new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["strConn"]));
+		cmd.Parameters.AddWithValue("@UserCode", strUserCode);
+		cmd.Connection.Open();
+		string strPower = Convert.ToString(cmd.ExecuteScalar()).Trim();
+		cmd.Connection.Close();
 		if (strIsLookPaper == "Y" || strPower == "Y") strLookPaper = "Y";
 		if (!IsPostBack) LoadInfo();
 	}

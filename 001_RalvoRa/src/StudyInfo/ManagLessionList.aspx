@@ -4,7 +4,6 @@
 <script runat="server">
 // 电子课件管理列表：某课件体系(ID，0为全部)下的课件，新增或修改打开 FrmNewLession.aspx。
 // ManagText='Y' 看全部；AddText='Y' 看自己可编辑的体系；否则不显示。
-RalvoRa.PublicFun objFun = new RalvoRa.PublicFun();
 string strUserCode = "", strManagPower = "", strAddPower = "";
 int intTypeID = 0;
 
@@ -18,8 +17,13 @@ void Page_Load(object sender, EventArgs e)
 	}
 	strUserCode = Server.UrlDecode(myUserCode.Value);
 	int.TryParse(Request["ID"], out intTypeID);
-	strManagPower = objFun.GetValues("select ManagText from UserPower where UserCode='" + strUserCode.Replace("'", "''") + "'", "ManagText");
-	strAddPower = objFun.GetValues("select AddText from UserPower where UserCode='" + strUserCode.Replace("'", "''") + "'", "AddText");
+	SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["strConn"]);
+	SqlCommand cmd = new SqlCommand("select ManagText,AddText from UserPower where UserCode=@UserCode", conn);
+	cmd.Parameters.AddWithValue("@UserCode", strUserCode);
+	conn.Open();
+	SqlDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+	if (dr.Read()) { strManagPower = dr["ManagText"].ToString(); strAddPower = dr["AddText"].ToString(); }
+	dr.Close();
 	if (!IsPostBack)
 	{
 		if (strManagPower != "Y" && strAddPower != "Y")

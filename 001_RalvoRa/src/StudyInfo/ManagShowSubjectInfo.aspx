@@ -4,7 +4,6 @@
 <script runat="server">
 // 电子教材章节编辑：SubjectID=教材(BookInfo)，ID=章节(BookItem，0为教材本身)。
 // 修改本章节名称、内容、排序，删除本章节(无下级章节时)，在本章节下新增章节；需 ManagText 或 AddText 权限。
-RalvoRa.PublicFun objFun = new RalvoRa.PublicFun();
 int intSubjectID = 0, intID = 0;
 string strPower = "N";
 
@@ -16,11 +15,11 @@ void Page_Load(object sender, EventArgs e)
 		Response.Write("<script language=javascript>top.location.href='../Index.htm';self.close();</" + "script>");
 		return;
 	}
-	string strUserCode = Server.UrlDecode(myUserCode.Value).Replace("'", "''");
+	string strUserCode = Server.UrlDecode(myUserCode.Value);
 	int.TryParse(Request["SubjectID"], out intSubjectID);
 	int.TryParse(Request["ID"], out intID);
-	if (objFun.GetValues("select ManagText from UserPower where UserCode='" + strUserCode + "'", "ManagText") == "Y"
-		|| objFun.GetValues("select AddText from UserPower where UserCode='" + strUserCode + "'", "AddText") == "Y")
+	if (Convert.ToString(Scalar("select ManagText from UserPower where UserCode=@UserCode", "@UserCode", strUserCode)) == "Y"
+		|| Convert.ToString(Scalar("select AddText from UserPower where UserCode=@UserCode", "@UserCode", strUserCode)) == "Y")
 		strPower = "Y";
 	if (!IsPostBack)
 	{
@@ -43,18 +42,28 @@ SqlCommand Cmd(string strSql, SqlConnection conn)
 
 int Execute(string strSql, params object[] values)
 {
+	return (int)Run(strSql, values, false);
+}
+
+object Scalar(string strSql, params object[] values)
+{
+	return Run(strSql, values, true);
+}
+
+object Run(string strSql, object[] values, bool scalar)
+{
 	SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["strConn"]);
 	conn.Open();
 	SqlCommand cmd = Cmd(strSql, conn);
 	for (int i = 0; i < values.Length; i += 2) cmd.Parameters.AddWithValue((string)values[i], values[i + 1]);
-	int n = cmd.ExecuteNonQuery();
+	object result = scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
 	cmd.Dispose(); conn.Close(); conn.Dispose();
-	return n;
+	return result;
 }
 
 void LoadInfo()
 {
-	labSubjectName.Text = objFun.GetValues("select SubjectName from BookInfo where ID=" + intSubjectID, "SubjectName");
+	labSubjectName.Text = Convert.ToString(Scalar("select SubjectName from BookInfo where ID=@SubjectID"));
 	RowEdit.Visible = intID != 0;
 	if (intID == 0) return;
 	SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["strConn"]);
@@ -88,7 +97,7 @@ void ImgButEdit_Click(object sender, ImageClickEventArgs e)
 void ImgButDel_Click(object sender, ImageClickEventArgs e)
 {
 	if (strPower != "Y" || intID == 0) return;
-	if (objFun.GetValues("select ID from BookItem where UPID=" + intID + " and SubjectID=" + intSubjectID, "ID") != "")
+	if (Scalar("select ID from BookItem where UPID=@ID and SubjectID=@SubjectID") != null)
 	{
 		Response.Write("<script>alert('此章节下存在下级章节,无法删除！')</" + "script>");
 		return;
