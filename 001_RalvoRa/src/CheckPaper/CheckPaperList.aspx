@@ -24,25 +24,17 @@
 			da.Fill(power);
 		}
 		string strWhere = "";
+		System.Collections.Generic.List<string> paperIDs = new System.Collections.Generic.List<string>();
 		if (power.Rows.Count > 0 && power.Rows[0]["CheckPaper"].ToString().Trim() == "Y")
 		{
 			string[] types = { "F", "A", "C", "T", "AN", "O", "J" };
 			foreach (string t in types)
 				if (power.Rows[0]["CheckRubric" + t].ToString().Trim() == "Y")
 					strWhere += (strWhere == "" ? "" : " or ") + "a.CheckUser" + t + "='还未批改'";
-			string strPaperIDs = "";
 			foreach (string s in power.Rows[0]["CheckPaperID"].ToString().Split(','))
-			{
-				int id;
-				if (int.TryParse(s.Trim(), out id))
-					strPaperIDs += (strPaperIDs == "" ? "" : ",") + id;
-			}
+				if (s.Trim() != "") paperIDs.Add(s.Trim());
 			if (strWhere != "")
-			{
 				strWhere = "(" + strWhere + ")";
-				if (strPaperIDs != "")
-					strWhere += " and a.PaperID in (" + strPaperIDs + ")";
-			}
 		}
 		if (strWhere == "")
 		{
@@ -56,6 +48,9 @@
 		DataTable list = new DataTable();
 		using (SqlDataAdapter da = new SqlDataAdapter(strSql, strConn))
 			da.Fill(list);
+		if (paperIDs.Count > 0)
+			foreach (DataRow r in list.Select())
+				if (!paperIDs.Contains(r["PaperID"].ToString())) list.Rows.Remove(r);
 		list.Columns.Add("Status");
 		list.Columns.Add("CheckURL");
 		foreach (DataRow r in list.Rows)
