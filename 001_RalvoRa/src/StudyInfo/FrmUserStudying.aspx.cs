@@ -436,7 +436,7 @@ namespace RalvoRa.StudyInfo
 			SqlCommand sCMD= new SqlCommand(strSQL+" order by CountStudy desc",conn); 
 			sCMD.Parameters.Add(new SqlParameter("@InputMan",myUserCode.Value));
 			sCMD.Parameters.Add(new SqlParameter("@QueryText","%"+txtQuery.Text.Trim()+"%"));
-			SqlDataReader myReader=sCMD.ExecuteReader();
+			SqlDataReader myReader=sCMD.ExecuteReader(CommandBehavior.Default);
 			while (myReader.Read())
 			{
 				CT=Convert.ToDouble(myReader["CountTime"].ToString());
