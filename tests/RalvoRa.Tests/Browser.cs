@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Npgsql;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -40,6 +42,16 @@ namespace RalvoRa.Tests
 			Match m = Regex.Match(tag, @"\b" + name + @"\s*=\s*(""([^""]*)""|'([^']*)'|([^\s>]+))", RegexOptions.IgnoreCase);
 			return !m.Success ? null : m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Value;
 		}
+
+		/// <summary>The grid row (from its &lt;tr to the next) that shows the text: the last one that does.</summary>
+		public string Row(string text) => Html.Split("<tr").Last(r => r.Contains(text));
+
+		/// <summary>The form name of the control whose id ends with id, in the html (a page's or a row's).</summary>
+		public static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
+
+		/// <summary>The postback targets (__doPostBack first argument) in the html, in order.</summary>
+		public static List<string> PostBackTargets(string html) =>
+			Regex.Matches(html, @"__doPostBack\((?:'|&#39;|&#039;|&quot;)([^'&""]+)").Select(m => m.Groups[1].Value).ToList();
 	}
 
 	/// <summary>A browser on the running site: keeps cookies, gets pages, posts their forms back.</summary>
@@ -60,6 +72,17 @@ namespace RalvoRa.Tests
 			return new Page(r.RequestMessage.RequestUri.ToString(), await r.Content.ReadAsStringAsync());
 		}
 
+		/// <summary>A new browser logged in as the user; asserts the login opened the main frame.</summary>
+		public static async Task<Browser> LoggedIn(string user)
+		{
+			var b = new Browser();
+			Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await b.Login(user)).Html);
+			return b;
+		}
+
+		/// <summary>A new browser logged in as the user, without looking at the login's answer.</summary>
+		public static async Task<Browser> LoggedInUnchecked(string user) { var b = new Browser(); await b.Login(user); return b; }
+
 		/// <summary>Posts the page's form back as a click on the button (an image button posts its x/y).</summary>
 		public async Task<Page> Post(Page page, string button, Dictionary<string, string> values = null, bool imageButton = true)
 		{
@@ -79,6 +102,38 @@ namespace RalvoRa.Tests
 		{
 			Page login = await Get("FrmLogin.aspx");
 			return await Post(login, "ImgButLog", new Dictionary<string, string> { ["txtUserCode"] = user, ["txtUserPwd"] = password });
+		}
+
+		/// <summary>Posts the page back as the postback event of a control (LinkButton, AutoPostBack list, grid command, tree node).</summary>
+		public Task<Page> Event(Page page, string target, Dictionary<string, string> values = null, string argument = "")
+		{
+			var v = values ?? new Dictionary<string, string>();
+			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = argument;
+			return Post(page, null, v);
+		}
+
+		/// <summary>Posts the page's form as multipart/form-data (a browser's upload) as a click on the image button, with the files in the given order.</summary>
+		public async Task<string> Upload(Page page, string button, Dictionary<string, string> values, params (string name, string file, string text)[] files)
+		{
+			var fields = new Dictionary<string, string>(page.Fields);
+			foreach (var kv in values) fields[kv.Key] = kv.Value;
+			fields[button + ".x"] = "5"; fields[button + ".y"] = "5";
+			var form = new MultipartFormDataContent();
+			foreach (var kv in fields)
+			{
+				var c = new StringContent(kv.Value); c.Headers.ContentType = null;
+				c.Headers.Add("Content-Disposition", $"form-data; name=\"{kv.Key}\"");
+				form.Add(c);
+			}
+			foreach (var (name, file, text) in files)
+			{
+				var c = new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
+				c.Headers.Add("Content-Disposition", $"form-data; name=\"{name}\"; filename=\"{file}\"");
+				c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
+				form.Add(c);
+			}
+			using var upload = new HttpClient(new HttpClientHandler { CookieContainer = Cookies });
+			return await (await upload.PostAsync(page.Url, form)).Content.ReadAsStringAsync();
 		}
 	}
 
@@ -107,5 +162,26 @@ namespace RalvoRa.Tests
 			foreach (var (n, v) in args) cmd.Parameters.AddWithValue(n, v);
 			return cmd.ExecuteNonQuery();
 		}
+
+		/// <summary>The query's single value as an int (an id, a count).</summary>
+		public static int Int(string sql, params (string, object)[] args) => System.Convert.ToInt32(Scalar(sql, args));
+
+		/// <summary>The query's single value as a long (a count, an id).</summary>
+		public static long Long(string sql, params (string, object)[] args) => System.Convert.ToInt64(Scalar(sql, args));
+
+		/// <summary>The highest id of the table (0 when empty): the mark to delete the rows added after it.</summary>
+		public static long MaxId(string table) => System.Convert.ToInt64(Scalar("select coalesce(max(id),0) from " + table));
+
+		/// <summary>The highest id of each table, in the order given.</summary>
+		public static Dictionary<string, long> MaxIds(IEnumerable<string> tables) => tables.ToDictionary(t => t, t => MaxId(t));
+
+		/// <summary>Deletes the rows added since the marks (log rows the pages write, rows a test added), table by table in order.</summary>
+		public static void DeleteRowsAfter(params (string table, long mark)[] marks)
+		{
+			foreach (var (t, m) in marks) Execute($"delete from {t} where id > @m", ("m", m));
+		}
+
+		/// <summary>Deletes the rows added since the marks of MaxIds, table by table in order.</summary>
+		public static void DeleteRowsAfter(Dictionary<string, long> marks) => DeleteRowsAfter(marks.Select(kv => (kv.Key, kv.Value)).ToArray());
 	}
 }

@@ -20,10 +20,6 @@ namespace RalvoRa.Tests
 				.Select(m => (list: m.Groups[1].Value, name: m.Groups[1].Value + "$" + m.Groups[2].Value))
 				.GroupBy(x => x.list).Select(g => g.Select(x => x.name).Distinct().ToList()).ToList();
 
-		public static int Id(string sql, params (string, object)[] args) => System.Convert.ToInt32(Db.Scalar(sql, args));
-
-		public static long MaxId(string table) => System.Convert.ToInt64(Db.Scalar("select coalesce(max(id),0) from " + table));
-
 		/// <summary>Copies the rows of a table that match a condition, to put them back with Restore.</summary>
 		public static void Save(string table, string where, string tag) =>
 			Db.Execute($"drop table if exists {tag}; create table {tag} as select * from {table} where {where}");
@@ -39,7 +35,7 @@ namespace RalvoRa.Tests
 	/// invigilation, practice monitoring and the knowledge racing.</summary>
 	public class ExamTests
 	{
-		private static int Paper(string name) => ExamHelp.Id("select id from paperinfo where examname=@n", ("n", name));
+		private static int Paper(string name) => Db.Int("select id from paperinfo where examname=@n", ("n", name));
 
 		private static object Cell(string sql, int paper) => Db.Scalar(sql, ("p", paper));
 
@@ -47,7 +43,7 @@ namespace RalvoRa.Tests
 		private static async Task WithPaper(int paper, System.Func<Task> body)
 		{
 			string w = "usercode='test' and paperid=" + paper;
-			long log = ExamHelp.MaxId("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			ExamHelp.Save("examuser", w, "t_exam_eu"); ExamHelp.Save("checkpaper", w, "t_exam_cp");
 			ExamHelp.Save("userstudyfen", "usercode='test'", "t_exam_sf");
 			try { await body(); }
@@ -128,7 +124,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task SimulatedExamIsMadeAndTaken()
 		{
-			long paperBefore = ExamHelp.MaxId("paperinfo"), log = ExamHelp.MaxId("sysloginfo");
+			long paperBefore = Db.MaxId("paperinfo"), log = Db.MaxId("sysloginfo");
 			try
 			{
 				var b = new Browser();
@@ -139,7 +135,7 @@ namespace RalvoRa.Tests
 				Page made = await b.Post(add, "ButSave", new Dictionary<string, string> { ["txtExamName"] = "我的模拟", ["txtNumA"] = "2", ["txtNumB"] = "0", ["txtNumC"] = "1", ["txtFen"] = "10" }, imageButton: false);
 				Assert.Contains("TestExamList.aspx", made.Url);
 				Assert.Contains("我的模拟", made.Html);
-				int p = ExamHelp.Id("select id from paperinfo where examname='我的模拟' and paperstatus='C'");
+				int p = Db.Int("select id from paperinfo where examname='我的模拟' and paperstatus='C'");
 				Assert.Contains($"JoinExam.aspx?LoadInfo=0&ExamType=C&IsLook=N&PaperID={p}", made.Html);
 				Page exam = await b.Get($"LineStudyExam/JoinExam.aspx?LoadInfo=0&ExamType=C&IsLook=N&PaperID={p}");
 				Assert.Equal(2, ExamHelp.Names(exam, "RBLAData").Count);
@@ -162,7 +158,7 @@ namespace RalvoRa.Tests
 		public async Task PractiseByKnowledgePointWrongAnswersComeBackFirst()
 		{
 			ExamHelp.Save("studyhistory", "usercode='test'", "t_exam_sh");
-			long log = ExamHelp.MaxId("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			try
 			{
 				var b = new Browser();
@@ -178,7 +174,7 @@ namespace RalvoRa.Tests
 				Page next = await b.Post(study, null, new Dictionary<string, string> { [q[0]] = "A", [q[1]] = "A", [q[2]] = "B", ["txtHideComm"] = "EndExam" });
 				string url = Regex.Match(next.Html, @"window.location.href='(FrmSetNextTask.aspx[^']*)'").Groups[1].Value;
 				Assert.NotEqual("", url);
-				int wrong = ExamHelp.Id("select id from rubricinfo where rubrictitle like '练习：下列属于输出设备%'");
+				int wrong = Db.Int("select id from rubricinfo where rubrictitle like '练习：下列属于输出设备%'");
 				Assert.Contains(wrong + ",", Db.Scalar("select rubricns from studyhistory where usercode='test' and lorename='计算机硬件'")?.ToString());
 				Page set = await b.Get("LineStudyExam/" + url);
 				Assert.Contains("练习：下列属于输出设备", set.Html);
@@ -273,7 +269,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task RacingIsEnteredAnsweredAndRanked()
 		{
-			long log = ExamHelp.MaxId("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			try
 			{
 				var b = new Browser();
@@ -305,7 +301,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task RacingLevelsAreConfigured()
 		{
-			long log = ExamHelp.MaxId("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			try
 			{
 				var b = new Browser();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -17,27 +16,7 @@ namespace RalvoRa.Tests
 
 		private static readonly string[] Tables = { "paperinfo", "paperdata", "examuser", "checkpaper", "gradearchivefile", "sysloginfo", "combsendinfo" };
 
-		private static async Task<Browser> As(string user) { var b = new Browser(); await b.Login(user); return b; }
-
-		private static Dictionary<string, long> Marks() => Tables.ToDictionary(t => t, t => Convert.ToInt64(Db.Scalar($"select coalesce(max(id),0) from {t}")));
-
-		private static void Reset(Dictionary<string, long> marks)
-		{
-			foreach (var kv in marks) Db.Execute($"delete from {kv.Key} where id > @m", ("m", kv.Value));
-		}
-
 		private static int SamplePaper => Convert.ToInt32(Db.Scalar("select id from paperinfo where examname=@n", ("n", SampleExam)));
-
-		private static string Row(Page p, string text) => p.Html.Split("<tr").Last(r => r.Contains(text));
-
-		private static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
-
-		private static Task<Page> Event(Browser b, Page p, string target, Dictionary<string, string> values = null)
-		{
-			var v = values ?? new Dictionary<string, string>();
-			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = "";
-			return b.Post(p, null, v);
-		}
 
 		/// <summary>A copy of the sample exam as another paper, with test's paper, answers and result; returns its id.</summary>
 		private static int CopySampleExam(string name)
@@ -57,10 +36,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task QueryResults_ListViewPrintAndAnalyseTheExaminee()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page list = await b.Get("GradeInfo/QueryGradeList.aspx");
 			int paper = SamplePaper;
-			string row = Row(list, "LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test");
+			string row = list.Row("LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test");
 			Assert.Contains(">30<", row);
 			Assert.Contains("ShowGradeInfo('" + paper + "','test')", row);
 
@@ -77,7 +56,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task QueryResults_ExportAndBackup()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page list = await b.Get("GradeInfo/QueryGradeList.aspx");
 			Page exp = await b.Post(list, "ImgExp");
 			Assert.Contains("ShowExpInfo()", exp.Html);
@@ -91,40 +70,40 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task QueryResults_SendTheResultBySms()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
 				Db.Execute("update userinfo set handcombno='13900000000' where usercode='test'");
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("GradeInfo/QueryGradeList.aspx");
-				string row = Row(list, "LookUserPaper.aspx?PaperID=" + SamplePaper + "&UserCode=test");
-				list.Fields[NameIn(row, "CheckBoxSelect")] = "on";
-				await Event(b, list, "LBSend");
+				string row = list.Row("LookUserPaper.aspx?PaperID=" + SamplePaper + "&UserCode=test");
+				list.Fields[Page.NameIn(row, "CheckBoxSelect")] = "on";
+				await b.Event(list, "LBSend");
 				Assert.Equal(1L, Db.Scalar("select count(*) from combsendinfo where getinfonumber='13900000000' and getinfotxt like '%30%'"));
 			}
-			finally { Db.Execute("update userinfo set handcombno='' where usercode='test'"); Reset(marks); }
+			finally { Db.Execute("update userinfo set handcombno='' where usercode='test'"); Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task QueryResults_ArchiveTheSelectedResult()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			var rubrics = Db.Scalar("select string_agg(id::text, ',') from examrubricinfo")?.ToString() ?? "";
 			try
 			{
 				int paper = CopySampleExam("归档测试考试");
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("GradeInfo/QueryGradeList.aspx");
-				string row = Row(list, "LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test");
-				list.Fields[NameIn(row, "CheckBoxSelect")] = "on";
+				string row = list.Row("LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test");
+				list.Fields[Page.NameIn(row, "CheckBoxSelect")] = "on";
 				list.Fields["DDLArchiveFolder"] = Db.Scalar("select id from gradefolder where foldername='样例成绩档案柜'").ToString();
-				await Event(b, list, "LBDel");
+				await b.Event(list, "LBDel");
 				Assert.Equal(1L, Db.Scalar("select count(*) from gradearchivefile where examname='归档测试考试' and usercode='test'"));
 				Assert.Equal(0L, Db.Scalar("select count(*) from examuser where paperid=@p", ("p", paper)));
 			}
 			finally
 			{
-				Reset(marks);
+				Db.DeleteRowsAfter(marks);
 				if (rubrics != "") Db.Execute($"delete from examrubricinfo where id not in ({rubrics})");
 			}
 		}
@@ -132,16 +111,16 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AnalyseExam_ChartReportsAndQuestionAnalysis()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			int paper = SamplePaper;
 			Page list = await b.Get("GradeInfo/ANExamList.aspx");
-			string row = Row(list, "ShowANExamInfo('" + paper + "')");
+			string row = list.Row("ShowANExamInfo('" + paper + "')");
 			Assert.Contains("CountReport.aspx", row);
 			Assert.Contains("FrmLoreNameANList.aspx", row);
 
 			Page chart = await b.Get("GradeInfo/ShowANExamInfo.aspx?PaperID=" + paper);
 			Assert.Contains("labCountType", chart.Html);
-			Page scores = await Event(b, chart, "DDLType", new Dictionary<string, string> { ["DDLType"] = "F" });
+			Page scores = await b.Event(chart, "DDLType", new Dictionary<string, string> { ["DDLType"] = "F" });
 			Assert.Contains("分绩分析", scores.Html);
 
 			Assert.Contains("计算机基础样例考试", (await b.Get("GradeInfo/CountReport.aspx?DeptID=1&DeptName=" + Uri.EscapeDataString("总公司") + "&Level=C&PaperID=" + paper)).Html);
@@ -152,12 +131,12 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task RankScores_ExamineeRankedFirstInTheSubject()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page list = await b.Get("GradeInfo/GradeSortList.aspx");
 			string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
 			Assert.NotEqual("", subject);
-			Page ranked = await Event(b, list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
-			string row = Row(ranked, SampleExam);
+			Page ranked = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+			string row = ranked.Row(SampleExam);
 			Assert.Contains("测试考生", row);
 			Assert.Matches(@"labSort_\d+"">\d+<", row);
 			Assert.Contains("labSort_0\">1<", ranked.Html);   // ranks count from 1 down the sorted list
@@ -166,9 +145,9 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task GradeArchive_ListHistoryPaperAndBackup()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page list = await b.Get("GradeInfo/GradeArchiveList.aspx");
-			string row = Row(list, "计算机基础归档样例");
+			string row = list.Row("计算机基础归档样例");
 			Assert.Contains("LookUserHistory.aspx?UserCode=test", row);
 			string id = Db.Scalar("select id from gradearchivefile where examname='计算机基础归档样例'").ToString();
 			Assert.Contains("LookArchiveUserPaper.aspx?ID=" + id, row);
@@ -185,15 +164,15 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task StudyCredits_ManagerListAndExamineesOwnList()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page list = await b.Get("GradeInfo/ManagStudyFen.aspx");
 			list.Fields["txtStartDate"] = "2000-01-01"; list.Fields["txtEndDate"] = "2099-12-31";
 			Page found = await b.Post(list, "ImgButQuery");
-			string row = Row(found, "ShowExamGrade('test'");
+			string row = found.Row("ShowExamGrade('test'");
 			object sum = Db.Scalar("select sum(studyfen) from userstudyfen where usercode='test'");
 			Assert.Contains(">" + Convert.ToDouble(sum) + "<", row);
 
-			var t = await As("test");
+			var t = await Browser.LoggedInUnchecked("test");
 			Page own = await t.Get("GradeInfo/FrmUserStudyFenList.aspx?UserCode=&StartDate=2000-01-01&EndDate=2099-12-31");
 			Assert.Contains(Db.Scalar("select examstudyname from userstudyfen where usercode='test' order by id limit 1").ToString(), own.Html);
 		}
@@ -203,7 +182,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task QueryResults_ClosedToExaminees()
 		{
-			var t = await As("test");
+			var t = await Browser.LoggedInUnchecked("test");
 			Page p = await t.Get("GradeInfo/QueryGradeList.aspx");
 			Assert.Contains("成绩查询权限未开放", p.Html);
 			Assert.DoesNotContain("LookUserPaper.aspx", p.Html);
@@ -212,7 +191,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task StudyCredits_ExamineeSeesOnlyOwnCredits()
 		{
-			var t = await As("test");
+			var t = await Browser.LoggedInUnchecked("test");
 			Page p = await t.Get("GradeInfo/FrmUserStudyFenList.aspx?UserCode=admin&StartDate=2000-01-01&EndDate=2099-12-31");
 			Assert.Contains("〖test〗", p.Html);
 		}
@@ -223,9 +202,9 @@ namespace RalvoRa.Tests
 			try
 			{
 				Db.Execute("update gradefolder set editusercode=',nobody,' where foldername='样例成绩档案柜'");
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("GradeInfo/GradeArchiveList.aspx");
-				string row = Row(list, "计算机基础归档样例");
+				string row = list.Row("计算机基础归档样例");
 				Assert.Matches("disabled", Regex.Match(row, "<input[^>]*CheckBoxSelect[^>]*>|<span[^>]*disabled[^>]*>").Value);
 			}
 			finally { Db.Execute("update gradefolder set editusercode=',admin,' where foldername='样例成绩档案柜'"); }

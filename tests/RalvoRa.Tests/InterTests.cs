@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -10,27 +9,6 @@ namespace RalvoRa.Tests
 	/// <summary>OnLineInter: news, forum, surveys, polls, online recommendations and the user picker.</summary>
 	public class InterTests
 	{
-		private static async Task<Browser> LoggedIn(string user)
-		{
-			var b = new Browser();
-			Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await b.Login(user)).Html);
-			return b;
-		}
-
-		private static int Id(string sql, params (string, object)[] args) => System.Convert.ToInt32(Db.Scalar(sql, args));
-
-		private static long Count(string sql, params (string, object)[] args) => System.Convert.ToInt64(Db.Scalar(sql, args));
-
-		/// <summary>The grid row (from its &lt;tr to the next) that shows the text.</summary>
-		private static string Row(Page p, string text) => p.Html.Split("<tr").Last(r => r.Contains(text));
-
-		/// <summary>The postback targets (__doPostBack first argument) in the html, in order.</summary>
-		private static List<string> Targets(string html) =>
-			Regex.Matches(html, @"__doPostBack\((?:'|&#39;|&#039;|&quot;)([^'&""]+)").Select(m => m.Groups[1].Value).ToList();
-
-		/// <summary>The form name of the control whose id ends with id, in the html.</summary>
-		private static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
-
 		/// <summary>The form name and value of the check box or radio button labelled text (a CheckBoxList or RadioButtonList item).</summary>
 		private static (string name, string value) Choice(string html, string text)
 		{
@@ -39,45 +17,16 @@ namespace RalvoRa.Tests
 			return (m.Groups[1].Value, m.Groups[2].Value);
 		}
 
-		/// <summary>Posts the page back as the postback event of a control (LinkButton, AutoPostBack list, grid command).</summary>
-		private static Task<Page> Event(Browser b, Page p, string target, Dictionary<string, string> values = null)
-		{
-			var v = values ?? new Dictionary<string, string>();
-			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = "";
-			return b.Post(p, null, v);
-		}
-
-		/// <summary>Posts the page's form as multipart/form-data with one file, as a browser's upload does.</summary>
-		private static async Task<string> Upload(Browser b, Page p, string button, Dictionary<string, string> values, string fileField, string file, string text)
-		{
-			var fields = new Dictionary<string, string>(p.Fields);
-			foreach (var kv in values) fields[kv.Key] = kv.Value;
-			fields[button + ".x"] = "5"; fields[button + ".y"] = "5";
-			var form = new MultipartFormDataContent();
-			foreach (var kv in fields)
-			{
-				var c = new StringContent(kv.Value); c.Headers.ContentType = null;
-				c.Headers.Add("Content-Disposition", $"form-data; name=\"{kv.Key}\"");
-				form.Add(c);
-			}
-			var f = new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(text));
-			f.Headers.Add("Content-Disposition", $"form-data; name=\"{fileField}\"; filename=\"{file}\"");
-			f.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
-			form.Add(f);
-			using var http = new HttpClient(new HttpClientHandler { CookieContainer = b.Cookies });
-			return await (await http.PostAsync(p.Url, form)).Content.ReadAsStringAsync();
-		}
-
 		// ------------------------------------------------------------------ news
 
 		[Fact]
 		public async Task ExamineeReadsNewsAndComments()
 		{
-			int id = Id("select id from newsinfo where titleinfo='关于开展计算机基础知识学习的通知'");
+			int id = Db.Int("select id from newsinfo where titleinfo='关于开展计算机基础知识学习的通知'");
 			object readUser = Db.Scalar("select readuser from newsinfo where id=@i", ("i", id)), browNum = Db.Scalar("select brownum from newsinfo where id=@i", ("i", id));
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Assert.Contains("href=OnLineInter/NewsInfoList.aspx", (await b.Get("FrmMenu.aspx")).Html);
 				Page list = await b.Get("OnLineInter/NewsInfoList.aspx");
 				Assert.Contains("ShowNewsInfo('" + id + "')", list.Html);
@@ -86,7 +35,7 @@ namespace RalvoRa.Tests
 				Assert.Contains("请各位学员按时完成", news.Html);
 				Page sent = await b.Post(news, "ImgButSend", new Dictionary<string, string> { ["txtNewsForum"] = "测试评论一则" });
 				Assert.Contains("测试评论一则", sent.Html);
-				Assert.Equal(1, Count("select count(*) from newsforum where newsid=@i and contentinfo='测试评论一则' and inputuser='测试考生'", ("i", id)));
+				Assert.Equal(1, Db.Long("select count(*) from newsforum where newsid=@i and contentinfo='测试评论一则' and inputuser='测试考生'", ("i", id)));
 			}
 			finally
 			{
@@ -98,15 +47,15 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AnEmptyCommentIsRefused()
 		{
-			int id = Id("select id from newsinfo where titleinfo='关于开展计算机基础知识学习的通知'");
+			int id = Db.Int("select id from newsinfo where titleinfo='关于开展计算机基础知识学习的通知'");
 			object readUser = Db.Scalar("select readuser from newsinfo where id=@i", ("i", id)), browNum = Db.Scalar("select brownum from newsinfo where id=@i", ("i", id));
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page news = await b.Get("OnLineInter/ShowNewsInfo.aspx?ID=" + id);
 				Page sent = await b.Post(news, "ImgButSend", new Dictionary<string, string> { ["txtNewsForum"] = " " });
 				Assert.Contains("请输入评论信息", sent.Html);
-				Assert.Equal(0, Count("select count(*) from newsforum where newsid=@i", ("i", id)));
+				Assert.Equal(0, Db.Long("select count(*) from newsforum where newsid=@i", ("i", id)));
 			}
 			finally { Db.Execute("update newsinfo set brownum=@b, readuser=@r where id=@i", ("b", browNum), ("r", readUser), ("i", id)); }
 		}
@@ -117,9 +66,9 @@ namespace RalvoRa.Tests
 			Db.Execute("insert into newsinfo (titleinfo,contentinfo,flag,inputuser,ischeck,istop,brownum,browusername,browusercode) values ('仅管理员可见的通知','x','N','系统管理员','Y','N',0,',系统管理员',',admin')");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Assert.DoesNotContain("仅管理员可见的通知", (await b.Get("OnLineInter/NewsInfoList.aspx")).Html);
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Assert.Contains("仅管理员可见的通知", (await admin.Get("OnLineInter/NewsInfoList.aspx")).Html);
 			}
 			finally { Db.Execute("delete from newsinfo where titleinfo='仅管理员可见的通知'"); }
@@ -130,30 +79,30 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page list = await admin.Get("OnLineInter/NewsInfoList.aspx");
 				Assert.Contains("href=\"AddNewsInfo.aspx?ID=0\"", list.Html);
 				Page add = await admin.Get("OnLineInter/AddNewsInfo.aspx?ID=0");
-				string answer = await Upload(admin, add, "ImgButDefault", new Dictionary<string, string>
+				string answer = await admin.Upload(add, "ImgButDefault", new Dictionary<string, string>
 				{
 					["txtTitle"] = "测试新闻待审核", ["txtNewsContent"] = "测试新闻内容", ["txtusername"] = "test", ["txtname"] = "测试考生",
 					["RBLCheck"] = "N", ["RBLFlag"] = "Y"
-				}, "File1", "fujian.txt", "附件内容");
+				}, ("File1", "fujian.txt", "附件内容"));
 				Assert.Contains("提交新闻公告信息成功", answer);
-				int id = Id("select id from newsinfo where titleinfo='测试新闻待审核'");
+				int id = Db.Int("select id from newsinfo where titleinfo='测试新闻待审核'");
 				Assert.Equal("N", Db.Scalar("select ischeck from newsinfo where id=@i", ("i", id)));
 				Assert.Equal(",test", Db.Scalar("select browusercode from newsinfo where id=@i", ("i", id)));
 				Assert.EndsWith(".txt", Db.Scalar("select filename from newsinfo where id=@i", ("i", id)).ToString());
 				Assert.Equal("OnLineInter/ManagNews.aspx", Db.Scalar("select infourl from systip where formtable='NewsInfo' and formid=@i", ("i", id)));
 
-				Browser test = await LoggedIn("test");
+				Browser test = await Browser.LoggedIn("test");
 				Assert.DoesNotContain("测试新闻待审核", (await test.Get("OnLineInter/NewsInfoList.aspx")).Html);
 
 				Page audit = await admin.Get("OnLineInter/ManagNews.aspx");
-				Page done = await Event(admin, audit, Targets(Row(audit, "测试新闻待审核"))[0]);
+				Page done = await admin.Event(audit, Page.PostBackTargets(audit.Row("测试新闻待审核"))[0]);
 				Assert.Contains("审核新闻公告信息成功", done.Html);
 				Assert.Equal("Y", Db.Scalar("select ischeck from newsinfo where id=@i", ("i", id)));
-				Assert.Equal(0, Count("select count(*) from systip where formtable='NewsInfo' and formid=@i", ("i", id)));
+				Assert.Equal(0, Db.Long("select count(*) from systip where formtable='NewsInfo' and formid=@i", ("i", id)));
 				Assert.Contains("测试新闻待审核", (await test.Get("OnLineInter/NewsInfoList.aspx")).Html);
 				Assert.Contains("FrmDownLoad.aspx?FileName=", (await test.Get("OnLineInter/ShowNewsInfo.aspx?ID=" + id)).Html);
 
@@ -161,7 +110,7 @@ namespace RalvoRa.Tests
 				Page edit = await admin.Get("OnLineInter/AddNewsInfo.aspx?ID=" + id);
 				Assert.Equal("测试新闻待审核", edit.Fields["txtTitle"]);
 				Assert.Contains("删除新闻公告信息成功", (await admin.Post(edit, "ImgButDel")).Html);
-				Assert.Equal(0, Count("select count(*) from newsinfo where id=@i", ("i", id)));
+				Assert.Equal(0, Db.Long("select count(*) from newsinfo where id=@i", ("i", id)));
 			}
 			finally
 			{
@@ -174,7 +123,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AUserWithoutAddNewsCannotPublish()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Page add = await b.Get("OnLineInter/AddNewsInfo.aspx?ID=0");
 			Assert.Contains("添加新闻管理权限未开放", add.Html);
 			Assert.DoesNotContain("name=\"ImgButDefault\"", add.Html);
@@ -186,10 +135,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineePostsATopicRepliesEditsAndDeletesIt()
 		{
-			int type = Id("select id from forumtype where typename='学习交流'");
+			int type = Db.Int("select id from forumtype where typename='学习交流'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Assert.Contains("href=OnLineInter/ForumInfoList.aspx", (await b.Get("FrmMenu.aspx")).Html);
 				Assert.Contains("ListForumInfo.aspx?TypeID=" + type, (await b.Get("OnLineInter/ForumInfoList.aspx")).Html);
 				Page board = await b.Get("OnLineInter/ListForumInfo.aspx?TypeID=" + type);
@@ -197,24 +146,24 @@ namespace RalvoRa.Tests
 				Page add = await b.Get("OnLineInter/AddForumInfo.aspx?ID=" + type);
 				Page added = await b.Post(add, "ImgButAdd", new Dictionary<string, string> { ["txtTitleInfo"] = "测试主题", ["txtContent"] = "测试主题内容" });
 				Assert.Contains("window.opener.location.reload()", added.Html);
-				int topic = Id("select id from forumlist where titleinfo='测试主题' and typeid=@t and upid=0 and inputuser='测试考生'", ("t", type));
+				int topic = Db.Int("select id from forumlist where titleinfo='测试主题' and typeid=@t and upid=0 and inputuser='测试考生'", ("t", type));
 
 				board = await b.Get("OnLineInter/ListForumInfo.aspx?TypeID=" + type);
 				Assert.Contains("ShowForumInfo.aspx?UPID=" + type + "&ID=" + topic, board.Html);
 				Page show = await b.Get("OnLineInter/ShowForumInfo.aspx?UPID=" + type + "&ID=" + topic);
 				Assert.Contains("测试主题内容", show.Html);
 				show = await b.Post(show, "ImgButAdd", new Dictionary<string, string> { ["txtRestoreTitle"] = "测试回复", ["txtRestoreContent"] = "测试回复内容" });
-				int reply = Id("select id from forumlist where upid=@t and titleinfo='测试回复'", ("t", topic));
+				int reply = Db.Int("select id from forumlist where upid=@t and titleinfo='测试回复'", ("t", topic));
 
 				// edit one's own reply: the grid's edit link fills the form, the add button saves it
-				Page edit = await Event(b, show, Targets(Row(show, "测试回复内容")).First(t => t.Contains("LBEditChild")));
+				Page edit = await b.Event(show, Page.PostBackTargets(show.Row("测试回复内容")).First(t => t.Contains("LBEditChild")));
 				Assert.Equal("测试回复", edit.Fields["txtRestoreTitle"]);
 				await b.Post(edit, "ImgButAdd", new Dictionary<string, string> { ["txtRestoreTitle"] = "测试回复改", ["txtRestoreContent"] = "改过的回复" });
 				Assert.Equal("改过的回复", Db.Scalar("select contentinfo from forumlist where id=@i", ("i", reply)));
 
 				Assert.Contains("DelForumInfo.aspx?TypeID=" + type + "&ID=" + reply, (await b.Get("OnLineInter/ShowForumInfo.aspx?UPID=" + type + "&ID=" + topic)).Html);
 				Assert.Contains("删除信息成功", (await b.Get("OnLineInter/DelForumInfo.aspx?TypeID=" + type + "&ID=" + topic)).Html);
-				Assert.Equal(0, Count("select count(*) from forumlist where id=@a or upid=@a", ("a", topic)));
+				Assert.Equal(0, Db.Long("select count(*) from forumlist where id=@a or upid=@a", ("a", topic)));
 			}
 			finally { Db.Execute("delete from forumlist where titleinfo like '测试%'"); }
 		}
@@ -222,18 +171,18 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task OnlyTheAuthorGetsEditAndDeleteLinks()
 		{
-			int type = Id("select id from forumtype where typename='学习交流'");
-			int topic = Id("select id from forumlist where titleinfo='欢迎来到学习交流版块'");
-			int read = Id("select readnum from forumlist where id=@i", ("i", topic));
+			int type = Db.Int("select id from forumtype where typename='学习交流'");
+			int topic = Db.Int("select id from forumlist where titleinfo='欢迎来到学习交流版块'");
+			int read = Db.Int("select readnum from forumlist where id=@i", ("i", topic));
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page show = await b.Get("OnLineInter/ShowForumInfo.aspx?UPID=" + type + "&ID=" + topic);
 				Assert.Contains("欢迎大家在这里交流学习心得", show.Html);
 				Assert.DoesNotContain("DelForumInfo.aspx", show.Html);
 				Assert.DoesNotContain("LBEditMain", show.Html);
 				Assert.DoesNotContain("name=\"ImgButSetTop\"", show.Html);
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				show = await admin.Get("OnLineInter/ShowForumInfo.aspx?UPID=" + type + "&ID=" + topic);
 				Assert.Contains("DelForumInfo.aspx?TypeID=" + type + "&ID=" + topic, show.Html);
 				Assert.Contains("name=\"ImgButSetTop\"", show.Html);
@@ -246,7 +195,7 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page types = await admin.Get("OnLineInter/ForumType.aspx");
 				Assert.Contains("EditTypeInfo('0','Y')", types.Html);
 				Assert.Contains("window.open('EditType.aspx?ID='", types.Html);
@@ -254,17 +203,17 @@ namespace RalvoRa.Tests
 				Page saved = await admin.Post(edit, "ImgButAdd", new Dictionary<string, string>
 				{ ["txtTypeName"] = "测试版块", ["txtTypeInfo"] = "测试版块说明", ["txtmusername"] = "test", ["txtmname"] = "测试考生", ["RBLIsAnony"] = "N" });
 				Assert.Contains("window.opener.location.reload()", saved.Html);
-				int id = Id("select id from forumtype where typename='测试版块' and manager='test'");
+				int id = Db.Int("select id from forumtype where typename='测试版块' and manager='test'");
 				Assert.Contains("测试考生", (await admin.Get("OnLineInter/ForumInfoList.aspx")).Html);
 				// the moderator sees the board in the board administration list
-				Browser test = await LoggedIn("test");
+				Browser test = await Browser.LoggedIn("test");
 				Assert.Contains("EditTypeInfo('" + id + "','Y')", (await test.Get("OnLineInter/ForumType.aspx")).Html);
 
 				edit = await admin.Get("OnLineInter/EditType.aspx?ID=" + id);
 				Assert.Equal("测试版块", edit.Fields["txtTypeName"]);
 				Assert.Equal("test", edit.Fields["txtmusername"]);
 				await admin.Post(edit, "ImgButDel");
-				Assert.Equal(0, Count("select count(*) from forumtype where id=@i", ("i", id)));
+				Assert.Equal(0, Db.Long("select count(*) from forumtype where id=@i", ("i", id)));
 			}
 			finally { Db.Execute("delete from forumtype where typename='测试版块'"); }
 		}
@@ -272,11 +221,11 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ABoardNeedsAModerator()
 		{
-			Browser admin = await LoggedIn("admin");
+			Browser admin = await Browser.LoggedIn("admin");
 			Page edit = await admin.Get("OnLineInter/EditType.aspx?ID=0");
 			Page saved = await admin.Post(edit, "ImgButAdd", new Dictionary<string, string> { ["txtTypeName"] = "测试无版主版块", ["txtmusername"] = "", ["txtmname"] = "" });
 			Assert.Contains("请选择版块版主", saved.Html);
-			Assert.Equal(0, Count("select count(*) from forumtype where typename='测试无版主版块'"));
+			Assert.Equal(0, Db.Long("select count(*) from forumtype where typename='测试无版主版块'"));
 		}
 
 		// ------------------------------------------------------------------ surveys
@@ -284,10 +233,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeAnswersASurveyAndSeesTheResult()
 		{
-			int dc = Id("select id from onlinedc where titleinfo='学习系统使用情况调查'");
+			int dc = Db.Int("select id from onlinedc where titleinfo='学习系统使用情况调查'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Assert.Contains("href=OnLineInter/FrmDCUserList.aspx", (await b.Get("FrmMenu.aspx")).Html);
 				Page list = await b.Get("OnLineInter/FrmDCUserList.aspx");
 				Assert.Contains("LookQuestInfo('" + dc + "')", list.Html);
@@ -297,12 +246,12 @@ namespace RalvoRa.Tests
 				Page result = await b.Post(quest, "ImgButAdd", new Dictionary<string, string> { [radio.name] = radio.value, [check.name] = check.value });
 				Assert.Contains("LookResult.aspx", result.Url);
 				Assert.Contains("满意&nbsp;&nbsp;<font color=red>(共:1票 占100.00%)", result.Html);
-				Assert.Equal(2, Count("select count(*) from dcuser where dcid=@d and chooseusercode='test'", ("d", dc)));
+				Assert.Equal(2, Db.Long("select count(*) from dcuser where dcid=@d and chooseusercode='test'", ("d", dc)));
 				Assert.Equal("1#", Db.Scalar("select choosevalue from dcuser where dcid=@d and chooseusercode='test' and itemid=(select max(id) from dcitem where dcid=@d)", ("d", dc)));
 				// a second vote is refused
 				Page again = await b.Post(quest, "ImgButAdd", new Dictionary<string, string> { [radio.name] = radio.value, [check.name] = check.value });
 				Assert.Contains("您已经投票，无法再进行投票", again.Html);
-				Assert.Equal(2, Count("select count(*) from dcuser where dcid=@d", ("d", dc)));
+				Assert.Equal(2, Db.Long("select count(*) from dcuser where dcid=@d", ("d", dc)));
 			}
 			finally { Db.Execute("delete from dcuser where dcid=@d", ("d", dc)); }
 		}
@@ -310,14 +259,14 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ASurveyWithAnUnansweredItemIsRefused()
 		{
-			int dc = Id("select id from onlinedc where titleinfo='学习系统使用情况调查'");
+			int dc = Db.Int("select id from onlinedc where titleinfo='学习系统使用情况调查'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page quest = await b.Get("OnLineInter/LookQuestInfo.aspx?ID=" + dc);
-				Page answer = await b.Post(quest, "ImgButAdd", new Dictionary<string, string> { [NameIn(quest.Html, "RBLAData")] = "0" });
+				Page answer = await b.Post(quest, "ImgButAdd", new Dictionary<string, string> { [Page.NameIn(quest.Html, "RBLAData")] = "0" });
 				Assert.Contains("投票选项有未选择项", answer.Html);
-				Assert.Equal(0, Count("select count(*) from dcuser where dcid=@d", ("d", dc)));
+				Assert.Equal(0, Db.Long("select count(*) from dcuser where dcid=@d", ("d", dc)));
 			}
 			finally { Db.Execute("delete from dcuser where dcid=@d", ("d", dc)); }
 		}
@@ -327,14 +276,14 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page manage = await admin.Get("OnLineInter/FrmOnlineDCMList.aspx");
 				Assert.Contains("EditPollInfo('0','Y')", manage.Html);
 				Page add = await admin.Get("OnLineInter/NewQuestInfo.aspx?ID=0");
 				Page saved = await admin.Post(add, "ImgButAdd", new Dictionary<string, string>
 				{ ["txtTitleInfo"] = "测试调查", ["txtEndDate"] = "2099-01-01", ["txtusername"] = "所有人员", ["txtname"] = "所有人员" });
 				Assert.Contains("提交在线调查操作成功", saved.Html);
-				int id = Id("select id from onlinedc where titleinfo='测试调查' and status='A'");
+				int id = Db.Int("select id from onlinedc where titleinfo='测试调查' and status='A'");
 
 				manage = await admin.Get("OnLineInter/FrmOnlineDCMList.aspx");
 				Assert.Contains("EditItemInfo('" + id + "')", manage.Html);
@@ -345,14 +294,14 @@ namespace RalvoRa.Tests
 				Assert.Equal("Y", Db.Scalar("select issing from dcitem where dcid=@i and itemtitle='测试多选'", ("i", id)));
 
 				manage = await admin.Get("OnLineInter/FrmOnlineDCMList.aspx");
-				await Event(admin, manage, Targets(Row(manage, "测试调查")).First(t => t.Contains("LBStart")));
+				await admin.Event(manage, Page.PostBackTargets(manage.Row("测试调查")).First(t => t.Contains("LBStart")));
 				Assert.Equal("B", Db.Scalar("select status from onlinedc where id=@i", ("i", id)));
-				Assert.Contains("LookQuestInfo('" + id + "')", (await (await LoggedIn("test")).Get("OnLineInter/FrmDCUserList.aspx")).Html);
+				Assert.Contains("LookQuestInfo('" + id + "')", (await (await Browser.LoggedIn("test")).Get("OnLineInter/FrmDCUserList.aspx")).Html);
 
 				manage = await admin.Get("OnLineInter/FrmOnlineDCMList.aspx");
-				await Event(admin, manage, "LBDel", new Dictionary<string, string> { [NameIn(Row(manage, "测试调查"), "CheckBoxSelect")] = "on" });
-				Assert.Equal(0, Count("select count(*) from onlinedc where id=@i", ("i", id)));
-				Assert.Equal(0, Count("select count(*) from dcitem where dcid=@i", ("i", id)));
+				await admin.Event(manage, "LBDel", new Dictionary<string, string> { [Page.NameIn(manage.Row("测试调查"), "CheckBoxSelect")] = "on" });
+				Assert.Equal(0, Db.Long("select count(*) from onlinedc where id=@i", ("i", id)));
+				Assert.Equal(0, Db.Long("select count(*) from dcitem where dcid=@i", ("i", id)));
 			}
 			finally
 			{
@@ -368,13 +317,13 @@ namespace RalvoRa.Tests
 			Db.Execute("insert into onlinedc (status,endtime,titleinfo,creatuser,dcusercode,dcusername,isanyuser,islook,isip) values ('A','2099-01-01','测试空调查','系统管理员',',所有人员,',',所有人员,','N','Y','N')");
 			try
 			{
-				int id = Id("select id from onlinedc where titleinfo='测试空调查'");
-				Browser admin = await LoggedIn("admin");
+				int id = Db.Int("select id from onlinedc where titleinfo='测试空调查'");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page items = await admin.Get("OnLineInter/FrmEditItemInfo.aspx?ID=" + id);
 				Page bad = await admin.Post(items, "ImgButAdd", new Dictionary<string, string> { ["txtTitleInfo"] = "<P>测试题目//甲#乙//可。。</P>" });
 				Assert.Contains("测试题目格式不正确", bad.Html);
 				Page manage = await admin.Get("OnLineInter/FrmOnlineDCMList.aspx");
-				Page start = await Event(admin, manage, Targets(Row(manage, "测试空调查")).First(t => t.Contains("LBStart")));
+				Page start = await admin.Event(manage, Page.PostBackTargets(manage.Row("测试空调查")).First(t => t.Contains("LBStart")));
 				Assert.Contains("在线调查选项未输入，无法开启调查", start.Html);
 				Assert.Equal("A", Db.Scalar("select status from onlinedc where id=@i", ("i", id)));
 			}
@@ -384,7 +333,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeHasNoSurveyAdministration()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Page list = await b.Get("OnLineInter/FrmDCUserList.aspx");
 			Assert.DoesNotContain("PollManageA.gif", list.Html);
 			Page manage = await b.Get("OnLineInter/FrmOnlineDCMList.aspx");
@@ -400,15 +349,15 @@ namespace RalvoRa.Tests
 			Db.Execute("insert into onlinequest (titleinfo,status,isalllook,inputuser,endtime,creatuser,creattime) values ('测试投票','A','Y','admin','2099-01-01','系统管理员',now())");
 			try
 			{
-				int id = Id("select id from onlinequest where titleinfo='测试投票'");
-				Browser b = await LoggedIn("test");
+				int id = Db.Int("select id from onlinequest where titleinfo='测试投票'");
+				Browser b = await Browser.LoggedIn("test");
 				Assert.Contains("href=OnLineInter/PollInfoList.aspx", (await b.Get("FrmMenu.aspx")).Html);
 				Page list = await b.Get("OnLineInter/PollInfoList.aspx");
 				Assert.Contains("年度优秀学员评选", list.Html);
 				Assert.DoesNotContain("测试投票", list.Html);
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page manage = await admin.Get("OnLineInter/PollInfoManag.aspx");
-				await Event(admin, manage, Targets(Row(manage, "测试投票")).First(t => t.Contains("LBStart")));
+				await admin.Event(manage, Page.PostBackTargets(manage.Row("测试投票")).First(t => t.Contains("LBStart")));
 				Assert.Equal("B", Db.Scalar("select status from onlinequest where id=@i", ("i", id)));
 				Assert.Contains("测试投票", (await b.Get("OnLineInter/PollInfoList.aspx")).Html);
 			}
@@ -420,10 +369,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeVotesForACandidateAndSeesTheChart()
 		{
-			int id = Id("select id from zxtcinfo where titleinfo='推荐本季度学习标兵'");
+			int id = Db.Int("select id from zxtcinfo where titleinfo='推荐本季度学习标兵'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Assert.Contains("href=OnLineInter/ZXTCTPList.aspx", (await b.Get("FrmMenu.aspx")).Html);
 				Page list = await b.Get("OnLineInter/ZXTCTPList.aspx");
 				Assert.Contains("LookZXTCInfo.aspx?ID=" + id, list.Html);
@@ -431,7 +380,7 @@ namespace RalvoRa.Tests
 				var lisi = Choice(vote.Html, "李四");
 				Page voted = await b.Post(vote, "ImgButAdd", new Dictionary<string, string> { [lisi.name] = lisi.value });
 				Assert.Contains("投票操作成功", voted.Html);
-				Assert.Equal(1, Id("select sumnum from zxtcitem where upid=@i and itemname='李四'", ("i", id)));
+				Assert.Equal(1, Db.Int("select sumnum from zxtcitem where upid=@i and itemname='李四'", ("i", id)));
 				Assert.Contains("test,", Db.Scalar("select recorduser from zxtcinfo where id=@i", ("i", id)).ToString());
 				Assert.DoesNotContain("name=\"ImgButAdd\"", (await b.Get("OnLineInter/LookZXTCInfo.aspx?ID=" + id)).Html);
 			}
@@ -445,14 +394,14 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task MoreVotesThanAllowedAreRefused()
 		{
-			int id = Id("select id from zxtcinfo where titleinfo='推荐本季度学习标兵'");
+			int id = Db.Int("select id from zxtcinfo where titleinfo='推荐本季度学习标兵'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page vote = await b.Get("OnLineInter/LookZXTCInfo.aspx?ID=" + id);
 				Page voted = await b.Post(vote, "ImgButAdd", new Dictionary<string, string> { [Choice(vote.Html, "张三").name] = Choice(vote.Html, "张三").value, [Choice(vote.Html, "李四").name] = Choice(vote.Html, "李四").value });
 				Assert.Contains("最多只允许同时选择1个", voted.Html);
-				Assert.Equal(0, Id("select sum(sumnum) from zxtcitem where upid=@i", ("i", id)));
+				Assert.Equal(0, Db.Int("select sum(sumnum) from zxtcitem where upid=@i", ("i", id)));
 			}
 			finally
 			{
@@ -466,7 +415,7 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page manage = await admin.Get("OnLineInter/ZXTCGLList.aspx");
 				Page add = await admin.Post(manage, "ImgButAdd");
 				Assert.Contains("NewZXTCInfo.aspx?ID=0", add.Url);
@@ -476,12 +425,12 @@ namespace RalvoRa.Tests
 					["txtusername"] = "所有人员", ["txtname"] = "所有人员", ["txtStartDate"] = "2020-01-01", ["txtEndDate"] = "2099-01-01"
 				});
 				Assert.Contains("ZXTCGLList.aspx", saved.Url);
-				int id = Id("select id from zxtcinfo where titleinfo='测试推荐' and flag='B'");
-				Assert.Equal(2, Count("select count(*) from zxtcitem where upid=@i", ("i", id)));
+				int id = Db.Int("select id from zxtcinfo where titleinfo='测试推荐' and flag='B'");
+				Assert.Equal(2, Db.Long("select count(*) from zxtcitem where upid=@i", ("i", id)));
 				Assert.Contains("ShowZXTCInfo.aspx?ID=" + id, saved.Html);
 
 				// test votes, the administrator sees the count and who voted
-				Browser test = await LoggedIn("test");
+				Browser test = await Browser.LoggedIn("test");
 				Page vote = await test.Get("OnLineInter/LookZXTCInfo.aspx?ID=" + id);
 				await test.Post(vote, "ImgButAdd", new Dictionary<string, string> { [Choice(vote.Html, "乙").name] = Choice(vote.Html, "乙").value });
 				Page result = await admin.Get("OnLineInter/ShowZXTCInfo.aspx?ID=" + id);
@@ -491,11 +440,11 @@ namespace RalvoRa.Tests
 
 				// reset the votes (重新开始), then delete it
 				manage = await admin.Get("OnLineInter/ZXTCGLList.aspx");
-				await Event(admin, manage, Targets(Row(manage, "测试推荐")).First(t => t.Contains("LBReStart")));
-				Assert.Equal(0, Id("select sum(sumnum) from zxtcitem where upid=@i", ("i", id)));
+				await admin.Event(manage, Page.PostBackTargets(manage.Row("测试推荐")).First(t => t.Contains("LBReStart")));
+				Assert.Equal(0, Db.Int("select sum(sumnum) from zxtcitem where upid=@i", ("i", id)));
 				manage = await admin.Get("OnLineInter/ZXTCGLList.aspx");
-				await Event(admin, manage, "LBDel", new Dictionary<string, string> { [NameIn(Row(manage, "测试推荐"), "CheckBoxSelect")] = "on" });
-				Assert.Equal(0, Count("select count(*) from zxtcinfo where id=@i", ("i", id)));
+				await admin.Event(manage, "LBDel", new Dictionary<string, string> { [Page.NameIn(manage.Row("测试推荐"), "CheckBoxSelect")] = "on" });
+				Assert.Equal(0, Db.Long("select count(*) from zxtcinfo where id=@i", ("i", id)));
 			}
 			finally
 			{
@@ -507,7 +456,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeCannotAdministerRecommendations()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Page manage = await b.Get("OnLineInter/ZXTCGLList.aspx");
 			Assert.Contains("在线推荐管理权限未开放", manage.Html);
 			Assert.DoesNotContain("推荐本季度学习标兵", manage.Html);
@@ -520,7 +469,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ThePickerListsUsersOrDepartmentsForTheOpener()
 		{
-			Browser admin = await LoggedIn("admin");
+			Browser admin = await Browser.LoggedIn("admin");
 			Page users = await admin.Get("OnLineInter/FrmSelectItem.aspx?Flag=B&Code=txtusername&Name=txtname");
 			Assert.Contains("<option value=test>测试考生</option>", users.Html);
 			Assert.Contains("function SelectOK", users.Html);

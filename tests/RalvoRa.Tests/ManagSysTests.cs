@@ -15,38 +15,11 @@ namespace RalvoRa.Tests
 
 		// ---------------------------------------------------------------- helpers of this area
 
-		private static async Task<Browser> As(string user) { var b = new Browser(); await b.Login(user); return b; }
-
-		private static long Mark(string table) => Convert.ToInt64(Db.Scalar($"select coalesce(max(id),0) from {table}"));
-
-		/// <summary>Deletes the rows added since the marks (log rows the pages write, rows a test added).</summary>
-		private static void Reset(params (string table, long mark)[] marks)
-		{
-			foreach (var (t, m) in marks) Db.Execute($"delete from {t} where id > @m", ("m", m));
-		}
-
 		private static object One(string sql, params (string, object)[] args) => Db.Scalar(sql, args);
-
-		/// <summary>The grid row (from its &lt;tr to the next) that shows the text.</summary>
-		private static string Row(Page p, string text) => p.Html.Split("<tr").Last(r => r.Contains(text));
-
-		private static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
-
-		/// <summary>The postback targets (__doPostBack first argument) in the html, in order.</summary>
-		private static List<string> Targets(string html) =>
-			Regex.Matches(html, @"__doPostBack\((?:'|&#39;|&#039;|&quot;)([^'&""]+)").Select(m => m.Groups[1].Value).ToList();
-
-		/// <summary>Posts the page back as the postback event of a control (LinkButton, AutoPostBack list, grid command, tree node).</summary>
-		private static Task<Page> Event(Browser b, Page p, string target, Dictionary<string, string> values = null, string argument = "")
-		{
-			var v = values ?? new Dictionary<string, string>();
-			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = argument;
-			return b.Post(p, null, v);
-		}
 
 		/// <summary>Clicks the row's command link whose target ends with the given id (or the n-th command of the row).</summary>
 		private static Task<Page> RowCommand(Browser b, Page p, string rowText, int index, Dictionary<string, string> values = null) =>
-			Event(b, p, Targets(Row(p, rowText))[index], values);
+			b.Event(p, Page.PostBackTargets(p.Row(rowText))[index], values);
 
 		private static Dictionary<string, string> V(params (string k, string v)[] kv) => kv.ToDictionary(x => x.k, x => x.v);
 
@@ -57,17 +30,17 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminApprovesAPendingUserWhoIsEnrolledInTheFixedPapers()
 		{
-			long log = Mark("sysloginfo"), eu = Mark("examuser"), pd = Mark("paperdata");
+			long log = Db.MaxId("sysloginfo"), eu = Db.MaxId("examuser"), pd = Db.MaxId("paperdata");
 			int paper = PaperId();
 			Db.Execute("update paperinfo set lastjoin='Y' where id=@p", ("p", paper));
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("ManagSys/ManagUserList.aspx");
 				Assert.Contains("href=\"CheckUser.aspx\"", list.Html);
 				Page check = await b.Get("ManagSys/CheckUser.aspx");
 				Assert.Contains("待审考生", check.Html);
-				Page done = await Event(b, check, "LBUse", V((NameIn(Row(check, "reg01"), "CheckBoxSelect"), "on")));
+				Page done = await b.Event(check, "LBUse", V((Page.NameIn(check.Row("reg01"), "CheckBoxSelect"), "on")));
 				Assert.Equal("A", One("select flag from userinfo where usercode='reg01'"));
 				Assert.DoesNotContain("待审考生", done.Html);
 				Assert.Equal(1L, One("select count(*) from examuser where usercode='reg01' and paperid=@p", ("p", paper)));
@@ -77,19 +50,19 @@ namespace RalvoRa.Tests
 			{
 				Db.Execute("update paperinfo set lastjoin='N' where id=@p", ("p", paper));
 				Db.Execute("update userinfo set flag='B' where usercode='reg01'");
-				Reset(("sysloginfo", log), ("examuser", eu), ("paperdata", pd));
+				Db.DeleteRowsAfter(("sysloginfo", log), ("examuser", eu), ("paperdata", pd));
 			}
 		}
 
 		[Fact]
 		public async Task AdminDeletesAPendingUserAndItsPowers()
 		{
-			long log = Mark("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page check = await b.Get("ManagSys/CheckUser.aspx");
-				await Event(b, check, "LBDel", V((NameIn(Row(check, "reg01"), "CheckBoxSelect"), "on")));
+				await b.Event(check, "LBDel", V((Page.NameIn(check.Row("reg01"), "CheckBoxSelect"), "on")));
 				Assert.Equal(0L, One("select count(*) from userinfo where usercode='reg01'"));
 				Assert.Equal(0L, One("select count(*) from userpower where usercode='reg01'"));
 			}
@@ -101,14 +74,14 @@ namespace RalvoRa.Tests
 						"values ('reg01','待审考生','670B14728AD9902AECBA','女',1,'职员','','A','N','B','N','13800000001',1,0,0,now(),now())");
 					Db.Execute("insert into userpower (usercode,lookpaperid,checkpaperid) values ('reg01','','')");
 				}
-				Reset(("sysloginfo", log));
+				Db.DeleteRowsAfter(("sysloginfo", log));
 			}
 		}
 
 		[Fact]
 		public async Task AdminBrowsesSearchesAndExportsTheUserList()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page list = await b.Get("ManagSys/ManagUserList.aspx");
 			Assert.Contains("系统管理员", list.Html);
 			Assert.Contains("示例考生", list.Html);
@@ -127,7 +100,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminOpensAUserChecksCodesAndSavingAnswersTheTrialNotice()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			int id = Convert.ToInt32(One("select id from userinfo where usercode='stu01'"));
 			Page edit = await b.Get($"ManagSys/AddUserInfo.aspx?ID={id}");
 			Assert.Contains("value=\"stu01\"", edit.Html);
@@ -143,24 +116,24 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminQueuesAnSmsForChosenUsersWhenHandCombIsOn()
 		{
-			long sms = Mark("combsendinfo");
+			long sms = Db.MaxId("combsendinfo");
 			Db.Execute("update sysparminfo set parmvalue='1' where parmmemo='HandComb'");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Assert.Contains("ShowSendUser()", (await b.Get("ManagSys/ManagUserList.aspx")).Html);
 				Page send = await b.Get("ManagSys/SendInfo.aspx");
 				Page sent = await b.Post(send, "ImgButAdd", V(("txtusername", "stu01,"), ("txtname", "示例考生,"), ("txtSendDoc", "明天九点考试")));
 				Assert.Contains("发送手机短信操作成功", sent.Html);
 				Assert.Equal("13800000002", One("select getinfonumber from combsendinfo where id>@m", ("m", sms)));
 			}
-			finally { Db.Execute("update sysparminfo set parmvalue='0' where parmmemo='HandComb'"); Reset(("combsendinfo", sms)); }
+			finally { Db.Execute("update sysparminfo set parmvalue='0' where parmmemo='HandComb'"); Db.DeleteRowsAfter(("combsendinfo", sms)); }
 		}
 
 		[Fact]
 		public async Task HeadcountReportCountsUsersPerJobTitle()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page list = await b.Get("ManagSys/ManagUserList.aspx");
 			string link = System.Net.WebUtility.HtmlDecode(Regex.Match(list.Html, "href='(FrmShowCountUser.aspx[^']*)'").Groups[1].Value);
 			Page report = await b.Get("ManagSys/" + link);
@@ -171,11 +144,11 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminBrowsesTheDepartmentTreeAndEditsAnswerTheTrialNotice()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page dept = await b.Get("ManagSys/ManagDept.aspx");
 			Assert.Contains("总公司", dept.Html);
 			string node = Regex.Match(dept.Html, @"TreeViewDept(?:'|&#39;),(?:'|&#39;)([\d.]+)(?:'|&#39;)\)""><span>总公司<").Groups[1].Value;
-			Page picked = await Event(b, dept, "TreeViewDept", argument: node);
+			Page picked = await b.Event(dept, "TreeViewDept", argument: node);
 			Assert.Equal("总公司", picked.Fields["txtDeptName"]);
 			Assert.Contains(Notice, (await b.Post(picked, "ImgButAddDept", V(("txtAddName", "新部门")))).Html);
 		}
@@ -185,11 +158,11 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Post(await b.Get("ManagSys/ManagWorker.aspx"), "ImgButAdd", V(("txtWorkName", "测试职务")));
 				Assert.Contains("测试职务", page.Html);
 				Page editing = await RowCommand(b, page, "测试职务", 0);
-				string box = Regex.Match(Row(editing, "测试职务"), "name=\"([^\"]+)\"[^>]*value=\"测试职务\"|value=\"测试职务\"[^>]*name=\"([^\"]+)\"").Groups.Cast<Group>().Skip(1).First(g => g.Success).Value;
+				string box = Regex.Match(editing.Row("测试职务"), "name=\"([^\"]+)\"[^>]*value=\"测试职务\"|value=\"测试职务\"[^>]*name=\"([^\"]+)\"").Groups.Cast<Group>().Skip(1).First(g => g.Success).Value;
 				Page renamed = await RowCommand(b, editing, "测试职务", 0, V((box, "测试职务二")));
 				Assert.Equal(1L, One("select count(*) from sysparminfo where parmmemo='Worker' and parmname='测试职务二'"));
 				await RowCommand(b, renamed, "测试职务二", 1);
@@ -201,7 +174,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AJobTitleHeldByUsersCannotBeDeleted()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page page = await b.Get("ManagSys/ManagWorker.aspx");
 			Page answer = await RowCommand(b, page, ">职员<", 1);
 			Assert.Contains("此职务已经存在人员", answer.Html);
@@ -211,10 +184,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminAddsAUserGroupAndOpensItsMemberPicker()
 		{
-			long log = Mark("sysloginfo"), grp = Mark("usergroup");
+			long log = Db.MaxId("sysloginfo"), grp = Db.MaxId("usergroup");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Post(await b.Get("ManagSys/UserGroup.aspx"), "ImgButAdd", V(("txtUserGroupName", "测试组")));
 				Assert.Equal(1L, One("select count(*) from usergroup where groupname='测试组'"));
 				long id = Convert.ToInt64(One("select id from usergroup where groupname='测试组'"));
@@ -222,16 +195,16 @@ namespace RalvoRa.Tests
 				Assert.Contains("FrmSetBrowEditUser.aspx?ID=", page.Html);
 				Assert.Contains("已经存在", (await b.Post(page, "ImgButAdd", V(("txtUserGroupName", "测试组")))).Html);
 			}
-			finally { Reset(("sysloginfo", log), ("usergroup", grp)); }
+			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("usergroup", grp)); }
 		}
 
 		[Fact]
 		public async Task AdminAddsAMembershipLevelAndALevelInUseCannotBeDeleted()
 		{
-			long lvl = Mark("memberlevel");
+			long lvl = Db.MaxId("memberlevel");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Get("ManagSys/FrmMemberLevel.aspx");
 				Assert.Contains("FrmMemberList.aspx", page.Html);
 				Page added = await b.Post(page, "ImgButEdit", V(("txtLevelName", "测试级别"), ("txtLevelFen", "50"), ("DDLRemoveType", "B"), ("txtRemoveFen", "5")));
@@ -241,20 +214,20 @@ namespace RalvoRa.Tests
 				await RowCommand(b, refused, "测试级别", 1);
 				Assert.Equal(0L, One("select count(*) from memberlevel where levelname='测试级别'"));
 			}
-			finally { Reset(("memberlevel", lvl)); }
+			finally { Db.DeleteRowsAfter(("memberlevel", lvl)); }
 		}
 
 		[Fact]
 		public async Task AdminChangesAMembersLevelRechargesPointsAndExports()
 		{
-			long log = Mark("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("ManagSys/FrmMemberList.aspx");
 				Assert.Contains("示例考生", list.Html);
 				Page editing = await RowCommand(b, list, "stu01", 0);
-				string ddl = NameIn(Row(editing, "stu01"), "DDLMemberLevel");
+				string ddl = Page.NameIn(editing.Row("stu01"), "DDLMemberLevel");
 				string high = One("select id from memberlevel where levelname='高级会员'").ToString();
 				Page saved = await RowCommand(b, editing, "stu01", 0, V((ddl, high)));
 				Assert.Equal(100L, Convert.ToInt64(One("select userfen from userinfo where usercode='stu01'")));
@@ -267,17 +240,17 @@ namespace RalvoRa.Tests
 			finally
 			{
 				Db.Execute("update userinfo set usermember=1,userfen=0 where usercode='stu01'");
-				Reset(("sysloginfo", log));
+				Db.DeleteRowsAfter(("sysloginfo", log));
 			}
 		}
 
 		[Fact]
 		public async Task AdminAddsASubjectAndItsKnowledgePoints()
 		{
-			long log = Mark("sysloginfo"), subj = Mark("subjectinfo"), parm = Mark("sysparminfo");
+			long log = Db.MaxId("sysloginfo"), subj = Db.MaxId("subjectinfo"), parm = Db.MaxId("sysparminfo");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Post(await b.Get("ManagSys/ManagSubjectInfo.aspx"), "ImgButAdd", V(("txtSubjectName", "测试科目")));
 				long id = Convert.ToInt64(One("select id from subjectinfo where subjectname='测试科目'"));
 				Assert.Contains($"SetLoreInfo('{id}')", page.Html);
@@ -286,40 +259,40 @@ namespace RalvoRa.Tests
 				await b.Post(lore, "ImgButAdd", V(("txtLoreName", "测试知识点")));
 				Assert.Equal(1L, One("select count(*) from sysparminfo where parmmemo='LoreInfo' and parmvalue=@v and parmname='测试知识点'", ("v", id.ToString())));
 			}
-			finally { Reset(("sysloginfo", log), ("subjectinfo", subj), ("sysparminfo", parm)); }
+			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("subjectinfo", subj), ("sysparminfo", parm)); }
 		}
 
 		[Fact]
 		public async Task ASubjectWithQuestionsCannotBeDeleted()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page page = await b.Get("ManagSys/ManagSubjectInfo.aspx");
-			Page answer = await RowCommand(b, page, "计算机基础", Targets(Row(page, "计算机基础")).Count - 1);
+			Page answer = await RowCommand(b, page, "计算机基础", Page.PostBackTargets(page.Row("计算机基础")).Count - 1);
 			Assert.Contains("此科目中存在试题,无法删除", answer.Html);
 		}
 
 		[Fact]
 		public async Task AdminAddsAGradeArchiveCabinet()
 		{
-			long log = Mark("sysloginfo"), fold = Mark("gradefolder");
+			long log = Db.MaxId("sysloginfo"), fold = Db.MaxId("gradefolder");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Get("ManagSys/ManagArchiveInfo.aspx");
 				Assert.Contains("成绩档案柜一", page.Html);
 				await b.Post(page, "ImgButAdd", V(("txtMFolderNumber", "T01"), ("txtMFolderName", "测试档案柜"), ("txtMBusername", ""), ("txtMBname", ""), ("txtMCusername", "admin"), ("txtMCname", "系统管理员")));
 				Assert.Equal(",admin,", One("select editusercode from gradefolder where foldername='测试档案柜'"));
 			}
-			finally { Reset(("sysloginfo", log), ("gradefolder", fold)); }
+			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("gradefolder", fold)); }
 		}
 
 		[Fact]
 		public async Task AnIpRangeSavedInManagIpKeepsOrdinaryUsersOutsideIt()
 		{
-			long log = Mark("sysloginfo"), res = Mark("\"restrict\"");
+			long log = Db.MaxId("sysloginfo"), res = Db.MaxId("\"restrict\"");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Get("ManagSys/ManagIP.aspx");
 				await b.Post(page, "ImgButAdd", V(("txtStartIP", "10.0.0.1"), ("txtEndIP", "10.0.0.9")));
 				Assert.Equal("10.0.0.9", One("select endset from \"restrict\" where id>@m", ("m", res)));
@@ -327,16 +300,16 @@ namespace RalvoRa.Tests
 				Assert.DoesNotContain("OpenMainFrm('FrmSysMain.htm')", refused.Html);
 				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("admin")).Html);
 			}
-			finally { Reset(("sysloginfo", log), ("\"restrict\"", res)); }
+			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("\"restrict\"", res)); }
 		}
 
 		[Fact]
 		public async Task AdminAddsAndDeletesALoginTimeWindow()
 		{
-			long log = Mark("sysloginfo"), res = Mark("\"restrict\"");
+			long log = Db.MaxId("sysloginfo"), res = Db.MaxId("\"restrict\"");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Post(await b.Get("ManagSys/ManagTime.aspx"), "ImgButAdd",
 					V(("txtStartDate", "2030-01-01"), ("DDLStartH", "08"), ("DDLStartM", "00"), ("txtEndDate", "2030-01-02"), ("DDLEndH", "18"), ("DDLEndM", "30")));
 				Assert.Equal(1L, One("select count(*) from \"restrict\" where flag='B' and id>@m", ("m", res)));
@@ -344,7 +317,7 @@ namespace RalvoRa.Tests
 				await RowCommand(b, page, "2030", 0);
 				Assert.Equal(0L, One("select count(*) from \"restrict\" where flag='B' and id>@m", ("m", res)));
 			}
-			finally { Reset(("sysloginfo", log), ("\"restrict\"", res)); }
+			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("\"restrict\"", res)); }
 		}
 
 		[Fact]
@@ -353,7 +326,7 @@ namespace RalvoRa.Tests
 			string old = One("select exameemo from sysinfo").ToString();
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Get("ManagSys/ManagExamWarn.aspx");
 				Assert.Contains("请在规定时间内独立完成考试", page.Html);
 				Page saved = await b.Post(page, "ImgButEdit", V(("txtExamMemo", "请带好准考证。"), ("RBLShowType", "N")));
@@ -373,7 +346,7 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Get("ManagSys/ManagRubricType.aspx");
 				Assert.Equal("简答题", page.Fields["txtRubicE"]);
 				await b.Post(page, "ImgButDefault", V(("txtRubicE", "问答题")));
@@ -386,7 +359,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task TheSystemSwitchesShowTheStoredValuesAndSavingAnswersTheTrialNotice()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page page = await b.Get("ManagSys/ManagSetSys.aspx");
 			Assert.Equal("10", page.Fields["txtRubricStudySum"]);
 			Assert.Equal("A", page.Fields["RBLLastExam"]);
@@ -397,7 +370,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task TheLogoPageRefusesUploadsInTheDemoEditionAndShowImgServesTheLogo()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page page = await b.Get("ManagSys/ManagLogo.aspx?Flag=T");
 			Assert.Contains("您无权修改单位徽标", page.Html);
 			Assert.DoesNotContain("name=\"ImgButEdit\"", page.Html);
@@ -415,27 +388,27 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminSearchesDeletesAndExportsTheSystemLog()
 		{
-			long log = Mark("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			Db.Execute("insert into sysloginfo (logdisp,edituser,editdate) values ('日志测试记录','系统管理员',now())");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page page = await b.Get("ManagSys/SysLogInfo.aspx");
 				Page found = await b.Post(page, "ImgButQuery", V(("DDLQuery", "LogDisp"), ("txtQuery", "日志测试")));
 				Assert.Contains("日志测试记录", found.Html);
 				Assert.DoesNotContain("登陆成功", found.Html);
-				await Event(b, found, "LBDel", V((NameIn(Row(found, "日志测试记录"), "CheckBoxSelect"), "on")));
+				await b.Event(found, "LBDel", V((Page.NameIn(found.Row("日志测试记录"), "CheckBoxSelect"), "on")));
 				Assert.Equal(0L, One("select count(*) from sysloginfo where logdisp='日志测试记录'"));
 				Assert.Contains("FrmDownLoad.aspx?FileName=SysLogRec.csv", (await b.Get("ManagSys/BackExcel.aspx")).Html);
 				Assert.Contains("FrmDownLoad.aspx?FileName=SysLogRec.txt", (await b.Get("ManagSys/BackTxt.aspx")).Html);
 			}
-			finally { Db.Execute("delete from sysloginfo where logdisp='日志测试记录'"); Reset(("sysloginfo", log)); }
+			finally { Db.Execute("delete from sysloginfo where logdisp='日志测试记录'"); Db.DeleteRowsAfter(("sysloginfo", log)); }
 		}
 
 		[Fact]
 		public async Task TheMenuEditorShowsTheMenusAndSavingAnswersTheTrialNotice()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page frames = await b.Get("ManagSys/SysMenuFrame.htm");
 			Assert.Contains("name=\"SysMenuMain\"", frames.Html);
 			Page tree = await b.Get("ManagSys/SysMenuTree.aspx");
@@ -451,18 +424,18 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ATeacherGradesASubmittedPaperFromTheList()
 		{
-			long fen = Mark("userstudyfen");
+			long fen = Db.MaxId("userstudyfen");
 			int paper = PaperId();
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("CheckPaper/CheckPaperList.aspx");
 				string link = System.Net.WebUtility.HtmlDecode(Regex.Match(list.Html, "href=\"(CheckInfoing.aspx\\?PaperID=" + paper + "&amp;UserCode=stu01)\"").Groups[1].Value);
 				Assert.NotEqual("", link);
 				Page check = await b.Get("CheckPaper/" + link);
 				Assert.Contains("处理器管理", check.Html);
 				Assert.Equal("B", One("select checkstatus from checkpaper where usercode='stu01' and paperid=@p", ("p", paper)));
-				string box = NameIn(check.Html, "txtEFen");
+				string box = Page.NameIn(check.Html, "txtEFen");
 				Page done = await b.Post(check, "ImgButDefault", V((box, "8")));
 				Assert.Equal("8|", One("select rubricafen from checkpaper where usercode='stu01' and paperid=@p", ("p", paper)));
 				Assert.Equal("A", One("select checkstatus from checkpaper where usercode='stu01' and paperid=@p", ("p", paper)));
@@ -474,7 +447,7 @@ namespace RalvoRa.Tests
 			{
 				Db.Execute("update checkpaper set rubricafen='',checkusera='还未批改',checkstatus='A',lastcheckuser='',rubricuserafen=null where usercode='stu01' and paperid=@p", ("p", paper));
 				Db.Execute("update examuser set flag='C',getcountfen=0 where usercode='stu01' and paperid=@p", ("p", paper));
-				Reset(("userstudyfen", fen));
+				Db.DeleteRowsAfter(("userstudyfen", fen));
 			}
 		}
 
@@ -486,9 +459,9 @@ namespace RalvoRa.Tests
 			int paper = PaperId();
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page check = await b.Get($"CheckPaper/CheckInfoing.aspx?PaperID={paper}&UserCode=stu01");
-				Page answer = await b.Post(check, "ImgButDefault", V((NameIn(check.Html, "txtEFen"), "11")));
+				Page answer = await b.Post(check, "ImgButDefault", V((Page.NameIn(check.Html, "txtEFen"), "11")));
 				Assert.Contains("简答题未批改完成或非法批改", answer.Html);
 				Assert.Equal("C", One("select flag from examuser where usercode='stu01' and paperid=@p", ("p", paper)));
 			}
@@ -502,7 +475,7 @@ namespace RalvoRa.Tests
 			Db.Execute("update checkpaper set checkstatus='B',lastcheckuser='someone' where usercode='stu01' and paperid=@p", ("p", paper));
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page check = await b.Get($"CheckPaper/CheckInfoing.aspx?PaperID={paper}&UserCode=stu01");
 				Assert.Contains("此份试卷其它老师正在批改", check.Html);
 				Assert.DoesNotContain("name=\"ImgButDefault\"", check.Html);
@@ -513,7 +486,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AUserWithoutThePowerSeesNoUsers()
 		{
-			var b = await As("test");
+			var b = await Browser.LoggedInUnchecked("test");
 			Page list = await b.Get("ManagSys/ManagUserList.aspx");
 			Assert.Contains("用户管理权限未开放", list.Html);
 			Assert.DoesNotContain("系统管理员", list.Html);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -15,29 +14,6 @@ namespace RalvoRa.Tests
 		// ---------------------------------------------------------------- helpers of this area
 
 		private static readonly string[] Tables = { "paperinfo", "paperdata", "paperdatatmp", "examuser", "systip", "sysloginfo", "paperrule", "gradereule", "checkpaper", "templatepaper", "joinexamtemp", "combsendinfo", "userstudyfen" };
-
-		private static async Task<Browser> As(string user) { var b = new Browser(); await b.Login(user); return b; }
-
-		/// <summary>Highest id of each table the paper pages write.</summary>
-		private static Dictionary<string, long> Marks() => Tables.ToDictionary(t => t, t => Convert.ToInt64(Db.Scalar($"select coalesce(max(id),0) from {t}")));
-
-		/// <summary>Deletes the rows added since the marks.</summary>
-		private static void Reset(Dictionary<string, long> marks)
-		{
-			foreach (var kv in marks) Db.Execute($"delete from {kv.Key} where id > @m", ("m", kv.Value));
-		}
-
-		/// <summary>The grid row (from its &lt;tr to the next) that shows the text.</summary>
-		private static string Row(Page p, string text) => p.Html.Split("<tr").Last(r => r.Contains(text));
-
-		private static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
-
-		private static Task<Page> Event(Browser b, Page p, string target, Dictionary<string, string> values = null)
-		{
-			var v = values ?? new Dictionary<string, string>();
-			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = "";
-			return b.Post(p, null, v);
-		}
 
 		/// <summary>A published paper of one single-choice question (question 1) taken by nobody yet, with test as examinee.</summary>
 		private static int AddPaper(string name, string isCheck = "No", string checkMan = "")
@@ -75,10 +51,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task RandomPaper_RulesDrawQuestions_AndTheExamineeGetsTheExam()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
 				Page rules = await b.Post(first, "ImgButNext", PaperForm("随机组卷测试", new Dictionary<string, int> { ["A"] = 1, ["C"] = 1 }), imageButton: false);
 				Assert.Contains("AddPaperRubricWhere.aspx", rules.Url);
@@ -96,20 +72,20 @@ namespace RalvoRa.Tests
 				Assert.Matches(@"^\d+#$", rubricS);   // one single-choice question drawn
 				Assert.Matches(@"^\d+#$", rubricB);   // one true/false question drawn
 
-				var t = await As("test");
+				var t = await Browser.LoggedInUnchecked("test");
 				Page list = await t.Get("LineStudyExam/ExamInfoList.aspx");
 				Assert.Contains("随机组卷测试", list.Html);
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task HandPickedPaper_ChosenQuestionsBecomeTheExamineesPaper()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page subjects = await b.Get("PaperInfo/FrmChooseSubject.aspx");
 				Assert.Contains("计算机基础", subjects.Html);
 				Assert.Contains("计算机硬件", subjects.Html);
@@ -117,11 +93,11 @@ namespace RalvoRa.Tests
 				Assert.Contains("SumRecord", (await b.Get("PaperInfo/FrmShowSelectTypeJ.aspx?SubjectID=1&LoreName=" + Uri.EscapeDataString("计算机硬件") + "&ExamType=A&ReadOther=0")).Html);
 
 				Page first = await b.Get("PaperInfo/CustomAddPaper.aspx?ID=0&New=1");
-				Page choose = await Event(b, first, "LBChooseA", PaperForm("人工组卷测试", new Dictionary<string, int> { ["A"] = 1 }));
+				Page choose = await b.Event(first, "LBChooseA", PaperForm("人工组卷测试", new Dictionary<string, int> { ["A"] = 1 }));
 				Assert.Contains("ChooseRubricInfo.aspx", choose.Url);
 				Assert.Contains("计算机中央处理器的英文简称是", choose.Html);
 
-				string box = NameIn(Row(choose, "计算机中央处理器的英文简称是"), "CheckBoxSelect");
+				string box = Page.NameIn(choose.Row("计算机中央处理器的英文简称是"), "CheckBoxSelect");
 				choose.Fields[box] = "on";
 				Page back = await b.Post(choose, "ImgButEnter");
 				Assert.Contains("CustomAddPaper.aspx", back.Url);
@@ -135,96 +111,96 @@ namespace RalvoRa.Tests
 				Assert.Equal("1#", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", id)));
 				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@i and usercode='test'", ("i", id)));
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task PaperReview_CheckerApprovesTheWaitingPaper()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
 				int id = AddPaper("待审核试卷测试", "Yes", "admin");
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("PaperInfo/CheckPaperList.aspx");
-				string row = Row(list, "待审核试卷测试");
+				string row = list.Row("待审核试卷测试");
 				Assert.Contains("ShowPaperInfo('" + id + "')", row);
 				Assert.Contains("待审核试卷测试", (await b.Get("PaperInfo/ShowPaperInfo.aspx?ID=" + id)).Html);
 
-				list.Fields[NameIn(row, "CheckBoxSelect")] = "on";
-				Page after = await Event(b, list, "LBCheck");
+				list.Fields[Page.NameIn(row, "CheckBoxSelect")] = "on";
+				Page after = await b.Event(list, "LBCheck");
 				Assert.Equal("No", Db.Scalar("select ischeck from paperinfo where id=@i", ("i", id)));
 				Assert.DoesNotContain("待审核试卷测试", after.Html);
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task ManagePapers_ListViewAndDeleteThePaper()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
 				int id = AddPaper("试卷管理测试");
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("PaperInfo/ManagPaperList.aspx");
-				string row = Row(list, "试卷管理测试");
+				string row = list.Row("试卷管理测试");
 				Assert.Contains("PrintWebPaperInfo.aspx?ID=" + id, row);
 				Assert.Contains("AddJoinExamUser('" + id + "'", row);
 
-				list.Fields[NameIn(row, "CheckBoxSelect")] = "on";
-				Page after = await Event(b, list, "LBDel");
+				list.Fields[Page.NameIn(row, "CheckBoxSelect")] = "on";
+				Page after = await b.Event(list, "LBDel");
 				Assert.Equal(0L, Db.Scalar("select count(*) from paperinfo where id=@i", ("i", id)));
 				Assert.Equal(0L, Db.Scalar("select count(*) from examuser where paperid=@i", ("i", id)));
 				Assert.DoesNotContain("试卷管理测试", after.Html);
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task ManagePapers_LateExamineeIsAdded()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
 				int id = AddPaper("补录人员测试");
 				Db.Execute("delete from examuser where paperid=@i", ("i", id));
 				Db.Execute("delete from paperdata where paperid=@i", ("i", id));
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page p = await b.Get("PaperInfo/FrmLastAddExamUser.aspx?ID=" + id + "&ExamName=" + Uri.EscapeDataString("补录人员测试"));
 				Page done = await b.Post(p, "ImgBugNext", new Dictionary<string, string> { ["txtusername"] = "test", ["txtname"] = "测试考生", ["RBLExamType"] = "A" });
 				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@i and usercode='test'", ("i", id)));
 				Assert.Equal("1#", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", id)));
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task ManagePapers_MakeUpPaperIsGenerated()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
 				int id = AddPaper("补考测试");
 				Db.Execute("update examuser set flag='E',getcountfen=0 where paperid=@i", ("i", id));
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("PaperInfo/ManagPaperList.aspx");
-				string target = Regex.Match(Row(list, "补考测试"), @"__doPostBack\((?:'|&#39;|&#039;)([^'&]+LBExam)").Groups[1].Value;
+				string target = Regex.Match(list.Row("补考测试"), @"__doPostBack\((?:'|&#39;|&#039;)([^'&]+LBExam)").Groups[1].Value;
 				Assert.NotEqual("", target);
-				await Event(b, list, target);
+				await b.Event(list, target);
 				Assert.Equal(1L, Db.Scalar("select count(*) from paperinfo where examname='补考测试（补考）'"));
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task PrintPaper_PaperAndAnswerKey()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
 				int id = AddPaper("打印试卷测试");
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page paper = await b.Get("PaperInfo/PrintWebPaperInfo.aspx?ID=" + id);
 				Assert.Contains("计算机中央处理器的英文简称是", paper.Html);
 				Assert.Contains("CPU", paper.Html);
@@ -232,16 +208,16 @@ namespace RalvoRa.Tests
 				Assert.Contains("计算机中央处理器的英文简称是", answer.Html);
 				Assert.Contains("打印试卷测试", answer.Html);
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task PaperTemplate_AddedFromTheListAndShown()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("PaperInfo/TemplPaperList.aspx");
 				Assert.Contains("计算机基础标准模板", list.Html);
 				Page edit = await b.Get("PaperInfo/EditTempInfo.aspx?ID=0");
@@ -251,26 +227,26 @@ namespace RalvoRa.Tests
 				Page show = await b.Get("PaperInfo/ShowTempInfo.aspx?ID=" + id);
 				Assert.Contains("模板测试", show.Html);
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task ExamineeTemplate_AddedAndOfferedWhenAssigning()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Assert.Contains("总公司全员", (await b.Get("PaperInfo/FrmJoinExamUser.aspx")).Html);
 				Page edit = await b.Get("PaperInfo/EditJoinExamTempInfo.aspx?ID=0");
-				string box = NameIn(Row(edit, "总公司"), "txtJoinUser");
+				string box = Page.NameIn(edit.Row("总公司"), "txtJoinUser");
 				await b.Post(edit, "ImgDefault", new Dictionary<string, string> { ["txtTempName"] = "人员模板测试", ["txtUserSumFen"] = "1", [box] = "1" });
 				Assert.Equal("1#", Db.Scalar("select userdist from joinexamtemp where templatename='人员模板测试'")?.ToString());
 				int id = AddPaper("人员模板使用测试");
 				Page join = await b.Get("PaperInfo/AddJoinManA.aspx?ID=" + id + "&ExamType=A");
 				Assert.Contains("人员模板测试", join.Html);
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		// ---------------------------------------------------------------- rules the jobs rest on
@@ -278,10 +254,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task HandPickedPaper_WrongNumberOfPicksIsRefused()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page first = await b.Get("PaperInfo/CustomAddPaper.aspx?ID=0&New=1");
-			Page choose = await Event(b, first, "LBChooseA", PaperForm("选题数测试", new Dictionary<string, int> { ["A"] = 2 }));
-			choose.Fields[NameIn(Row(choose, "计算机中央处理器的英文简称是"), "CheckBoxSelect")] = "on";
+			Page choose = await b.Event(first, "LBChooseA", PaperForm("选题数测试", new Dictionary<string, int> { ["A"] = 2 }));
+			choose.Fields[Page.NameIn(choose.Row("计算机中央处理器的英文简称是"), "CheckBoxSelect")] = "on";
 			Page answer = await b.Post(choose, "ImgButEnter");
 			Assert.Contains("请选足2道试题", answer.Html);
 		}
@@ -289,10 +265,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task RandomPaper_NeedsASubject()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
 				var form = PaperForm("无科目测试", new Dictionary<string, int> { ["A"] = 1 });
 				form["hidSubjectID"] = "";
@@ -300,37 +276,37 @@ namespace RalvoRa.Tests
 				Assert.Contains("请选择考试科目", answer.Html);
 				Assert.Equal(0L, Db.Scalar("select count(*) from paperinfo where examname='无科目测试'"));
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task PaperReview_WithoutThePowerListsNothing()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
 				AddPaper("无权审核测试", "Yes", "test");
-				var t = await As("test");
+				var t = await Browser.LoggedInUnchecked("test");
 				Page list = await t.Get("PaperInfo/CheckPaperList.aspx");
 				Assert.DoesNotContain("无权审核测试", list.Html);
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
 		public async Task ExamineeTemplate_TotalMustMatchTheDepartments()
 		{
-			var marks = Marks();
+			var marks = Db.MaxIds(Tables);
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page edit = await b.Get("PaperInfo/EditJoinExamTempInfo.aspx?ID=0");
-				string box = NameIn(Row(edit, "总公司"), "txtJoinUser");
+				string box = Page.NameIn(edit.Row("总公司"), "txtJoinUser");
 				Page answer = await b.Post(edit, "ImgDefault", new Dictionary<string, string> { ["txtTempName"] = "人数不符测试", ["txtUserSumFen"] = "5", [box] = "1" });
 				Assert.Contains("参考人员总数与人员分布总数不符", answer.Html);
 				Assert.Equal(0L, Db.Scalar("select count(*) from joinexamtemp where templatename='人数不符测试'"));
 			}
-			finally { Reset(marks); }
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 	}
 }

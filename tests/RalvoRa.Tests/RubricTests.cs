@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -16,16 +14,6 @@ namespace RalvoRa.Tests
 		private const string Teacher = "rbt_teacher";
 
 		// ---------------------------------------------------------------- helpers of this area
-
-		private static async Task<Browser> As(string user) { var b = new Browser(); await b.Login(user); return b; }
-
-		private static long Mark(string table) => Convert.ToInt64(Db.Scalar($"select coalesce(max(id),0) from {table}"));
-
-		/// <summary>Deletes the rows added since the marks (log rows the pages write, rows a test added).</summary>
-		private static void Reset(params (string table, long mark)[] marks)
-		{
-			foreach (var (t, m) in marks) Db.Execute($"delete from {t} where id > @m", ("m", m));
-		}
 
 		/// <summary>A teacher (level B) in a department of its own, with the powers named; returns the department's id.</summary>
 		private static int AddTeacher(params string[] powers)
@@ -48,11 +36,6 @@ namespace RalvoRa.Tests
 
 		private static string Power(string column) => Db.Scalar($"select {column} from userpower where usercode=@c", ("c", Teacher))?.ToString();
 
-		/// <summary>The grid row (from its &lt;tr to the next) that shows the text.</summary>
-		private static string Row(Page p, string text) => p.Html.Split("<tr").Last(r => r.Contains(text));
-
-		private static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
-
 		/// <summary>The name and the value a browser posts for the checkbox whose name ends with the id.</summary>
 		private static (string, string) Box(string html, string id)
 		{
@@ -62,56 +45,24 @@ namespace RalvoRa.Tests
 
 		private static string PostBackTarget(string html) => Regex.Match(html, @"__doPostBack\((?:'|&#39;|&#039;)([^'&]+)").Groups[1].Value;
 
-		/// <summary>Posts the page back as the postback event of a control (LinkButton, AutoPostBack list, grid command).</summary>
-		private static Task<Page> Event(Browser b, Page p, string target, Dictionary<string, string> values = null)
-		{
-			var v = values ?? new Dictionary<string, string>();
-			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = "";
-			return b.Post(p, null, v);
-		}
-
 		/// <summary>Ticks (or clears) the row's boxes and clicks the row's command link.</summary>
 		private static Task<Page> RowCommand(Browser b, Page p, string rowText, Dictionary<string, bool> boxes)
 		{
-			string row = Row(p, rowText);
+			string row = p.Row(rowText);
 			foreach (var kv in boxes)
 			{
-				string name = NameIn(row, kv.Key);
+				string name = Page.NameIn(row, kv.Key);
 				Assert.NotEqual("", name);
 				if (kv.Value) p.Fields[name] = "on"; else p.Fields.Remove(name);
 			}
-			return Event(b, p, PostBackTarget(row));
+			return b.Event(p, PostBackTarget(row));
 		}
 
 		/// <summary>The PowerInfo page showing only the teacher (its department picked in DDLDept).</summary>
 		private static async Task<Page> PowerPage(Browser b, string page, int dept)
 		{
 			Page p = await b.Get("PowerInfo/" + page);
-			return await Event(b, p, "DDLDept", new Dictionary<string, string> { ["DDLDept"] = dept.ToString() });
-		}
-
-		/// <summary>Posts the page's form as multipart/form-data (a browser's upload), with the files in the given order.</summary>
-		private static async Task<string> Upload(Browser b, Page p, string button, Dictionary<string, string> values, params (string name, string file, string text)[] files)
-		{
-			var fields = new Dictionary<string, string>(p.Fields);
-			foreach (var kv in values) fields[kv.Key] = kv.Value;
-			fields[button + ".x"] = "5"; fields[button + ".y"] = "5";
-			var form = new MultipartFormDataContent();
-			foreach (var kv in fields)
-			{
-				var c = new StringContent(kv.Value); c.Headers.ContentType = null;
-				c.Headers.Add("Content-Disposition", $"form-data; name=\"{kv.Key}\"");
-				form.Add(c);
-			}
-			foreach (var (name, file, text) in files)
-			{
-				var c = new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
-				c.Headers.Add("Content-Disposition", $"form-data; name=\"{name}\"; filename=\"{file}\"");
-				c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
-				form.Add(c);
-			}
-			using var http = new HttpClient(new HttpClientHandler { CookieContainer = b.Cookies });
-			return await (await http.PostAsync(p.Url, form)).Content.ReadAsStringAsync();
+			return await b.Event(p, "DDLDept", new Dictionary<string, string> { ["DDLDept"] = dept.ToString() });
 		}
 
 		private static int RubricId(string title) => Convert.ToInt32(Db.Scalar("select id from rubricinfo where rubrictitle=@t", ("t", title)));
@@ -128,7 +79,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminBrowsesTheBankBySubjectLoreAndTypeAndViewsAQuestion()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page frames = await b.Get("RubricInfo/QueryRubricInfo.aspx");
 			Assert.Contains("name=\"mainBookFrame\"", frames.Html);
 			Assert.Contains("FrmSubjectTree.aspx", frames.Html);
@@ -156,7 +107,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminOpensAQuestionInTheEditorAndSavingAnswersTheTrialNotice()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Assert.Contains("FrmEditSubjectTree.aspx", (await b.Get("RubricInfo/EditRubricInfo.aspx")).Html);
 			Page tree = await b.Get("RubricInfo/FrmEditSubjectTree.aspx");
 			Assert.Contains("FrmEditRubricInfo.aspx?SubjectID=1", tree.Html);
@@ -179,16 +130,16 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdminDisablesEnablesApprovesAndDeletesSelectedQuestions()
 		{
-			long log = Mark("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			int id = AddRubric("题库管理测试题（ ）。", isCheck: "Yes");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Assert.Contains("FrmManagSubjectTree.aspx", (await b.Get("RubricInfo/ManagRubricInfo.aspx")).Html);
 				Assert.Contains("FrmManagRubricInfo.aspx?SubjectID=1", (await b.Get("RubricInfo/FrmManagSubjectTree.aspx")).Html);
 				string url = "RubricInfo/FrmManagRubricInfo.aspx?SubjectID=1&LoreID=0&TypeID=0";
-				string Select(Page p) => NameIn(Row(p, $"ShowRubricInfo('{id}')"), "CheckBoxSelect");
-				async Task<Page> Apply(string link) { Page p = await b.Get(url); return await Event(b, p, link, new Dictionary<string, string> { [Select(p)] = "on" }); }
+				string Select(Page p) => Page.NameIn(p.Row($"ShowRubricInfo('{id}')"), "CheckBoxSelect");
+				async Task<Page> Apply(string link) { Page p = await b.Get(url); return await b.Event(p, link, new Dictionary<string, string> { [Select(p)] = "on" }); }
 
 				await Apply("LBNotUse");
 				Assert.Equal("Y", Db.Scalar("select isdel from rubricinfo where id=@i", ("i", id)));
@@ -196,19 +147,19 @@ namespace RalvoRa.Tests
 				Assert.Equal("N", Db.Scalar("select isdel from rubricinfo where id=@i", ("i", id)));
 				Page approved = await Apply("LBCheck");
 				Assert.Equal("No", Db.Scalar("select ischeck from rubricinfo where id=@i", ("i", id)));
-				Assert.Contains("已审核", Row(approved, $"ShowRubricInfo('{id}')"));
+				Assert.Contains("已审核", approved.Row($"ShowRubricInfo('{id}')"));
 				await Apply("LBDel");
 				Assert.Equal(0L, Db.Scalar("select count(*) from rubricinfo where id=@i", ("i", id)));
 			}
-			finally { Db.Execute("delete from rubricinfo where id=@i", ("i", id)); Reset(("sysloginfo", log)); }
+			finally { Db.Execute("delete from rubricinfo where id=@i", ("i", id)); Db.DeleteRowsAfter(("sysloginfo", log)); }
 		}
 
 		[Fact]
 		public async Task BulkOperationsPreviewTheQuestionsAndExecutingAnswersTheTrialNotice()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page p = await b.Get("RubricInfo/FrmMoreOpertionRubric.aspx");
-			p = await Event(b, p, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = "1" });
+			p = await b.Event(p, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = "1" });
 			var (flag, flagValue) = Box(p.Html, "CBLFlag.0");
 			Page shown = await b.Post(p, "ImgShowRubric", new Dictionary<string, string>
 			{
@@ -221,7 +172,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task StatisticsCountTheQuestionsOfASubjectAndDrawItsCharts()
 		{
-			var b = await As("admin");
+			var b = await Browser.LoggedInUnchecked("admin");
 			Page count = await b.Get("RubricInfo/CountRubricInfo.aspx");
 			long n = (long)Db.Scalar("select count(*) from rubricinfo where subjectid=1");
 			Assert.Contains("计算机基础", count.Html);
@@ -231,20 +182,20 @@ namespace RalvoRa.Tests
 
 			Page chart = await b.Get("RubricInfo/ShowRubricCountInfo.aspx?ID=1");
 			Assert.Contains("单选题", chart.Html);
-			Page lore = await Event(b, chart, "DDLType", new Dictionary<string, string> { ["DDLType"] = "B" });
+			Page lore = await b.Event(chart, "DDLType", new Dictionary<string, string> { ["DDLType"] = "B" });
 			Assert.Contains("计算机软件", lore.Html);
-			Page pie = await Event(b, lore, "RBLImgType", new Dictionary<string, string> { ["RBLImgType"] = "B" });
+			Page pie = await b.Event(lore, "RBLImgType", new Dictionary<string, string> { ["RBLImgType"] = "B" });
 			Assert.Contains("计算机软件", pie.Html);
 		}
 
 		[Fact]
 		public async Task AdminAddsAChapterThenASectionWithAFileAndReadsIt()
 		{
-			long log = Mark("sysloginfo"), items = Mark("subjectitem"), sections = Mark("iteminfo");
+			long log = Db.MaxId("sysloginfo"), items = Db.MaxId("subjectitem"), sections = Db.MaxId("iteminfo");
 			string saved = null;
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Assert.Contains("FrmBookTree.aspx", (await b.Get("RubricInfo/ManagBook.aspx")).Html);
 				Page tree = await b.Get("RubricInfo/FrmBookTree.aspx");
 				Assert.Contains("第一章 计算机概述", tree.Html);
@@ -258,7 +209,7 @@ namespace RalvoRa.Tests
 				Page sectionList = await b.Get($"RubricInfo/FrmItemInfo.aspx?SubjectID=1&ItemID={chapter}");
 				Assert.Contains($"EditItemInfo('0','{chapter}','Y')", sectionList.Html);
 				Page editor = await b.Get($"RubricInfo/EditItemDataInfo.aspx?ID=0&ItemID={chapter}");
-				string answer = await Upload(b, editor, "ImgButEdit", new Dictionary<string, string> { ["txtItemTitle"] = "9.1 测试小节", ["txtItemDoc"] = "小节的内容" },
+				string answer = await b.Upload(editor, "ImgButEdit", new Dictionary<string, string> { ["txtItemTitle"] = "9.1 测试小节", ["txtItemDoc"] = "小节的内容" },
 					("ItemFile", "note.txt", "附件内容"), ("TextFile", "", null), ("VodFile", "", null));
 				Assert.Contains("添加书籍小节操作成功", answer);
 				var row = Db.Scalar("select id || '|' || itemfilename from iteminfo where itemid=@i", ("i", chapter)).ToString().Split('|');
@@ -277,7 +228,7 @@ namespace RalvoRa.Tests
 			{
 				string dir = Environment.GetEnvironmentVariable("SITE_DIR");
 				if (saved != null && dir != null) File.Delete(Path.Combine(dir, "PublicFile", saved));
-				Reset(("sysloginfo", log), ("subjectitem", items), ("iteminfo", sections));
+				Db.DeleteRowsAfter(("sysloginfo", log), ("subjectitem", items), ("iteminfo", sections));
 			}
 		}
 
@@ -295,32 +246,32 @@ namespace RalvoRa.Tests
 		[InlineData("ManagUser.aspx", "CBManagMenu", "managmenu")]
 		public async Task AdminGrantsAPowerOnItsPermissionPage(string page, string box, string column)
 		{
-			long log = Mark("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			int dept = AddTeacher();
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page p = await PowerPage(b, page, dept);
 				Assert.Contains(Teacher, p.Html);
 				Page saved = await RowCommand(b, p, Teacher, new Dictionary<string, bool> { [box] = true });
 				Assert.Contains("权限设定成功", saved.Html);
 				Assert.Equal("Y", Power(column));
-				Assert.Matches("checked[^>]*" + box + "|" + box + "[^>]*checked", Row(saved, Teacher));
+				Assert.Matches("checked[^>]*" + box + "|" + box + "[^>]*checked", saved.Row(Teacher));
 			}
-			finally { DropTeacher(); Reset(("sysloginfo", log)); }
+			finally { DropTeacher(); Db.DeleteRowsAfter(("sysloginfo", log)); }
 		}
 
 		[Fact]
 		public async Task TheQuestionPowersGrantedAreHonouredByTheQuestionPages()
 		{
-			long log = Mark("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			int dept = AddTeacher();
 			try
 			{
-				var t = await As(Teacher);
+				var t = await Browser.LoggedInUnchecked(Teacher);
 				Assert.Contains("题库编辑权限未开放", (await t.Get("RubricInfo/FrmEditRubricInfo.aspx?SubjectID=0&LoreID=0&TypeID=0")).Html);
 
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page p = await PowerPage(b, "ManagRubricInfo.aspx", dept);
 				await RowCommand(b, p, Teacher, new Dictionary<string, bool> { ["CBAddRubric"] = true, ["CBCheckRubric"] = true });
 				Db.Execute("update subjectinfo set editusercode=editusercode || @c || ',' where id=1", ("c", Teacher));
@@ -334,30 +285,30 @@ namespace RalvoRa.Tests
 			finally
 			{
 				Db.Execute("update subjectinfo set editusercode=replace(editusercode, @c || ',', '') where id=1", ("c", Teacher));
-				DropTeacher(); Reset(("sysloginfo", log));
+				DropTeacher(); Db.DeleteRowsAfter(("sysloginfo", log));
 			}
 		}
 
 		[Fact]
 		public async Task TheBookPowerGrantedIsHonouredWhenAddingAChapter()
 		{
-			long log = Mark("sysloginfo"), items = Mark("subjectitem");
+			long log = Db.MaxId("sysloginfo"), items = Db.MaxId("subjectitem");
 			int dept = AddTeacher();
 			try
 			{
-				var t = await As(Teacher);
+				var t = await Browser.LoggedInUnchecked(Teacher);
 				Page chapters = await t.Get("RubricInfo/FrmBookInfo.aspx?SubjectID=1");
 				Assert.Contains("添加书籍权限未开放", (await t.Post(chapters, "ImgButAdd", new Dictionary<string, string> { ["txtItemName"] = "教师章节" })).Html);
 				Assert.Equal(0L, Db.Scalar("select count(*) from subjectitem where itemname='教师章节'"));
 
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				await RowCommand(b, await PowerPage(b, "ManagBookInfo.aspx", dept), Teacher, new Dictionary<string, bool> { ["CBAddText"] = true });
 				chapters = await t.Get("RubricInfo/FrmBookInfo.aspx?SubjectID=1");
 				Page added = await t.Post(chapters, "ImgButAdd", new Dictionary<string, string> { ["txtItemName"] = "教师章节" });
 				Assert.Contains("教师章节", added.Html);
 				Assert.DoesNotContain("第一章 计算机概述", added.Html);   // others' chapters are hidden without ManagText
 			}
-			finally { DropTeacher(); Reset(("sysloginfo", log), ("subjectitem", items)); }
+			finally { DropTeacher(); Db.DeleteRowsAfter(("sysloginfo", log), ("subjectitem", items)); }
 		}
 
 		[Fact]
@@ -369,7 +320,7 @@ namespace RalvoRa.Tests
 			AddTeacher();
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				foreach (var (page, column) in new[] { ("FrmSetLookPaper.aspx", "lookpaperid"), ("FrmSetCheckPaper.aspx", "checkpaperid") })
 				{
 					Page p = await b.Get($"PowerInfo/{page}?UserCode={Teacher}");
@@ -405,7 +356,7 @@ namespace RalvoRa.Tests
 			int dept = AddTeacher("addrubric");
 			try
 			{
-				Page p = await (await As(Teacher)).Get("PowerInfo/ManagRubricInfo.aspx");
+				Page p = await (await Browser.LoggedInUnchecked(Teacher)).Get("PowerInfo/ManagRubricInfo.aspx");
 				Assert.Contains("权限管理权限未开放", p.Html);
 				Assert.DoesNotContain("系统管理员", p.Html);
 			}
@@ -418,7 +369,7 @@ namespace RalvoRa.Tests
 			AddTeacher();
 			try
 			{
-				var t = await As(Teacher);
+				var t = await Browser.LoggedInUnchecked(Teacher);
 				Page manage = await t.Get("RubricInfo/FrmManagRubricInfo.aspx?SubjectID=0&LoreID=0&TypeID=0");
 				Assert.Contains("题库管理权限未开放", manage.Html);
 				Assert.DoesNotContain("ShowRubricInfo('", manage.Html);
@@ -437,11 +388,11 @@ namespace RalvoRa.Tests
 			AddTeacher();
 			try
 			{
-				var t = await As(Teacher);
+				var t = await Browser.LoggedInUnchecked(Teacher);
 				Page tree = await t.Get("RubricInfo/FrmSubjectTree.aspx");
 				Assert.Contains("计算机基础", tree.Html);
 				Assert.DoesNotContain("题库隐藏科目", tree.Html);
-				Assert.Contains("题库隐藏科目", (await (await As("admin")).Get("RubricInfo/FrmSubjectTree.aspx")).Html);
+				Assert.Contains("题库隐藏科目", (await (await Browser.LoggedInUnchecked("admin")).Get("RubricInfo/FrmSubjectTree.aspx")).Html);
 			}
 			finally
 			{
@@ -454,38 +405,38 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ASectionFileOfAForbiddenTypeIsRefused()
 		{
-			long sections = Mark("iteminfo");
+			long sections = Db.MaxId("iteminfo");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				int chapter = Convert.ToInt32(Db.Scalar("select id from subjectitem where itemname='第一章 计算机概述'"));
 				Page editor = await b.Get($"RubricInfo/EditItemDataInfo.aspx?ID=0&ItemID={chapter}");
-				string answer = await Upload(b, editor, "ImgButEdit", new Dictionary<string, string> { ["txtItemTitle"] = "非法附件", ["txtItemDoc"] = "内容" },
+				string answer = await b.Upload(editor, "ImgButEdit", new Dictionary<string, string> { ["txtItemTitle"] = "非法附件", ["txtItemDoc"] = "内容" },
 					("ItemFile", "evil.aspx", "<%@ Page %>"), ("TextFile", "", null), ("VodFile", "", null));
 				Assert.Contains("附件文件非法,无法上传", answer);
 				Assert.Equal(0L, Db.Scalar("select count(*) from iteminfo where titleinfo='非法附件'"));
 			}
-			finally { Reset(("iteminfo", sections)); }
+			finally { Db.DeleteRowsAfter(("iteminfo", sections)); }
 		}
 
 		[Fact]
 		public async Task SavingASystemManagersRowKeepsItsDisabledPermissionPower()
 		{
-			long log = Mark("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			try
 			{
-				var b = await As("admin");
+				var b = await Browser.LoggedInUnchecked("admin");
 				Page p = await b.Get("PowerInfo/ManagUser.aspx");
-				string row = Row(p, ">admin<");
+				string row = p.Row(">admin<");
 				Assert.Matches("disabled[^>]*CBManagPower|CBManagPower[^>]*disabled", row);
-				p.Fields.Remove(NameIn(row, "CBManagPower"));   // a browser does not post a disabled box
+				p.Fields.Remove(Page.NameIn(row, "CBManagPower"));   // a browser does not post a disabled box
 				await RowCommand(b, p, ">admin<", new Dictionary<string, bool>());
 				Assert.Equal("Y", Db.Scalar("select managpower from userpower where usercode='admin'"));
 			}
 			finally
 			{
 				Db.Execute("update userpower set managpower='Y',managuser='Y',managmenu='Y',managsysset='Y',managfolder='Y' where usercode='admin'");
-				Reset(("sysloginfo", log));
+				Db.DeleteRowsAfter(("sysloginfo", log));
 			}
 		}
 	}

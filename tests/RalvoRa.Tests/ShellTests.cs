@@ -23,13 +23,6 @@ namespace RalvoRa.Tests
 			return opt.Groups[1].Value;
 		}
 
-		private static async Task<Browser> LoggedIn(string user)
-		{
-			var b = new Browser();
-			Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await b.Login(user)).Html);
-			return b;
-		}
-
 		/// <summary>Removes a user made by a test with the rows the product adds for a new user (fixed papers, powers).</summary>
 		private static void DeleteUser(string code)
 		{
@@ -44,7 +37,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeGetsTheFramesetTheirMenuNameAndHomePage()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Page frames = await b.Get("FrmSysMain.htm");
 			Assert.Contains("src=\"FrmTop.aspx\"", frames.Html);
 			Assert.Contains("src=\"FrmTip.aspx\"", frames.Html);
@@ -63,7 +56,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AdministratorSeesEveryMenuGroupAndTheAdminHome()
 		{
-			Browser b = await LoggedIn("admin");
+			Browser b = await Browser.LoggedIn("admin");
 			Page menu = await b.Get("FrmMenu.aspx");
 			Assert.Contains("个人信息", menu.Html);
 			Assert.Contains("系统管理", menu.Html);
@@ -79,12 +72,12 @@ namespace RalvoRa.Tests
 			Db.Execute("insert into systip (getnumber,formtable,formid,infotitle,infourl,formtype,flag,sendnumber) values ('test','ShellTest',0,'壳层测试通知','Persion/HelpInfoList.aspx','B','A','admin')");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Assert.Contains("壳层测试通知", (await b.Get("FrmTip.aspx")).Html);
 				Page top = await b.Get("LoadMainTop.aspx");
 				Assert.Contains("壳层测试通知", top.Html);
 				Assert.Contains("target='mainFrame'", top.Html);
-				Assert.DoesNotContain("壳层测试通知", (await (await LoggedIn("admin")).Get("LoadMainTop.aspx")).Html);
+				Assert.DoesNotContain("壳层测试通知", (await (await Browser.LoggedIn("admin")).Get("LoadMainTop.aspx")).Html);
 			}
 			finally { Db.Execute("delete from systip where formtable='ShellTest'"); }
 		}
@@ -204,7 +197,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AboutOperationAndRegistrationPagesShowTheirInformation()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Page about = await b.Get("FrmVersion.aspx");
 			Assert.Contains("产品版本:V3.0", about.Html);
 			Assert.DoesNotContain("非法篡改", about.Html);
@@ -232,7 +225,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeHomeListsAssignedExamsAndStudyPlans()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Page home = await b.Get("FrmExamStudy.aspx");
 			Assert.Contains("计算机基础知识考试", home.Html);
 			Assert.Contains("进入考场", home.Html);
@@ -249,7 +242,7 @@ namespace RalvoRa.Tests
 			Db.Execute("insert into examuser (examtype,flag,paperid,usercode,examname) select 'A','B',0,'shellbusy'||g,'ShellBusy' from generate_series(1,5) g");
 			try
 			{
-				Page home = await (await LoggedIn("test")).Get("FrmExamStudy.aspx");
+				Page home = await (await Browser.LoggedIn("test")).Get("FrmExamStudy.aspx");
 				Assert.Contains("此版本同时考试人数有限制(5人)", home.Html);
 				Assert.DoesNotContain("计算机基础知识考试", home.Html);
 			}
@@ -262,7 +255,7 @@ namespace RalvoRa.Tests
 			object inputUnit = Db.Scalar("select inputunit from userinfo where usercode='test'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page edit = await b.Get("Persion/EditPersionInfo.aspx");
 				Assert.Contains("测试考生", edit.Html);
 				Page answer = await b.Post(edit, "ImgButEdit", new Dictionary<string, string> { ["txtHandComb"] = "13912345678", ["txtUserGW"] = "测试岗位" });
@@ -279,7 +272,7 @@ namespace RalvoRa.Tests
 			object inputUnit = Db.Scalar("select inputunit from userinfo where usercode='test'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page edit = await b.Get("Persion/EditPersionInfo.aspx");
 				var values = new Dictionary<string, string> { ["txtUserOldPwd"] = "111111", ["txtUserPwd"] = "654321", ["txtRUserPwd"] = "654321" };
 				Assert.Contains("原始密码输入不正确", (await b.Post(edit, "ImgButEdit", values)).Html);
@@ -294,7 +287,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeSeesTheirStudyPoints()
 		{
-			Page fen = await (await LoggedIn("test")).Get("Persion/FrmStudyFen.aspx");
+			Page fen = await (await Browser.LoggedIn("test")).Get("Persion/FrmStudyFen.aspx");
 			Assert.Contains("计算机基础期中考试", fen.Html);
 			Assert.Contains("计算机基础学习任务", fen.Html);
 			Assert.Contains("id=\"labCountFen\">" + Id("select sum(studyfen) from userstudyfen where usercode='test'") + "<", fen.Html);
@@ -306,7 +299,7 @@ namespace RalvoRa.Tests
 			Db.Execute("update userpower set lookpaper='Y' where usercode='test'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page exams = await b.Get("Persion/ExamHistoryList.aspx");
 				string examId = Id("select id from paperinfo where examname='计算机基础期中考试'");
 				Assert.Contains("LookSelfPaper.aspx?PaperID=" + examId, exams.Html);
@@ -326,7 +319,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ResultsLinkToThePaperOnlyWhenAllowed()
 		{
-			Page exams = await (await LoggedIn("test")).Get("Persion/ExamHistoryList.aspx");
+			Page exams = await (await Browser.LoggedIn("test")).Get("Persion/ExamHistoryList.aspx");
 			Assert.Contains("计算机基础期中考试", exams.Html);
 			Assert.DoesNotContain("LookSelfPaper.aspx", exams.Html);
 		}
@@ -334,7 +327,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeFollowsStudyTaskProgress()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Page list = await b.Get("Persion/StudyingList.aspx");
 			string planId = Id("select id from studyplaninfo where planname='计算机基础学习任务'");
 			Assert.Contains("ShowInfo('" + planId + "')", list.Html);
@@ -350,7 +343,7 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser test = await LoggedIn("test");
+				Browser test = await Browser.LoggedIn("test");
 				Page add = await test.Get("Persion/AddHelpSysUser.aspx?UserCode=&TitleInfo=");
 				Page sent = await test.Post(add, "ImgButSend", new Dictionary<string, string> { ["txtTitleInfo"] = "壳层求助", ["txtContentInfo"] = "无法进入考场" });
 				Assert.Contains("发送信息成功", sent.Html);
@@ -358,7 +351,7 @@ namespace RalvoRa.Tests
 				Assert.NotNull(id);
 				Assert.Equal("Persion/HelpInfoList.aspx", Id("select infourl from systip where formtype='B' and formid=" + id));
 
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page inbox = await admin.Get("Persion/HelpInfoList.aspx");
 				Assert.Contains("ShowHelpInfo('" + id + "')", inbox.Html);
 				Page read = await admin.Get("Persion/ShowHelpInfo.aspx?ID=" + id);
@@ -386,7 +379,7 @@ namespace RalvoRa.Tests
 			string subject = Id("select id from subjectinfo where subjectname='计算机基础'");
 			try
 			{
-				Browser b = await LoggedIn("admin");
+				Browser b = await Browser.LoggedIn("admin");
 				Page set = await b.Get("SysInfoSet/FrmSetBrowEditUser.aspx?ID=" + subject + "&Flag=E");
 				Assert.Contains("设置编辑人员", set.Html);
 				Assert.Equal("admin,", set.Fields["txtusername"]);
@@ -404,7 +397,7 @@ namespace RalvoRa.Tests
 		public async Task SavingWithoutAnyChosenUserIsRefused()
 		{
 			string subject = Id("select id from subjectinfo where subjectname='计算机基础'");
-			Browser b = await LoggedIn("admin");
+			Browser b = await Browser.LoggedIn("admin");
 			Page set = await b.Get("SysInfoSet/FrmSetBrowEditUser.aspx?ID=" + subject + "&Flag=B");
 			Page answer = await b.Post(set, "ImgButAdd", new Dictionary<string, string> { ["txtusername"] = "", ["txtname"] = "" });
 			Assert.Contains("请选择人员信息", answer.Html);

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -10,63 +8,17 @@ namespace RalvoRa.Tests
 	/// <summary>StudyInfo: e-textbooks, courseware, study tasks (time and credit), their categories and progress.</summary>
 	public class StudyTests
 	{
-		private static async Task<Browser> LoggedIn(string user)
-		{
-			var b = new Browser();
-			Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await b.Login(user)).Html);
-			return b;
-		}
-
-		private static int Id(string sql, params (string, object)[] args) => System.Convert.ToInt32(Db.Scalar(sql, args));
-
-		private static long Count(string sql, params (string, object)[] args) => System.Convert.ToInt64(Db.Scalar(sql, args));
-
-		private static string Row(Page p, string text) => p.Html.Split("<tr").Last(r => r.Contains(text));
-
-		private static List<string> Targets(string html) =>
-			Regex.Matches(html, @"__doPostBack\((?:'|&#39;|&#039;|&quot;)([^'&""]+)").Select(m => m.Groups[1].Value).ToList();
-
-		private static string NameIn(string html, string id) => Regex.Match(html, "name=\"([^\"]*" + id + ")\"").Groups[1].Value;
-
-		private static Task<Page> Event(Browser b, Page p, string target, Dictionary<string, string> values = null)
-		{
-			var v = values ?? new Dictionary<string, string>();
-			v["__EVENTTARGET"] = target; v["__EVENTARGUMENT"] = "";
-			return b.Post(p, null, v);
-		}
-
-		/// <summary>Posts the page's form as multipart/form-data with one file, as a browser's upload does.</summary>
-		private static async Task<string> Upload(Browser b, Page p, string button, Dictionary<string, string> values, string fileField, string file, string text)
-		{
-			var fields = new Dictionary<string, string>(p.Fields);
-			foreach (var kv in values) fields[kv.Key] = kv.Value;
-			fields[button + ".x"] = "5"; fields[button + ".y"] = "5";
-			var form = new MultipartFormDataContent();
-			foreach (var kv in fields)
-			{
-				var c = new StringContent(kv.Value); c.Headers.ContentType = null;
-				c.Headers.Add("Content-Disposition", $"form-data; name=\"{kv.Key}\"");
-				form.Add(c);
-			}
-			var f = new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(text));
-			f.Headers.Add("Content-Disposition", $"form-data; name=\"{fileField}\"; filename=\"{file}\"");
-			f.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
-			form.Add(f);
-			using var http = new HttpClient(new HttpClientHandler { CookieContainer = b.Cookies });
-			return await (await http.PostAsync(p.Url, form)).Content.ReadAsStringAsync();
-		}
-
-		private static int SubjectType => Id("select id from typelist where typename='计算机基础教材' and flag='SubjectType'");
-		private static int LessionType => Id("select id from typelist where typename='计算机基础课件' and flag='LessionType'");
-		private static int Book => Id("select id from bookinfo where subjectname='计算机应用基础'");
-		private static int Plan => Id("select id from studyplaninfo where planname='计算机应用基础学习'");
+		private static int SubjectType => Db.Int("select id from typelist where typename='计算机基础教材' and flag='SubjectType'");
+		private static int LessionType => Db.Int("select id from typelist where typename='计算机基础课件' and flag='LessionType'");
+		private static int Book => Db.Int("select id from bookinfo where subjectname='计算机应用基础'");
+		private static int Plan => Db.Int("select id from studyplaninfo where planname='计算机应用基础学习'");
 
 		// ------------------------------------------------------------------ readers
 
 		[Fact]
 		public async Task ExamineeReadsAnETextbook()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Assert.Contains("href=StudyInfo/ShowSubjectTypeFrame.htm", (await b.Get("FrmMenu.aspx")).Html);
 			Page frames = await b.Get("StudyInfo/ShowSubjectTypeFrame.htm");
 			Assert.Contains("name=\"SysMenuLeft\" src=\"ShowSubjectTypeTree.aspx\"", frames.Html);
@@ -78,7 +30,7 @@ namespace RalvoRa.Tests
 			Assert.Contains("BookTree.aspx?SubjectID=" + Book, reader.Html);
 			Assert.Contains("name=\"BookmainFrame\"", reader.Html);
 			Page chapters = await b.Get("StudyInfo/BookTree.aspx?SubjectID=" + Book);
-			int section = Id("select id from bookitem where itemname='1.1 计算机的组成'");
+			int section = Db.Int("select id from bookitem where itemname='1.1 计算机的组成'");
 			Assert.Contains("BookDoc.aspx?SubjectID=" + Book + "&amp;ID=" + section, chapters.Html);
 			Page doc = await b.Get("StudyInfo/BookDoc.aspx?SubjectID=" + Book + "&ID=" + section);
 			Assert.Contains("第一章 计算机概述→1.1 计算机的组成", doc.Html);
@@ -89,8 +41,8 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ExamineeWatchesCourseware()
 		{
-			int lession = Id("select id from lessioninfo where lessionname='计算机入门视频'");
-			Browser b = await LoggedIn("test");
+			int lession = Db.Int("select id from lessioninfo where lessionname='计算机入门视频'");
+			Browser b = await Browser.LoggedIn("test");
 			Assert.Contains("href=StudyInfo/ShowLessionTypeFrame.htm", (await b.Get("FrmMenu.aspx")).Html);
 			Assert.Contains("ShowLessionList.aspx?ID=" + LessionType, (await b.Get("StudyInfo/ShowLessionTypeTree.aspx")).Html);
 			Page list = await b.Get("StudyInfo/ShowLessionList.aspx?ID=" + LessionType);
@@ -107,10 +59,10 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task TheCoursewareFileTypeChoosesThePlayer()
 		{
-			int lession = Id("select id from lessioninfo where lessionname='计算机入门视频'");
+			int lession = Db.Int("select id from lessioninfo where lessionname='计算机入门视频'");
 			try
 			{
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Db.Execute("update lessioninfo set lessioncustfile='x.rm' where id=@i", ("i", lession));
 				Assert.Contains("src=\"FrmShowRA.aspx?strName=x.rm\"", (await b.Get("StudyInfo/FrmShowLessionInfo.aspx?ID=" + lession)).Html);
 				Db.Execute("update lessioninfo set lessioncustfile='x.swf' where id=@i", ("i", lession));
@@ -144,7 +96,7 @@ namespace RalvoRa.Tests
 			try
 			{
 				Db.Execute("update studyuser set lastdate='2000-01-01' where usercode='test'");
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Assert.Contains("href=StudyInfo/FrmStudyList.aspx", (await b.Get("FrmMenu.aspx")).Html);
 				Page list = await b.Get("StudyInfo/FrmStudyList.aspx");
 				Assert.Contains("ShowSStudyDocInfo.aspx?PlanID=" + Plan + "&DocID=" + Book, list.Html);
@@ -173,11 +125,11 @@ namespace RalvoRa.Tests
 			try
 			{
 				Db.Execute("update studyuser set lastdate='2000-01-01' where usercode='test'");
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page timer = await b.Get("StudyInfo/FrmUpdateTime.aspx?PlanID=" + Plan + "&DocID=" + Book + "&TypeID=A");
 				Page updated = await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "30" }, imageButton: false);
 				Assert.Contains("0小时30分", updated.Html);
-				Assert.Equal(0, Count("select count(*) from userstudyfen where usercode='test' and formid=@p", ("p", Plan)));
+				Assert.Equal(0, Db.Long("select count(*) from userstudyfen where usercode='test' and formid=@p", ("p", Plan)));
 				Page again = await b.Post(updated, "update", new Dictionary<string, string> { ["passedtime"] = "40" }, imageButton: false);
 				Assert.Contains("请认真学习,不要作弊", again.Html);
 				Assert.Equal(30.0, System.Convert.ToDouble(Db.Scalar("select counttime from studyuser where usercode='test' and planid=@p", ("p", Plan))));
@@ -196,13 +148,13 @@ namespace RalvoRa.Tests
 			try
 			{
 				Db.Execute("update studyuser set lastdate='2000-01-01' where usercode='test'");
-				Browser b = await LoggedIn("test");
+				Browser b = await Browser.LoggedIn("test");
 				Page timer = await b.Get("StudyInfo/FrmUpdateTime.aspx?PlanID=" + Plan + "&DocID=" + Book + "&TypeID=A");
 				await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "60" }, imageButton: false);
 				Db.Execute("update studyuser set lastdate=now() - interval '1 hour' where usercode='test' and planid=@p", ("p", Plan));
 				await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "20" }, imageButton: false);
 				Assert.Equal(80.0, System.Convert.ToDouble(Db.Scalar("select counttime from studyuser where usercode='test' and planid=@p", ("p", Plan))));
-				Assert.Equal(1, Count("select count(*) from userstudyfen where usercode='test' and formid=@p", ("p", Plan)));
+				Assert.Equal(1, Db.Long("select count(*) from userstudyfen where usercode='test' and formid=@p", ("p", Plan)));
 			}
 			finally
 			{
@@ -218,11 +170,11 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page plans = await admin.Get("StudyInfo/PlanList.aspx");
 				Assert.Contains("EditInfo('" + Plan + "','Y')", plans.Html);
 				Page edit = await admin.Get("StudyInfo/EditStudyPlanInfo.aspx?ID=0");
-				edit = await Event(admin, edit, "RBLStudyType$0", new Dictionary<string, string> { ["RBLStudyType"] = "A", ["txtusername"] = "test", ["txtname"] = "测试考生" });
+				edit = await admin.Event(edit, "RBLStudyType$0", new Dictionary<string, string> { ["RBLStudyType"] = "A", ["txtusername"] = "test", ["txtname"] = "测试考生" });
 				Assert.Contains("计算机基础教材", edit.Html);
 				Page saved = await admin.Post(edit, "ImgButEdit", new Dictionary<string, string>
 				{
@@ -230,17 +182,17 @@ namespace RalvoRa.Tests
 					["txtStartDate"] = "2020-01-01", ["txtEndDate"] = "2099-01-01", ["txtusername"] = "test", ["txtname"] = "测试考生"
 				});
 				Assert.Contains("提交学习计划任务操作成功", saved.Html);
-				int id = Id("select id from studyplaninfo where planname='测试学习任务'");
+				int id = Db.Int("select id from studyplaninfo where planname='测试学习任务'");
 				Assert.Equal(",test,", Db.Scalar("select studyusercode from studyplaninfo where id=@i", ("i", id)));
-				Assert.Equal(1, Count("select count(*) from studyuser where planid=@i and usercode='test'", ("i", id)));
-				Assert.Equal(1, Count("select count(*) from systip where formtable='StudyPlanInfo' and formid=@i and getnumber='test'", ("i", id)));
-				Browser test = await LoggedIn("test");
+				Assert.Equal(1, Db.Long("select count(*) from studyuser where planid=@i and usercode='test'", ("i", id)));
+				Assert.Equal(1, Db.Long("select count(*) from systip where formtable='StudyPlanInfo' and formid=@i and getnumber='test'", ("i", id)));
+				Browser test = await Browser.LoggedIn("test");
 				Assert.Contains("ShowSStudyDocInfo.aspx?PlanID=" + id, (await test.Get("StudyInfo/FrmStudyList.aspx")).Html);
 
 				plans = await admin.Get("StudyInfo/PlanList.aspx");
-				await Event(admin, plans, "LBDel", new Dictionary<string, string> { [NameIn(Row(plans, "测试学习任务"), "CheckBoxSelect")] = "on" });
-				Assert.Equal(0, Count("select count(*) from studyplaninfo where id=@i", ("i", id)));
-				Assert.Equal(0, Count("select count(*) from studyuser where planid=@i", ("i", id)));
+				await admin.Event(plans, "LBDel", new Dictionary<string, string> { [Page.NameIn(plans.Row("测试学习任务"), "CheckBoxSelect")] = "on" });
+				Assert.Equal(0, Db.Long("select count(*) from studyplaninfo where id=@i", ("i", id)));
+				Assert.Equal(0, Db.Long("select count(*) from studyuser where planid=@i", ("i", id)));
 			}
 			finally
 			{
@@ -253,7 +205,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AUserWithoutTextPowersCannotPlanTasks()
 		{
-			Browser b = await LoggedIn("test");
+			Browser b = await Browser.LoggedIn("test");
 			Assert.Contains("学习任务管理权限未开放", (await b.Get("StudyInfo/PlanList.aspx")).Html);
 			Page edit = await b.Get("StudyInfo/EditStudyPlanInfo.aspx?ID=0");
 			Assert.Contains("制定学习计划任务权限未开放", edit.Html);
@@ -266,9 +218,9 @@ namespace RalvoRa.Tests
 			try
 			{
 				Db.Execute("update studyuser set counttime=30 where usercode='test' and planid=@p", ("p", Plan));
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page progress = await admin.Get("StudyInfo/FrmUserStudying.aspx");
-				Assert.Contains("50.00%", Row(progress, "计算机应用基础学习"));
+				Assert.Contains("50.00%", progress.Row("计算机应用基础学习"));
 				Assert.Contains("BackExcel.aspx?DeptID=0", progress.Html);
 				Assert.Contains("<script>ShowExpInfo()</script>", (await admin.Post(progress, "ImgExp")).Html);
 				Page excel = await admin.Get("StudyInfo/BackExcel.aspx?DeptID=0");
@@ -286,19 +238,19 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Page frames = await admin.Get("StudyInfo/SubjectManagTypeFrame.htm");
 				Assert.Contains("name=\"SysMenuMain\" src=\"SubjectManagTypeEditInfo.aspx?ID=0\"", frames.Html);
 				Page edit = await admin.Get("StudyInfo/SubjectManagTypeEditInfo.aspx?ID=0");
 				Page added = await admin.Post(edit, "ImgButAdd", new Dictionary<string, string>
 				{ ["txtNewTypeName"] = "测试教材体系", ["DDLNewUPType"] = SubjectType.ToString(), ["txtNBUserCode"] = "所有人员", ["txtNBUserName"] = "所有人员", ["txtNEUserCode"] = "admin", ["txtNEUserName"] = "系统管理员" });
 				Assert.Contains("window.parent.SysMenuLeft.location.href='SubjectManagTypeTree.aspx'", added.Html);
-				int id = Id("select id from typelist where typename='测试教材体系' and flag='SubjectType' and upid=@u", ("u", SubjectType));
+				int id = Db.Int("select id from typelist where typename='测试教材体系' and flag='SubjectType' and upid=@u", ("u", SubjectType));
 				Assert.Contains("SubjectManagTypeEditInfo.aspx?ID=" + id, (await admin.Get("StudyInfo/SubjectManagTypeTree.aspx")).Html);
 				Page mine = await admin.Get("StudyInfo/SubjectManagTypeEditInfo.aspx?ID=" + id);
 				Assert.Equal("测试教材体系", mine.Fields["txtUPTypeName"]);
 				await admin.Post(mine, "ImgButDel");
-				Assert.Equal(0, Count("select count(*) from typelist where id=@i", ("i", id)));
+				Assert.Equal(0, Db.Long("select count(*) from typelist where id=@i", ("i", id)));
 			}
 			finally { Db.Execute("delete from typelist where typename='测试教材体系'"); }
 		}
@@ -306,11 +258,11 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ACategoryWithTextbooksIsNotDeleted()
 		{
-			Browser admin = await LoggedIn("admin");
+			Browser admin = await Browser.LoggedIn("admin");
 			Page edit = await admin.Get("StudyInfo/SubjectManagTypeEditInfo.aspx?ID=" + SubjectType);
 			Page answer = await admin.Post(edit, "ImgButDel");
 			Assert.Contains("此教材体系存在教材,无法删除", answer.Html);
-			Assert.Equal(1, Count("select count(*) from typelist where id=@i", ("i", SubjectType)));
+			Assert.Equal(1, Db.Long("select count(*) from typelist where id=@i", ("i", SubjectType)));
 		}
 
 		[Fact]
@@ -318,7 +270,7 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Assert.Contains("ManagSubjectList.aspx?ID=" + SubjectType, (await admin.Get("StudyInfo/SubjectTypeTree.aspx")).Html);
 				Page list = await admin.Get("StudyInfo/ManagSubjectList.aspx?ID=" + SubjectType);
 				Assert.Contains("FrmNewSubject.aspx?ID=" + Book, list.Html);
@@ -326,7 +278,7 @@ namespace RalvoRa.Tests
 				Page saved = await admin.Post(add, "ImgButEdit", new Dictionary<string, string>
 				{ ["txtTitle"] = "测试电子教材", ["DDLType"] = SubjectType.ToString(), ["txtSortInfo"] = "2", ["txtDate"] = "2024-01-01", ["txtDocMemo"] = "测试教材简介" });
 				Assert.Contains("保存教材信息操作成功", saved.Html);
-				int book = Id("select id from bookinfo where subjectname='测试电子教材' and subjecttypeid=@t", ("t", SubjectType));
+				int book = Db.Int("select id from bookinfo where subjectname='测试电子教材' and subjecttypeid=@t", ("t", SubjectType));
 
 				list = await admin.Get("StudyInfo/ManagSubjectList.aspx?ID=" + SubjectType);
 				Assert.Contains("FrmManagShowSubject.aspx?SubjectID=" + book, list.Html);
@@ -335,7 +287,7 @@ namespace RalvoRa.Tests
 				Page chapter = await admin.Get("StudyInfo/ManagShowSubjectInfo.aspx?SubjectID=" + book + "&ID=0");
 				Page added = await admin.Post(chapter, "ImgButAdd", new Dictionary<string, string> { ["txtNewItemName"] = "测试第一章", ["txtNewItemContent"] = "测试章节内容" });
 				Assert.Contains("增加章节信息成功", added.Html);
-				int item = Id("select id from bookitem where subjectid=@b and itemname='测试第一章' and upid=0", ("b", book));
+				int item = Db.Int("select id from bookitem where subjectid=@b and itemname='测试第一章' and upid=0", ("b", book));
 				Assert.Contains("ManagShowSubjectInfo.aspx?SubjectID=" + book + "&amp;ID=" + item, (await admin.Get("StudyInfo/SubjectShowTypeTree.aspx?SubjectID=" + book)).Html);
 				chapter = await admin.Get("StudyInfo/ManagShowSubjectInfo.aspx?SubjectID=" + book + "&ID=" + item);
 				Assert.Equal("测试第一章", chapter.Fields["txtItemName"]);
@@ -352,11 +304,11 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task ATextbookUsedByATaskIsNotDeleted()
 		{
-			Browser admin = await LoggedIn("admin");
+			Browser admin = await Browser.LoggedIn("admin");
 			Page list = await admin.Get("StudyInfo/ManagSubjectList.aspx?ID=" + SubjectType);
-			Page answer = await Event(admin, list, Targets(Row(list, "FrmNewSubject.aspx?ID=" + Book)).First(t => t.Contains("LBDel")));
+			Page answer = await admin.Event(list, Page.PostBackTargets(list.Row("FrmNewSubject.aspx?ID=" + Book)).First(t => t.Contains("LBDel")));
 			Assert.Contains("此电子教材学习任务中有引用,无法删除", answer.Html);
-			Assert.Equal(1, Count("select count(*) from bookinfo where id=@i", ("i", Book)));
+			Assert.Equal(1, Db.Long("select count(*) from bookinfo where id=@i", ("i", Book)));
 		}
 
 		// ------------------------------------------------------------------ courseware categories and courseware
@@ -366,17 +318,17 @@ namespace RalvoRa.Tests
 		{
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Assert.Contains("LessionManagTypeEditInfo.aspx?ID=" + LessionType, (await admin.Get("StudyInfo/LessionManagTypeTree.aspx")).Html);
 				Page edit = await admin.Get("StudyInfo/LessionManagTypeEditInfo.aspx?ID=0");
 				Page added = await admin.Post(edit, "ImgButAdd", new Dictionary<string, string>
 				{ ["txtNewTypeName"] = "测试课件体系", ["txtNBUserCode"] = "所有人员", ["txtNBUserName"] = "所有人员", ["txtNEUserCode"] = "admin", ["txtNEUserName"] = "系统管理员" });
 				Assert.Contains("LessionManagTypeTree.aspx", added.Html);
-				int id = Id("select id from typelist where typename='测试课件体系' and flag='LessionType'");
+				int id = Db.Int("select id from typelist where typename='测试课件体系' and flag='LessionType'");
 				Assert.Equal(",所有人员,", Db.Scalar("select browusercode from typelist where id=@i", ("i", id)));
 				Page mine = await admin.Get("StudyInfo/LessionManagTypeEditInfo.aspx?ID=" + id);
 				await admin.Post(mine, "ImgButDel");
-				Assert.Equal(0, Count("select count(*) from typelist where id=@i", ("i", id)));
+				Assert.Equal(0, Db.Long("select count(*) from typelist where id=@i", ("i", id)));
 			}
 			finally { Db.Execute("delete from typelist where typename='测试课件体系'"); }
 		}
@@ -387,15 +339,15 @@ namespace RalvoRa.Tests
 			string site = System.Environment.GetEnvironmentVariable("SITE_DIR");
 			try
 			{
-				Browser admin = await LoggedIn("admin");
+				Browser admin = await Browser.LoggedIn("admin");
 				Assert.Contains("ManagLessionList.aspx?ID=" + LessionType, (await admin.Get("StudyInfo/LessionTypeTree.aspx")).Html);
 				Page list = await admin.Get("StudyInfo/ManagLessionList.aspx?ID=" + LessionType);
 				Assert.Contains("计算机入门视频", list.Html);
 				Assert.Contains("FrmNewLession.aspx?ID=0", list.Html);
 				Page add = await admin.Get("StudyInfo/FrmNewLession.aspx?ID=0");
 				Assert.Contains("UploadID=", add.Url);
-				string answer = await Upload(admin, add, "ImgButEdit", new Dictionary<string, string>
-				{ ["txtLessionName"] = "测试课件", ["DDLType"] = LessionType.ToString(), ["txtSortInfo"] = "2" }, "File1", "kejian.wmv", "视频");
+				string answer = await admin.Upload(add, "ImgButEdit", new Dictionary<string, string>
+				{ ["txtLessionName"] = "测试课件", ["DDLType"] = LessionType.ToString(), ["txtSortInfo"] = "2" }, ("File1", "kejian.wmv", "视频"));
 				Assert.Contains("保存课件信息操作成功", answer);
 				string file = Db.Scalar("select lessioncustfile from lessioninfo where lessionname='测试课件' and lessiontypeid=@t", ("t", LessionType)).ToString();
 				Assert.StartsWith("admin", file);
@@ -415,12 +367,12 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AForbiddenCoursewareFileIsRefused()
 		{
-			Browser admin = await LoggedIn("admin");
+			Browser admin = await Browser.LoggedIn("admin");
 			Page add = await admin.Get("StudyInfo/FrmNewLession.aspx?ID=0");
-			string answer = await Upload(admin, add, "ImgButEdit", new Dictionary<string, string>
-			{ ["txtLessionName"] = "测试非法课件", ["DDLType"] = LessionType.ToString(), ["txtSortInfo"] = "2" }, "File1", "kejian.exe", "x");
+			string answer = await admin.Upload(add, "ImgButEdit", new Dictionary<string, string>
+			{ ["txtLessionName"] = "测试非法课件", ["DDLType"] = LessionType.ToString(), ["txtSortInfo"] = "2" }, ("File1", "kejian.exe", "x"));
 			Assert.Contains("电子课件文件非法,无法上传", answer);
-			Assert.Equal(0, Count("select count(*) from lessioninfo where lessionname='测试非法课件'"));
+			Assert.Equal(0, Db.Long("select count(*) from lessioninfo where lessionname='测试非法课件'"));
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace RalvoRa.Tests
 
 		private static async Task Typing(System.Func<Task> body)
 		{
-			long grade = ExamHelp.MaxId("zigradeinfo");
+			long grade = Db.MaxId("zigradeinfo");
 			try { await body(); }
 			finally { Db.Execute("delete from zigradeinfo where id>@i", ("i", grade)); }
 		}
@@ -54,7 +54,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task TypingTextsAreAddedAndListed()
 		{
-			long before = ExamHelp.MaxId("zirubricinfo");
+			long before = Db.MaxId("zirubricinfo");
 			try
 			{
 				var b = new Browser();
@@ -72,7 +72,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task TypingStandardsAndParametersAreSet()
 		{
-			long stand = ExamHelp.MaxId("zistandinfo");
+			long stand = Db.MaxId("zistandinfo");
 			ExamHelp.Save("zisetinfo", "1=1", "t_work_zs");
 			try
 			{
@@ -99,7 +99,7 @@ namespace RalvoRa.Tests
 			await Typing(async () =>
 			{
 				Db.Execute("insert into zigradeinfo(usercode,username,worker,ageinfo,fenvalue,resultfen,ispass,examdate,examtype,rightnum) values('test','测试考生','职员','30',25,'100','Y',now(),'A',100)");
-				long id = ExamHelp.MaxId("zigradeinfo");
+				long id = Db.MaxId("zigradeinfo");
 				var b = new Browser();
 				await b.Login("admin");
 				Page backup = await b.Get("ZiExam/BackExcel.aspx");
@@ -116,7 +116,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task EvaluationPaperIsCreatedAndAssigned()
 		{
-			long paper = ExamHelp.MaxId("workpaperinfo"), tip = ExamHelp.MaxId("systip"), log = ExamHelp.MaxId("sysloginfo");
+			long paper = Db.MaxId("workpaperinfo"), tip = Db.MaxId("systip"), log = Db.MaxId("sysloginfo");
 			try
 			{
 				var b = new Browser();
@@ -138,7 +138,7 @@ namespace RalvoRa.Tests
 				string today = System.DateTime.Now.ToString("yyyy-MM-dd"), later = System.DateTime.Now.AddDays(7).ToString("yyyy-MM-dd");
 				Page reule = await b.Post(back, "ImgButNext", new Dictionary<string, string> { ["txtSubjectName"] = "计算机基础", ["txtSubjectID"] = "1", ["txtLoreName"] = "计算机软件", ["txtLoreValue"] = "计算机软件", ["txtStartDate"] = today, ["txtEndDate"] = later });
 				Assert.Contains("AddWorkExamReule.aspx", reule.Url);
-				int p = ExamHelp.Id("select id from workpaperinfo where examname='新建测评'");
+				int p = Db.Int("select id from workpaperinfo where examname='新建测评'");
 				reule = await b.Post(reule, "ImgButSave", new Dictionary<string, string> { ["txtGradeDMin"] = "0", ["txtGradeDMax"] = "10", ["txtResultName"] = "合格" });
 				Assert.Contains("合格", reule.Html);
 				Page join = await b.Post(reule, "ImgBugNext");
@@ -163,7 +163,7 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task EvaluationQuestionBankIsKept()
 		{
-			long before = ExamHelp.MaxId("workrubric"), log = ExamHelp.MaxId("sysloginfo");
+			long before = Db.MaxId("workrubric"), log = Db.MaxId("sysloginfo");
 			try
 			{
 				var b = new Browser();
@@ -181,7 +181,7 @@ namespace RalvoRa.Tests
 					["txtRubricDocAD"] = "", ["txtRubricDocAE"] = "", ["txtRubricDocAF"] = "", ["txtOKAnswerAFen"] = "10", ["txtOKAnswerBFen"] = "5", ["txtOKAnswerCFen"] = "0",
 				};
 				await b.Post(edit, "ImgButEdit", v);
-				int id = ExamHelp.Id("select id from workrubric where rubrictitle like '您每天使用电脑的时间%'");
+				int id = Db.Int("select id from workrubric where rubrictitle like '您每天使用电脑的时间%'");
 				Page list = await b.Get("WorkExam/FrmManagRubricInfo.aspx?SubjectID=1&LoreID=0&TypeID=0");
 				Assert.Contains($"ShowRubricInfo('{id}')", list.Html);
 				Assert.Contains("8小时以上", (await b.Get("WorkExam/ShowRubricInfo.aspx?ID=" + id)).Html);
@@ -195,9 +195,9 @@ namespace RalvoRa.Tests
 
 		private static async Task WithEvaluation(System.Func<int, Task> body)
 		{
-			int p = ExamHelp.Id("select id from workpaperinfo where examname='计算机使用习惯测评'");
+			int p = Db.Int("select id from workpaperinfo where examname='计算机使用习惯测评'");
 			string w = "usercode='test' and paperid=" + p;
-			long log = ExamHelp.MaxId("sysloginfo");
+			long log = Db.MaxId("sysloginfo");
 			ExamHelp.Save("workexamuser", w, "t_work_eu"); ExamHelp.Save("workcheckpaper", w, "t_work_cp");
 			try { await body(p); }
 			finally
