@@ -51,7 +51,9 @@ for d in eWebEditorAdmin eWebEditorControl eWebEditorServer; do mcs -nologo -tar
 	|| { cat "$WORK/installer.log"; exit 1; }
 
 echo "== web server"
-fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT > "$WORK/fastcgi.log" 2>&1 & PIDS+=($!)
+# The staged site does not change while served: no file watchers (Mono takes an inotify instance for each,
+# and the user-wide limit of 128 runs out while the pages are compiled).
+MONO_MANAGED_WATCHER=disabled fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT > "$WORK/fastcgi.log" 2>&1 & PIDS+=($!)
 sed -e "s|@WORK@|$WORK|g" -e "s|@SITE@|$SITE|g" -e "s|@SITE_PORT@|$SITE_PORT|g" -e "s|@FCGI_PORT@|$FCGI_PORT|g" nginx.conf > "$WORK/nginx.conf"
 nginx -c "$WORK/nginx.conf"
 wait_port "$SITE_PORT"
