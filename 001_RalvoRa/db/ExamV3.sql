@@ -1016,8 +1016,8 @@ INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,Opt
 INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'B','下列属于操作系统的有（ ）。','计算机软件','C','Windows#Linux#Word#Excel##','A#B','','A','No','','','A','N',0,getdate(),'admin','N');
 INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'C','CPU是计算机的核心部件。','计算机硬件','C','','Y','','A','No','','','A','N',0,getdate(),'admin','N');
 INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'C','1KB等于1000个字节。','计算机软件','C','','N','','A','No','','','A','N',0,getdate(),'admin','N');
-INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'D','1KB等于（ ）个字节。','计算机软件','C','','1024','','A','No','','','A','N',0,getdate(),'admin','N');
-INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'D','计算机硬件由运算器、（ ）、存储器、输入设备和（ ）组成。','计算机硬件','C','','控制器#输出设备','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'D','1KB等于___个字节。','计算机软件','C','','1024','','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'D','计算机硬件由运算器、___、存储器、输入设备和___组成。','计算机硬件','C','','控制器#输出设备','','A','No','','','A','N',0,getdate(),'admin','N');
 INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'E','简述操作系统的主要功能。','计算机软件','C','','处理器管理、存储器管理、文件管理、设备管理和提供用户接口。','','A','No','','','A','N',0,getdate(),'admin','N');
 GO
 
@@ -1071,7 +1071,7 @@ INSERT INTO UserPower (UserCode,LookPaperID,CheckPaperID) VALUES ('stu01','','')
 INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime)
   VALUES (0,'A',N'计算机基础',N'主观题批改示例',10,30,getdate(),getdate(),'Y','A',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','0#0#0#0#1#0#0#0#0#0','0#0#0#0#10#0#0#0#0#0','#####按要点给分#####',N'系统管理员','C','',N'系统管理员',getdate());
 INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ)
-  SELECT p.ID,'','','','',CAST(r.ID AS nvarchar(20)),'','','','','' FROM PaperInfo p, RubricInfo r WHERE p.ExamName=N'主观题批改示例' AND r.RubricTitle LIKE N'简述操作系统的主要功能%';
+  SELECT p.ID,'','','','',CAST(r.ID AS nvarchar(20))+'#','','','','','' FROM PaperInfo p, RubricInfo r WHERE p.ExamName=N'主观题批改示例' AND r.RubricTitle LIKE N'简述操作系统的主要功能%';
 INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo)
   SELECT PaperID,'stu01',RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,'ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperDataTmp WHERE PaperID=(SELECT ID FROM PaperInfo WHERE ExamName=N'主观题批改示例');
 INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,StartTime,EndTime,LastDate,LoginIP,JoinExamNum)
@@ -1101,20 +1101,20 @@ INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO)
 -- ================================================================ sample rows for the examinee test
 -- A paper assigned to test and not yet taken (FrmExamStudy lists it): 判断题 5,6 and 填空题 7,8 of ExamV3.sql.
 INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime) VALUES (0,'Y',N'计算机基础',N'计算机基础知识考试',40,60,'2020-01-01 00:00:00','2099-12-31 23:59:59','no','A',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','0#0#2#2#0#0#0#0#0#0','0#0#10#10#0#0#0#0#0#0','#########',N'系统管理员','C','','',getdate());
-INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ) SELECT ID,'','','5#6','7#8','','','','','','' FROM PaperInfo WHERE ExamName=N'计算机基础知识考试';
+INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ) SELECT ID,'','','5#6#','7#8#','','','','','','' FROM PaperInfo WHERE ExamName=N'计算机基础知识考试';
 INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,JoinExamNum,GetOldCountFen) SELECT 'A','A','0',ID,'test',ExamName,SubjectName,0,0,0 FROM PaperInfo WHERE ExamName=N'计算机基础知识考试';
-INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6','7#8','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础知识考试';
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6#','7#8#','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础知识考试';
 
 -- A finished and graded exam of test (ExamHistoryList, LookSelfPaper): 30 of 40 points.
 INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime) VALUES (0,'Y',N'计算机基础',N'计算机基础期中考试',40,60,'2020-01-01 00:00:00','2099-12-31 23:59:59','no','C',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'A','0#0#2#2#0#0#0#0#0#0','0#0#10#10#0#0#0#0#0#0','#########',N'系统管理员','C','','',getdate());
 INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,StartTime,EndTime,LastDate,LoginIP,JoinExamNum,GetOldCountFen) SELECT 'A','E','1',ID,'test',ExamName,SubjectName,30,'2024-03-01 09:00:00','2024-03-01 09:40:00','2024-03-01','127.0.0.1',1,30 FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
-INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6','7#8','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6#','7#8#','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
 INSERT INTO CheckPaper (UserCode,PaperID,RubricSWrite,RubricSFen,CheckUserS,RubricDWrite,RubricDFen,CheckUserD,RubricBWrite,RubricBFen,CheckUserB,RubricFWrite,RubricFFen,CheckUserF,RubricAWrite,RubricAFen,CheckUserA,RubricCWrite,RubricCFen,CheckUserC,RubricTWrite,RubricTFen,CheckUserT,RubricANWrite,RubricANFen,CheckUserAN,RubricOWrite,RubricOFen,CheckUserO,RubricJWrite,RubricJFen,CheckUserJ,CheckStatus,LastCheckUser,RubricUserAFen,RubricUserTFen,RubricUserAnFen) SELECT 'test',ID,'','',N'还未批改','','',N'还未批改','Y|Y','10|0','admin',N'1024|控制器#输出设备','10|10','admin','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','E','admin','','','' FROM PaperInfo WHERE ExamName=N'计算机基础期中考试';
 
 -- A finished practice of test (StudyHistoryList, LookSelfPaper): 20 of 40 points.
 INSERT INTO PaperInfo (StudyPlanID,OutPutType,SubjectName,ExamName,PaperFen,ExamTime,PaperStartTime,PaperEndTime,IsCheck,PaperStatus,RubricTypeName,LastJoin,MemberFen,Flag,RubricDist,FenDist,MemoDist,InputMan,PaperDiff,LoreDist,CheckMan,InputTime) VALUES (0,'Y',N'计算机基础',N'计算机基础自测练习',40,30,'2020-01-01 00:00:00','2099-12-31 23:59:59','no','B',N'单选题#多选题#判断题#填空题#简答题#作文题#论述题#分析题#操作题#综合题','N',0,'B','0#0#2#2#0#0#0#0#0#0','0#0#10#10#0#0#0#0#0#0','#########','test','C','','',getdate());
 INSERT INTO ExamUser (ExamType,Flag,IsSave,PaperID,UserCode,ExamName,Subject,GetCountFen,StartTime,EndTime,LastDate,LoginIP,JoinExamNum,GetOldCountFen) SELECT 'B','E','1',ID,'test',ExamName,SubjectName,20,'2024-02-01 10:00:00','2024-02-01 10:20:00','2024-02-01','127.0.0.1',1,20 FROM PaperInfo WHERE ExamName=N'计算机基础自测练习';
-INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6','7#8','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础自测练习';
+INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) SELECT ID,'test','','','5#6#','7#8#','','','','','','','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' FROM PaperInfo WHERE ExamName=N'计算机基础自测练习';
 INSERT INTO CheckPaper (UserCode,PaperID,RubricSWrite,RubricSFen,CheckUserS,RubricDWrite,RubricDFen,CheckUserD,RubricBWrite,RubricBFen,CheckUserB,RubricFWrite,RubricFFen,CheckUserF,RubricAWrite,RubricAFen,CheckUserA,RubricCWrite,RubricCFen,CheckUserC,RubricTWrite,RubricTFen,CheckUserT,RubricANWrite,RubricANFen,CheckUserAN,RubricOWrite,RubricOFen,CheckUserO,RubricJWrite,RubricJFen,CheckUserJ,CheckStatus,LastCheckUser,RubricUserAFen,RubricUserTFen,RubricUserAnFen) SELECT 'test',ID,'','',N'还未批改','','',N'还未批改','N|N','0|10','admin',N'1024|运算器#输入设备','10|0','admin','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','E','admin','','','' FROM PaperInfo WHERE ExamName=N'计算机基础自测练习';
 
 -- A study plan of test, half done (FrmExamStudy, StudyingList, ShowStudyPlanInfo): 2 hours asked, 60 minutes studied.
@@ -1287,19 +1287,19 @@ GO
 -- Question lists of the papers (PaperDataTmp: the paper's template, copied to PaperData per examinee when assigned).
 INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ)
  SELECT p.ID,
-  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列设备中属于输入设备的是（ ）。') AS nvarchar(10)),
-  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列属于存储设备的有（ ）。') AS nvarchar(10)),
-  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='CPU是计算机的核心部件。') AS nvarchar(10)),
-  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='1KB等于___个字节。') AS nvarchar(10)),'','','','','',''
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列设备中属于输入设备的是（ ）。') AS nvarchar(10))+'#',
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列属于存储设备的有（ ）。') AS nvarchar(10))+'#',
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='CPU是计算机的核心部件。') AS nvarchar(10))+'#',
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='1KB等于___个字节。') AS nvarchar(10))+'#','','','','','',''
  FROM PaperInfo p WHERE p.ExamName='计算机基础正规考试';
 INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ)
  SELECT p.ID,
-  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10)),'',
-  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='CPU是计算机的核心部件。') AS nvarchar(10)),'','','','','','',''
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10))+'#','',
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='CPU是计算机的核心部件。') AS nvarchar(10))+'#','','','','','','',''
  FROM PaperInfo p WHERE p.ExamName='计算机基础逐题考试';
 INSERT INTO PaperDataTmp (PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ)
  SELECT p.ID,
-  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列设备中属于输入设备的是（ ）。') AS nvarchar(10)),
+  CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='计算机中央处理器的英文简称是（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM RubricInfo WHERE RubricTitle='下列设备中属于输入设备的是（ ）。') AS nvarchar(10))+'#',
   '','','','','','','','',''
  FROM PaperInfo p WHERE p.ExamName='计算机基础在线练习';
 -- PaperRule: the fixed-question rule of each section (RuleType A = 指定试题), as the paper editor records it.
@@ -1413,7 +1413,7 @@ GO
 INSERT INTO WorkPaperInfo (LastJoin,ExamName,SubjectName,RubricDist,LoreDist,MemoDist,PaperStartTime,PaperEndTime,InputMan,InputTime)
  VALUES ('N','计算机使用习惯测评','计算机基础','2','计算机软件#计算机硬件','请根据实际情况选择',dateadd(day,-1,getdate()),dateadd(day,365,getdate()),'系统管理员',getdate());
 INSERT INTO WorkPaperData (PaperID,UserCode,RubricS,SortInfo,RubricD)
- SELECT p.ID,'',CAST((SELECT MIN(ID) FROM WorkRubric WHERE RubricTitle='遇到不会用的软件功能时，您通常会（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM WorkRubric WHERE RubricTitle='电脑出现故障时，您会（ ）。') AS nvarchar(10)),'ID',''
+ SELECT p.ID,'',CAST((SELECT MIN(ID) FROM WorkRubric WHERE RubricTitle='遇到不会用的软件功能时，您通常会（ ）。') AS nvarchar(10))+'#'+CAST((SELECT MIN(ID) FROM WorkRubric WHERE RubricTitle='电脑出现故障时，您会（ ）。') AS nvarchar(10))+'#','ID',''
  FROM WorkPaperInfo p WHERE p.ExamName='计算机使用习惯测评';
 INSERT INTO WorkPaperData (PaperID,UserCode,RubricS,SortInfo,RubricD)
  SELECT PaperID,'test',RubricS,'ID',RubricD FROM WorkPaperData WHERE UserCode='' AND PaperID=(SELECT MIN(ID) FROM WorkPaperInfo WHERE ExamName='计算机使用习惯测评');

@@ -259,10 +259,11 @@ namespace SqlServerStandIn
                     i = EmitFunc(i, o);
                     continue;
                 }
-                if (k.Kind == TK.Str && k.Text.Trim() == "" && i >= 2 && IsComparison(t[i - 1]) &&
+                if ((k.Kind == TK.Str && k.Text.Trim() == "" || k.Kind == TK.Word && Params.TryGetValue(k.Low, out var pv) && pv == "''") &&
+                    i >= 2 && IsComparison(t[i - 1]) &&
                     (t[i - 2].Kind == TK.Word || t[i - 2].Kind == TK.Quoted))
                 {
-                    // col = '' where col is a number or a date: SQL Server reads '' as 0 or 1900-01-01
+                    // col = '' (or a parameter holding '') where col is a number or a date: SQL Server reads '' as 0 or 1900-01-01
                     string v = EmptyFor(null, t[i - 2].Low);
                     if (v != null) { o.Add(v == "0" ? v : Literal(v)); i++; continue; }
                 }

@@ -80,6 +80,30 @@ namespace RalvoRa.Tests
 		}
 
 		[Fact]
+		public async Task RandomPaper_ByTypeWithTheSameQuestionsIsTakenAndScored()
+		{
+			var marks = Db.MaxIds(Tables);
+			try
+			{
+				var b = await Browser.LoggedInUnchecked("admin");
+				Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
+				Page rules = await b.Post(first, "ImgButNext", PaperForm("按题型组卷测试", new Dictionary<string, int> { ["A"] = 2 }), imageButton: false);
+				Page join = await b.Post(rules, "ImgBugNext", new Dictionary<string, string> { ["RBLCustName"] = "A" });
+				Assert.Contains("考试试卷生成成功", (await AssignTest(b, join, "A")).Html);
+				int id = Db.Int("select id from paperinfo where examname='按题型组卷测试'");
+				Assert.Matches(@"^(1#2#|2#1#)$", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", id)).ToString());
+
+				var t = await Browser.LoggedInUnchecked("test");
+				Page exam = await t.Get($"LineStudyExam/JoinExam.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID={id}");
+				var single = ExamHelp.Names(exam, "RBLAData");   // questions 1 (answer A) and 2 (answer B), in ID order
+				await t.Post(exam, null, new Dictionary<string, string> { [single[0]] = "A", [single[1]] = "A", ["txtHideComm"] = "EndExam" });
+				Assert.Equal(10.0, Convert.ToDouble(Db.Scalar("select getcountfen from examuser where paperid=@i and usercode='test'", ("i", id))));
+				Assert.Equal("10|0|", Db.Scalar("select rubricsfen from checkpaper where paperid=@i and usercode='test'", ("i", id)));
+			}
+			finally { Db.DeleteRowsAfter(marks); }
+		}
+
+		[Fact]
 		public async Task HandPickedPaper_ChosenQuestionsBecomeTheExamineesPaper()
 		{
 			var marks = Db.MaxIds(Tables);

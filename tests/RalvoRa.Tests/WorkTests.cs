@@ -149,6 +149,17 @@ namespace RalvoRa.Tests
 				Assert.Equal("WorkExam/FrmMyWorkExamList.aspx", Db.Scalar("select infourl from systip where getnumber='test' and formid=@p and formtable='WorkPaperInfo'", ("p", p)));
 				Page show = await b.Get("WorkExam/ShowPaperInfo.aspx?ID=" + p);
 				Assert.Contains("新建测评", show.Html);
+
+				// the new evaluation is taken (first option: 10 points), and both result pages show it
+				var t = new Browser();
+				await t.Login("test");
+				Page exam = await t.Get("WorkExam/JoinWorkExam.aspx?PaperID=" + p);
+				string q = ExamHelp.Names(exam, "RBLAData")[0];
+				string first = Regex.Match(exam.Html, @"name=""" + Regex.Escape(q) + @"""[^>]*value=""([^""]*)""").Groups[1].Value;
+				await t.Post(exam, null, new Dictionary<string, string> { [q] = first, ["txtHideComm"] = "EndExam" });
+				Assert.Equal(10.0, System.Convert.ToDouble(Db.Scalar("select getcountfen from workexamuser where usercode='test' and paperid=@p", ("p", p))));
+				Assert.Contains("合格", (await t.Get("WorkExam/LookSelfMyWorkExam.aspx?PaperID=" + p)).Html);
+				Assert.Contains("具体得分:</FONT>10", (await b.Get($"WorkExam/LookUserPaper.aspx?PaperID={p}&UserCode=test")).Html);
 			}
 			finally
 			{

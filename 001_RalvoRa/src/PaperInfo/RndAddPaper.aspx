@@ -1,6 +1,7 @@
 <%@ Page language="c#" AutoEventWireup="true" %>
 <%@ Import Namespace="System.Data" %>
 <%@ Import Namespace="System.Data.SqlClient" %>
+<%@ Import Namespace="System.Collections.Generic" %>
 <script runat="server">
 // 随机组卷第一步：录入（或修改）试卷基本信息，然后转到 AddPaperRubricWhere.aspx 定义组卷规则。
 int PaperID() { int id; return int.TryParse(Request["ID"], out id) ? id : 0; }
@@ -135,7 +136,28 @@ int SavePaper(int id)
 	if (checkMan != "")
 		Scalar("delete from SysTip where FormTable='PaperInfo' and FormID=@ID and GetNumber=@CheckMan;insert into SysTip(InfoTitle,InfoContent,InfoURL,FormType,InputTime,Flag,GetNumber,SendNumber,FormTable,FormID) values(@Title,'','PaperInfo/CheckPaperList.aspx','B',@Now,'A',@CheckMan,@Send,'PaperInfo',@ID)",
 			"@Title", "试卷《" + txtExamName.Text.Trim() + "》待审核", "@Now", DateTime.Now.ToString(), "@CheckMan", checkMan, "@Send", Cookie("ExamUserCode"), "@ID", id);
+	DrawPaperData(id, rubricDist.Split('#'), lore.Split('#'));
 	return id;
+}
+// 按题型随机抽题（默认规则）：从所选科目、知识点的题目中按各题型题数随机抽题，写入 PaperDataTmp，AddJoinMan 由此生成考生试卷；
+// 按自定义规则抽题时 AddPaperRubricWhere 重新写入。综合题（第十项）为所选题号，以 _ 分隔，如 AddJoinMan 所读。
+void DrawPaperData(int id, string[] counts, string[] lore)
+{
+	List<string> subjects = new List<string>(hidSubjectID.Value.Split(',')), lores = new List<string>(lore);
+	DataTable t = Table("select ID,SubjectID,LoreName,RubricType from RubricInfo where IsDel='N' and Flag=@Flag and ISCheck='no' and "
+		+ (CBIsRead.Checked ? "(IsShare='A' or (IsShare='B' and CreatNumberNO=@User))" : "CreatNumberNO=@User"), "@Flag", DDLExamType.SelectedValue, "@User", Cookie("ExamUserCode"));
+	object[] p = new object[] { "@ID", id, "@J", counts[9] == "0" ? "" : counts[9].Replace("_", "#") + "#" };
+	Random rd = new Random();
+	for (int i = 0; i < 9; i++)
+	{
+		List<string> ids = new List<string>();
+		foreach (DataRow r in t.Rows)
+			if (r["RubricType"].ToString().Trim() == Types[i] && subjects.Contains(r["SubjectID"].ToString()) && lores.Contains(r["LoreName"].ToString().Trim())) ids.Add(r["ID"].ToString());
+		string list = "";
+		for (int n = int.Parse(counts[i]); n > 0 && ids.Count > 0; n--) { int k = rd.Next(ids.Count); list += ids[k] + "#"; ids.RemoveAt(k); }
+		Array.Resize(ref p, p.Length + 2); p[p.Length - 2] = "@" + Types[i]; p[p.Length - 1] = list;
+	}
+	Scalar("delete from PaperDataTmp where PaperID=@ID;insert into PaperDataTmp(PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ) values(@ID,@A,@B,@C,@D,@E,@F,@G,@H,@I,@J)", p);
 }
 </script>
 <html>
