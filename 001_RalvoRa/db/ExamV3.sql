@@ -413,7 +413,7 @@ CREATE TABLE OnlineDC (
   IsIP nvarchar(10) NULL
 );
 
--- OnlineQuest: 在线问卷 (old poll table, only deleted from)
+-- OnlineQuest: 在线问卷 (old poll table, read by the portal WebForm1)
 CREATE TABLE OnlineQuest (
   ID int IDENTITY(1,1) PRIMARY KEY,
   TitleInfo nvarchar(200) NULL,
@@ -497,12 +497,6 @@ CREATE TABLE PaperRule (
   RuleCust nvarchar(200) NULL,
   RuleType nvarchar(10) NULL,
   GetPercNum float NULL
-);
-
--- QuestItem: 问卷选项 (items of OnlineQuest, only deleted from)
-CREATE TABLE QuestItem (
-  ID int IDENTITY(1,1) PRIMARY KEY,
-  UPID int NULL
 );
 
 -- RacingSetInfo: 竞赛设置 (quiz contest levels)
@@ -670,7 +664,7 @@ CREATE TABLE SysTip (
   FormID int NULL,
   InfoTitle nvarchar(200) NULL,
   InfoURL nvarchar(300) NULL,
-  FormType nvarchar(10) NULL,
+  FormType nvarchar(10) NULL DEFAULT 'B',
   InfoContent ntext NULL,
   InputTime datetime NULL,
   Flag nvarchar(10) NULL DEFAULT 'A',
@@ -1118,8 +1112,9 @@ INSERT INTO PaperData (PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,
 INSERT INTO CheckPaper (UserCode,PaperID,RubricSWrite,RubricSFen,CheckUserS,RubricDWrite,RubricDFen,CheckUserD,RubricBWrite,RubricBFen,CheckUserB,RubricFWrite,RubricFFen,CheckUserF,RubricAWrite,RubricAFen,CheckUserA,RubricCWrite,RubricCFen,CheckUserC,RubricTWrite,RubricTFen,CheckUserT,RubricANWrite,RubricANFen,CheckUserAN,RubricOWrite,RubricOFen,CheckUserO,RubricJWrite,RubricJFen,CheckUserJ,CheckStatus,LastCheckUser,RubricUserAFen,RubricUserTFen,RubricUserAnFen) SELECT 'test',ID,'','',N'还未批改','','',N'还未批改','N|N','0|10','admin',N'1024|运算器#输入设备','10|0','admin','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','','',N'还未批改','E','admin','','','' FROM PaperInfo WHERE ExamName=N'计算机基础自测练习';
 
 -- A study plan of test, half done (FrmExamStudy, StudyingList, ShowStudyPlanInfo): 2 hours asked, 60 minutes studied.
-INSERT INTO BookInfo (SubjectName,DocMemo,SubjectTypeID,SortInfo,SubjectNumber,InputUnit,InputTime,InputUser,PageNum,ZiNum,EditUserCode) VALUES (N'计算机基础教程',N'计算机基础知识电子教材',0,1,'JC001',N'总公司',getdate(),'admin',1,0,',admin,');
-INSERT INTO StudyPlanInfo (StudyLongTime,PlanStartTime,PlanEndTime,StudyDocID,StudyType,PlanName,InputTime,InputMan,StudyFen,PlanMemo,StudyUserCode,StudyUserName,IsCheck,CheckMan) SELECT 2,'2020-01-01 00:00:00','2099-12-31 23:59:59',ID,'A',N'计算机基础学习任务',getdate(),'admin',5,N'学习计算机基础教程，累计学习2小时。',',test',N',测试考生','Y','admin' FROM BookInfo WHERE SubjectName=N'计算机基础教程';
+INSERT INTO TypeList (TypeName,Flag,UPID,InputUser,BrowUserCode,BrowUserName,EditUserCode,EditUserName,InputTime,InputDeptID) VALUES (N'计算机基础教材','SubjectType',0,'admin',N',所有人员,',N',所有人员,',',admin,',N',系统管理员,',getdate(),0);
+INSERT INTO BookInfo (SubjectName,DocMemo,SubjectTypeID,SortInfo,SubjectNumber,InputUnit,InputTime,InputUser,PageNum,ZiNum,EditUserCode) SELECT N'计算机基础教程',N'计算机基础知识电子教材',ID,1,'JC001',N'总公司',getdate(),'admin',1,0,',admin,' FROM TypeList WHERE TypeName=N'计算机基础教材' AND Flag='SubjectType';
+INSERT INTO StudyPlanInfo (StudyLongTime,PlanStartTime,PlanEndTime,StudyDocID,StudyType,PlanName,InputTime,InputMan,StudyFen,PlanMemo,StudyUserCode,StudyUserName,IsCheck,CheckMan) SELECT 2,'2020-01-01 00:00:00','2099-12-31 23:59:59',ID,'A',N'计算机基础学习任务',getdate(),'admin',5,N'学习计算机基础教程，累计学习2小时。',',test,',N',测试考生,','Y','admin' FROM BookInfo WHERE SubjectName=N'计算机基础教程';
 INSERT INTO StudyUser (CountTime,UserCode,PlanID,LoginIP,LastDate,PlanName) SELECT 60,'test',ID,'127.0.0.1','2024-03-02 10:00:00',PlanName FROM StudyPlanInfo WHERE PlanName=N'计算机基础学习任务';
 
 -- Study points of test (FrmStudyFen): 8 points in all.
@@ -1151,7 +1146,7 @@ INSERT INTO ForumList (TitleInfo,ContentInfo,ReadNum,UserImg,InputUser,TypeID,UP
 INSERT INTO OnlineDC (Status,EndTime,TitleInfo,CreatUser,CreatTime,DCUserCode,DCUserName,IsAnyUser,IsLook,IsIP) VALUES ('B','2099-12-31 00:00:00',N'学习系统使用情况调查',N'系统管理员',getdate(),N',所有人员,',N',所有人员,','N','Y','N');
 INSERT INTO DCItem (DCID,ItemTitle,ItemInfo,IsSing) SELECT ID,N'您对本系统的总体评价',N'很满意#满意#一般#不满意','N' FROM OnlineDC WHERE TitleInfo=N'学习系统使用情况调查';
 INSERT INTO DCItem (DCID,ItemTitle,ItemInfo,IsSing) SELECT ID,N'您经常使用的功能',N'在线考试#电子教材#电子课件#论坛','Y' FROM OnlineDC WHERE TitleInfo=N'学习系统使用情况调查';
--- A running poll of the old poll table (PollInfoList / PollInfoManag).
+-- A running poll of the old poll table (the portal WebForm1 lists it).
 INSERT INTO OnlineQuest (TitleInfo,Status,IsAllLook,InputUser,EndTime,CreatUser,CreatTime) VALUES (N'年度优秀学员评选','B','Y','admin','2099-12-31 00:00:00',N'系统管理员',getdate());
 -- A published recommendation vote for everyone with three fixed candidates, one vote each.
 INSERT INTO ZXTCInfo (TitleInfo,RecordUser,LostUser,AllowUserCode,AllowUserName,EndTime,StartTime,IsChoosed,IsDept,AllowNum,InputIP,InputTime,IsAnony,IsAllLook,Flag,CreatUser,CreatTime) VALUES (N'推荐本季度学习标兵','','',N',所有人员,',N',所有人员,','2099-12-31 23:00:00','2020-01-01 00:00:00','Y','N',1,'','','N','N','B',N'系统管理员',getdate());
@@ -1216,7 +1211,6 @@ INSERT INTO ChildMenu (UPID,MenuTitle,MenuURL,TrgetFlag,IsHide,MenuSort,MenuICO)
 
 -- ================================================================ sample rows
 -- A textbook category and a courseware category, visible to everyone, editable by admin.
-INSERT INTO TypeList (TypeName,Flag,UPID,InputUser,BrowUserCode,BrowUserName,EditUserCode,EditUserName,InputTime,InputDeptID) VALUES (N'计算机基础教材','SubjectType',0,'admin',N',所有人员,',N',所有人员,',',admin,',N',系统管理员,',getdate(),0);
 INSERT INTO TypeList (TypeName,Flag,UPID,InputUser,BrowUserCode,BrowUserName,EditUserCode,EditUserName,InputTime,InputDeptID) VALUES (N'计算机基础课件','LessionType',0,'admin',N',所有人员,',N',所有人员,',',admin,',N',系统管理员,',getdate(),0);
 -- An e-textbook of that category with a chapter and a section (BookItem.UPID 0 = top chapter).
 INSERT INTO BookInfo (SubjectName,DocMemo,SubjectTypeID,SortInfo,SubjectNumber,InputUnit,InputTime,InputUser,MainCheckUser,ReCheckUser,PageDisaUser,KeyWork,PageNum,ZiNum,OtherMemo,EditUserCode) SELECT N'计算机应用基础',N'介绍计算机的组成和基本操作。',ID,1,'JC002',N'总公司',getdate(),N'系统管理员','','','',N'计算机',10,5000,'','admin' FROM TypeList WHERE TypeName=N'计算机基础教材' AND Flag='SubjectType';

@@ -112,6 +112,13 @@ namespace RalvoRa.Tests
 			return Post(page, null, v);
 		}
 
+		/// <summary>A file the site wrote into PublicFile (an export), fetched through FrmDownLoad as its link does, read as GB2312.</summary>
+		public async Task<string> Download(string fileName)
+		{
+			System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+			return System.Text.Encoding.GetEncoding("GB2312").GetString(await http.GetByteArrayAsync("FrmDownLoad.aspx?FileName=" + fileName));
+		}
+
 		/// <summary>Posts the page's form as multipart/form-data (a browser's upload) as a click on the image button, with the files in the given order.</summary>
 		public async Task<string> Upload(Page page, string button, Dictionary<string, string> values, params (string name, string file, string text)[] files)
 		{

@@ -398,10 +398,7 @@ namespace RalvoRa.Tests
 			Page users = await b.Get($"OnlineExam/FrmLookExamUser.aspx?PaperID={p}&Flag=A");
 			Page exported = await b.Post(users, "ImgButExp");
 			Assert.Contains("ShowExpInfo()", exported.Html);
-			var http = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { CookieContainer = b.Cookies });
-			byte[] csv = await http.GetByteArrayAsync(Browser.Site + "FrmDownLoad.aspx?FileName=NoJoinExamUser.csv");
-			System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
-			string text = System.Text.Encoding.GetEncoding("GB2312").GetString(csv);
+			string text = await b.Download("NoJoinExamUser.csv");
 			Assert.Contains("test,测试考生", text);
 			Assert.Contains("计算机基础逐题考试", text);
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -140,7 +141,15 @@ namespace RalvoRa.Tests
 			Assert.Contains("测试考生", row);
 			Assert.Matches(@"labSort_\d+"">\d+<", row);
 			Assert.Contains("labSort_0\">1<", ranked.Html);   // ranks count from 1 down the sorted list
+			var scores = Scores(ranked);
+			Assert.Equal(scores.OrderByDescending(s => s), scores);   // highest first, as a ranking is read
+			ranked.Fields["CheckBoxDesc"] = "on";                      // 从低到高
+			Assert.Equal(scores.OrderBy(s => s), Scores(await b.Post(ranked, "ImgButQuery")));
 		}
+
+		/// <summary>The 总分 column of the ranking, top to bottom.</summary>
+		private static List<double> Scores(Page p) =>
+			Regex.Matches(p.Html, @"<td>计算机基础</td><td>([\d.]+)</td>").Select(m => double.Parse(m.Groups[1].Value)).ToList();
 
 		[Fact]
 		public async Task GradeArchive_ListHistoryPaperAndBackup()

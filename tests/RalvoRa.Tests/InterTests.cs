@@ -152,8 +152,11 @@ namespace RalvoRa.Tests
 				Assert.Contains("ShowForumInfo.aspx?UPID=" + type + "&ID=" + topic, board.Html);
 				Page show = await b.Get("OnLineInter/ShowForumInfo.aspx?UPID=" + type + "&ID=" + topic);
 				Assert.Contains("测试主题内容", show.Html);
+				Db.Execute("update forumlist set updatetime='2000-01-01' where id=@t", ("t", topic));   // an old topic, listed below the others
 				show = await b.Post(show, "ImgButAdd", new Dictionary<string, string> { ["txtRestoreTitle"] = "测试回复", ["txtRestoreContent"] = "测试回复内容" });
 				int reply = Db.Int("select id from forumlist where upid=@t and titleinfo='测试回复'", ("t", topic));
+				board = await b.Get("OnLineInter/ListForumInfo.aspx?TypeID=" + type);
+				Assert.True(board.Html.IndexOf("测试主题") < board.Html.IndexOf("欢迎来到学习交流版块"), "the replied topic is not listed first");
 
 				// edit one's own reply: the grid's edit link fills the form, the add button saves it
 				Page edit = await b.Event(show, Page.PostBackTargets(show.Row("测试回复内容")).First(t => t.Contains("LBEditChild")));
@@ -341,27 +344,39 @@ namespace RalvoRa.Tests
 			Assert.DoesNotContain("学习系统使用情况调查", manage.Html);
 		}
 
-		// ------------------------------------------------------------------ polls (OnlineQuest)
+		// ------------------------------------------------------------------ polls (PollInfoList / PollInfoManag, on the surveys' tables)
 
 		[Fact]
-		public async Task PollsAreListedAndAdminStartsOne()
+		public async Task APollMadeWithNewIsStartedListedAndOpened()
 		{
-			Db.Execute("insert into onlinequest (titleinfo,status,isalllook,inputuser,endtime,creatuser,creattime) values ('测试投票','A','Y','admin','2099-01-01','系统管理员',now())");
 			try
 			{
-				int id = Db.Int("select id from onlinequest where titleinfo='测试投票'");
-				Browser b = await Browser.LoggedIn("test");
-				Assert.Contains("href=OnLineInter/PollInfoList.aspx", (await b.Get("FrmMenu.aspx")).Html);
-				Page list = await b.Get("OnLineInter/PollInfoList.aspx");
-				Assert.Contains("年度优秀学员评选", list.Html);
-				Assert.DoesNotContain("测试投票", list.Html);
 				Browser admin = await Browser.LoggedIn("admin");
 				Page manage = await admin.Get("OnLineInter/PollInfoManag.aspx");
+				Assert.Contains("EditPollInfo('0','Y')", System.Net.WebUtility.HtmlDecode(manage.Html));   // 新建 opens NewQuestInfo.aspx?ID=0
+				Page add = await admin.Get("OnLineInter/NewQuestInfo.aspx?ID=0");
+				await admin.Post(add, "ImgButAdd", new Dictionary<string, string>
+				{ ["txtTitleInfo"] = "测试投票", ["txtEndDate"] = "2099-01-01", ["txtusername"] = "所有人员", ["txtname"] = "所有人员" });
+				int id = Db.Int("select id from onlinedc where titleinfo='测试投票'");
+				await admin.Post(await admin.Get("OnLineInter/FrmEditItemInfo.aspx?ID=" + id), "ImgButAdd", new Dictionary<string, string> { ["txtTitleInfo"] = "<P>投票题目//甲#乙//单。。</P>" });
+
+				Browser b = await Browser.LoggedIn("test");
+				Assert.Contains("href=OnLineInter/PollInfoList.aspx", (await b.Get("FrmMenu.aspx")).Html);
+				Assert.DoesNotContain("测试投票", (await b.Get("OnLineInter/PollInfoList.aspx")).Html);
+				manage = await admin.Get("OnLineInter/PollInfoManag.aspx");
 				await admin.Event(manage, Page.PostBackTargets(manage.Row("测试投票")).First(t => t.Contains("LBStart")));
-				Assert.Equal("B", Db.Scalar("select status from onlinequest where id=@i", ("i", id)));
-				Assert.Contains("测试投票", (await b.Get("OnLineInter/PollInfoList.aspx")).Html);
+				Assert.Equal("B", Db.Scalar("select status from onlinedc where id=@i", ("i", id)));
+				Page list = await b.Get("OnLineInter/PollInfoList.aspx");
+				Assert.Contains("LookQuestInfo('" + id + "')", list.Row("测试投票"));
+				Page poll = await b.Get("OnLineInter/LookQuestInfo.aspx?ID=" + id);
+				Assert.Contains("测试投票", poll.Html);
+				Assert.Contains("投票题目", poll.Html);
 			}
-			finally { Db.Execute("delete from onlinequest where titleinfo='测试投票'"); }
+			finally
+			{
+				Db.Execute("delete from dcitem where dcid in (select id from onlinedc where titleinfo='测试投票')");
+				Db.Execute("delete from onlinedc where titleinfo='测试投票'");
+			}
 		}
 
 		// ------------------------------------------------------------------ online recommendations (ZXTC)

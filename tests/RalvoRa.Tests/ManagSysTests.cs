@@ -233,7 +233,10 @@ namespace RalvoRa.Tests
 				Assert.Equal(100L, Convert.ToInt64(One("select userfen from userinfo where usercode='stu01'")));
 				await RowCommand(b, saved, "stu01", 1);
 				Assert.Equal(200L, Convert.ToInt64(One("select userfen from userinfo where usercode='stu01'")));
-				Assert.Contains("ShowExpInfo()", (await b.Post(saved, "ImgButUserExp")).Html);
+				Assert.Contains("ShowExpInfo()", (await b.Post(saved, "ImgButUserExp", V(("DDLQuery", "LevelName"), ("txtQuery", "高级")))).Html);
+				string csv = await b.Download("ExpMemberInfo.csv");   // exported with the 会员级别 filter: only stu01 is 高级会员
+				Assert.Contains("stu01,示例考生,", csv);
+				Assert.DoesNotContain("test,测试考生,", csv);
 				Assert.Contains("FrmDownLoad.aspx?FileName=UserLevelRec.csv", (await b.Get("ManagSys/BackUserLevelExcel.aspx?DeptID=1")).Html);
 				Assert.Contains("FrmDownLoad.aspx?FileName=UserLevelRec.txt", (await b.Get("ManagSys/BackUserLevelTxt.aspx?DeptID=1")).Html);
 			}
@@ -441,6 +444,8 @@ namespace RalvoRa.Tests
 				Assert.Equal("A", One("select checkstatus from checkpaper where usercode='stu01' and paperid=@p", ("p", paper)));
 				Assert.Equal("E", One("select flag from examuser where usercode='stu01' and paperid=@p", ("p", paper)));
 				Assert.Equal(8.0, Convert.ToDouble(One("select getcountfen from examuser where usercode='stu01' and paperid=@p", ("p", paper))));
+				Assert.Equal(1L, One("select count(*) from userstudyfen where usercode='stu01' and formid=@p and examorstudy='E'", ("p", paper)));   // the examinee's credit, not the grader's
+				Assert.Equal(0L, One("select count(*) from userstudyfen where usercode='admin' and formid=@p", ("p", paper)));
 				Assert.DoesNotContain("stu01", (await b.Get("CheckPaper/CheckPaperList.aspx")).Html);
 			}
 			finally

@@ -230,6 +230,7 @@ namespace RalvoRa.Tests
 				Assert.Contains("CPU", paper.Html);
 				Page answer = await b.Get("PaperInfo/PrintWebAnswerInfo.aspx?ID=" + id);
 				Assert.Contains("计算机中央处理器的英文简称是", answer.Html);
+				Assert.Contains("labOKAAnswer_0\">A<", answer.Html);   // question 1's answer
 				Assert.Contains("打印试卷测试", answer.Html);
 			}
 			finally { Db.DeleteRowsAfter(marks); }
@@ -264,11 +265,18 @@ namespace RalvoRa.Tests
 				Assert.Contains("总公司全员", (await b.Get("PaperInfo/FrmJoinExamUser.aspx")).Html);
 				Page edit = await b.Get("PaperInfo/EditJoinExamTempInfo.aspx?ID=0");
 				string box = Page.NameIn(edit.Row("总公司"), "txtJoinUser");
-				await b.Post(edit, "ImgDefault", new Dictionary<string, string> { ["txtTempName"] = "人员模板测试", ["txtUserSumFen"] = "1", [box] = "1" });
-				Assert.Equal("1#", Db.Scalar("select userdist from joinexamtemp where templatename='人员模板测试'")?.ToString());
+				await b.Post(edit, "ImgDefault", new Dictionary<string, string> { ["txtTempName"] = "人员模板测试", ["txtUserSumFen"] = "2", [box] = "2" });
+				Assert.Equal("2#", Db.Scalar("select userdist from joinexamtemp where templatename='人员模板测试'")?.ToString());
 				int id = AddPaper("人员模板使用测试");
 				Page join = await b.Get("PaperInfo/AddJoinManA.aspx?ID=" + id + "&ExamType=A");
 				Assert.Contains("人员模板测试", join.Html);
+				// the template takes all of 总公司's examinees (test and stu01): all are offered
+				Page byTemplate = await b.Event(join, "RBLChoose", new Dictionary<string, string> { ["RBLChoose"] = "C" });
+				string template = Db.Scalar("select id from joinexamtemp where templatename='人员模板测试'").ToString();
+				Page offered = await b.Event(byTemplate, "DDLJoinTemp", new Dictionary<string, string> { ["DDLJoinTemp"] = template });
+				string list = Regex.Match(offered.Html, "<select[^>]*LBSelect\"[^>]*>.*?</select>", RegexOptions.Singleline).Value;
+				Assert.Contains("value=\"test\"", list);
+				Assert.Contains("value=\"stu01\"", list);
 			}
 			finally { Db.DeleteRowsAfter(marks); }
 		}

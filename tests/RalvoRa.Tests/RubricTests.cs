@@ -316,7 +316,7 @@ namespace RalvoRa.Tests
 		{
 			Db.Execute("insert into paperinfo (examname,subjectname,paperfen,examtime,flag,inputman,inputtime) values ('题库范围测试卷','计算机基础',100,60,'A','admin',now())");
 			int paper = Convert.ToInt32(Db.Scalar("select max(id) from paperinfo"));
-			Db.Execute("insert into examuser (paperid,usercode,examname,flag) values (@p,'admin','题库范围测试卷','A')", ("p", paper));
+			Db.Execute("insert into examuser (paperid,usercode,examname,flag) values (@p,@u,'题库范围测试卷','A')", ("p", paper), ("u", Teacher));   // the user being set sat it
 			AddTeacher();
 			try
 			{

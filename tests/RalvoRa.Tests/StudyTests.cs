@@ -225,8 +225,10 @@ namespace RalvoRa.Tests
 				Assert.Contains("<script>ShowExpInfo()</script>", (await admin.Post(progress, "ImgExp")).Html);
 				Page excel = await admin.Get("StudyInfo/BackExcel.aspx?DeptID=0");
 				Assert.Contains("FrmDownLoad.aspx?FileName=StudyingRec.csv", excel.Html);
+				Assert.Contains("计算机应用基础学习,50.00%,", await admin.Download("StudyingRec.csv"));   // 30 minutes of a 1-hour task
 				Page txt = await admin.Get("StudyInfo/BackTxt.aspx?DeptID=0");
 				Assert.Contains("FrmDownLoad.aspx?FileName=StudyingRec.txt", txt.Html);
+				Assert.Contains("学习进度：50.00%", await admin.Download("StudyingRec.txt"));
 			}
 			finally { ResetStudy(); }
 		}

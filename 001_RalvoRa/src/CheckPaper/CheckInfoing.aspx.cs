@@ -1540,8 +1540,8 @@ namespace RalvoRa.CheckPaper
 
 			//添加或者更新积分表
 			string strTestName=labExamName.Text.Trim();
-			objFun.ExecuteSql("delete  UserStudyFen where UserCode='"+SqlText(myUserCode.Value)+"' and FormID="+intPaperID+
-				";insert into UserStudyFen(UserCode,ExamStudyName,StudyFen,InputDate,FormID,ExamOrStudy) values('"+SqlText(myUserCode.Value)+"','"+SqlText(strTestName)+"','"+intTotalScore+
+			objFun.ExecuteSql("delete  UserStudyFen where UserCode='"+SqlText(strUserCode)+"' and FormID="+intPaperID+
+				";insert into UserStudyFen(UserCode,ExamStudyName,StudyFen,InputDate,FormID,ExamOrStudy) values('"+SqlText(strUserCode)+"','"+SqlText(strTestName)+"','"+intTotalScore+
 				"','"+DateTime.Now.ToShortDateString()+"','"+intPaperID+"','E')");
 		}
 

@@ -22,7 +22,7 @@ function ShowExpInfo() { window.open('../FrmDownLoad.aspx?FileName=GradeSort.csv
 科目：<asp:DropDownList id="DDLSubject" runat="server" AutoPostBack="True"></asp:DropDownList>
 <asp:DropDownList id="DDLQuery" runat="server"><asp:ListItem Value="b.UserName">考生姓名</asp:ListItem><asp:ListItem Value="a.UserCode">准考证号</asp:ListItem><asp:ListItem Value="a.ExamName">考试名称</asp:ListItem></asp:DropDownList>
 <asp:TextBox id="txtQuery" runat="server"></asp:TextBox>
-<asp:CheckBox id="CheckBoxDesc" runat="server" Checked="True" Text="从高到低"></asp:CheckBox>
+<asp:CheckBox id="CheckBoxDesc" runat="server" Text="从低到高"></asp:CheckBox>
 <asp:ImageButton id="ImgButQuery" runat="server" ImageUrl="../image/Button/butQuery.gif" AlternateText="查询" Width="16" Height="16" BorderWidth="1" /><label for="ImgButQuery">查询</label>
 <asp:ImageButton id="ImgButExp" runat="server" ImageUrl="../image/Button/butExp.gif" AlternateText="导出" Width="16" Height="16" BorderWidth="1" /><label for="ImgButExp">导出</label></td></tr>
 <tr><td><asp:DataGrid id="DataGridInfo" runat="server" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="1" AllowPaging="True" PageSize="20">

@@ -20,7 +20,7 @@ function BackUser(page) { window.open(page + '?DeptID=<%= strDeptID %>', 'BackUs
 &nbsp;查询：<asp:DropDownList id="DDLQuery" runat="server">
 <asp:ListItem Value="a.UserCode">准考证号</asp:ListItem>
 <asp:ListItem Value="a.UserName">用户姓名</asp:ListItem>
-<asp:ListItem Value="b.LevelName">会员级别</asp:ListItem>
+<asp:ListItem Value="LevelName">会员级别</asp:ListItem>
 <asp:ListItem Value="UserLevel">用户级别</asp:ListItem>
 </asp:DropDownList>
 <asp:TextBox id="txtQuery" runat="server" Width="120" />

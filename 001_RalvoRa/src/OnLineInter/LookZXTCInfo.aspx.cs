@@ -350,7 +350,7 @@ namespace RalvoRa.OnLineInter
                     }
                     else
                     {
-                        strSql = strSql + ";Insert into ZXTCItem(ItemName,UPID,SumNum,RecordUser) values('" + SqlText(arrRole[i].Trim()) + "','" + strID + "','1','" + SqlText(myUserName.Value) + "')";
+                        strSql = strSql + ";Insert into ZXTCItem(ItemName,UPID,SumNum,RecordUser) values('" + SqlText(arrRole[i].Trim()) + "','" + strID + "','1','" + SqlText(strRecordUser) + "')";
                     }
                 }
                 objFun.ExecuteSql(strSql);

@@ -89,12 +89,12 @@ namespace RalvoRa.OnLineInter
 
 		private void LoadInfo()
 		{
-			objFun.ExecuteSql("update OnlineQuest set Status='C' where Convert(dateTime,EndTime)<Convert(dateTime,'"+System.DateTime.Now.ToString()+"')");
+			objFun.ExecuteSql("update OnlineDC set Status='C' where Convert(dateTime,EndTime)<Convert(dateTime,'"+System.DateTime.Now.ToString()+"')");
 
 			string connectionString = ConfigurationSettings.AppSettings["strConn"];
 			SqlConnection Conn=new SqlConnection(connectionString);
 			SqlDataAdapter MyCmd=new SqlDataAdapter("select ID,TitleInfo,Convert(Char(10),EndTime,120) as EndTime,CreatUser,"+
-				"Status=case Status when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from OnlineQuest "+
+				"Status=case Status when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from OnlineDC "+
 				"where Status<>'A' order by ID desc",Conn);
 			DataSet MyDataSet=new DataSet();
 			MyCmd.Fill(MyDataSet,"OnlineQuest");

@@ -121,17 +121,17 @@ namespace RalvoRa.OnLineInter
 	#region 绑定数据
 	private void LoadQuestInfo()
 		{
-			objFun.ExecuteSql("update OnlineQuest set Status='C' where Convert(dateTime,EndTime)<Convert(dateTime,'" + DateTime.Now.ToString() + "')");
+			objFun.ExecuteSql("update OnlineDC set Status='C' where Convert(dateTime,EndTime)<Convert(dateTime,'" + DateTime.Now.ToString() + "')");
 			string strSQL ="";
 			if(strPower == "Y")
 			{
 				strSQL = "select ID,TitleInfo,Convert(Char(10),CreatTime,120) as CreatTime,Convert(Char(10),EndTime,120) as EndTime,CreatUser," + 
-						 "Status=case Status when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from OnlineQuest order by ID desc";
+						 "Status=case Status when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from OnlineDC order by ID desc";
 			}
 			else
 			{
 				strSQL = "select ID,TitleInfo,Convert(Char(10),CreatTime,120) as CreatTime,Convert(Char(10),EndTime,120) as EndTime,CreatUser," + 
-						 "Status=case Status when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from OnlineQuest where ID=0 order by ID desc";
+						 "Status=case Status when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from OnlineDC where ID=0 order by ID desc";
 				if(myUserStyle.Value == "Y")
 				  Response.Write("<script>alert('" + objFun.ConvertGBBig("在线调查管理权限未开放") + "！')</script>");
 				else
@@ -236,7 +236,7 @@ namespace RalvoRa.OnLineInter
 		private void DataGridInfo_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			int iPollID = Convert.ToInt32(e.Item.Cells[1].Text);
-			objFun.ExecuteSql("update OnlineQuest set Status='B' where ID=" + iPollID);
+			objFun.ExecuteSql("update OnlineDC set Status='B' where ID=" + iPollID);
 			LoadQuestInfo();
 		}
 		#endregion
@@ -321,7 +321,7 @@ namespace RalvoRa.OnLineInter
 				CheckBox cbSelect = (CheckBox)DataGridInfo.Items[i].FindControl("CheckBoxSelect");
 				if(cbSelect.Checked==true)
 				{
-					strSQL = "Delete from OnlineQuest  where ID=" + DataGridInfo.Items[i].Cells[1].Text.Trim() + ";Delete from QuestItem where UPID=" + DataGridInfo.Items[i].Cells[1].Text.Trim();
+					strSQL = "Delete from OnlineDC  where ID=" + DataGridInfo.Items[i].Cells[1].Text.Trim() + ";Delete from DCItem where DCID=" + DataGridInfo.Items[i].Cells[1].Text.Trim();
 					myCommand = new SqlCommand(strSQL , myConn);
 					myCommand.ExecuteNonQuery();
 					objFun.ExecuteSql("insert into SysLogInfo(LogDisp,EditUser,EditDate) values('删除在线调查信息！','" + (myUserName.Value == null ? "" : myUserName.Value.Replace("'", "''")) + "','" + DateTime.Now.ToString() + "')");

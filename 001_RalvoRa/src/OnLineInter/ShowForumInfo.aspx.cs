@@ -269,7 +269,7 @@ namespace RalvoRa.OnLineInter
 					objCmd.Dispose();
 					objConn.Close();
 					objConn.Dispose();
-					objFun.ExecuteSql("update ForumList set updateTime='"+System.DateTime.Now.ToString()+"' where ID="+intUPID);
+					objFun.ExecuteSql("update ForumList set updateTime='"+System.DateTime.Now.ToString()+"' where ID="+intID);
 				}
 				labEidtID.Text="0";
 				txtRestoreTitle.Text="";

@@ -1638,9 +1638,9 @@ namespace RalvoRa.PaperInfo
 					GetCmd.Dispose();
 					GetConn.Close();
 					GetConn.Dispose();
-					if (tmpStr.Trim()!="")
-						LoadListItemUserList(tmpStr);
 				}
+				if (tmpStr.Trim()!="")
+					LoadListItemUserList(tmpStr);
 			}
 		}
 

@@ -755,10 +755,10 @@ namespace RalvoRa.PaperInfo
           apmsg.Dispose();
           Conn.Close();
           Conn.Dispose();
-          if (strUserIDList.Trim() != "")
-          {
-            LoadListItemUserList(strUserIDList);
-          }
+        }
+        if (strUserIDList.Trim() != "")
+        {
+          LoadListItemUserList(strUserIDList);
         }
       }
     }

@@ -90,7 +90,7 @@ namespace RalvoRa.PowerInfo
 					else{
 						this.CBLPaperList.DataTextField="ExamName";
 						this.CBLPaperList.DataValueField="ID";
-						this.CBLPaperList.DataSource=objFun.RetrunDataView("select ID,ExamName from PaperInfo where ID in(select  PaperID from ExamUser where UserCode='"+myUserCode.Value.Replace("'","''")+"') order by ID desc");
+						this.CBLPaperList.DataSource=objFun.RetrunDataView("select ID,ExamName from PaperInfo where ID in(select  PaperID from ExamUser where UserCode='"+strUserCode.Trim().Replace("'","''")+"') order by ID desc");
 						this.CBLPaperList.DataBind();
 
 	

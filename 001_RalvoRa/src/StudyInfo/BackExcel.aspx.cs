@@ -90,7 +90,7 @@ namespace RalvoRa.StudyInfo
                 while (myReader.Read())
                 {
                     CountStudy = Convert.ToDouble(myReader["CountStudy"].ToString().Trim());
-                    CountStudy = CountStudy * 100;
+                    CountStudy = CountStudy / 60 * 100;
                     NowInfo = "";
                     NowInfo = NowInfo + myReader["UserCode"].ToString().Trim() + ",";
                     NowInfo = NowInfo + myReader["UserName"].ToString().Trim() + ",";

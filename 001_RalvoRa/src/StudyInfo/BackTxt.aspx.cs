@@ -91,7 +91,7 @@ namespace RalvoRa.StudyInfo
                     sw.WriteLine("学员姓名：" + myReader["UserName"].ToString().Trim());
                     sw.WriteLine("学习任务名称：" + myReader["PlanName"].ToString().Trim());
                     CountStudy = Convert.ToDouble(myReader["CountStudy"].ToString().Trim());
-                    CountStudy = CountStudy * 100;
+                    CountStudy = CountStudy / 60 * 100;
                     sw.WriteLine("学习进度：" + CountStudy.ToString("0.00") + "%");
                     sw.WriteLine("最后登陆IP：" + myReader["LoginIP"].ToString().Trim());
                     sw.WriteLine("最后学习时间：" + myReader["LastDate"].ToString().Trim());

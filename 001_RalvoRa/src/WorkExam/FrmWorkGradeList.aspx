@@ -13,8 +13,8 @@ function ShowExpInfo(){window.open('../FrmDownLoad.aspx?FileName=WordGradeSort.c
  <Columns>
   <asp:BoundColumn DataField="UserCode" HeaderText="用户编号"></asp:BoundColumn>
   <asp:BoundColumn DataField="UserName" HeaderText="用户姓名"></asp:BoundColumn>
-  <asp:BoundColumn DataField="DeptName" HeaderText="所属单位"></asp:BoundColumn>
   <asp:BoundColumn DataField="ExamName" HeaderText="测评名称"></asp:BoundColumn>
+  <asp:BoundColumn DataField="SubjectName" HeaderText="测评科目"></asp:BoundColumn>
   <asp:BoundColumn DataField="GetCountFen" HeaderText="得分"></asp:BoundColumn>
   <asp:TemplateColumn HeaderText="查看"><ItemTemplate><asp:Label id="labLook" runat="server">查看答卷</asp:Label></ItemTemplate></asp:TemplateColumn>
   <asp:BoundColumn DataField="PaperID" HeaderText="编号" Visible="False"></asp:BoundColumn>
