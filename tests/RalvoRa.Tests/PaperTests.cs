@@ -36,6 +36,17 @@ namespace RalvoRa.Tests
 			return v;
 		}
 
+		/// <summary>Builds a random paper of subject 1 through RndAddPaper and AddPaperRubricWhere with the default rule (按题型随机抽题); returns AddJoinMan.</summary>
+		private static async Task<Page> RandomPaperByType(Browser b, string name, Dictionary<string, int> counts)
+		{
+			Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
+			Page rules = await b.Post(first, "ImgButNext", PaperForm(name, counts), imageButton: false);
+			Assert.Contains("AddPaperRubricWhere.aspx", rules.Url);
+			Page join = await b.Post(rules, "ImgBugNext", new Dictionary<string, string> { ["RBLCustName"] = "A" });
+			Assert.Contains("AddJoinMan.aspx", join.Url);
+			return join;
+		}
+
 		/// <summary>On AddJoinMan/AddJoinManA: moves test to the chosen list and generates the paper in the mode given.</summary>
 		private static async Task<Page> AssignTest(Browser b, Page join, string mode)
 		{
@@ -55,14 +66,9 @@ namespace RalvoRa.Tests
 			try
 			{
 				var b = await Browser.LoggedInUnchecked("admin");
-				Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
-				Page rules = await b.Post(first, "ImgButNext", PaperForm("随机组卷测试", new Dictionary<string, int> { ["A"] = 1, ["C"] = 1 }), imageButton: false);
-				Assert.Contains("AddPaperRubricWhere.aspx", rules.Url);
+				Page join = await RandomPaperByType(b, "随机组卷测试", new Dictionary<string, int> { ["A"] = 1, ["C"] = 1 });
 				int id = Convert.ToInt32(Db.Scalar("select id from paperinfo where examname='随机组卷测试'"));
 				Assert.Equal("1#0#1#0#0#0#0#0#0#0", Db.Scalar("select rubricdist from paperinfo where id=@i", ("i", id)));
-
-				Page join = await b.Post(rules, "ImgBugNext", new Dictionary<string, string> { ["RBLCustName"] = "A" });
-				Assert.Contains("AddJoinMan.aspx", join.Url);
 				Page done = await AssignTest(b, join, "C");
 				Assert.Contains("考试试卷生成成功", done.Html);
 
@@ -86,9 +92,7 @@ namespace RalvoRa.Tests
 			try
 			{
 				var b = await Browser.LoggedInUnchecked("admin");
-				Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
-				Page rules = await b.Post(first, "ImgButNext", PaperForm("按题型组卷测试", new Dictionary<string, int> { ["A"] = 2 }), imageButton: false);
-				Page join = await b.Post(rules, "ImgBugNext", new Dictionary<string, string> { ["RBLCustName"] = "A" });
+				Page join = await RandomPaperByType(b, "按题型组卷测试", new Dictionary<string, int> { ["A"] = 2 });
 				Assert.Contains("考试试卷生成成功", (await AssignTest(b, join, "A")).Html);
 				int id = Db.Int("select id from paperinfo where examname='按题型组卷测试'");
 				Assert.Matches(@"^(1#2#|2#1#)$", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", id)).ToString());

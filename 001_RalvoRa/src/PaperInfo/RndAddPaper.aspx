@@ -146,7 +146,7 @@ void DrawPaperData(int id, string[] counts, string[] lore)
 	List<string> subjects = new List<string>(hidSubjectID.Value.Split(',')), lores = new List<string>(lore);
 	DataTable t = Table("select ID,SubjectID,LoreName,RubricType from RubricInfo where IsDel='N' and Flag=@Flag and ISCheck='no' and "
 		+ (CBIsRead.Checked ? "(IsShare='A' or (IsShare='B' and CreatNumberNO=@User))" : "CreatNumberNO=@User"), "@Flag", DDLExamType.SelectedValue, "@User", Cookie("ExamUserCode"));
-	object[] p = new object[] { "@ID", id, "@J", counts[9] == "0" ? "" : counts[9].Replace("_", "#") + "#" };
+	List<object> p = new List<object> { "@ID", id, "@J", counts[9] == "0" ? "" : counts[9].Replace("_", "#") + "#" };
 	Random rd = new Random();
 	for (int i = 0; i < 9; i++)
 	{
@@ -155,9 +155,9 @@ void DrawPaperData(int id, string[] counts, string[] lore)
 			if (r["RubricType"].ToString().Trim() == Types[i] && subjects.Contains(r["SubjectID"].ToString()) && lores.Contains(r["LoreName"].ToString().Trim())) ids.Add(r["ID"].ToString());
 		string list = "";
 		for (int n = int.Parse(counts[i]); n > 0 && ids.Count > 0; n--) { int k = rd.Next(ids.Count); list += ids[k] + "#"; ids.RemoveAt(k); }
-		Array.Resize(ref p, p.Length + 2); p[p.Length - 2] = "@" + Types[i]; p[p.Length - 1] = list;
+		p.Add("@" + Types[i]); p.Add(list);
 	}
-	Scalar("delete from PaperDataTmp where PaperID=@ID;insert into PaperDataTmp(PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ) values(@ID,@A,@B,@C,@D,@E,@F,@G,@H,@I,@J)", p);
+	Scalar("delete from PaperDataTmp where PaperID=@ID;insert into PaperDataTmp(PaperID,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ) values(@ID,@A,@B,@C,@D,@E,@F,@G,@H,@I,@J)", p.ToArray());
 }
 </script>
 <html>
