@@ -1417,3 +1417,15 @@ INSERT INTO WorkGradeReule (PaperID,ReuleName,MinValue,MaxValue) SELECT ID,'较�
 INSERT INTO WorkExamUser (PaperID,UserCode,ExamName,SubjectName,GetCountFen,Flag,LoginIP)
  SELECT ID,'test',ExamName,SubjectName,0,'A','' FROM WorkPaperInfo WHERE ExamName='计算机使用习惯测评';
 GO
+
+-- The other five question types of subject 1, as the exam pages read them: F 作文 (graded by hand), G 论述 and H 分析
+-- (OKAnswer = key words joined by ",", each worth its share), I 操作 (the answer is an uploaded file, graded by hand;
+-- OKAnswer = the reference answer's file in PublicFile),
+-- J 综合 (one ___ a blank, OKAnswer = the blanks' answers joined by #, each blank worth the paper's score per blank).
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'F','以《计算机与我的工作》为题，写一篇不少于300字的短文。','计算机软件','C','','紧扣题目，结构完整，语句通顺。','按内容、结构和语言给分。','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'G','论述计算机网络对现代办公的影响。','计算机软件','C','','资源共享,信息传递,协同工作','答出资源共享、信息传递、协同工作各得三分之一。','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'H','分析计算机运行变慢的常见原因。','计算机硬件','C','','内存不足,病毒,磁盘空间不足','答出内存不足、病毒、磁盘空间不足各得三分之一。','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'I','在Word中新建一个文档，输入你的姓名后保存，把文件作为答案上传。','计算机软件','C','','SampleOperAnswer.txt','文档中写有考生的姓名即可。','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'J','计算机中央处理器的英文简称是___，断电后数据会丢失的存储器是___。','计算机硬件','C','','CPU#内存','两空依次为CPU、内存。','A','No','','','A','N',0,getdate(),'admin','N');
+INSERT INTO RubricInfo (SubjectID,RubricType,RubricTitle,LoreName,Difficulty,OptionAnswer,OKAnswer,OKMemo,IsShare,IsCheck,RubricFileName,VodFileName,Flag,IsUse,RndNumber,CreatTime,CreatNumberNO,IsDel) VALUES (1,'J','计算机软件分为___软件和___软件，Windows属于___软件。','计算机软件','C','','系统#应用#系统','三空依次为系统、应用、系统。','A','No','','','A','N',0,getdate(),'admin','N');
+GO

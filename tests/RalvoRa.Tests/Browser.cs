@@ -119,12 +119,12 @@ namespace RalvoRa.Tests
 			return System.Text.Encoding.GetEncoding("GB2312").GetString(await http.GetByteArrayAsync("FrmDownLoad.aspx?FileName=" + fileName));
 		}
 
-		/// <summary>Posts the page's form as multipart/form-data (a browser's upload) as a click on the image button, with the files in the given order.</summary>
+		/// <summary>Posts the page's form as multipart/form-data (a browser's upload) as a click on the image button (none: a script's submit), with the files in the given order.</summary>
 		public async Task<string> Upload(Page page, string button, Dictionary<string, string> values, params (string name, string file, string text)[] files)
 		{
 			var fields = new Dictionary<string, string>(page.Fields);
 			foreach (var kv in values) fields[kv.Key] = kv.Value;
-			fields[button + ".x"] = "5"; fields[button + ".y"] = "5";
+			if (button != null) { fields[button + ".x"] = "5"; fields[button + ".y"] = "5"; }
 			var form = new MultipartFormDataContent();
 			foreach (var kv in fields)
 			{

@@ -36,11 +36,13 @@ namespace RalvoRa.Tests
 			return v;
 		}
 
-		/// <summary>Builds a random paper of subject 1 through RndAddPaper and AddPaperRubricWhere with the default rule (按题型随机抽题); returns AddJoinMan.</summary>
-		private static async Task<Page> RandomPaperByType(Browser b, string name, Dictionary<string, int> counts)
+		/// <summary>Builds a random paper of subject 1 through RndAddPaper (with more form values, if given) and AddPaperRubricWhere with the default rule (按题型随机抽题); returns AddJoinMan.</summary>
+		private static async Task<Page> RandomPaperByType(Browser b, string name, Dictionary<string, int> counts, Dictionary<string, string> more = null)
 		{
 			Page first = await b.Get("PaperInfo/RndAddPaper.aspx?ID=0");
-			Page rules = await b.Post(first, "ImgButNext", PaperForm(name, counts), imageButton: false);
+			var form = PaperForm(name, counts);
+			if (more != null) foreach (var kv in more) form[kv.Key] = kv.Value;
+			Page rules = await b.Post(first, "ImgButNext", form, imageButton: false);
 			Assert.Contains("AddPaperRubricWhere.aspx", rules.Url);
 			Page join = await b.Post(rules, "ImgBugNext", new Dictionary<string, string> { ["RBLCustName"] = "A" });
 			Assert.Contains("AddJoinMan.aspx", join.Url);
@@ -108,6 +110,85 @@ namespace RalvoRa.Tests
 		}
 
 		[Fact]
+		public async Task RandomPaper_ComprehensiveQuestionsPickedInThePopupAreScoredPerBlank()
+		{
+			var marks = Db.MaxIds(Tables);
+			try
+			{
+				int j1 = Db.Int("select min(id) from rubricinfo where rubrictype='J'"), j2 = Db.Int("select max(id) from rubricinfo where rubrictype='J'");
+				var b = await Browser.LoggedInUnchecked("admin");
+				Page popup = await b.Get("PaperInfo/FrmShowSelectTypeJ.aspx?SubjectID=1&LoreName=" + Uri.EscapeDataString("计算机硬件,计算机软件") + "&ExamType=A&ReadOther=0");
+				Assert.Equal("2", Regex.Match(popup.Row("断电后数据会丢失"), "labSumF[^>]*>(\\d+)<").Groups[1].Value);   // blanks of each question
+				Assert.Equal("3", Regex.Match(popup.Row("Windows属于"), "labSumF[^>]*>(\\d+)<").Groups[1].Value);
+				// what the popup's 确定 hands back: the IDs, how many, and each one's score per blank
+				var picked = new Dictionary<string, string> { ["txtRubricJ"] = $"{j1}#{j2}#", ["txtSumJ"] = "2", ["txtFenJ"] = "2_3" };
+				Page join = await RandomPaperByType(b, "综合题试卷测试", new Dictionary<string, int>(), picked);
+				int id = Db.Int("select id from paperinfo where examname='综合题试卷测试'");
+				Assert.Equal($"0#0#0#0#0#0#0#0#0#{j1}_{j2}", Db.Scalar("select rubricdist from paperinfo where id=@i", ("i", id)));
+				Assert.Equal("0#0#0#0#0#0#0#0#0#2_3", Db.Scalar("select fendist from paperinfo where id=@i", ("i", id)));
+				Assert.Equal(13.0, Convert.ToDouble(Db.Scalar("select paperfen from paperinfo where id=@i", ("i", id))));   // 2 blanks × 2 + 3 blanks × 3
+				Page show = await b.Get("PaperInfo/ShowPaperInfo.aspx?ID=" + id);
+				Assert.Contains("综合题:<font color='red'>2</font>道", show.Html);
+				Assert.Contains("每题分值分布2 /3", show.Html);
+
+				Assert.Contains("考试试卷生成成功", (await AssignTest(b, join, "A")).Html);
+				Assert.Equal($"{j1}#{j2}#", Db.Scalar("select rubricj from paperdata where paperid=@i and usercode='test'", ("i", id)));
+				var t = await Browser.LoggedInUnchecked("test");
+				Page exam = await t.Get($"LineStudyExam/JoinExam.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID={id}");
+				var boxes = ExamHelp.Names(exam, "txtJAnswer");
+				await t.Post(exam, null, new Dictionary<string, string> { [boxes[0]] = "CPU#内存", [boxes[1]] = "系统#应用#应用", ["txtHideComm"] = "EndExam" });
+				Assert.Equal("4.00|6.00|", Db.Scalar("select rubricjfen from checkpaper where paperid=@i and usercode='test'", ("i", id)));   // the wrong third blank costs its 3 points
+				Assert.Equal(10.0, Convert.ToDouble(Db.Scalar("select getcountfen from examuser where paperid=@i and usercode='test'", ("i", id))));
+			}
+			finally { Db.DeleteRowsAfter(marks); }
+		}
+
+		[Fact]
+		public async Task HandPickedPaper_EveryTypeIsTakenOneAtATimeGradedAndShown()
+		{
+			var marks = Db.MaxIds(Tables);
+			try
+			{
+				var b = await Browser.LoggedInUnchecked("admin");
+				var form = PaperForm("十种题型测试", new Dictionary<string, int> { ["A"] = 1, ["B"] = 1, ["C"] = 1, ["D"] = 1, ["E"] = 1, ["F"] = 1, ["G"] = 1, ["H"] = 1, ["I"] = 1, ["J"] = 1 });
+				form["DDLOutPutType"] = "N"; form["txtFenJ"] = "2";
+				foreach (char x in "ABCDEFGHIJ") form["txtRubric" + x] = Db.Int("select min(id) from rubricinfo where rubrictype=@t and flag='A'", ("t", x.ToString())) + "#";
+				Page join = await b.Post(await b.Get("PaperInfo/CustomAddPaper.aspx?ID=0&New=1"), "ImgButNext", form, imageButton: false);
+				int id = Db.Int("select id from paperinfo where examname='十种题型测试'");
+				Assert.Equal(94.0, Convert.ToDouble(Db.Scalar("select paperfen from paperinfo where id=@i", ("i", id))));   // nine questions × 10 + 2 blanks × 2
+				await AssignTest(b, join, "A");
+
+				var t = await Browser.LoggedInUnchecked("test");
+				Page q = await t.Get($"LineStudyExam/FrmShowJoinExamRubric.aspx?PaperID={id}&ExamType=A");
+				// 单选 多选 判断 填空 简答 作文 论述 分析 操作 (a file) 综合, a question a page
+				var answers = new[] { ("RBLData", "A"), ("CBLData$0", "A"), ("RBLData", "Y"), ("txtDAnswerA", "1024"), ("txtAnswer", "处理器管理"), ("txtAnswer", "我的作文"), ("txtAnswer", "资源共享"), ("txtAnswer", "内存不足"), ("UPFile", null), ("txtAnswer", "CPU#硬盘") };
+				for (int i = 0; i < answers.Length; i++)
+				{
+					var v = new Dictionary<string, string> { ["txtSubPaper"] = "1", ["txtHideComm"] = i == 9 ? "EndExam" : "" };
+					if (i == 8) { q = new Page(q.Url, await t.Upload(q, null, v, ("DataGridInfo$ctl01$UPFile", "姓名.doc", "测试考生"))); continue; }
+					v["DataGridInfo$ctl01$" + answers[i].Item1] = answers[i].Item2;
+					q = await t.Post(q, null, v);
+				}
+				Assert.Equal("2.00|", Db.Scalar("select rubricjfen from checkpaper where paperid=@i and usercode='test'", ("i", id)));   // CPU right, 硬盘 wrong
+				Assert.Equal("D", Db.Scalar("select flag from examuser where paperid=@i and usercode='test'", ("i", id)));   // waits for grading
+
+				Page check = await b.Get($"CheckPaper/CheckInfoing.aspx?PaperID={id}&UserCode=test");
+				var scores = new Dictionary<string, string>();
+				foreach (var (x, f) in new[] { ("E", "8"), ("F", "7"), ("G", "6"), ("H", "5"), ("I", "9") }) scores[Page.NameIn(check.Html, "txt" + x + "Fen")] = f;
+				await b.Post(check, "ImgButDefault", scores);
+				Assert.Equal("E", Db.Scalar("select flag from examuser where paperid=@i and usercode='test'", ("i", id)));
+				Assert.Equal(67.0, Convert.ToDouble(Db.Scalar("select getcountfen from examuser where paperid=@i and usercode='test'", ("i", id))));   // 30 + 2 on handing in, 35 graded
+
+				Assert.Matches("十、综合题.*断电后数据会丢失.*CPU#硬盘.*2\\.00", (await t.Get("Persion/LookSelfPaper.aspx?PaperID=" + id)).Html.Replace("\n", ""));
+				Assert.Matches("十、综合题.*断电后数据会丢失", (await b.Get("PaperInfo/PrintWebPaperInfo.aspx?ID=" + id)).Html.Replace("\n", ""));
+				// each part's heading stands above its own question
+				Assert.Matches("九、操作题.*在Word中新建.*综合题.*断电后数据会丢失", (await b.Get("PaperInfo/PrintWebAnswerInfo.aspx?ID=" + id)).Html.Replace("\n", ""));
+				Assert.Matches("九、操作题.*在Word中新建.*十、综合题.*断电后数据会丢失", (await b.Get($"GradeInfo/LookUserPaper.aspx?PaperID={id}&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html.Replace("\n", ""));
+			}
+			finally { Db.DeleteRowsAfter(marks); }
+		}
+
+		[Fact]
 		public async Task HandPickedPaper_ChosenQuestionsBecomeTheExamineesPaper()
 		{
 			var marks = Db.MaxIds(Tables);
@@ -118,7 +199,6 @@ namespace RalvoRa.Tests
 				Assert.Contains("计算机基础", subjects.Html);
 				Assert.Contains("计算机硬件", subjects.Html);
 				Assert.Contains("ChooseOK", (await b.Get("PaperInfo/FrmChooseLore.aspx")).Html);
-				Assert.Contains("SumRecord", (await b.Get("PaperInfo/FrmShowSelectTypeJ.aspx?SubjectID=1&LoreName=" + Uri.EscapeDataString("计算机硬件") + "&ExamType=A&ReadOther=0")).Html);
 
 				Page first = await b.Get("PaperInfo/CustomAddPaper.aspx?ID=0&New=1");
 				Page choose = await b.Event(first, "LBChooseA", PaperForm("人工组卷测试", new Dictionary<string, int> { ["A"] = 1 }));

@@ -149,6 +149,7 @@ void LoadPaper(int id)
 		T("txtFen" + Types[i]).Text = i < f.Length ? f[i] : "0";
 		T("txtMemo" + Types[i]).Text = i < m.Length ? m[i] : "";
 	}
+	if (n.Length > 9 && n[9] != "0") { T("txtSumJ").Text = n[9].Split('_').Length.ToString(); T("txtRubricJ").Text = n[9].Replace("_", "#") + "#"; }
 }
 void Select(DropDownList d, string v) { ListItem it = d.Items.FindByValue(v.Trim()); if (it != null) { d.ClearSelection(); it.Selected = true; } }
 // Saves the PaperInfo row from the form (insert when id=0); returns the ID, or 0 after an alert.
@@ -178,13 +179,13 @@ int SavePaper(int id)
 	double paperFen = 0; int total = 0;
 	for (int i = 0; i < Types.Length; i++)
 	{
-		int n; double f;
-		if (!int.TryParse(T("txtSum" + Types[i]).Text.Trim() == "" ? "0" : T("txtSum" + Types[i]).Text.Trim(), out n) || n < 0
+		int n; double f; string ids, fens, sep = i == 0 ? "" : "#";
+		if (i == 9) { if (!RubricJ(out ids, out fens, ref paperFen, ref total)) return 0; rubricDist += sep + ids; fenDist += sep + fens; }
+		else if (!int.TryParse(T("txtSum" + Types[i]).Text.Trim() == "" ? "0" : T("txtSum" + Types[i]).Text.Trim(), out n) || n < 0
 			|| !double.TryParse(T("txtFen" + Types[i]).Text.Trim() == "" ? "0" : T("txtFen" + Types[i]).Text.Trim(), out f) || f < 0)
 		{ Alert("请输入合法的题数和分值！"); return 0; }
-		total += n; paperFen += n * f;
-		string sep = i == 0 ? "" : "#";
-		rubricDist += sep + n; fenDist += sep + f; memoDist += sep + T("txtMemo" + Types[i]).Text.Trim().Replace("#", "");
+		else { total += n; paperFen += n * f; rubricDist += sep + n; fenDist += sep + f; }
+		memoDist += sep + T("txtMemo" + Types[i]).Text.Trim().Replace("#", "");
 		typeNames += sep + ((Label)FindControl("labType" + Types[i])).Text;
 	}
 	if (total == 0) { Alert("请设置试卷的题型分布！"); return 0; }
@@ -202,6 +203,21 @@ int SavePaper(int id)
 		Scalar("delete from SysTip where FormTable='PaperInfo' and FormID=@ID and GetNumber=@CheckMan;insert into SysTip(InfoTitle,InfoContent,InfoURL,FormType,InputTime,Flag,GetNumber,SendNumber,FormTable,FormID) values(@Title,'','PaperInfo/CheckPaperList.aspx','B',@Now,'A',@CheckMan,@Send,'PaperInfo',@ID)",
 			"@Title", "试卷《" + txtExamName.Text.Trim() + "》待审核", "@Now", DateTime.Now.ToString(), "@CheckMan", checkMan, "@Send", Cookie("ExamUserCode"), "@ID", id);
 	return id;
+}
+// 综合题（第十项）：RubricDist 为所选题号、FenDist 为各题每空分值，都以 _ 连接（未选为 0），如 ShowPaperInfo、AddJoinMan、JoinExam 所读；
+// 每题在总分中计 空数（___）× 每空分值。Returns false after an alert.
+bool RubricJ(out string ids, out string fens, ref double paperFen, ref int total)
+{
+	string[] id = T("txtRubricJ").Text.Split(new char[] { '#', ',', '_' }, StringSplitOptions.RemoveEmptyEntries), fen = T("txtFenJ").Text.Trim().Split('_');
+	ids = id.Length == 0 ? "0" : string.Join("_", id); fens = id.Length == 0 ? "0" : T("txtFenJ").Text.Trim();
+	for (int k = 0; k < id.Length; k++)
+	{
+		int rid; double f;
+		if (fen.Length != id.Length || !int.TryParse(id[k].Trim(), out rid) || !double.TryParse(fen[k], out f) || f < 0) { Alert("请输入合法的题数和分值！"); return false; }
+		paperFen += f * (Convert.ToString(Scalar("select RubricTitle from RubricInfo where ID=@ID", "@ID", rid)).Replace("___", "〓").Split('〓').Length - 1);
+	}
+	total += id.Length;
+	return true;
 }
 </script>
 <html>

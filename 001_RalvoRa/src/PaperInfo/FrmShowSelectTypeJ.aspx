@@ -5,10 +5,16 @@
 <title>选择综合题</title>
 <script type="text/javascript">
 function ShowRubricInfo(id) { window.open('../RubricInfo/ShowRubricInfo.aspx?ID=' + id, 'ShowRubricInfo', 'width=760,height=600,scrollbars=yes,resizable=yes'); }
+// Hands the picked questions back to the paper page: their IDs (txtRubricJ, # after each), how many (txtSumJ)
+// and each one's score per blank, joined by _ in the same order (txtFenJ), as the paper's FenDist holds them.
 function ChooseJ() {
-  var ids = '', els = document.getElementsByName('chkJ');
-  for (var i = 0; i < els.length; i++) if (els[i].checked) ids += els[i].value + '#';
-  if (window.opener && window.opener.document.getElementById('txtRubricJ')) window.opener.document.getElementById('txtRubricJ').value = ids;
+  var ids = '', n = 0, fens = [], els = document.getElementsByName('chkJ');
+  for (var i = 0; i < els.length; i++) if (els[i].checked) {
+    var fen = els[i].parentNode.parentNode.getElementsByTagName('input')[0].value;
+    ids += els[i].value + '#'; n++; fens.push(fen == '' ? '0' : fen);
+  }
+  var o = window.opener ? window.opener.document : null;
+  if (o && o.getElementById('txtRubricJ')) { o.getElementById('txtRubricJ').value = ids; o.getElementById('txtSumJ').value = n; o.getElementById('txtFenJ').value = n ? fens.join('_') : '0'; }
   window.close();
 }
 </script>

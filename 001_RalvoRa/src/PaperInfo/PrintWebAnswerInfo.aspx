@@ -65,16 +65,16 @@ function ShowVodInfo(file) { window.open('../FrmVodInfo.aspx?VodFile=' + file, '
 <asp:TemplateColumn><ItemTemplate><asp:Label id="labHDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labHFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labHVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labHOKMemo" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"OKMemo") %>'></asp:Label></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid></td></tr>
-<tr><td><asp:Label id="labJTitle" runat="server" Visible="False"></asp:Label></td></tr>
 <tr><td><asp:Label id="labITitle" runat="server" Visible="False"></asp:Label></td></tr>
-<tr><td><asp:DataGrid id="DataGridJ" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
-<Columns>
-<asp:TemplateColumn><ItemTemplate><asp:Label id="labJDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labJFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labJVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labJOKMemo" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"OKMemo") %>'></asp:Label></ItemTemplate></asp:TemplateColumn>
-</Columns>
-</asp:DataGrid></td></tr>
 <tr><td><asp:DataGrid id="DataGridI" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
 <Columns>
 <asp:TemplateColumn><ItemTemplate><asp:Label id="labIDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labIFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labIVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labIAnswer" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"OptionAnswer") %>'></asp:Label><br><asp:Label id="labOKIAnswer" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"OKAnswer") %>'></asp:Label><br><asp:Label id="labIOKMemo" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"OKMemo") %>'></asp:Label></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid></td></tr>
+<tr><td><asp:Label id="labJTitle" runat="server" Visible="False"></asp:Label></td></tr>
+<tr><td><asp:DataGrid id="DataGridJ" runat="server" Visible="False" AutoGenerateColumns="False" Width="100%" CellPadding="3" BorderWidth="0" ShowHeader="False">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label id="labJDataTitle" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricTitle") %>'></asp:Label><br><asp:Label id="labJFileName" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"RubricFileName") %>'></asp:Label><br><asp:Label id="labJVodFile" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"VodFileName") %>'></asp:Label><br><asp:Label id="labJOKMemo" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"OKMemo") %>'></asp:Label></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid></td></tr>
 </table>

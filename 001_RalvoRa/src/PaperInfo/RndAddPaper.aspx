@@ -84,6 +84,7 @@ void LoadPaper(int id)
 		T("txtFen" + Types[i]).Text = i < f.Length ? f[i] : "0";
 		T("txtMemo" + Types[i]).Text = i < m.Length ? m[i] : "";
 	}
+	if (n.Length > 9 && n[9] != "0") { T("txtSumJ").Text = n[9].Split('_').Length.ToString(); T("txtRubricJ").Text = n[9].Replace("_", "#") + "#"; }
 }
 void Select(DropDownList d, string v) { ListItem it = d.Items.FindByValue(v.Trim()); if (it != null) { d.ClearSelection(); it.Selected = true; } }
 // Saves the PaperInfo row from the form (insert when id=0); returns the ID, or 0 after an alert.
@@ -113,13 +114,13 @@ int SavePaper(int id)
 	double paperFen = 0; int total = 0;
 	for (int i = 0; i < Types.Length; i++)
 	{
-		int n; double f;
-		if (!int.TryParse(T("txtSum" + Types[i]).Text.Trim() == "" ? "0" : T("txtSum" + Types[i]).Text.Trim(), out n) || n < 0
+		int n; double f; string ids, fens, sep = i == 0 ? "" : "#";
+		if (i == 9) { if (!RubricJ(out ids, out fens, ref paperFen, ref total)) return 0; rubricDist += sep + ids; fenDist += sep + fens; }
+		else if (!int.TryParse(T("txtSum" + Types[i]).Text.Trim() == "" ? "0" : T("txtSum" + Types[i]).Text.Trim(), out n) || n < 0
 			|| !double.TryParse(T("txtFen" + Types[i]).Text.Trim() == "" ? "0" : T("txtFen" + Types[i]).Text.Trim(), out f) || f < 0)
 		{ Alert("请输入合法的题数和分值！"); return 0; }
-		total += n; paperFen += n * f;
-		string sep = i == 0 ? "" : "#";
-		rubricDist += sep + n; fenDist += sep + f; memoDist += sep + T("txtMemo" + Types[i]).Text.Trim().Replace("#", "");
+		else { total += n; paperFen += n * f; rubricDist += sep + n; fenDist += sep + f; }
+		memoDist += sep + T("txtMemo" + Types[i]).Text.Trim().Replace("#", "");
 		typeNames += sep + ((Label)FindControl("labType" + Types[i])).Text;
 	}
 	if (total == 0) { Alert("请设置试卷的题型分布！"); return 0; }
@@ -138,6 +139,21 @@ int SavePaper(int id)
 			"@Title", "试卷《" + txtExamName.Text.Trim() + "》待审核", "@Now", DateTime.Now.ToString(), "@CheckMan", checkMan, "@Send", Cookie("ExamUserCode"), "@ID", id);
 	DrawPaperData(id, rubricDist.Split('#'), lore.Split('#'));
 	return id;
+}
+// 综合题（第十项）：RubricDist 为所选题号、FenDist 为各题每空分值，都以 _ 连接（未选为 0），如 ShowPaperInfo、AddJoinMan、JoinExam 所读；
+// 每题在总分中计 空数（___）× 每空分值。Returns false after an alert.
+bool RubricJ(out string ids, out string fens, ref double paperFen, ref int total)
+{
+	string[] id = T("txtRubricJ").Text.Split(new char[] { '#', ',', '_' }, StringSplitOptions.RemoveEmptyEntries), fen = T("txtFenJ").Text.Trim().Split('_');
+	ids = id.Length == 0 ? "0" : string.Join("_", id); fens = id.Length == 0 ? "0" : T("txtFenJ").Text.Trim();
+	for (int k = 0; k < id.Length; k++)
+	{
+		int rid; double f;
+		if (fen.Length != id.Length || !int.TryParse(id[k].Trim(), out rid) || !double.TryParse(fen[k], out f) || f < 0) { Alert("请输入合法的题数和分值！"); return false; }
+		paperFen += f * (Convert.ToString(Scalar("select RubricTitle from RubricInfo where ID=@ID", "@ID", rid)).Replace("___", "〓").Split('〓').Length - 1);
+	}
+	total += id.Length;
+	return true;
 }
 // 按题型随机抽题（默认规则）：从所选科目、知识点的题目中按各题型题数随机抽题，写入 PaperDataTmp，AddJoinMan 由此生成考生试卷；
 // 按自定义规则抽题时 AddPaperRubricWhere 重新写入。综合题（第十项）为所选题号，以 _ 分隔，如 AddJoinMan 所读。
@@ -164,6 +180,11 @@ void DrawPaperData(int id, string[] counts, string[] lore)
 <head>
 <meta http-equiv="Content-Type" content="text/html; charset=utf-8">
 <title>随机组卷</title>
+<script type="text/javascript">
+function ChooseJ() {
+  window.open('FrmShowSelectTypeJ.aspx?SubjectID=' + encodeURIComponent(document.getElementById('hidSubjectID').value) + '&LoreName=' + encodeURIComponent(document.getElementById('txtLoreName').value || document.getElementById('hidLoreList').value.split('|').join(',')) + '&ExamType=' + document.getElementById('DDLExamType').value + '&ReadOther=' + (document.getElementById('CBIsRead').checked ? '0' : '1'), 'SelectTypeJ', 'width=700,height=500,scrollbars=yes,resizable=yes');
+}
+</script>
 </head>
 <body>
 <form id="Form1" method="post" runat="server">
@@ -192,7 +213,7 @@ void DrawPaperData(int id, string[] counts, string[] lore)
 <tr><td align="right">有效时间：</td><td><asp:TextBox id="txtStartTime" runat="server" Width="130"></asp:TextBox> -- <asp:TextBox id="txtEndTime" runat="server" Width="130"></asp:TextBox></td></tr>
 <tr><td align="right">审核人员：</td><td><asp:DropDownList id="DDLCheckMan" runat="server"></asp:DropDownList></td></tr>
 <tr><td align="right" valign="top">题型分布：</td><td><table border="1" cellpadding="3" cellspacing="0">
-<tr><td>题型</td><td>题数</td><td>每题分值</td><td>说明</td></tr>
+<tr><td>题型</td><td>题数</td><td>每题分值</td><td>说明</td><td>已选试题编号</td></tr>
 <tr><td><asp:Label id="labTypeA" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumA" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenA" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoA" runat="server" Width="200"></asp:TextBox></td></tr>
 <tr><td><asp:Label id="labTypeB" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumB" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenB" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoB" runat="server" Width="200"></asp:TextBox></td></tr>
 <tr><td><asp:Label id="labTypeC" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumC" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenC" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoC" runat="server" Width="200"></asp:TextBox></td></tr>
@@ -202,7 +223,7 @@ void DrawPaperData(int id, string[] counts, string[] lore)
 <tr><td><asp:Label id="labTypeG" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumG" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenG" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoG" runat="server" Width="200"></asp:TextBox></td></tr>
 <tr><td><asp:Label id="labTypeH" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumH" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenH" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoH" runat="server" Width="200"></asp:TextBox></td></tr>
 <tr><td><asp:Label id="labTypeI" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumI" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenI" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoI" runat="server" Width="200"></asp:TextBox></td></tr>
-<tr><td><asp:Label id="labTypeJ" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumJ" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenJ" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoJ" runat="server" Width="200"></asp:TextBox></td></tr>
+<tr><td><asp:Label id="labTypeJ" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumJ" runat="server" Width="50" onkeydown="return false;">0</asp:TextBox></td><td><asp:TextBox id="txtFenJ" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoJ" runat="server" Width="200"></asp:TextBox></td><td><asp:TextBox id="txtRubricJ" runat="server" Width="120"></asp:TextBox> <a href="#" onclick="ChooseJ();return false;">选题</a></td></tr>
 </table></td></tr>
 <tr><td colspan="2" align="center"><asp:Button id="ImgButNext" runat="server" Text="下一步" OnClick="ImgButNext_Click"></asp:Button></td></tr>
 </table>
