@@ -151,14 +151,17 @@ namespace RalvoRa.Tests
 			{
 				var b = await Browser.LoggedInUnchecked("admin");
 				var form = PaperForm("十种题型测试", new Dictionary<string, int> { ["A"] = 1, ["B"] = 1, ["C"] = 1, ["D"] = 1, ["E"] = 1, ["F"] = 1, ["G"] = 1, ["H"] = 1, ["I"] = 1, ["J"] = 1 });
-				form["DDLOutPutType"] = "N"; form["txtFenJ"] = "2";
-				foreach (char x in "ABCDEFGHIJ") form["txtRubric" + x] = Db.Int("select min(id) from rubricinfo where rubrictype=@t and flag='A'", ("t", x.ToString())) + "#";
-				Page join = await b.Post(await b.Get("PaperInfo/CustomAddPaper.aspx?ID=0&New=1"), "ImgButNext", form, imageButton: false);
+				form["DDLOutPutType"] = "N"; form["txtFenJ"] = "2";   // 逐题显示 before the 选题 picks, not set again at the save
+				foreach (char x in "BCDEFGHIJ") form["txtRubric" + x] = Db.Int("select min(id) from rubricinfo where rubrictype=@t and flag='A'", ("t", x.ToString())) + "#";
+				Page choose = await b.Event(await b.Get("PaperInfo/CustomAddPaper.aspx?ID=0&New=1"), "LBChooseA", form);
+				choose.Fields[Page.NameIn(choose.Row("计算机中央处理器的英文简称是"), "CheckBoxSelect")] = "on";
+				Page join = await b.Post(await b.Post(choose, "ImgButEnter"), "ImgButNext", imageButton: false);
 				int id = Db.Int("select id from paperinfo where examname='十种题型测试'");
 				Assert.Equal(94.0, Convert.ToDouble(Db.Scalar("select paperfen from paperinfo where id=@i", ("i", id))));   // nine questions × 10 + 2 blanks × 2
 				await AssignTest(b, join, "A");
 
 				var t = await Browser.LoggedInUnchecked("test");
+				Assert.Contains("JoinExamS.aspx", (await t.Get("LineStudyExam/ExamInfoList.aspx")).Row("十种题型测试"));   // offered one question at a time
 				Page q = await t.Get($"LineStudyExam/FrmShowJoinExamRubric.aspx?PaperID={id}&ExamType=A");
 				// 单选 多选 判断 填空 简答 作文 论述 分析 操作 (a file) 综合, a question a page
 				var answers = new[] { ("RBLData", "A"), ("CBLData$0", "A"), ("RBLData", "Y"), ("txtDAnswerA", "1024"), ("txtAnswer", "处理器管理"), ("txtAnswer", "我的作文"), ("txtAnswer", "资源共享"), ("txtAnswer", "内存不足"), ("UPFile", null), ("txtAnswer", "CPU#硬盘") };
@@ -182,7 +185,7 @@ namespace RalvoRa.Tests
 				Assert.Matches("十、综合题.*断电后数据会丢失.*CPU#硬盘.*2\\.00", (await t.Get("Persion/LookSelfPaper.aspx?PaperID=" + id)).Html.Replace("\n", ""));
 				Assert.Matches("十、综合题.*断电后数据会丢失", (await b.Get("PaperInfo/PrintWebPaperInfo.aspx?ID=" + id)).Html.Replace("\n", ""));
 				// each part's heading stands above its own question
-				Assert.Matches("九、操作题.*在Word中新建.*综合题.*断电后数据会丢失", (await b.Get("PaperInfo/PrintWebAnswerInfo.aspx?ID=" + id)).Html.Replace("\n", ""));
+				Assert.Matches("九、操作题.*在Word中新建.*十、综合题.*断电后数据会丢失", (await b.Get("PaperInfo/PrintWebAnswerInfo.aspx?ID=" + id)).Html.Replace("\n", ""));
 				Assert.Matches("九、操作题.*在Word中新建.*十、综合题.*断电后数据会丢失", (await b.Get($"GradeInfo/LookUserPaper.aspx?PaperID={id}&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html.Replace("\n", ""));
 			}
 			finally { Db.DeleteRowsAfter(marks); }

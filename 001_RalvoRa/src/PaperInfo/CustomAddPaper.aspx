@@ -26,7 +26,7 @@ void Page_Load(object sender, EventArgs e)
 		foreach (string f in Fields) T(f).Text = (string)h[f];
 		foreach (string x in Types) { T("txtSum" + x).Text = (string)h["txtSum" + x]; T("txtFen" + x).Text = (string)h["txtFen" + x]; T("txtMemo" + x).Text = (string)h["txtMemo" + x]; T("txtRubric" + x).Text = (string)h["txtRubric" + x]; }
 		hidSubjectID.Value = (string)h["hidSubjectID"]; hidLoreList.Value = (string)h["hidLoreList"];
-		Select(DDLExamType, (string)h["DDLExamType"]); Select(DDLPaperStatus, (string)h["DDLPaperStatus"]); Select(DDLPaperDiff, (string)h["DDLPaperDiff"]); Select(DDLCheckMan, (string)h["DDLCheckMan"]);
+		Select(DDLExamType, (string)h["DDLExamType"]); Select(DDLPaperStatus, (string)h["DDLPaperStatus"]); Select(DDLPaperDiff, (string)h["DDLPaperDiff"]); Select(DDLCheckMan, (string)h["DDLCheckMan"]); Select(DDLOutPutType, (string)h["DDLOutPutType"]);
 		CBIsRead.Checked = (string)h["CBIsRead"] == "Y";
 	}
 	foreach (string x in Types)
@@ -47,7 +47,7 @@ void Choose_Command(object sender, CommandEventArgs e)
 	foreach (string f in Fields) h[f] = T(f).Text;
 	foreach (string t in Types) { h["txtSum" + t] = T("txtSum" + t).Text; h["txtFen" + t] = T("txtFen" + t).Text; h["txtMemo" + t] = T("txtMemo" + t).Text; h["txtRubric" + t] = T("txtRubric" + t).Text; Session["Choose" + t + "Rubric"] = T("txtRubric" + t).Text; }
 	h["hidSubjectID"] = hidSubjectID.Value; h["hidLoreList"] = hidLoreList.Value;
-	h["DDLExamType"] = DDLExamType.SelectedValue; h["DDLPaperStatus"] = DDLPaperStatus.SelectedValue; h["DDLPaperDiff"] = DDLPaperDiff.SelectedValue; h["DDLCheckMan"] = DDLCheckMan.SelectedValue;
+	h["DDLExamType"] = DDLExamType.SelectedValue; h["DDLPaperStatus"] = DDLPaperStatus.SelectedValue; h["DDLPaperDiff"] = DDLPaperDiff.SelectedValue; h["DDLCheckMan"] = DDLCheckMan.SelectedValue; h["DDLOutPutType"] = DDLOutPutType.SelectedValue;
 	h["CBIsRead"] = CBIsRead.Checked ? "Y" : "N";
 	Session["CustomPaperForm"] = h;
 	Session["CustomPaperID"] = PaperID();
@@ -267,7 +267,7 @@ function ChooseJ() {
 <tr><td><asp:Label id="labTypeG" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumG" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenG" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoG" runat="server" Width="200"></asp:TextBox></td><td><asp:TextBox id="txtRubricG" runat="server" Width="120"></asp:TextBox></td><td><asp:LinkButton id="LBChooseG" runat="server" CommandArgument="G" OnCommand="Choose_Command">选题</asp:LinkButton></td></tr>
 <tr><td><asp:Label id="labTypeH" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumH" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenH" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoH" runat="server" Width="200"></asp:TextBox></td><td><asp:TextBox id="txtRubricH" runat="server" Width="120"></asp:TextBox></td><td><asp:LinkButton id="LBChooseH" runat="server" CommandArgument="H" OnCommand="Choose_Command">选题</asp:LinkButton></td></tr>
 <tr><td><asp:Label id="labTypeI" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumI" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenI" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoI" runat="server" Width="200"></asp:TextBox></td><td><asp:TextBox id="txtRubricI" runat="server" Width="120"></asp:TextBox></td><td><asp:LinkButton id="LBChooseI" runat="server" CommandArgument="I" OnCommand="Choose_Command">选题</asp:LinkButton></td></tr>
-<tr><td><asp:Label id="labTypeJ" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumJ" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenJ" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoJ" runat="server" Width="200"></asp:TextBox></td><td><asp:TextBox id="txtRubricJ" runat="server" Width="120"></asp:TextBox></td><td><a href="#" onclick="ChooseJ();return false;">选题</a></td></tr>
+<tr><td><asp:Label id="labTypeJ" runat="server"></asp:Label></td><td><asp:TextBox id="txtSumJ" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtFenJ" runat="server" Width="50">0</asp:TextBox></td><td><asp:TextBox id="txtMemoJ" runat="server" Width="200"></asp:TextBox></td><td><asp:TextBox id="txtRubricJ" runat="server" Width="120" onkeydown="return false;"></asp:TextBox></td><td><a href="#" onclick="ChooseJ();return false;">选题</a></td></tr>
 </table></td></tr>
 <tr><td colspan="2" align="center"><asp:Button id="ImgButNext" runat="server" Text="下一步" OnClick="ImgButNext_Click"></asp:Button></td></tr>
 </table>

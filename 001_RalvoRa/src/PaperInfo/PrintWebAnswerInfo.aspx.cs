@@ -152,6 +152,9 @@ namespace RalvoRa.PaperInfo
 				case 9 :
 					strHao="九、";
 					break;								
+				case 10 :
+					strHao="十、";
+					break;
 			}
 			return strHao;
 		}
