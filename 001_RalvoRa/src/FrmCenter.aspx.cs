@@ -18,7 +18,8 @@ namespace RalvoRa
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			myUserLevel=new HttpCookie("ExamUserLevel"); 
-			myUserLevel=Request.Cookies["ExamUserLevel"];
+			if(Request.Cookies["ExamUserLevel"]!=null)
+				myUserLevel=Request.Cookies["ExamUserLevel"];
 			myUserLevel.Value=Server.UrlDecode(myUserLevel.Value);
 
 			if(myUserLevel.Value=="A")//考生
