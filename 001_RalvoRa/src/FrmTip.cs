@@ -48,8 +48,8 @@ namespace RalvoRa
 		{
 			HttpCookie myUserCode=new HttpCookie("ExamUserCode");
 			HttpCookie myUserStyle=new HttpCookie("ExamUserStyleInfo");
-			myUserCode=Request.Cookies["ExamUserCode"];
-			myUserStyle=Request.Cookies["ExamUserStyleInfo"];
+			myUserCode=Request.Cookies["ExamUserCode"] ?? new HttpCookie("ExamUserCode","");
+			myUserStyle=Request.Cookies["ExamUserStyleInfo"] ?? new HttpCookie("ExamUserStyleInfo","");
 			myUserCode.Value=Server.UrlDecode(myUserCode.Value);
 			myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
 			if (!IsPostBack)
