@@ -65,6 +65,9 @@ namespace RalvoRa.Tests
 			Assert.Contains("test", file.Html);
 			Page back = await b.Get("GradeInfo/BackExcel.aspx?SubjectID=&DeptID=0&SDate=&EDate=");
 			Assert.Contains("FileName=ExamRec.csv", back.Html);
+			string from = DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd"), to = DateTime.Now.AddDays(30).ToString("yyyy-MM-dd");
+			await b.Get($"GradeInfo/BackExcel.aspx?SubjectID=&DeptID=0&SDate={from}&EDate={to}");
+			Assert.Contains(SampleExam, await b.Download("ExamRec.csv"));   // a paper that runs within the dates
 			Assert.Contains("FileName=", (await b.Get("GradeInfo/BackTxt.aspx?SubjectID=&DeptID=0&SDate=&EDate=")).Html);
 		}
 

@@ -57,7 +57,7 @@ namespace RalvoRa.GradeInfo
 			if (SDate.Trim()!="")
 				sqlstr=sqlstr + " and d.PaperStartTime>=@SDate";
 			if (EDate.Trim()!="")
-				sqlstr=sqlstr + " and @EDate<=d.PaperEndTime";
+				sqlstr=sqlstr + " and d.PaperEndTime<=@EDate";
 			sqlstr = sqlstr + " order by a.PaperID desc,a.GetCountFen desc,a.UserCode asc ";
 
 			string strConnection=ConfigurationSettings.AppSettings["strConn"];    
