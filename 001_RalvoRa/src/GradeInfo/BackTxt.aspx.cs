@@ -58,7 +58,7 @@ namespace RalvoRa.GradeInfo
 			if (strSDate.Trim()!="")
 				strSQL=strSQL + " and d.PaperStartTime>=@SDate + ' 00:00:00'";
 			if (strEDate.Trim()!="")
-				strSQL=strSQL + " and @EDate + ' 23:59:59'<=d.PaperEndTime";
+				strSQL=strSQL + " and d.PaperEndTime<=@EDate + ' 23:59:59'";
 			strSQL+= " order by a.PaperID desc,a.GetCountFen desc,a.UserCode asc " ;
 
 			string strConn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
