@@ -84,6 +84,7 @@ namespace RalvoRa.GradeInfo
 			if(myUserCode==null || myUserCode.Value=="")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{
@@ -379,9 +380,9 @@ namespace RalvoRa.GradeInfo
 			if(e.Item.ItemType == ListItemType.Item ||e.Item.ItemType == ListItemType.AlternatingItem)
 			{
 				if(((TableCell)e.Item.Cells[3]).Text.Length>16)
-					((TableCell)e.Item.Cells[3]).Text ="<a title='"+((TableCell)e.Item.Cells[3]).Text +"'>"+((TableCell)e.Item.Cells[3]).Text.Substring(0,16)+ "…</a>" ;
+					((TableCell)e.Item.Cells[3]).Text ="<a title=\""+Server.HtmlEncode(((TableCell)e.Item.Cells[3]).Text) +"\">"+Server.HtmlEncode(((TableCell)e.Item.Cells[3]).Text.Substring(0,16))+ "…</a>" ;
 				if(((TableCell)e.Item.Cells[4]).Text.Length>10)
-					((TableCell)e.Item.Cells[4]).Text ="<a title='"+((TableCell)e.Item.Cells[4]).Text +"'>"+((TableCell)e.Item.Cells[4]).Text.Substring(0,10)+ "…</a>" ;
+					((TableCell)e.Item.Cells[4]).Text ="<a title=\""+Server.HtmlEncode(((TableCell)e.Item.Cells[4]).Text) +"\">"+Server.HtmlEncode(((TableCell)e.Item.Cells[4]).Text.Substring(0,10))+ "…</a>" ;
 
 				Label LBCtl=(Label)(e.Item.Cells[7]).FindControl ("labLook");				
 				Label LBHistory=(Label)(e.Item.Cells[7]).FindControl ("labHistory");				
@@ -392,8 +393,8 @@ namespace RalvoRa.GradeInfo
 					LBHistory.Text = objFun.ConvertGBBig(LBHistory.Text);
 				}
 
-				LBCtl.Text="<a href='LookArchiveUserPaper.aspx?ID="+((TableCell)e.Item.Cells[8]).Text+"&UserCode="+((TableCell)e.Item.Cells[1]).Text +"&UserName="+((TableCell)e.Item.Cells[2]).Text +"'  Target='_blank'>"+LBCtl.Text+"</a>";
-				LBHistory.Text="<a href='LookUserHistory.aspx?UserCode="+((TableCell)e.Item.Cells[1]).Text +"'  Target='_blank'>"+LBHistory.Text+"</a>";
+				LBCtl.Text="<a href=\"LookArchiveUserPaper.aspx?ID="+Server.UrlEncode(((TableCell)e.Item.Cells[8]).Text)+"&amp;UserCode="+Server.UrlEncode(((TableCell)e.Item.Cells[1]).Text) +"&amp;UserName="+Server.UrlEncode(((TableCell)e.Item.Cells[2]).Text) +"\"  Target='_blank'>"+LBCtl.Text+"</a>";
+				LBHistory.Text="<a href=\"LookUserHistory.aspx?UserCode="+Server.UrlEncode(((TableCell)e.Item.Cells[1]).Text) +"\"  Target='_blank'>"+LBHistory.Text+"</a>";
 
 				//判断权限，没有权限的档案柜不允许 移动和删除操作
 				CheckBox cb=(CheckBox)(e.Item.Cells[0]).FindControl("CheckBoxSelect");
@@ -467,7 +468,7 @@ namespace RalvoRa.GradeInfo
 		private void LBDelAll_Click(object sender, System.EventArgs e)
 		{
 			//清空所有数据信息
-			objFun.ExecuteSql("truncate table GradeArchiveFile");
+			objFun.ExecuteSql("delete from GradeArchiveFile where FolderID in (select ID from GradeFolder where (','+EditUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%')");
 			//加载信息
 			DataGridInfo.CurrentPageIndex =0;
 			LoadInfo();
