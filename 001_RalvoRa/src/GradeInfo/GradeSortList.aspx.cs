@@ -190,6 +190,17 @@ namespace RalvoRa.GradeInfo
 			
 			DataSet ds=new DataSet();
 			Myda.Fill(ds,"PaperInfo");
+			//前面各页的排名累计
+			int intStart = DataGridInfo.CurrentPageIndex * DataGridInfo.PageSize;
+			DataTable dtTemp = ds.Tables["PaperInfo"];
+			for (int intI=0;intI<intStart && intI<dtTemp.Rows.Count;intI++)
+			{
+				dblTmp = dtTemp.Rows[intI]["GetCountFen"] == DBNull.Value ? 0 : Convert.ToDouble(dtTemp.Rows[intI]["GetCountFen"]);
+				if (intItem == 0) strSort = "1";
+				else if (!(ViewState["SumGradeSort"].ToString() == "N" && dblFen == dblTmp)) strSort = Convert.ToString(Convert.ToInt16(strSort) + 1);
+				intItem++;
+				dblFen = dblTmp;
+			}
 			DataGridInfo.DataSource = ds.Tables["PaperInfo"].DefaultView;
 			DataGridInfo.DataBind();
 			Myda.Dispose();
