@@ -235,6 +235,7 @@ namespace RalvoRa.GradeInfo
 											if (myDataReader3.Read())
 											{
 												totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[0]);
+												totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 												if (strSFen[S].Trim()!="")
 													totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strSFen[S]);
 	
@@ -256,6 +257,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[1]);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strDFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strDFen[S]);
 
@@ -277,6 +279,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[2]);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strBFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strBFen[S]);
 
@@ -298,6 +301,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[3]);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strFFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strFFen[S]);
 
@@ -319,6 +323,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[4]);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strAFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strAFen[S]);
 
@@ -340,6 +345,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[5]);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strCFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strCFen[S]);
 
@@ -361,6 +367,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[6]);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strTFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strTFen[S]);
 
@@ -382,6 +389,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[7]);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strANFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strANFen[S]);
 
@@ -403,6 +411,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(strFenDists[8]);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strOFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strOFen[S]);
 
@@ -426,6 +435,7 @@ namespace RalvoRa.GradeInfo
 										if (myDataReader3.Read())
 										{
 											totalRubricScore=Convert.ToDouble(strLoreSumDist[i])+Convert.ToDouble(Convert.ToDouble(strOKScores[S])*strJOK[S].Split('#').Length);
+											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strJFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strJFen[S]);
 
@@ -444,6 +454,13 @@ namespace RalvoRa.GradeInfo
 						catch
 						{
 							Response.Write("<script>alert('可能因部分试题未批改，分析时可能存在不准确！')</script>");
+						}
+						finally
+						{
+							if (myDataReader3!=null)
+								myDataReader3.Close();
+							myConnection.Close();
+							myConnection.Dispose();
 						}
 
 						for (int i=0;i<strLoreDists.Length;i++)
