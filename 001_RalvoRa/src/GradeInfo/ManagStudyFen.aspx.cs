@@ -235,7 +235,7 @@ namespace RalvoRa.GradeInfo
 				Label labGradeList=(Label)e.Item.Cells[4].FindControl("labGradeList");
 						
 				
-				labGradeList.Text="<a href='#' onclick=javascript:ShowExamGrade('"+Server.UrlEncode(e.Item.Cells[0].Text)+"','"+this.txtStartDate.Text.Trim()+"','"+this.txtEndDate.Text.Trim()+"')><font color='#ff6600'>"+"明细"+"</font></a>";			
+				labGradeList.Text="<a href='#' onclick=javascript:ShowExamGrade('"+Server.UrlEncode(e.Item.Cells[0].Text)+"','"+Server.UrlEncode(this.txtStartDate.Text.Trim())+"','"+Server.UrlEncode(this.txtEndDate.Text.Trim())+"')><font color='#ff6600'>"+"明细"+"</font></a>";			
 			}
 
 			if (e.Item.ItemType==ListItemType.Header)
