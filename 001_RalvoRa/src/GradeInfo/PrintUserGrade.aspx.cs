@@ -91,6 +91,8 @@ namespace RalvoRa.GradeInfo
 					string strInfo="";
 					string strPaperID=objFun.CheckString(Convert.ToInt32(Request["PaperID"]).ToString());
 					string strUserCode=objFun.CheckString(Request["UserCode"].ToString());
+					if(Request.Cookies["ExamUserLevel"].Value=="A")//考生只能打印自己的成绩
+						strUserCode=objFun.CheckString(myUserCode.Value);
 
 					strInfo="select a.UserCode,a.Subject,a.GetCountFen,a.ExamName,b.UserName from ExamUser a,UserInfo b where a.UserCode=b.UserCode and a.PaperID="+strPaperID+" and a.UserCode='"+strUserCode+"'";
 
