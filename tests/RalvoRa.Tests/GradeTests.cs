@@ -104,6 +104,14 @@ namespace RalvoRa.Tests
 				await b.Event(list, "LBDel");
 				Assert.Equal(1L, Db.Scalar("select count(*) from gradearchivefile where examname='归档测试考试' and usercode='test'"));
 				Assert.Equal(0L, Db.Scalar("select count(*) from examuser where paperid=@p", ("p", paper)));
+
+				int other = CopySampleExam("归档日期外考试");   // 归档所有 archives only the results within the dates
+				list = await b.Get("GradeInfo/QueryGradeList.aspx");
+				list.Fields["DDLArchiveFolder"] = Db.Scalar("select id from gradefolder where foldername='样例成绩档案柜'").ToString();
+				list.Fields["DDLQuery"] = "a.ExamName"; list.Fields["txtQuery"] = "归档日期外考试";
+				list.Fields["txtStartDate"] = "2000-01-01"; list.Fields["txtEndDate"] = "2000-12-31";
+				await b.Event(list, "LBSelect");
+				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@p", ("p", other)));
 			}
 			finally
 			{

@@ -515,9 +515,16 @@ namespace RalvoRa.GradeInfo
 				if(txtQuery.Text.Trim()!="")//快速查询
 					strSql+=" and "+this.DDLQuery.SelectedItem.Value+" like '%'+@Query+'%'";
 
+				if(txtStartDate.Text.Trim()!="")
+					strSql+=" and Convert(dateTime,a.LastDate)>=Convert(dateTime,@StartDate)";
+				if(txtEndDate.Text.Trim()!="")
+					strSql+=" and Convert(dateTime,@EndDate)>=Convert(dateTime,a.LastDate)";
+
 				string strConn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 				System.Data.SqlClient.SqlConnection myCon = new System.Data.SqlClient.SqlConnection(strConn);
 				System.Data.SqlClient.SqlCommand myCommand = new System.Data.SqlClient.SqlCommand(strSql,myCon);
+				myCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@StartDate",txtStartDate.Text.Trim()+" 00:00:00"));
+				myCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@EndDate",txtEndDate.Text.Trim()+" 23:59:59"));
 				myCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Subject",(this.DDLSubject.SelectedIndex>=0 ? this.DDLSubject.SelectedItem.Text : "")));
 				myCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Query",txtQuery.Text.Trim().Replace("'","")));
 				myCon.Open();
@@ -790,9 +797,12 @@ namespace RalvoRa.GradeInfo
 				strTmpStr=strTmpStr+dr["LoginIP"].ToString().Trim()+",";
 				strTmpStr=strTmpStr+dr["LastDate"].ToString().Trim()+" "+dr["StartTime"].ToString().Trim()+"---"+dr["LastDate"].ToString().Trim()+" "+dr["EndTime"].ToString().Trim()+",";
 				
-				int intTimeLimit=System.Convert.ToInt16(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;",""));
+				bool blnNoTimeSpan=(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;","")=="");
+				int intTimeLimit=(blnNoTimeSpan ? 0 : System.Convert.ToInt16(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;","")));
 						
-				if(intTimeLimit<0)//修复网络异常无法计算用时的问题
+				if(blnNoTimeSpan)
+					strTmpStr=strTmpStr+"0分,";
+				else if(intTimeLimit<0)//修复网络异常无法计算用时的问题
 				{
 					intTimeLimit=System.Convert.ToInt16(dr["ExamTime"].ToString().Trim().Replace("&nbsp;",""));
 					strTmpStr=strTmpStr+intTimeLimit.ToString()+"分,";
