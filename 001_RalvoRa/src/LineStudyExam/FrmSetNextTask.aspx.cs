@@ -139,7 +139,7 @@ namespace RalvoRa.LineStudyExam
 						return;
 					}
 					
-					labExamName.Text="设置〖"+strSubjectName+"("+strLoreName+")〗重复练习试题";
+					labExamName.Text="设置〖"+Server.HtmlEncode(strSubjectName)+"("+Server.HtmlEncode(strLoreName)+")〗重复练习试题";
 					ShowPaperInfo();
 					if(strRubricType.Trim()=="A")
 					{
@@ -425,7 +425,7 @@ namespace RalvoRa.LineStudyExam
 				Image OKAnswer=(Image)DataGridA.Items[j].FindControl("ImgOKAnswerS");//显示正确答案
 				OKAnswer.Visible=true;
 				RBLSetS.SelectedIndex=-1;
-				if(strWriteY.IndexOf(labAID.Text.Trim()+",")>-1)
+				if((","+strWriteY.Replace(" ","")).IndexOf(","+labAID.Text.Trim()+",")>-1)
 				{
 					OKAnswer.ImageUrl="../image/WriteY.gif";
 					RBLSetS.SelectedIndex=1;
@@ -563,7 +563,7 @@ namespace RalvoRa.LineStudyExam
 				Label labBID=(Label)DataGridB.Items[j].FindControl("labBID");
 				RadioButtonList RBLSetD=(RadioButtonList)DataGridB.Items[j].FindControl("RBLSetD");
 				RBLSetD.SelectedIndex=-1;
-				if(strWriteY.IndexOf(labBID.Text.Trim()+",")>-1)
+				if((","+strWriteY.Replace(" ","")).IndexOf(","+labBID.Text.Trim()+",")>-1)
 				{
 					OKAnswer.ImageUrl="../image/WriteY.gif";
 					RBLSetD.SelectedIndex=1;
@@ -692,7 +692,7 @@ namespace RalvoRa.LineStudyExam
 				Label labCID=(Label)DataGridC.Items[j].FindControl("labCID");
 				RadioButtonList RBLSetB=(RadioButtonList)DataGridC.Items[j].FindControl("RBLSetB");
 				RBLSetB.SelectedIndex=-1;
-				if(strWriteY.IndexOf(labCID.Text.Trim()+",")>-1)
+				if((","+strWriteY.Replace(" ","")).IndexOf(","+labCID.Text.Trim()+",")>-1)
 				{
 					RBLSetB.SelectedIndex=1;
 					OKAnswer.ImageUrl="../image/WriteY.gif";
