@@ -158,8 +158,9 @@ namespace RalvoRa.LineStudyExam
 				else
 				{
 					strStartTime = objFun.GetValues("select StartTime from ExamUser where UserCode='" + myUserCode.Value.Replace("'", "''") + "' and PaperID=" + intPaperID,"StartTime");
-					DateTime t = Convert.ToDateTime(Convert.ToString(Convert.ToDateTime(strEndTime)-Convert.ToDateTime(strStartTime)));
-					int b = (t.Hour*60 + t.Minute);
+					TimeSpan t = Convert.ToDateTime(strEndTime)-Convert.ToDateTime(strStartTime);
+					if (t < TimeSpan.Zero) t = t.Add(TimeSpan.FromDays(1));
+					int b = (int)t.TotalMinutes;
 					if ( b >= a )
 					{
 						((HtmlInputControl)SumTime).Value = myDr["ExamTime"].ToString();
