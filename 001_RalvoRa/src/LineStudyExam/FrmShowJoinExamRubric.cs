@@ -165,11 +165,11 @@ namespace RalvoRa.LineStudyExam {
                                         }
                                         if (RBLData.SelectedIndex != -1) {
                                             if (labOKAnswer.Text.Trim().Replace("<BR>", "").Replace("<br>", "").Replace("&nbsp;", "").ToUpper() == RBLData.Items[RBLData.SelectedIndex].Value.Trim()) {
+												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) + Convert.ToDouble(labFen.Text.Trim()) - (RubricSFen[repeatCountA].Trim() == "" ? 0 : Convert.ToDouble(RubricSFen[repeatCountA].Trim())));
                                                 RubricSFen[repeatCountA] = labFen.Text.Trim();
-												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) + Convert.ToDouble(labFen.Text.Trim()));
                                             } else {
+												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) - (RubricSFen[repeatCountA].Trim() == "" ? 0 : Convert.ToDouble(RubricSFen[repeatCountA].Trim())));
                                                 RubricSFen[repeatCountA] = "0";
-												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) - Convert.ToDouble(labFen.Text.Trim()));
                                             }
                                             RubricSWrite[repeatCountA] = RBLData.Items[RBLData.SelectedIndex].Value.Trim();
                                             if (txtSubPaper.Value.Trim() == "1")
@@ -222,6 +222,7 @@ namespace RalvoRa.LineStudyExam {
                                             RubricDWrite[repeatCountB] = "未填写";
                                             txtErrorID.Value = txtErrorID.Value + "," + txtRubricSortID.Value + ",";
                                         }
+										ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) - (RubricDFen[repeatCountB].Trim() == "" ? 0 : Convert.ToDouble(RubricDFen[repeatCountB].Trim())));
                                         if (strCheckType.Trim() == "" || strCheckType.Trim() == "Y") {
                                             string[] strOk = labOKAnswer.Text.Trim().Split('#');
                                             string[] strCheck = strSelect.Trim().Split('#');
@@ -240,8 +241,8 @@ namespace RalvoRa.LineStudyExam {
                                                 }
 
                                                 if (i_Ok == strOk.Length) {
-                                                    RubricDFen[repeatCountB] = labFen.Text.Trim();
 													ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) + Convert.ToDouble(labFen.Text.Trim()));
+                                                    RubricDFen[repeatCountB] = labFen.Text.Trim();
                                                 } else RubricDFen[repeatCountB] = "0";
                                             }
                                         } else if (strCheckType == "N") {
@@ -900,12 +901,12 @@ namespace RalvoRa.LineStudyExam {
                                         strFile = System.IO.Path.GetFileName(UPFile.PostedFile.FileName);
                                         if (strFile != "") {
                                             strPath = System.IO.Path.GetExtension(strFile);
-                                            string strFileName = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo";
+                                            string strFileName = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg";
                                             if (strFileName.IndexOf(strPath.ToLower()) > -1) {
                                                 Response.Write("<script>alert('附件文件非法,无法上传！')</script>");
                                                 strFile = "";
                                             } else {
-                                                strFile = ExamUserCode.Value + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + DateTime.Now.Month + DateTime.Now.Hour + DateTime.Now.Minute + DateTime.Now.Millisecond + strPath;
+                                                strFile = System.IO.Path.GetFileName(ExamUserCode.Value + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + DateTime.Now.Month + DateTime.Now.Hour + DateTime.Now.Minute + DateTime.Now.Millisecond + strPath);
                                                 UPFile.PostedFile.SaveAs(Server.MapPath("../") + @"\PublicFile\" + strFile);
                                             }
                                         }
@@ -1643,7 +1644,7 @@ namespace RalvoRa.LineStudyExam {
             if (myDataReader.Read()) {
                 if (myDataReader["RubricAFen"].ToString().Trim() != "" || myDataReader["RubricCFen"].ToString().Trim() != "" || myDataReader["RubricTFen"].ToString().Trim() != "" || myDataReader["RubricANFen"].ToString().Trim() != "" || myDataReader["RubricOFen"].ToString().Trim() != "")
                     strUserFlag = "D";
-                else if ((myDataReader["RubricFFen"].ToString().Trim() != "" && myDataReader["RubricFFen"].ToString().Trim().IndexOf("0") != -1) || (myDataReader["RubricJFen"].ToString().Trim() != "" && myDataReader["RubricJFen"].ToString().Trim().IndexOf("0") != -1)) {
+                else if (HasZeroFen(myDataReader["RubricFFen"].ToString().Trim()) || HasZeroFen(myDataReader["RubricJFen"].ToString().Trim())) {
                     strUserFlag = "D";
                 } else
                     strUserFlag = "E";
@@ -1696,6 +1697,15 @@ namespace RalvoRa.LineStudyExam {
             myCmd.Dispose();
             myConn.Close();
             myConn.Dispose();
+        }
+
+        private bool HasZeroFen(string strFen) {
+            foreach (string strItem in strFen.Split('|')) {
+                double dItem;
+                if (strItem.Trim() != "" && double.TryParse(strItem.Trim(), out dItem) && dItem == 0)
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>
