@@ -74,11 +74,11 @@ namespace RalvoRa.LineStudyExam
 			string intsql="";
 			if (intSubjectID=="0")
 			{
-				intsql="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and (b.BrowUserCode like ',%所有人员%' or  b.BrowUserCode like ',%'+@UserCode+'%' or b.EditUserCode like ',%'+@UserCode+'%') order by b.ID,a.ID";
+				intsql="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and (b.BrowUserCode like ',%所有人员%' or  ','+b.BrowUserCode+',' like '%,'+@UserCode+',%' or ','+b.EditUserCode+',' like '%,'+@UserCode+',%') order by b.ID,a.ID";
 			}
 			else
 			{
-				intsql="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and b.ID="+intSubjectID+" order by b.ID,a.ID";
+				intsql="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and b.ID="+intSubjectID+" and (b.BrowUserCode like ',%所有人员%' or  ','+b.BrowUserCode+',' like '%,'+@UserCode+',%' or ','+b.EditUserCode+',' like '%,'+@UserCode+',%') order by b.ID,a.ID";
 			}
 			string intConn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 			SqlConnection MyConn=new SqlConnection(intConn);
@@ -149,11 +149,11 @@ namespace RalvoRa.LineStudyExam
 				//添加各区段的链接
 				if (e.Item.Cells[1].Text.Length>26)
 				{
-					e.Item.Cells[1].Text="<a href='FrmStudyItemInfo.aspx?SubjectID="+e.Item.Cells[4].Text+"&ItemID="+e.Item.Cells[0].Text+"'>"+e.Item.Cells[1].Text.Substring(0,26)+"…</a>";
+					e.Item.Cells[1].Text="<a href='FrmStudyItemInfo.aspx?SubjectID="+e.Item.Cells[4].Text+"&ItemID="+e.Item.Cells[0].Text+"'>"+Server.HtmlEncode(e.Item.Cells[1].Text.Substring(0,26))+"…</a>";
 				}
 				else
 				{
-					e.Item.Cells[1].Text="<a href='FrmStudyItemInfo.aspx?SubjectID="+e.Item.Cells[4].Text+"&ItemID="+e.Item.Cells[0].Text+"'>"+e.Item.Cells[1].Text+"</a>";
+					e.Item.Cells[1].Text="<a href='FrmStudyItemInfo.aspx?SubjectID="+e.Item.Cells[4].Text+"&ItemID="+e.Item.Cells[0].Text+"'>"+Server.HtmlEncode(e.Item.Cells[1].Text)+"</a>";
 				}
 				if (e.Item.Cells[2].Text.Length>12)
 					e.Item.Cells[2].Text=e.Item.Cells[2].Text.Substring(0,12)+"…";
