@@ -206,13 +206,14 @@ namespace RalvoRa.LineStudyExam
 			if (e.Item.ItemType==ListItemType.AlternatingItem||e.Item.ItemType==ListItemType.Item)
 			{
 				//添加各区段的链接
-				if (e.Item.Cells[0].Text.Trim().Length>32)
+				string strTitle=Server.HtmlDecode(e.Item.Cells[0].Text).Trim();
+				if (strTitle.Length>32)
 				{
-					e.Item.Cells[0].Text="<a  title='"+e.Item.Cells[0].Text+"'>"+e.Item.Cells[0].Text.Trim().Substring(0,32)+"…</a>";
+					e.Item.Cells[0].Text="<a  title=\""+Server.HtmlEncode(strTitle)+"\">"+Server.HtmlEncode(strTitle.Substring(0,32))+"…</a>";
 				}
 				else
 				{
-					e.Item.Cells[0].Text="<a  title='"+e.Item.Cells[0].Text+"'>"+e.Item.Cells[0].Text.Trim()+"</a>";
+					e.Item.Cells[0].Text="<a  title=\""+Server.HtmlEncode(strTitle)+"\">"+Server.HtmlEncode(strTitle)+"</a>";
 				}
 				//添加查看链接
 				Label labLook=((Label)e.Item.Cells[3].FindControl("labLook"));
