@@ -342,6 +342,10 @@ namespace RalvoRa.Tests
 				Db.Execute("update examuser set flag='A',starttime='2026-01-01 10:00:00',endtime='2026-01-01 10:50:00' where usercode='test' and paperid=@p", ("p", p));
 				var (_, exam) = await OpenExam(p);
 				Assert.Equal("10", exam.Fields["SumTime"]);
+				// begun before midnight and left after it (the page stores times of day): 20 minutes used
+				Db.Execute("update examuser set flag='A',starttime='23:50:00',endtime='0:10:00' where usercode='test' and paperid=@p", ("p", p));
+				(_, exam) = await OpenExam(p);
+				Assert.Equal("40", exam.Fields["SumTime"]);
 			});
 		}
 

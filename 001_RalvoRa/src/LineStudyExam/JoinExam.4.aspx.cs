@@ -88,8 +88,9 @@ namespace RalvoRa.LineStudyExam
                         else
                         {
                             strDateTime1 = GetExamUserValue("StartTime");
-                            DateTime dt = System.Convert.ToDateTime(System.Convert.ToString(System.Convert.ToDateTime(strDateTime) - System.Convert.ToDateTime(strDateTime1)));
-                            int intMinute = dt.Hour * 60 + dt.Minute;
+                            TimeSpan ts = System.Convert.ToDateTime(strDateTime) - System.Convert.ToDateTime(strDateTime1);
+                            if (ts < TimeSpan.Zero) ts = ts.Add(TimeSpan.FromDays(1));
+                            int intMinute = (int)ts.TotalMinutes;
                             if (intMinute >= intSumTime)
                                 SumTime.Value = objDataReader["ExamTime"].ToString();
                             else
@@ -120,8 +121,9 @@ namespace RalvoRa.LineStudyExam
                     else
                     {
                         strDateTime1 = GetExamUserValue("StartTime");
-                        DateTime dt = System.Convert.ToDateTime(System.Convert.ToString(System.Convert.ToDateTime(strDateTime) - System.Convert.ToDateTime(strDateTime1)));
-                        int intMinute = dt.Hour * 60 + dt.Minute;
+                        TimeSpan ts = System.Convert.ToDateTime(strDateTime) - System.Convert.ToDateTime(strDateTime1);
+                        if (ts < TimeSpan.Zero) ts = ts.Add(TimeSpan.FromDays(1));
+                        int intMinute = (int)ts.TotalMinutes;
                         if (intMinute >= intSumTime)
                             SumTime.Value = objDataReader["ExamTime"].ToString();
                         else
