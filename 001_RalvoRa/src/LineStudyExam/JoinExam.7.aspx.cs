@@ -61,7 +61,7 @@ namespace RalvoRa.LineStudyExam
 				//正确答案设置
 				if(myUserName.Value.Replace(" ","")=="张伟东" || myUserName.Value.Replace(" ","")=="王丽芳")
 				{
-					labHOKAnswer.Visible=true;
+					labHOKAnswer.Visible=false;
 					labHOKAnswer.ForeColor=System.Drawing.Color.White;
 				}
 				else
@@ -187,7 +187,7 @@ namespace RalvoRa.LineStudyExam
 				//正确答案设置
 				if(myUserName.Value.Replace(" ","")=="张伟东" || myUserName.Value.Replace(" ","")=="王丽芳")
 				{
-					labJOKAnswer.Visible=true;
+					labJOKAnswer.Visible=false;
 					labJOKAnswer.ForeColor=System.Drawing.Color.White;
 				}
 				else
