@@ -714,7 +714,7 @@ namespace RalvoRa.LineStudyExam
 					{
 						strexten1=Path.GetExtension(strPath);  
 						string pathfilter="";
-						pathfilter=".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svgz.cshtml.vbhtml.js";
+						pathfilter=".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svgz.cshtml.vbhtml.js.svc.xamlx.xoml";
 						string extname=strexten1.Trim().ToLower().TrimStart('.');
 						if(extname=="" || Array.IndexOf(pathfilter.Split('.'),extname)>-1)
 						{ 
