@@ -123,7 +123,7 @@ namespace RalvoRa.LineStudyExam
                         return;
                     }
 					//显示考试的科目
-					labExamName.Text = "练习科目："+strSubjectName+"("+ strLoreName+")";
+					labExamName.Text = "练习科目："+Server.HtmlEncode(strSubjectName)+"("+ Server.HtmlEncode(strLoreName)+")";
 					
 					//加载习题信息
 					ShowPaperInfo();
@@ -238,7 +238,7 @@ namespace RalvoRa.LineStudyExam
 						string strWriteY = strUserWriteY;
 						string strWriteN = strUserWriteN;					
 
-						Response.Write("<script>window.location.href='FrmSetNextTask.aspx?SubjectName="+Server.UrlEncode(strSubjectName)+"&SubjectID="+intSubjectID+"&LoreName="+ Server.UrlEncode(strLoreName)+"&RubricType="+ strRubricType +"&WriteY="+ strWriteY +"&WriteN="+ strWriteN +"';</script>");	
+						Response.Write("<script>window.location.href='FrmSetNextTask.aspx?SubjectName="+Server.UrlEncode(strSubjectName)+"&SubjectID="+intSubjectID+"&LoreName="+ Server.UrlEncode(strLoreName)+"&RubricType="+ Server.UrlEncode(strRubricType) +"&WriteY="+ strWriteY +"&WriteN="+ strWriteN +"';</script>");	
 					}
 				}
 			}
