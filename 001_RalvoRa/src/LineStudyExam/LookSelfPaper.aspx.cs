@@ -331,8 +331,8 @@ namespace RalvoRa.LineStudyExam
 							//简答题
 							for(i3=0;i3<DataGridE.Items.Count;i3++)
 							{
-								TextBox txtNData=(TextBox)DataGridE.Items[i3].FindControl("txtEAnswer");
-								if(txtNData.Text.Trim()=="" && txtNData.Visible==true && txtCheckID.Value!=i3.ToString() && Convert.ToInt32(txtCheckID.Value)<i3)
+								FredCK.FCKeditorV2.FCKeditor txtNData=(FredCK.FCKeditorV2.FCKeditor)DataGridE.Items[i3].FindControl("txtEAnswer");
+								if(txtNData.Value.Trim()=="" && txtNData.Visible==true && txtCheckID.Value!=i3.ToString() && Convert.ToInt32(txtCheckID.Value)<i3)
 								{
 									strID=Convert.ToString(i3+1);
 									labCheckRubricInfo.Text="简答题:第("+strID+")题未完成！";
@@ -1595,7 +1595,7 @@ namespace RalvoRa.LineStudyExam
 							break;
 					}
 
-					if(strAnswer.Length>6)
+					if(strAnswer.Replace("#","").Length>0)
 					{
 						strAnswer=strAnswer.Replace("|","｜");
 						strAnswer=strAnswer.Substring(0,strAnswer.Length-1);
