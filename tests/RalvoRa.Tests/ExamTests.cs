@@ -166,6 +166,8 @@ namespace RalvoRa.Tests
 				Page task = await b.Get("LineStudyExam/TaskInfoList.aspx");
 				task = await b.Post(task, null, new Dictionary<string, string> { ["DDLSubject"] = "1", ["__EVENTTARGET"] = "DDLSubject", ["__EVENTARGUMENT"] = "" });
 				Assert.Contains("计算机硬件", task.Html);
+				var none = new Dictionary<string, string> { ["DDLSubject"] = "0", ["__EVENTTARGET"] = "DDLSubject", ["__EVENTARGUMENT"] = "" };
+				Assert.DoesNotContain("ImgClear", (await b.Post(task, null, none)).Html);   // no subject: no 清除 left to press
 				Page study = await b.Post(task, "ImgDefault", new Dictionary<string, string> { ["DDLLoreName"] = "计算机硬件", ["DDLRubricType"] = "A", ["__EVENTTARGET"] = "" });
 				Assert.Contains("JoinStudy.aspx", study.Url);
 				var q = ExamHelp.Names(study, "RBLAData");

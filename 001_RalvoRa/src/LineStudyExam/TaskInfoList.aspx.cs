@@ -72,6 +72,7 @@ namespace RalvoRa.LineStudyExam
 		{
 			this.DDLLoreName.Items.Clear();
 			this.DDLRubricType.Items.Clear();
+			this.ImgClear.Visible =false;
 			if(this.DDLSubject.SelectedItem.Value!="0")
 			{
 				this.DDLLoreName.DataTextField="ParmName";
