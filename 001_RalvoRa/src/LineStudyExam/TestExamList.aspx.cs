@@ -344,19 +344,21 @@ namespace RalvoRa.LineStudyExam
         if (e.Item.Cells[9].Text.Trim() !="A")
         {
            labPaper.Enabled=true;
-           labPaper.Text="<a href='../Persion/LookSelfPaper.aspx?PaperID="+e.Item.Cells[1].Text+"' title='"+e.Item.Cells[2].Text+"' Target='_blank'>"+labPaper.Text+"</a>";
+           labPaper.Text="<a href='../Persion/LookSelfPaper.aspx?PaperID="+e.Item.Cells[1].Text+"' title='"+EncodeText(e.Item.Cells[2].Text)+"' Target='_blank'>"+labPaper.Text+"</a>";
            
            if (e.Item.Cells[2].Text.Length>18)
-              e.Item.Cells[2].Text="<a  href='../Persion/LookSelfPaper.aspx?PaperID="+e.Item.Cells[1].Text+"' title='"+e.Item.Cells[2].Text+"' Target='_blank'>"+e.Item.Cells[2].Text.Substring(0,18)+"…</a>";
+              e.Item.Cells[2].Text="<a  href='../Persion/LookSelfPaper.aspx?PaperID="+e.Item.Cells[1].Text+"' title='"+EncodeText(e.Item.Cells[2].Text)+"' Target='_blank'>"+EncodeText(e.Item.Cells[2].Text.Substring(0,18))+"…</a>";
             else
-              e.Item.Cells[2].Text="<a href='../Persion/LookSelfPaper.aspx?PaperID="+e.Item.Cells[1].Text+"' title='"+e.Item.Cells[2].Text+"' Target='_blank'>"+e.Item.Cells[2].Text+"</a>";
+              e.Item.Cells[2].Text="<a href='../Persion/LookSelfPaper.aspx?PaperID="+e.Item.Cells[1].Text+"' title='"+EncodeText(e.Item.Cells[2].Text)+"' Target='_blank'>"+EncodeText(e.Item.Cells[2].Text)+"</a>";
           }
           else
           {
            labPaper.Enabled=false;
             //若考试名称超过18个字符，则进行处理
              if (e.Item.Cells[2].Text.Length>18)
-                 e.Item.Cells[2].Text="<a title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Substring(0,18)+"…</a>";  
+                 e.Item.Cells[2].Text="<a title='"+EncodeText(e.Item.Cells[2].Text)+"'>"+EncodeText(e.Item.Cells[2].Text.Substring(0,18))+"…</a>";  
+             else
+                 e.Item.Cells[2].Text=EncodeText(e.Item.Cells[2].Text);
            
           }
       
@@ -364,7 +366,9 @@ namespace RalvoRa.LineStudyExam
          
          //若考试科目超过12位，则进行处理
          if (e.Item.Cells[3].Text.Length>12)
-             e.Item.Cells[3].Text="<a title='"+e.Item.Cells[3].Text+"'>"+e.Item.Cells[3].Text.Substring(0,12)+"…</a>";
+             e.Item.Cells[3].Text="<a title='"+EncodeText(e.Item.Cells[3].Text)+"'>"+EncodeText(e.Item.Cells[3].Text.Substring(0,12))+"…</a>";
+         else
+             e.Item.Cells[3].Text=EncodeText(e.Item.Cells[3].Text);
          
          
 		   //录入只能本人录入
@@ -406,6 +410,12 @@ namespace RalvoRa.LineStudyExam
           
           }
 		}	
+
+		private string EncodeText(string strText)
+		{
+			if (strText=="&nbsp;") return strText;
+			return Server.HtmlEncode(strText).Replace("'","&#39;");
+		}
 
 		private void ImgButAddTestPaper_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
