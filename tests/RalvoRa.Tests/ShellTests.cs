@@ -89,6 +89,7 @@ namespace RalvoRa.Tests
 			Assert.Contains("top.location.href='Index.htm'", (await b.Get("FrmMenu.aspx")).Html);
 			Assert.Contains("top.location.href='Index.htm'", (await b.Get("Persion/StudyHistoryList.aspx")).Html);
 			Assert.Contains("top.location.href='Index.htm'", (await b.Get("FrmTop.aspx")).Html);
+			Assert.Contains("top.location.href='Index.htm'", (await b.Get("LoadMainTop.aspx")).Html);
 			Page entry = await b.Get("Persion/Index.htm");
 			Assert.Equal(Browser.Site + "Index.htm", entry.Url);
 			Assert.Contains("FrmLogin.aspx", entry.Html);
