@@ -78,6 +78,11 @@ namespace RalvoRa.ManagSys
 			myUserLevel=Request.Cookies["ExamUserLevel"];
 			myUserDeptName=new HttpCookie("ExamDeptName");
 			myUserDeptName=Request.Cookies["ExamDeptName"];
+			if(myUserCode==null)
+			{
+				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				return;
+			}
 			myUserCode.Value=Server.UrlDecode(myUserCode.Value);
 			myUserName.Value=Server.UrlDecode(myUserName.Value);
 			myDeptID.Value=Server.UrlDecode(myDeptID.Value);
@@ -181,7 +186,11 @@ namespace RalvoRa.ManagSys
 				DDLFlag.SelectedIndex=-1;
 				DDLFlag.Items.FindByValue(objReader["Flag"].ToString()).Selected=true;
 				DDLLevel.SelectedIndex=-1;
-				DDLLevel.Items.FindByValue(objReader["UserLevel"].ToString()).Selected=true;
+				ListItem liLevel=DDLLevel.Items.FindByValue(objReader["UserLevel"].ToString());
+				if(liLevel!=null)
+				{
+					liLevel.Selected=true;
+				}
 				if(objReader["UserPhoto"].ToString().Trim()=="")
 				{
 					ImageUser.ImageUrl="../publicFile/SysUserImg.gif";
@@ -250,13 +259,14 @@ namespace RalvoRa.ManagSys
 		private void butCheck_Click(object sender, System.EventArgs e)
 		{
 			string strRandNumber = objFun.GetValues("select UserCode from UserInfo where UserCode='"+objFun.CheckString(txtUserCode.Text)+"'", "UserCode");
+			string strShowCode = HttpUtility.JavaScriptStringEncode(txtUserCode.Text.Trim());
 			if(strRandNumber.Trim()=="")
 			{
-				Response.Write("<script>alert('此"+txtUserCode.Text.Trim()+"准考证号不存在，可以注册！')</script>");
+				Response.Write("<script>alert('此"+strShowCode+"准考证号不存在，可以注册！')</script>");
 			}
 			else
 			{
-				Response.Write("<script>alert('此"+txtUserCode.Text.Trim()+"准考证号已经存在，无法注册！')</script>");
+				Response.Write("<script>alert('此"+strShowCode+"准考证号已经存在，无法注册！')</script>");
 			}
 		}
 
