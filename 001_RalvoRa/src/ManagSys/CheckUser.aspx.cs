@@ -166,6 +166,7 @@ namespace RalvoRa.ManagSys
 					switch (txtQuery.Text.Trim())
 					{
 						case "学生":
+						case "考生":
 							strSql+=" and a.UserLevel='A'";
 							break;
 						case "老师":
