@@ -278,6 +278,8 @@ namespace RalvoRa.ManagSys
 
 		private void ImgButEdit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if(strPower!="Y")
+				return;
 			if(txtLevelName.Text.Trim()=="")
 				Response.Write ("<script>alert('"+"请输入会员名称！')</script>"); 
 			else if(txtLevelFen.Text.Trim()=="")			
