@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace RalvoRa.ManagSys
 {
@@ -71,6 +72,8 @@ namespace RalvoRa.ManagSys
 				myUserDeptName.Value=Server.UrlDecode(myUserDeptName.Value);
 
 				strPower=objFun.GetValues("select ManagUser from UserPower where UserCode='"+myUserCode.Value.Replace("'","''")+"'","ManagUser");
+				if(txtQuery.Text.Trim()!="" && !IsQueryField(DDLQuery.SelectedItem.Value))
+					txtQuery.Text="";
 
 				if(!IsPostBack)
 				{
@@ -95,6 +98,11 @@ namespace RalvoRa.ManagSys
 
 				strDeptID=DDLDept.SelectedItem.Value;
 			}
+		}
+
+		private bool IsQueryField(string strField)
+		{
+			return Regex.IsMatch(strField,@"^\s*\w+(\.\w+)?\s*$");
 		}
 
 		private void LoadCountInfo()
@@ -369,16 +377,19 @@ namespace RalvoRa.ManagSys
 
 		private void DataGridInfo_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
+			if(strPower!="Y")
+				return;
 			string strUserCode=e.Item.Cells[0].Text.Trim();
 			int intFenValue=0;
 			DropDownList DDLMemberLevel=(DropDownList)e.Item.Cells[3].FindControl("DDLMemberLevel");
 			TextBox txtLevelFen=(TextBox)e.Item.Cells[4].FindControl("txtLevelFen");
-			string strLevelFen=objFun.GetValues("select LevelFen from MemberLevel where ID='"+DDLMemberLevel.SelectedItem.Value+"'","LevelFen");
+			int intMemberLevel=Convert.ToInt32(DDLMemberLevel.SelectedItem.Value);
+			string strLevelFen=objFun.GetValues("select LevelFen from MemberLevel where ID='"+intMemberLevel+"'","LevelFen");
 			if(strLevelFen.Trim()=="")
 				strLevelFen="0";
 			intFenValue=Convert.ToInt32(strLevelFen);
 
-			objFun.ExecuteSql("update UserInfo set UserMember="+DDLMemberLevel.SelectedItem.Value+",UserFen="+intFenValue+",UpdateTime=getdate() where UserCode='"+strUserCode+"'"); 
+			objFun.ExecuteSql("update UserInfo set UserMember="+intMemberLevel+",UserFen="+intFenValue+",UpdateTime=getdate() where UserCode='"+strUserCode+"'"); 
 			
 			objFun.ExecuteSql("insert into SysLogInfo(LogDisp,EditUser,EditDate) values('对会员["+strUserCode+"]进行级别更改操作！','"+myUserName.Value.Replace("'","''")+"','"+DateTime.Now.ToString()+"')");
 
@@ -400,6 +411,8 @@ namespace RalvoRa.ManagSys
 
 		private void DataGridInfo_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
+			if(strPower!="Y")
+				return;
 			string strUserCode=e.Item.Cells[0].Text.Trim();
 			int intLevelFenValue=Convert.ToInt32(e.Item.Cells[10].Text.Trim());
 
