@@ -615,9 +615,12 @@ namespace RalvoRa.ManagSys
 					string strCnn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 					SqlConnection myConn = new SqlConnection(strCnn);
 					SqlCommand myCommand = new SqlCommand(strSql , myConn);
+					SqlDataReader myReader = null;
+					try
+					{
 					myCommand.Parameters.Add("@ID",Convert.ToInt32(tmpNode.ID));
 					myConn.Open();
-					SqlDataReader myReader = myCommand.ExecuteReader();
+					myReader = myCommand.ExecuteReader();
 					
 					while(myReader.Read())
 					{
@@ -638,13 +641,20 @@ namespace RalvoRa.ManagSys
 							strMCUserName=strMCUserName.Substring(1,strMCUserName.Length-2);
 							strMCUserCode=strMCUserCode.Substring(1,strMCUserCode.Length-2);
 						}
-						DDLNewFolderUP.Items.FindByValue(myReader["ID"].ToString()).Selected=true;
+						ListItem newUPItem=DDLNewFolderUP.Items.FindByValue(myReader["ID"].ToString());
+						if(newUPItem!=null)
+							newUPItem.Selected=true;
 						DDLEditFolderUP.Items.FindByValue(myReader["UPID"].ToString()).Selected=true;
 					}
-					myReader.Close();
+					}
+					finally
+					{
+					if(myReader!=null)
+						myReader.Close();
 					myCommand.Dispose();
 					myConn.Close();
 					myConn.Dispose();
+					}
 				}
 			}
 			catch
