@@ -270,6 +270,10 @@ namespace RalvoRa.ManagSys
 				int delID=Convert.ToInt32(e.Item.Cells[0].Text);
 				objFun.ExecuteSql("Delete from [Restrict]  where ID="+delID);
 				objFun.ExecuteSql("insert into SysLogInfo(LogDisp,EditUser,EditDate) values('删除禁用ＩＰ范围！','"+myUserName.Value.Replace("'","''")+"','"+DateTime.Now.ToString()+"')");
+				if (DataGridInfo.Items.Count==1 && DataGridInfo.CurrentPageIndex>0)
+				{
+					DataGridInfo.CurrentPageIndex--;
+				}
 				LoadIPInfo();
 			}
 		}
