@@ -98,6 +98,11 @@ namespace RalvoRa.ManagSys
 				myUserSex.Value=Server.UrlDecode(myUserSex.Value);
 				myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
                 strPower = objFun.GetValues("select ManagSysSet from UserPower where UserCode='" + myUserCode.Value.Replace("'", "''") + "'", "ManagSysSet");
+                if (strPower.Trim() != "Y")
+                {
+                    Response.Write("<script>alert('您没有此操作权限！')</script>");
+                    Response.End();
+                }
 			if(!IsPostBack)
 			{
                 if (objFun.CheckInfo() != "Yes")
