@@ -102,6 +102,9 @@ namespace RalvoRa.ManagSys
 			SqlDataAdapter myCommand = new SqlDataAdapter("select * from [Restrict] where Flag='B' order by ID desc", myConn);
             DataSet ds = new DataSet();
             myCommand.Fill(ds, "Restrict");			
+			int rowCount=ds.Tables["Restrict"].Rows.Count;
+			if (DataGridInfo.CurrentPageIndex>0 && DataGridInfo.CurrentPageIndex*DataGridInfo.PageSize>=rowCount)
+				DataGridInfo.CurrentPageIndex=Math.Max(0,(rowCount-1)/DataGridInfo.PageSize);
 			DataGridInfo.DataSource =ds.Tables["Restrict"].DefaultView;
 			DataGridInfo.DataBind();
 			
