@@ -90,6 +90,9 @@ namespace RalvoRa.Tests
 			Page found = await b.Post(list, "ImgButQuery", V(("DDLQuery", "a.UserName"), ("txtQuery", "示例")));
 			Assert.Contains("stu01", found.Html);
 			Assert.DoesNotContain("系统管理员", found.Html);
+			Page examinees = await b.Post(list, "ImgButQuery", V(("DDLQuery", "UserLevel"), ("txtQuery", "考生")));   // the level as the list shows it
+			Assert.Contains("stu01", examinees.Html);
+			Assert.DoesNotContain("系统管理员", examinees.Html);
 			Page csv = await b.Post(list, "ImgButUserExp");
 			Assert.Contains("ShowExpInfo()", csv.Html);
 			Assert.Contains("BackUserExcel.aspx", list.Html);

@@ -207,6 +207,7 @@ namespace RalvoRa.ManagSys
 				{
 					switch(this.txtQuery.Text.Trim())
 					{
+						case "考生":
 						case "学生":
 							strSql+=" and a.UserLevel='A'";
 							break;
