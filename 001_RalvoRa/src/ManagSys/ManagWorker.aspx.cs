@@ -89,6 +89,7 @@ namespace RalvoRa.ManagSys
             if( myUserCode == null || myUserCode.Value=="" )     
             {            
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");            
+                Response.End();
             }
             else
             {
@@ -187,6 +188,11 @@ namespace RalvoRa.ManagSys
 
 		private void DataGridInfo_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
+            if (strPower != "Y" || myUserLevel.Value.Trim() == "B")
+            {
+                Response.Write("<script>alert('用户管理权限未开放！')</script>");
+                return;
+            }
             int UserID = Convert.ToInt32((((TableRow)e.Item).Cells[0]).Text.Trim());
             string strOldValue = (((TableRow)e.Item).Cells[1]).Text.Trim();
             string strWork = ((TextBox)((TableRow)e.Item).Cells[2].Controls[0]).Text;
@@ -247,6 +253,10 @@ namespace RalvoRa.ManagSys
                 if (objFun.GetValues("select Worker from UserInfo where Worker='" + SqlText(strWork) + "'", "Worker") == "")
                 {
                     objFun.ExecuteSql("Delete from SysParminfo  where ID=" + UserID);
+                    if (DataGridInfo.Items.Count == 1 && DataGridInfo.CurrentPageIndex > 0)
+                    {
+                        DataGridInfo.CurrentPageIndex--;
+                    }
                     LoadWorkInfo();
                 }
                 else
