@@ -264,8 +264,15 @@ namespace RalvoRa.Tests
 				Page lore = await b.Get($"ManagSys/SetLoreInfo.aspx?SubjectID={id}");
 				await b.Post(lore, "ImgButAdd", V(("txtLoreName", "测试知识点")));
 				Assert.Equal(1L, One("select count(*) from sysparminfo where parmmemo='LoreInfo' and parmvalue=@v and parmname='测试知识点'", ("v", id.ToString())));
+				long hardware = Convert.ToInt64(One("select count(*) from rubricinfo where lorename='计算机硬件'"));   // questions of 计算机基础
+				Page same = await b.Post(lore, "ImgButAdd", V(("txtLoreName", "计算机硬件")));
+				Page editing = await RowCommand(b, same, "计算机硬件", 0);
+				string box = Regex.Match(editing.Row("计算机硬件"), "name=\"([^\"]+)\"[^>]*value=\"计算机硬件\"|value=\"计算机硬件\"[^>]*name=\"([^\"]+)\"").Groups.Cast<Group>().Skip(1).First(g => g.Success).Value;
+				await RowCommand(b, editing, "计算机硬件", 0, V((box, "测试硬件")));
+				Assert.Equal(1L, One("select count(*) from sysparminfo where parmmemo='LoreInfo' and parmvalue=@v and parmname='测试硬件'", ("v", id.ToString())));
+				Assert.Equal(hardware, Convert.ToInt64(One("select count(*) from rubricinfo where lorename='计算机硬件'")));
 			}
-			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("subjectinfo", subj), ("sysparminfo", parm)); }
+			finally { Db.Execute("update rubricinfo set lorename='计算机硬件' where lorename='测试硬件'"); Db.DeleteRowsAfter(("sysloginfo", log), ("subjectinfo", subj), ("sysparminfo", parm)); }
 		}
 
 		[Fact]

@@ -79,6 +79,7 @@ namespace RalvoRa.ManagSys
             if( myUserCode == null || myUserCode.Value=="" )     
             {            
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");            
+                Response.End();
             }
             else
             {
@@ -160,7 +161,7 @@ namespace RalvoRa.ManagSys
             int ID = Convert.ToInt32((((TableRow)e.Item).Cells[0]).Text.Trim());
             string strName = ((TextBox)((TableRow)e.Item).Cells[1].Controls[0]).Text.Replace(" ", "").Replace(",", "，");
             string strOldValue = (((TableRow)e.Item).Cells[4]).Text.Trim();
-            objFun.ExecuteSql("update SysParmInfo set ParmName='" + SqlText(strName) + "' where ID=" + ID + ";update RubricInfo set LoreName='" + SqlText(strName) + "' where LoreName='" + SqlText(strOldValue) + "'");
+            objFun.ExecuteSql("update SysParmInfo set ParmName='" + SqlText(strName) + "' where ID=" + ID + ";update RubricInfo set LoreName='" + SqlText(strName) + "' where SubjectID=" + intSubjectID + " and LoreName='" + SqlText(strOldValue) + "'");
 			DataGridInfo.EditItemIndex=-1;
 			LoadLoreInfo();
 
