@@ -142,7 +142,7 @@ namespace RalvoRa.ManagSys {
             string strCmd = "";
 
             //生成Sql语句
-            if (strPower != "N")
+            if (strPower.Trim() == "Y")
             {
                 strCmd = "select * from SysLogInfo  ";
                 if (txtQuery.Text.Trim() != "")
