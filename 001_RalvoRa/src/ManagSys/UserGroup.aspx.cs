@@ -44,6 +44,7 @@ namespace RalvoRa.ManagSys{
 			if(myUserCode==null || myUserCode.Value=="")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");      
+				Response.End();
 				return;
 			}
 			
@@ -153,6 +154,7 @@ namespace RalvoRa.ManagSys{
 
 		private void DataGridInfo_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
+			if(strPower!="Y") return;
 			int ID=Convert.ToInt32(e.Item.Cells[0].Text.Trim());
 			string GroupName=objFun.CheckString(((TextBox)e.Item.Cells[1].Controls[0]).Text);
 
@@ -201,8 +203,10 @@ namespace RalvoRa.ManagSys{
 
 		private void DataGridInfo_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
+			if(strPower!="Y") return;
 			int ID=Convert.ToInt32(e.Item.Cells[0].Text);
 			objFun.ExecuteSql("Delete from UserGroup  where ID="+ID);
+			if(DataGridInfo.Items.Count==1 && DataGridInfo.CurrentPageIndex>0) DataGridInfo.CurrentPageIndex--;
             LoadUserGroupInfo();
 			objFun.ExecuteSql("insert into SysLogInfo(LogDisp,EditUser,EditDate) values('删除用户组信息！','"+objFun.CheckString(myUserName.Value)+"','"+DateTime.Now.ToString()+"')");
 		}
