@@ -257,7 +257,7 @@ namespace RalvoRa.OnLineInter
 						}
 						return;
 					}
-					strFileName=myUserCode.Value+System.DateTime.Now.Year + "" + System.DateTime.Now.Month + "" + System.DateTime.Now.Day + "" + System.DateTime.Now.Month + "" + System.DateTime.Now.Hour + "" + System.DateTime.Now.Minute + "" + System.DateTime.Now.Millisecond+strExtendName;
+					strFileName=Path.GetFileName(myUserCode.Value)+System.DateTime.Now.Year + "" + System.DateTime.Now.Month + "" + System.DateTime.Now.Day + "" + System.DateTime.Now.Month + "" + System.DateTime.Now.Hour + "" + System.DateTime.Now.Minute + "" + System.DateTime.Now.Millisecond+strExtendName;
 					HttpRequestFile.SaveAs(Server.MapPath("../")+"\\PublicFile\\"+strFileName);
 
 					if(strID=="0")		//添加新闻
