@@ -26,7 +26,7 @@ namespace RalvoRa.OnLineInter
 
 			objFun.ExecuteSql("Delete from  ForumList where ID="+strid+";delete from ForumList where UPID="+strid);
 			Response.Write("<script>alert('删除信息成功！')</script>");			
-			this.Page.Response.Write("<script>setTimeout(function(){window.location='ListForumInfo.aspx?TypeID="+strtypeid+"'},500)</script>");	
+			this.Page.Response.Write("<script>setTimeout(function(){window.location='ListForumInfo.aspx?TypeID="+HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strtypeid))+"'},500)</script>");	
 		}
 
 		#region Web 窗体设计器生成的代码
