@@ -295,6 +295,9 @@ namespace RalvoRa.Tests
 				Assert.Contains("批量添加调查选项操作成功", set.Html);
 				Assert.Equal("N", Db.Scalar("select issing from dcitem where dcid=@i and itemtitle='测试题目'", ("i", id)));
 				Assert.Equal("Y", Db.Scalar("select issing from dcitem where dcid=@i and itemtitle='测试多选'", ("i", id)));
+				Page bad = await admin.Post(await admin.Get("OnLineInter/FrmEditItemInfo.aspx?ID=" + id), "ImgButAdd", new Dictionary<string, string> { ["txtTitleInfo"] = "<P>测试题目//甲#乙//可。。</P>" });
+				Assert.Contains("测试题目格式不正确", bad.Html);
+				Assert.Equal(2, Db.Long("select count(*) from dcitem where dcid=@i", ("i", id)));   // a refused line keeps the items
 
 				manage = await admin.Get("OnLineInter/FrmOnlineDCMList.aspx");
 				await admin.Event(manage, Page.PostBackTargets(manage.Row("测试调查")).First(t => t.Contains("LBStart")));

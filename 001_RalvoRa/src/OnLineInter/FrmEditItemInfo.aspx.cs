@@ -128,8 +128,7 @@ namespace RalvoRa.OnLineInter
 				string strSingle="";
 				strQuestInfo=RemoveString(this.txtTitleInfo.Value);
 				
-				//首先删除原有数据
-				objFun.ExecuteSql("delete DCItem where DCID=" + strID);
+				//首先校验格式，再删除原有数据
 
 				strConn = ConfigurationSettings.AppSettings["strConn"]; 
 				SqlConnection myConnection=new SqlConnection(strConn);
@@ -137,6 +136,11 @@ namespace RalvoRa.OnLineInter
 				SqlCommand myCommand=null;
 
 				string[] strTmpInfo=strQuestInfo.Replace("。。","∷").Split('∷'); 
+				try
+				{
+				for(int intPass=0;intPass<2;intPass++)
+				{
+				if(intPass==1) objFun.ExecuteSql("delete DCItem where DCID=" + strID);
 				for(int i=0;i<strTmpInfo.Length;i++)
 				{
 					if(strTmpInfo[i].Trim().Replace("&nbsp;"," ").Replace("<BR>","")!="")
@@ -159,6 +163,7 @@ namespace RalvoRa.OnLineInter
 						}
 						if(strItem[2].Trim()=="单") strSingle="N";
 						else if(strItem[2].Trim()=="多") strSingle="Y";
+						if(intPass==0) continue;
 
 						strTitle=strItem[0].Trim();
 						strItemValue=strItem[1].Trim().Replace("&nbsp;"," ").Replace("<BR>","").Replace("　"," ").Replace(",","，");
@@ -172,6 +177,12 @@ namespace RalvoRa.OnLineInter
 						myCommand.ExecuteNonQuery();
 						myCommand.Dispose();
 					}
+				}
+				}
+				}
+				finally
+				{
+					myConnection.Close();
 				}
 				
 				//还原为空
