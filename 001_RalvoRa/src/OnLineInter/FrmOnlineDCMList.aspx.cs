@@ -191,11 +191,11 @@ namespace RalvoRa.OnLineInter
 					lab.Enabled=false;
 					objLK.Enabled=false;
 				}
-				e.Item.Cells[2].Text=objFun.RemoveHTML(e.Item.Cells[2].Text).Trim();
-				if (e.Item.Cells[2].Text.Trim().Length>22)
-					e.Item.Cells[2].Text="<a href='#' onclick=javascript:LookQuestInfo('"+e.Item.Cells[1].Text+"'); title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Trim().Substring(0,22)+"…</a>";
+				string strTitle=Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[2].Text)).Trim();
+				if (strTitle.Length>22)
+					e.Item.Cells[2].Text="<a href='#' onclick=javascript:LookQuestInfo('"+e.Item.Cells[1].Text+"'); title='"+Server.HtmlEncode(strTitle).Replace("'","&#39;")+"'>"+Server.HtmlEncode(strTitle.Substring(0,22))+"…</a>";
 				else
-					e.Item.Cells[2].Text="<a href='#' onclick=javascript:LookQuestInfo('"+e.Item.Cells[1].Text+"'); title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Trim()+"</a>";
+					e.Item.Cells[2].Text="<a href='#' onclick=javascript:LookQuestInfo('"+e.Item.Cells[1].Text+"'); title='"+Server.HtmlEncode(strTitle).Replace("'","&#39;")+"'>"+Server.HtmlEncode(strTitle)+"</a>";
 			} 
 		}
 		private void DataGridInfo_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
