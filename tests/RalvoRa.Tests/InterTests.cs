@@ -489,11 +489,11 @@ namespace RalvoRa.Tests
 		{
 			Browser admin = await Browser.LoggedIn("admin");
 			Page users = await admin.Get("OnLineInter/FrmSelectItem.aspx?Flag=B&Code=txtusername&Name=txtname");
-			Assert.Contains("<option value=test>测试考生</option>", users.Html);
+			Assert.Contains("<option value=\"test\">测试考生</option>", users.Html);
 			Assert.Contains("function SelectOK", users.Html);
 			Page depts = await admin.Get("OnLineInter/FrmSelectItem.aspx?Flag=C&Code=txtItemCode&Name=txtItemName");
 			Assert.Contains("总公司</option>", depts.Html);
-			Assert.DoesNotContain("<option value=test>", depts.Html);
+			Assert.DoesNotContain("<option value=\"test\">", depts.Html);
 		}
 	}
 }

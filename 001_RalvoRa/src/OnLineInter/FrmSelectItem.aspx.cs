@@ -127,7 +127,7 @@ namespace RalvoRa.OnLineInter
 				conn.Open();
 				SqlDataReader objTrainInfo=Commcd.ExecuteReader(CommandBehavior.CloseConnection);
 				while (objTrainInfo.Read())
-					strUserList=strUserList+"<option value="+objTrainInfo["UserCode"].ToString()+">"+objTrainInfo["DeptUser"].ToString()+"</option>"; 
+					strUserList=strUserList+"<option value=\""+Server.HtmlEncode(objTrainInfo["UserCode"].ToString())+"\">"+Server.HtmlEncode(objTrainInfo["DeptUser"].ToString())+"</option>"; 
 				objTrainInfo.Close();
 				Commcd.Dispose(); 
 				conn.Close();
@@ -190,11 +190,11 @@ namespace RalvoRa.OnLineInter
 				strUserList="";
 				strConn=ConfigurationSettings.AppSettings["strConn"];
 				SqlConnection conn=new SqlConnection(strConn);
-				SqlCommand Commcd=new SqlCommand("select * from DeptInfo order by ID",conn);
+				SqlCommand Commcd=new SqlCommand(DDLDept.SelectedItem.Value=="A"?"select ID,DeptName from DeptInfo order by UPID,ID":"select b.ID,b.DeptName from DeptInfo b where "+objFun.GetManagDeptID(DDLDept.SelectedItem.Value)+" order by b.UPID,b.ID",conn);
 				conn.Open();
 				SqlDataReader objTrainInfo=Commcd.ExecuteReader(CommandBehavior.CloseConnection);
 				while (objTrainInfo.Read())
-					strUserList=strUserList+"<option value="+objTrainInfo["DeptName"].ToString()+">"+objTrainInfo["DeptName"].ToString()+"</option>"; 
+					strUserList=strUserList+"<option value=\""+Server.HtmlEncode(objTrainInfo["ID"].ToString())+"\">"+Server.HtmlEncode(objTrainInfo["DeptName"].ToString())+"</option>"; 
 				objTrainInfo.Close();
 				Commcd.Dispose(); 
 				conn.Close();
