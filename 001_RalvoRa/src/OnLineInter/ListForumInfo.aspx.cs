@@ -198,11 +198,11 @@ namespace RalvoRa.OnLineInter
 					labFlag.Text="<font color=red>置顶</font>";
 				else
 					labFlag.Text="一般";
-				string tip=labTitleInfo.Text.Trim();
+				string tip=Server.HtmlEncode(labTitleInfo.Text.Trim()).Replace("'","&#39;");
 				if(labTitleInfo.Text.Length>34)
-					labTitleInfo.Text="<a href='ShowForumInfo.aspx?UPID="+intTypeID+"&ID="+e.Item.Cells[5].Text+"' title='"+tip+"'>"+labTitleInfo.Text.Substring(0,34)+"…</a>";
+					labTitleInfo.Text="<a href='ShowForumInfo.aspx?UPID="+intTypeID+"&ID="+e.Item.Cells[5].Text+"' title='"+tip+"'>"+Server.HtmlEncode(labTitleInfo.Text.Substring(0,34))+"…</a>";
 				else
-					labTitleInfo.Text="<a href='ShowForumInfo.aspx?UPID="+intTypeID+"&ID="+e.Item.Cells[5].Text+"' title='"+tip+"'>"+labTitleInfo.Text+"</a>";
+					labTitleInfo.Text="<a href='ShowForumInfo.aspx?UPID="+intTypeID+"&ID="+e.Item.Cells[5].Text+"' title='"+tip+"'>"+Server.HtmlEncode(labTitleInfo.Text)+"</a>";
 			}
 		}
 
