@@ -87,7 +87,7 @@ namespace RalvoRa.OnLineInter
             if (strManag == "Y" || strCJUser != "")
             {
                 if (strIsAnyUser =="N")
-                    labDCUser.Text = "<font color=blue>投票人员:</font>" + objFun.GetValues("select DISTINCT ChooseUserName from DCUser where DCID=" + strID);
+                    labDCUser.Text = "<font color=blue>投票人员:</font>" + Server.HtmlEncode(objFun.GetValues("select DISTINCT ChooseUserName from DCUser where DCID=" + strID));
             }
         }
         private void LoadItemList()
@@ -178,7 +178,7 @@ namespace RalvoRa.OnLineInter
             }
             else//多选
             {
-                strChooseCount = objFun.GetValues("select count(*) as DCCount from DCUser where DCID=" + strID + " and ItemID=" + strItemID + " and ChooseValue like'%" + strValueID + "#%'", "DCCount");
+                strChooseCount = objFun.GetValues("select count(*) as DCCount from DCUser where DCID=" + strID + " and ItemID=" + strItemID + " and '#'+ChooseValue like'%#" + strValueID + "#%'", "DCCount");
 
                 if (strChooseCount.Trim() == "")
                     strChooseCount = "0";
