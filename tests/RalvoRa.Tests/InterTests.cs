@@ -399,6 +399,8 @@ namespace RalvoRa.Tests
 				Page voted = await b.Post(vote, "ImgButAdd", new Dictionary<string, string> { [lisi.name] = lisi.value });
 				Assert.Contains("投票操作成功", voted.Html);
 				Assert.Equal(1, Db.Int("select sumnum from zxtcitem where upid=@i and itemname='李四'", ("i", id)));
+				await b.Post(vote, "ImgButAdd", new Dictionary<string, string> { [lisi.name] = lisi.value });   // the same form sent again
+				Assert.Equal(1, Db.Int("select sumnum from zxtcitem where upid=@i and itemname='李四'", ("i", id)));
 				Assert.Contains("test,", Db.Scalar("select recorduser from zxtcinfo where id=@i", ("i", id)).ToString());
 				Assert.DoesNotContain("name=\"ImgButAdd\"", (await b.Get("OnLineInter/LookZXTCInfo.aspx?ID=" + id)).Html);
 			}

@@ -240,6 +240,11 @@ namespace RalvoRa.OnLineInter
             string strInputTime;
             string strRecordUser;
             string strSql;
+            string strEndTimeCheck = objFun.GetValues("select EndTime from ZXTCInfo where ID=" + strID + "");
+            if (DateTime.Now > Convert.ToDateTime(strEndTimeCheck))
+                return;
+            if (objFun.GetValues("select ID from ZXTCInfo where ID=" + strID + " and RecordUser not like '%" + SqlText(myUserCode.Value) + ",%' and LostUser not like '%" + SqlText(myUserCode.Value) + ",%' and (AllowUserCode like '%" + SqlText(myUserCode.Value) + ",%' or AllowUserCode like '%所有人员%')", "ID") == "")
+                return;
             if (objFun.GetValues("select IsChoosed from ZXTCInfo where ID=" + strID, "IsChoosed") == "Y")
             {
                 if (CBLItem.SelectedIndex == -1)
