@@ -172,6 +172,11 @@ namespace RalvoRa.OnLineInter
 		#endregion
 		
 		#region 表格页处理
+
+		private string EncodeText(string s)
+		{
+			return Server.HtmlEncode(s).Replace("'","&#39;");
+		}
 		
 		private void DataGridInfo_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
@@ -212,22 +217,22 @@ namespace RalvoRa.OnLineInter
 					{
 							if (e.Item.Cells[1].Text.Trim().Length>35)
 							{
-									e.Item.Cells[1].Text="<a href='#' title='"+e.Item.Cells[1].Text+"' onclick=javascript:ShowNewsInfo('"+e.Item.Cells[5].Text+"')>"+e.Item.Cells[1].Text.Trim().Substring(0,35)+"…</a>　<font color=red>New</font>";
+									e.Item.Cells[1].Text="<a href='#' title='"+EncodeText(e.Item.Cells[1].Text)+"' onclick=javascript:ShowNewsInfo('"+e.Item.Cells[5].Text+"')>"+EncodeText(e.Item.Cells[1].Text.Trim().Substring(0,35))+"…</a>　<font color=red>New</font>";
 							}
 							else
 							{
-									e.Item.Cells[1].Text="<a href='#' title='"+e.Item.Cells[1].Text+"' onclick=javascript:ShowNewsInfo('"+e.Item.Cells[5].Text+"')>"+e.Item.Cells[1].Text.Trim()+"</a>　<font color=red>New</font>";
+									e.Item.Cells[1].Text="<a href='#' title='"+EncodeText(e.Item.Cells[1].Text)+"' onclick=javascript:ShowNewsInfo('"+e.Item.Cells[5].Text+"')>"+EncodeText(e.Item.Cells[1].Text.Trim())+"</a>　<font color=red>New</font>";
 							}
 					}
 					else
 					{
 							if (e.Item.Cells[1].Text.Trim().Length>30)
 							{
-									e.Item.Cells[1].Text="<a href='#' title='"+e.Item.Cells[1].Text+"' onclick=javascript:ShowNewsInfo('"+e.Item.Cells[5].Text+"')>"+e.Item.Cells[1].Text.Trim().Substring(0,30)+"...</a>";
+									e.Item.Cells[1].Text="<a href='#' title='"+EncodeText(e.Item.Cells[1].Text)+"' onclick=javascript:ShowNewsInfo('"+e.Item.Cells[5].Text+"')>"+EncodeText(e.Item.Cells[1].Text.Trim().Substring(0,30))+"...</a>";
 							}
 							else
 							{
-									e.Item.Cells[1].Text="<a href='#' title='"+e.Item.Cells[1].Text+"' onclick=javascript:ShowNewsInfo('"+e.Item.Cells[5].Text+"')>"+e.Item.Cells[1].Text.Trim()+"</a>";
+									e.Item.Cells[1].Text="<a href='#' title='"+EncodeText(e.Item.Cells[1].Text)+"' onclick=javascript:ShowNewsInfo('"+e.Item.Cells[5].Text+"')>"+EncodeText(e.Item.Cells[1].Text.Trim())+"</a>";
 							}
 					}
 					if (e.Item.Cells[0].Text.Trim()=="置顶")
