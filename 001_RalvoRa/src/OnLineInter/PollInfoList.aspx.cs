@@ -137,9 +137,9 @@ namespace RalvoRa.OnLineInter
 			if(e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.Item)
 			{
 				if(e.Item.Cells[1].Text.Trim().Length>35)
-					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Trim().Substring(0,35)+"…</a>";
+					e.Item.Cells[1].Text="<a title=\""+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text))+"\">"+e.Item.Cells[1].Text.Trim().Substring(0,35)+"…</a>";
 				else
-					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Trim()+"</a>";
+					e.Item.Cells[1].Text="<a title=\""+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text))+"\">"+e.Item.Cells[1].Text.Trim()+"</a>";
 
 				e.Item.Cells[2].Text="<a href='#' onclick=javascript:LookQuestInfo('"+e.Item.Cells[0].Text+"');><font color='#ff6600'>投票查看</font></a>";
 			}
