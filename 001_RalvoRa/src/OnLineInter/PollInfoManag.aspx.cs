@@ -221,12 +221,12 @@ namespace RalvoRa.OnLineInter
 				if(e.Item.Cells[2].Text.Trim().Length>22)
 				{
 					e.Item.Cells[2].Text = "<a href='#' onclick=javascript:LookQuestInfo('" + e.Item.Cells[1].Text + "'); title='" + 
-										   e.Item.Cells[2].Text + "'>" + e.Item.Cells[2].Text.Trim().Substring(0,22) + "…</a>";
+										   HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(e.Item.Cells[2].Text)).Replace("'", "&#39;") + "'>" + e.Item.Cells[2].Text.Trim().Substring(0,22) + "…</a>";
 				}
 				else
 				{
 					e.Item.Cells[2].Text = "<a href='#' onclick=javascript:LookQuestInfo('" + e.Item.Cells[1].Text + "'); title='" + 
-						                   e.Item.Cells[2].Text + "'>" + e.Item.Cells[2].Text.Trim() + "</a>";
+						                   HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(e.Item.Cells[2].Text)).Replace("'", "&#39;") + "'>" + e.Item.Cells[2].Text.Trim() + "</a>";
 				}
 			}
 		}
