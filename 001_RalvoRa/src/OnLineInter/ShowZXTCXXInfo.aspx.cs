@@ -186,7 +186,7 @@ namespace RalvoRa.OnLineInter
 					for(int i=0;i<strUserCode.Length;i++)
 					{
 						//查找未参与投票的人员
-						if(strUserCode[i].ToString().Trim()!="" && strRecordUser.IndexOf(strUserCode[i]+",")==-1)
+						if(strUserCode[i].ToString().Trim()!="" && (","+strRecordUser+",").IndexOf(","+strUserCode[i]+",")==-1)
 						{
 							labNotUserList.Text=labNotUserList.Text+strUserName[i]+",";
 						}
