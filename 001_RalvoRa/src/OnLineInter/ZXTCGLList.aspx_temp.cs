@@ -54,6 +54,7 @@ namespace RalvoRa.OnLineInter
 			if (myUserCode==null || myUserCode.Value=="")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{	
@@ -171,9 +172,9 @@ namespace RalvoRa.OnLineInter
 					ct.Text="修改";
 
 				if(e.Item.Cells[2].Text.Trim().Length>30)
-					e.Item.Cells[2].Text="<a href='ShowZXTCInfo.aspx?ID="+e.Item.Cells[1].Text+"' title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Trim().Substring(0,30)+"…</a>";
+					e.Item.Cells[2].Text="<a href='ShowZXTCInfo.aspx?ID="+e.Item.Cells[1].Text+"' title='"+Server.HtmlEncode(e.Item.Cells[2].Text).Replace("'","&#39;")+"'>"+Server.HtmlEncode(e.Item.Cells[2].Text.Trim().Substring(0,30))+"…</a>";
 				else
-					e.Item.Cells[2].Text="<a href='ShowZXTCInfo.aspx?ID="+e.Item.Cells[1].Text+"' title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Trim()+"</a>";
+					e.Item.Cells[2].Text="<a href='ShowZXTCInfo.aspx?ID="+e.Item.Cells[1].Text+"' title='"+Server.HtmlEncode(e.Item.Cells[2].Text).Replace("'","&#39;")+"'>"+Server.HtmlEncode(e.Item.Cells[2].Text.Trim())+"</a>";
 			}
 		}
 
