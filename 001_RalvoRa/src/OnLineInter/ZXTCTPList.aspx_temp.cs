@@ -148,9 +148,9 @@ namespace RalvoRa.OnLineInter
 			if(e.Item.ItemType==ListItemType.Item||e.Item.ItemType==ListItemType.AlternatingItem)
 			{
 				if(e.Item.Cells[1].Text.Trim().Length>30)
-					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Trim().Substring(0,30)+"…</a>";
+					e.Item.Cells[1].Text="<a title=\""+Server.HtmlEncode(e.Item.Cells[1].Text)+"\">"+Server.HtmlEncode(e.Item.Cells[1].Text.Trim().Substring(0,30))+"…</a>";
 				else
-					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Trim()+"</a>";
+					e.Item.Cells[1].Text="<a title=\""+Server.HtmlEncode(e.Item.Cells[1].Text)+"\">"+Server.HtmlEncode(e.Item.Cells[1].Text.Trim())+"</a>";
 
 				string st=e.Item.Cells[6].Text.Trim().Replace("&nbsp;","");
 				string en=e.Item.Cells[7].Text.Trim().Replace("&nbsp;","");
