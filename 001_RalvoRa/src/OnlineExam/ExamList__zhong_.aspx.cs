@@ -78,7 +78,7 @@ namespace RalvoRa.OnlineExam
 			}
 			else
 			{
-				mySql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%'+@UserCode+'%' or EditUserCode like ',%'+@UserCode+'%') order by ID desc";
+				mySql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  ','+BrowUserCode+',' like '%,'+@UserCode+',%' or ','+EditUserCode+',' like '%,'+@UserCode+',%') order by ID desc";
 			}
 			
 			connectionString=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
@@ -252,9 +252,14 @@ namespace RalvoRa.OnlineExam
 					labExamName.Text="<a title='"+labExamName.Text+"'>"+labExamName.Text.Substring(0,23)+"…</a>";
 				}
 
-				if (e.Item.Cells[1].Text.Length>12)
+				string strCellText=Server.HtmlDecode(e.Item.Cells[1].Text);
+				if (strCellText.Length>12)
 				{
-					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Substring(0,12)+"…</a>";
+					e.Item.Cells[1].Text="<a title=\""+Server.HtmlEncode(strCellText)+"\">"+Server.HtmlEncode(strCellText.Substring(0,12))+"…</a>";
+				}
+				else
+				{
+					e.Item.Cells[1].Text=Server.HtmlEncode(strCellText);
 				}
 
 				Label labNoExam=(Label)e.Item.FindControl("labNoExam");
