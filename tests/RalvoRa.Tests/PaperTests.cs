@@ -83,6 +83,11 @@ namespace RalvoRa.Tests
 				var t = await Browser.LoggedInUnchecked("test");
 				Page list = await t.Get("LineStudyExam/ExamInfoList.aspx");
 				Assert.Contains("随机组卷测试", list.Html);
+
+				// more single-choice questions asked than the bank holds (1 and 2): the examinee gets those there are
+				Page few = await RandomPaperByType(b, "题数不足测试", new Dictionary<string, int> { ["A"] = 3 });
+				Assert.Contains("考试试卷生成成功", (await AssignTest(b, few, "C")).Html);
+				Assert.Matches(@"^(1#2#|2#1#)$", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", Db.Int("select id from paperinfo where examname='题数不足测试'"))).ToString());
 			}
 			finally { Db.DeleteRowsAfter(marks); }
 		}

@@ -860,13 +860,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"AExamData");
 				int intCount=GetDS.Tables["AExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["AExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpAStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpAStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpAStr=tmpAStr+strAC;
 						Count=Count-1;
@@ -885,13 +886,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"BExamData");
 				int intCount=GetDS.Tables["BExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["BExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpBStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpBStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpBStr=tmpBStr+strAC;
 						Count=Count-1;
@@ -910,13 +912,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"CExamData");
 				int intCount=GetDS.Tables["CExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["CExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpCStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpCStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpCStr=tmpCStr+strAC;
 						Count=Count-1;
@@ -935,13 +938,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"DExamData");
 				int intCount=GetDS.Tables["DExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["DExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpDStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpDStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpDStr=tmpDStr+strAC;
 						Count=Count-1;
@@ -960,13 +964,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"EExamData");
 				int intCount=GetDS.Tables["EExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["EExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpEStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpEStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpEStr=tmpEStr+strAC;
 						Count=Count-1;
@@ -985,13 +990,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"FExamData");
 				int intCount=GetDS.Tables["FExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["FExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpFStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpFStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpFStr=tmpFStr+strAC;
 						Count=Count-1;
@@ -1010,13 +1016,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"GExamData");
 				int intCount=GetDS.Tables["GExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["GExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpGStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpGStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpGStr=tmpGStr+strAC;
 						Count=Count-1;
@@ -1035,13 +1042,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"HExamData");
 				int intCount=GetDS.Tables["HExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["HExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpHStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpHStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpHStr=tmpHStr+strAC;
 						Count=Count-1;
@@ -1060,13 +1068,14 @@ namespace RalvoRa.PaperInfo
 				GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 				GetCmd.Fill(GetDS,"IExamData");
 				int intCount=GetDS.Tables["IExamData"].Rows.Count;
+				if (Count>intCount) Count=intCount;
 				while (IsAgo)
 				{
 					if (Count==0)
 						break;
 					int AC=rd.Next(intCount);
 					string strAC=GetDS.Tables["IExamData"].Rows[AC]["ID"].ToString()+"#";
-					if (tmpIStr.IndexOf(strAC,0)==-1)
+					if (("#"+tmpIStr).IndexOf("#"+strAC,0)==-1)
 					{
 						tmpIStr=tmpIStr+strAC;
 						Count=Count-1;
@@ -1137,13 +1146,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"AExamData");
 					int intCount=GetDS.Tables["AExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["AExamData"],tmpAStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["AExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpAStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpAStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpAStr=tmpAStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1175,13 +1186,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"BExamData");
 					int intCount=GetDS.Tables["BExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["BExamData"],tmpBStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["BExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpBStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpBStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpBStr=tmpBStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1213,13 +1226,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"CExamData");
 					int intCount=GetDS.Tables["CExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["CExamData"],tmpCStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["CExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpCStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpCStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpCStr=tmpCStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1251,13 +1266,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"DExamData");
 					int intCount=GetDS.Tables["DExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["DExamData"],tmpDStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["DExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpDStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpDStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpDStr=tmpDStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1289,13 +1306,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"EExamData");
 					int intCount=GetDS.Tables["EExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["EExamData"],tmpEStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["EExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpEStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpEStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpEStr=tmpEStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1327,13 +1346,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"FExamData");
 					int intCount=GetDS.Tables["FExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["FExamData"],tmpFStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["FExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpFStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpFStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpFStr=tmpFStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1365,13 +1386,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"GExamData");
 					int intCount=GetDS.Tables["GExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["GExamData"],tmpGStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["GExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpGStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpGStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpGStr=tmpGStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1403,13 +1426,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"HExamData");
 					int intCount=GetDS.Tables["HExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["HExamData"],tmpHStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["HExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpHStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpHStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpHStr=tmpHStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1441,13 +1466,15 @@ namespace RalvoRa.PaperInfo
 					GetCmd.SelectCommand.Parameters.Add(new SqlParameter("@ExamType",strExamType));
 					GetCmd.Fill(GetDS,"IExamData");
 					int intCount=GetDS.Tables["IExamData"].Rows.Count;
+					int intFree=GetFreeCount(GetDS.Tables["IExamData"],tmpIStr,"#");
+					if (intGetNum>intFree) intGetNum=intFree;
 					while (IsAgo)
 					{
 						if (intGetNum==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["IExamData"].Rows[AC]["ID"].ToString()+"#";
-						if (tmpIStr.IndexOf(strAC,0)==-1)
+						if (("#"+tmpIStr).IndexOf("#"+strAC,0)==-1)
 						{
 							tmpIStr=tmpIStr+strAC;
 							intGetNum=intGetNum-1;
@@ -1479,6 +1506,18 @@ namespace RalvoRa.PaperInfo
 				+tmpAStr+"','"+tmpBStr+"','"+tmpCStr+"','"+tmpDStr+"','"+tmpEStr+"','"
 				+tmpFStr+"','"+tmpGStr+"','"+tmpHStr+"','"+tmpIStr+"','"+strRubric+"','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID')";
 			objFun.ExecuteSql(strSql);
+		}
+
+		//未选中的题号数量
+		private int GetFreeCount(DataTable dtData,string strChosen,string strSplit)
+		{
+			int intFree=0;
+			for (int i=0;i<dtData.Rows.Count;i++)
+			{
+				if ((strSplit+strChosen).IndexOf(strSplit+dtData.Rows[i]["ID"].ToString()+strSplit,0)==-1)
+					intFree=intFree+1;
+			}
+			return intFree;
 		}
 
 		private void RBLChoose_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -1620,13 +1659,14 @@ namespace RalvoRa.PaperInfo
 					SqlDataAdapter GetCmd=new SqlDataAdapter(strUserID,GetConn);
 					GetCmd.Fill(GetDS,"ChooseUser");
 					int intCount=GetDS.Tables["ChooseUser"].Rows.Count;
+					if (Count>intCount) Count=intCount;
 					while (IsAgo)
 					{
 						if (Count==0)
 							break;
 						int AC=rd.Next(intCount);
 						string strAC=GetDS.Tables["ChooseUser"].Rows[AC]["ID"].ToString()+",";
-						if (tmpStr.IndexOf(strAC,0)==-1)
+						if ((","+tmpStr).IndexOf(","+strAC,0)==-1)
 						{
 							tmpStr=tmpStr+strAC;
 							Count=Count-1;
