@@ -369,6 +369,7 @@ namespace RalvoRa.Tests
 				string list = Regex.Match(offered.Html, "<select[^>]*LBSelect\"[^>]*>.*?</select>", RegexOptions.Singleline).Value;
 				Assert.Contains("value=\"test\"", list);
 				Assert.Contains("value=\"stu01\"", list);
+				Assert.Equal(1, Regex.Matches(list, "value=\"test\"").Count);   // each offered once
 			}
 			finally { Db.DeleteRowsAfter(marks); }
 		}

@@ -731,6 +731,10 @@ namespace RalvoRa.PaperInfo
           SqlDataAdapter apmsg = new SqlDataAdapter(strUserList, Conn);
           apmsg.Fill(dsmsg, "ChooseUser");
           int intMaxRow = dsmsg.Tables["ChooseUser"].Rows.Count;
+          if (intMaxUserCount > intMaxRow)
+          {
+            intMaxUserCount = intMaxRow;
+          }
           while (bolDataA)
           {
             if (intMaxUserCount == 0)
