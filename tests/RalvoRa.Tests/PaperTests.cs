@@ -88,6 +88,13 @@ namespace RalvoRa.Tests
 				Page few = await RandomPaperByType(b, "题数不足测试", new Dictionary<string, int> { ["A"] = 3 });
 				Assert.Contains("考试试卷生成成功", (await AssignTest(b, few, "C")).Html);
 				Assert.Matches(@"^(1#2#|2#1#)$", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", Db.Int("select id from paperinfo where examname='题数不足测试'"))).ToString());
+
+				// two custom 50% single-choice rules on 计算机硬件 (questions 1 and 2): the first draws both, the second finds none left
+				Page custom = await b.Post(await b.Get("PaperInfo/RndAddPaper.aspx?ID=0"), "ImgButNext", PaperForm("自定义规则测试", new Dictionary<string, int> { ["A"] = 4 }), imageButton: false);
+				var rule = new Dictionary<string, string> { ["RBLCustName"] = "B", ["DDLRubricType"] = "A", ["DDLLoreName"] = "计算机硬件", ["txtValue"] = "50" };
+				custom = await b.Post(await b.Post(custom, "ImgbutAddCust", rule), "ImgbutAddCust", rule);
+				Assert.Contains("AddJoinMan.aspx", (await b.Post(custom, "ImgBugNext")).Url);
+				Assert.Matches(@"^(1#2#|2#1#)$", Db.Scalar("select rubrics from paperdatatmp where paperid=@i", ("i", Db.Int("select id from paperinfo where examname='自定义规则测试'"))).ToString());
 			}
 			finally { Db.DeleteRowsAfter(marks); }
 		}

@@ -919,17 +919,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "AExamData");
                     int intC1 = objSet.Tables["AExamData"].Rows.Count;
+                    int intFreeA = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListA).IndexOf("#" + objSet.Tables["AExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeA++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeA == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["AExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListA.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListA).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListA = strRubricIDListA + strExamIDTmp;
                             intGetNum--;
+                            intFreeA--;
                         }
                     }
                     objAdpter.Dispose();
