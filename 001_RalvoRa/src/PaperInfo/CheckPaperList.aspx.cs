@@ -134,6 +134,10 @@ namespace RalvoRa.PaperInfo
 
 			myAdapter.Fill(ds,"PaperInfo");
 
+			int l_intRows = ds.Tables["PaperInfo"].Rows.Count;
+			if(DataGridInfo.CurrentPageIndex*DataGridInfo.PageSize>=l_intRows)
+				DataGridInfo.CurrentPageIndex = l_intRows>0 ? (l_intRows-1)/DataGridInfo.PageSize : 0;
+
 			DataGridInfo.DataSource = ds.Tables["PaperInfo"].DefaultView;
 			DataGridInfo.DataBind();
 
@@ -216,13 +220,17 @@ namespace RalvoRa.PaperInfo
 							
 				if(labExamName.Text.Length>18)
 				{
-					labExamName.Text ="<a title='"+labExamName.Text+"'>"+labExamName.Text.Substring(0,18)+"…</a>";
+					labExamName.Text ="<a title='"+HttpUtility.HtmlEncode(labExamName.Text)+"'>"+HttpUtility.HtmlEncode(labExamName.Text.Substring(0,18))+"…</a>";
 				}
+				else
+					labExamName.Text = HttpUtility.HtmlEncode(labExamName.Text);
 
 				if(e.Item.Cells[2].Text.Length>10)
 				{
-					e.Item.Cells[2].Text ="<a title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Substring(0,10)+"…</a>";
+					e.Item.Cells[2].Text ="<a title='"+HttpUtility.HtmlEncode(e.Item.Cells[2].Text)+"'>"+HttpUtility.HtmlEncode(e.Item.Cells[2].Text.Substring(0,10))+"…</a>";
 				}
+				else
+					e.Item.Cells[2].Text = HttpUtility.HtmlEncode(e.Item.Cells[2].Text);
 			
 				Label labLook = (Label)(e.Item.Cells[7].FindControl("labLook"));
 				labLook.Text="<a href='#' onclick=javascript:ShowPaperInfo('"+e.Item.Cells[8].Text+"');>"+labLook.Text+"</a>";
