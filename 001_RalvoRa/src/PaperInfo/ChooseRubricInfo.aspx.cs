@@ -122,7 +122,7 @@ namespace RalvoRa.PaperInfo
 					}
 				}
 				labChooseRubricInfo.Text = intRecordCount.ToString();
-				Response.Write("<script>setTimeout(function(){window.location='ChooseRubricInfo.aspx?IsRead="+EncodeUrlPart(strIsRead)+"&SubjectID=" + EncodeUrlPart(strSubjectID) + "&SumNum=" + EncodeUrlPart(strSum) + "&Diff=" + EncodeUrlPart(strDiff) + "&PaperType=" + EncodeUrlPart(strPaperType) + "&RubricType=" + EncodeUrlPart(strRubricType) + "#A" + EncodeUrlPart(strNumBody) + "'},10)</script>");
+				Response.Write("<script>setTimeout(function(){window.location.hash='A" + EncodeUrlPart(strNumBody) + "'},10)</script>");
 			}
 		}
 
@@ -305,11 +305,11 @@ namespace RalvoRa.PaperInfo
 				// 处理试题的长度，当长度超过35个字时截断显示，完整内容放在提示中；
 				if(objFun.RemoveHTML(e.Item.Cells[1].Text.Trim()).Length>35)//如果超过 35 个字则截断
 				{
-					e.Item.Cells[1].Text="<a  title='"+e.Item.Cells[1].Text+"'>"+objFun.RemoveHTML(e.Item.Cells[1].Text.Trim()).Substring(0, 35) +"...</a>";
+					e.Item.Cells[1].Text="<a  title='"+objFun.RemoveHTML(e.Item.Cells[1].Text.Trim()).Replace("'", "&#39;")+"'>"+objFun.RemoveHTML(e.Item.Cells[1].Text.Trim()).Substring(0, 35) +"...</a>";
 				}
 				else
 				{
-					e.Item.Cells[1].Text="<a  title='" + e.Item.Cells[1].Text + "'>" + e.Item.Cells[1].Text.Trim() + "</a>";
+					e.Item.Cells[1].Text="<a  title='" + objFun.RemoveHTML(e.Item.Cells[1].Text.Trim()).Replace("'", "&#39;") + "'>" + e.Item.Cells[1].Text.Trim() + "</a>";
 				}
 
 
