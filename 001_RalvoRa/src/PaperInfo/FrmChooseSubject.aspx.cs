@@ -79,7 +79,7 @@ namespace RalvoRa.PaperInfo
 		{
 			string strLocalConn,strSQL;
 			//choose data
-			strSQL="select ID,SubjectName from SubjectInfo where (EditUserCode like ',%'+@UserCode+'%' or BrowUserCode like ',%'+@UserCode+'%' or BrowUserCode like ',%所有人员%') order by ID desc";
+			strSQL="select ID,SubjectName from SubjectInfo where ((','+EditUserCode+',') like '%,'+@UserCode+',%' or (','+BrowUserCode+',') like '%,'+@UserCode+',%' or BrowUserCode like ',%所有人员%') order by ID desc";
 
 			//create param
 			strLocalConn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
