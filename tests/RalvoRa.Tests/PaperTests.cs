@@ -294,6 +294,13 @@ namespace RalvoRa.Tests
 				Page done = await b.Post(p, "ImgBugNext", new Dictionary<string, string> { ["txtusername"] = "test", ["txtname"] = "测试考生", ["RBLExamType"] = "A" });
 				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@i and usercode='test'", ("i", id)));
 				Assert.Equal("1#", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='test'", ("i", id)));
+
+				// 模拟考试 draws the late examinee's own questions, also when the paper asks more than the bank holds (1 and 2)
+				Db.Execute("update paperinfo set rubricdist='3#0#0#0#0#0#0#0#0#0' where id=@i", ("i", id));
+				p = await b.Get("PaperInfo/FrmLastAddExamUser.aspx?ID=" + id + "&ExamName=" + Uri.EscapeDataString("补录人员测试"));
+				await b.Post(p, "ImgBugNext", new Dictionary<string, string> { ["txtusername"] = "stu01", ["txtname"] = "示例考生", ["RBLExamType"] = "C" });
+				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@i and usercode='stu01'", ("i", id)));
+				Assert.Matches(@"^(1#2#|2#1#)$", Db.Scalar("select rubrics from paperdata where paperid=@i and usercode='stu01'", ("i", id)).ToString());
 			}
 			finally { Db.DeleteRowsAfter(marks); }
 		}

@@ -25,6 +25,7 @@ namespace RalvoRa.PaperInfo
 		private PublicFun objFun=new PublicFun();
 		private int intPaperID=0;
 		private string strExamName="";
+		private SqlCommand sqlCommPaper=null;
 		protected System.Web.UI.WebControls.RadioButtonList RBLExamType;
 		protected System.Web.UI.WebControls.Label labTip;
 		protected System.Web.UI.WebControls.ImageButton ImgBugNext;
@@ -133,6 +134,7 @@ namespace RalvoRa.PaperInfo
 					sqlCommTrans.Connection=sqlConnTrans;
 					sqlCommTrans.CommandTimeout=0;
 					sqlCommTrans.Transaction=st;
+					sqlCommPaper=sqlCommTrans;
 					//执行事务
 					try
 					{
@@ -342,6 +344,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandA =new SqlDataAdapter(strSqlA,sqlConnTrans);
 				myCommandA.Fill(MyDataSet,"AExamData");
 				int rowCountA=MyDataSet.Tables["AExamData"].Rows.Count;
+				rubricNumberA=Math.Min(rubricNumberA,rowCountA);
 				//开始取A类题
 				while(found)
 				{
@@ -349,7 +352,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountA);
 					string strRubricID=MyDataSet.Tables["AExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBA.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBA).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -369,6 +372,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandB =new SqlDataAdapter(strSqlB,sqlConnTrans);
 				myCommandB.Fill(MyDataSet,"BExamData");
 				int rowCountB=MyDataSet.Tables["BExamData"].Rows.Count;
+				rubricNumberB=Math.Min(rubricNumberB,rowCountB);
 				//开始取B类题
 				while(found)
 				{
@@ -376,7 +380,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountB);
 					string strRubricID=MyDataSet.Tables["BExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBB.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBB).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -397,6 +401,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandC =new SqlDataAdapter(strSqlC,sqlConnTrans);
 				myCommandC.Fill(MyDataSet,"CExamData");
 				int rowCountC=MyDataSet.Tables["CExamData"].Rows.Count;
+				rubricNumberC=Math.Min(rubricNumberC,rowCountC);
 				//开始取C类题
 				while(found)
 				{
@@ -404,7 +409,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountC);
 					string strRubricID=MyDataSet.Tables["CExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBC.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBC).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -424,6 +429,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandD =new SqlDataAdapter(strSqlD,sqlConnTrans);
 				myCommandD.Fill(MyDataSet,"DExamData");
 				int rowCountD=MyDataSet.Tables["DExamData"].Rows.Count;
+				rubricNumberD=Math.Min(rubricNumberD,rowCountD);
 				//开始取D类题
 				while(found)
 				{
@@ -431,7 +437,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountD);
 					string strRubricID=MyDataSet.Tables["DExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBD.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBD).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -451,6 +457,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandE =new SqlDataAdapter(strSqlE,sqlConnTrans);
 				myCommandE.Fill(MyDataSet,"EExamData");
 				int rowCountE=MyDataSet.Tables["EExamData"].Rows.Count;
+				rubricNumberE=Math.Min(rubricNumberE,rowCountE);
 				//开始取E类题
 				while(found)
 				{
@@ -458,7 +465,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountE);
 					string strRubricID=MyDataSet.Tables["EExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBE.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBE).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -478,6 +485,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandF =new SqlDataAdapter(strSqlF,sqlConnTrans);
 				myCommandF.Fill(MyDataSet,"FExamData");
 				int rowCountF=MyDataSet.Tables["FExamData"].Rows.Count;
+				rubricNumberF=Math.Min(rubricNumberF,rowCountF);
 				//开始取F类题
 				while(found)
 				{
@@ -485,7 +493,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountF);
 					string strRubricID=MyDataSet.Tables["FExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBF.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBF).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -505,6 +513,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandG =new SqlDataAdapter(strSqlG,sqlConnTrans);
 				myCommandG.Fill(MyDataSet,"GExamData");
 				int rowCountG=MyDataSet.Tables["GExamData"].Rows.Count;
+				rubricNumberG=Math.Min(rubricNumberG,rowCountG);
 				//开始取G类题
 				while(found)
 				{
@@ -512,7 +521,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountG);
 					string strRubricID=MyDataSet.Tables["GExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBG.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBG).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -532,6 +541,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandH =new SqlDataAdapter(strSqlH,sqlConnTrans);
 				myCommandH.Fill(MyDataSet,"HExamData");
 				int rowCountH=MyDataSet.Tables["HExamData"].Rows.Count;
+				rubricNumberH=Math.Min(rubricNumberH,rowCountH);
 				//开始取H类题
 				while(found)
 				{
@@ -539,7 +549,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountH);
 					string strRubricID=MyDataSet.Tables["HExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBH.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBH).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -559,6 +569,7 @@ namespace RalvoRa.PaperInfo
 				SqlDataAdapter myCommandI =new SqlDataAdapter(strSqlI,sqlConnTrans);
 				myCommandI.Fill(MyDataSet,"IExamData");
 				int rowCountI=MyDataSet.Tables["IExamData"].Rows.Count;
+				rubricNumberI=Math.Min(rubricNumberI,rowCountI);
 				//开始取I类题
 				while(found)
 				{
@@ -566,7 +577,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int part=myRnd.Next(rowCountI);
 					string strRubricID=MyDataSet.Tables["IExamData"].Rows[part]["ID"].ToString()+"#";
-					if (strSqlDBI.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+					if (("#"+strSqlDBI).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 					{
 						continue;
 					}
@@ -591,7 +602,9 @@ namespace RalvoRa.PaperInfo
 
 			strSqlTrans="Insert into PaperData(PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) values("+intPaperID;
 			strSqlTrans=strSqlTrans+",'"+strExamUser.Replace("'","''")+"','"+strSqlDBA+"','"+strSqlDBB+"','"+strSqlDBC+"','"+strSqlDBD+"','"+strSqlDBE+"','"+strSqlDBF+"','"+strSqlDBG+"','"+strSqlDBH+"','"+strSqlDBI+"','"+strAnnex+"','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID')";
-			objFun.ExecuteSql(strSqlTrans);
+			sqlCommPaper.CommandText=strSqlTrans;
+			sqlCommPaper.Parameters.Clear();
+			sqlCommPaper.ExecuteNonQuery();
 		}
 		
 		//组卷规则试卷生成
@@ -641,6 +654,7 @@ namespace RalvoRa.PaperInfo
 					myCommandA =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandA.Fill(MyDataSet,"AExamData");
 					int rowCountA=MyDataSet.Tables["AExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["AExamData"],strSqlDBA));
 					//开始取A类题
 					while(found)
 					{
@@ -648,7 +662,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountA);
 						string strRubricID=MyDataSet.Tables["AExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBA.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBA).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -683,6 +697,7 @@ namespace RalvoRa.PaperInfo
 					myCommandB =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandB.Fill(MyDataSet,"BExamData");
 					int rowCountB=MyDataSet.Tables["BExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["BExamData"],strSqlDBB));
 					//开始取B类题
 					while(found)
 					{
@@ -690,7 +705,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountB);
 						string strRubricID=MyDataSet.Tables["BExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBB.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBB).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -725,6 +740,7 @@ namespace RalvoRa.PaperInfo
 					myCommandC =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandC.Fill(MyDataSet,"CExamData");
 					int rowCountC=MyDataSet.Tables["CExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["CExamData"],strSqlDBC));
 					//开始取C类题
 					while(found)
 					{
@@ -732,7 +748,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountC);
 						string strRubricID=MyDataSet.Tables["CExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBC.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBC).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -767,6 +783,7 @@ namespace RalvoRa.PaperInfo
 					myCommandD =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandD.Fill(MyDataSet,"DExamData");
 					int rowCountD=MyDataSet.Tables["DExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["DExamData"],strSqlDBD));
 					//开始取D类题
 					while(found)
 					{
@@ -774,7 +791,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountD);
 						string strRubricID=MyDataSet.Tables["DExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBD.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBD).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -809,6 +826,7 @@ namespace RalvoRa.PaperInfo
 					myCommandE =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandE.Fill(MyDataSet,"EExamData");
 					int rowCountE=MyDataSet.Tables["EExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["EExamData"],strSqlDBE));
 					//开始取E类题
 					while(found)
 					{
@@ -816,7 +834,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountE);
 						string strRubricID=MyDataSet.Tables["EExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBE.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBE).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -851,6 +869,7 @@ namespace RalvoRa.PaperInfo
 					myCommandF =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandF.Fill(MyDataSet,"FExamData");
 					int rowCountF=MyDataSet.Tables["FExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["FExamData"],strSqlDBF));
 					//开始取F类题
 					while(found)
 					{
@@ -858,7 +877,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountF);
 						string strRubricID=MyDataSet.Tables["FExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBF.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBF).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -893,6 +912,7 @@ namespace RalvoRa.PaperInfo
 					myCommandG =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandG.Fill(MyDataSet,"GExamData");
 					int rowCountG=MyDataSet.Tables["GExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["GExamData"],strSqlDBG));
 					//开始取G类题
 					while(found)
 					{
@@ -900,7 +920,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountG);
 						string strRubricID=MyDataSet.Tables["GExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBG.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBG).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -935,6 +955,7 @@ namespace RalvoRa.PaperInfo
 					myCommandH =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandH.Fill(MyDataSet,"HExamData");
 					int rowCountH=MyDataSet.Tables["HExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["HExamData"],strSqlDBH));
 					//开始取H类题
 					while(found)
 					{
@@ -942,7 +963,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountH);
 						string strRubricID=MyDataSet.Tables["HExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBH.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBH).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -977,6 +998,7 @@ namespace RalvoRa.PaperInfo
 					myCommandI =new SqlDataAdapter(strSql,sqlConnTrans);
 					myCommandI.Fill(MyDataSet,"IExamData");
 					int rowCountI=MyDataSet.Tables["IExamData"].Rows.Count;
+					intGetNum=Math.Min(intGetNum,CountFreeRows(MyDataSet.Tables["IExamData"],strSqlDBI));
 					//开始取I类题
 					while(found)
 					{
@@ -984,7 +1006,7 @@ namespace RalvoRa.PaperInfo
 							break;
 						int part=myRnd.Next(rowCountI);
 						string strRubricID=MyDataSet.Tables["IExamData"].Rows[part]["ID"].ToString()+"#";
-						if (strSqlDBI.IndexOf(strRubricID,0) !=-1)  //查询随机数是否已存在
+						if (("#"+strSqlDBI).IndexOf("#"+strRubricID,0) !=-1)  //查询随机数是否已存在
 						{
 							continue;
 						}
@@ -1015,7 +1037,19 @@ namespace RalvoRa.PaperInfo
 
 			strSql="Insert into PaperData(PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) values("+intPaperID;
 			strSql=strSql+",'"+strExamUser.Replace("'","''")+"','"+strSqlDBA+"','"+strSqlDBB+"','"+strSqlDBC+"','"+strSqlDBD+"','"+strSqlDBE+"','"+strSqlDBF+"','"+strSqlDBG+"','"+strSqlDBH+"','"+strSqlDBI+"','"+strAnnex+"','ID#ID#ID#ID#ID#ID#ID#ID#ID#ID')";
-			objFun.ExecuteSql(strSql);
+			sqlCommPaper.CommandText=strSql;
+			sqlCommPaper.Parameters.Clear();
+			sqlCommPaper.ExecuteNonQuery();
+		}
+
+		//统计尚未选中的试题数
+		private int CountFreeRows(DataTable dtRubric,string strChosen)
+		{
+			int intFree=0;
+			foreach(DataRow drRubric in dtRubric.Rows)
+				if(("#"+strChosen).IndexOf("#"+drRubric["ID"].ToString()+"#",0)==-1)
+					intFree++;
+			return intFree;
 		}
 	}
 }
