@@ -41,6 +41,11 @@ namespace RalvoRa.PaperInfo
 			myUserStyle = Request.Cookies["ExamUserStyleInfo"];
 			myUserSex = new HttpCookie("ExamUserSex");
 			myUserSex = Request.Cookies["ExamUserSex"];
+			if(myUserCode==null||myUserName==null||myDeptID==null||myUserStyle==null||myUserSex==null||Request["SubjectID"]==null||Request["LoreName"]==null||Request["ExamType"]==null||Request["ReadOther"]==null)
+			{
+				labTip.Text="登录信息已失效或参数不完整，请重新登录。";
+				return;
+			}
 			//获取传入的值
 			strSubjectID=Request["SubjectID"].ToString();
 			strLoreName=Request["LoreName"].ToString();
