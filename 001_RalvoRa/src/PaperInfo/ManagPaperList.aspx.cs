@@ -305,6 +305,8 @@ namespace RalvoRa.PaperInfo
 		private void LBDelAll_Click(object sender, System.EventArgs e)
 		{
 			//清楚所有考试试卷
+			if (strPower!="Y")
+				return;
 			objFun.ExecuteSql("delete UserStudyFen where ExamOrStudy='E';delete from PaperData;delete from GradeReule where PaperID<>0;delete from PaperInfo;delete from PaperDataTmp;delete from  ExamUser;delete from  CheckPaper;delete from  SysTip where FormTable='PaperInfo'");
 			DataGridInfo.CurrentPageIndex=0;
 			LoadInfo();
@@ -393,10 +395,15 @@ namespace RalvoRa.PaperInfo
 				}
 
 				labExamName.Text="示例科技--"+labExamName.Text;
-				if (labExamName.Text.Length>18)
-					labExamName.Text="<a title='"+labExamName.Text+"'>"+labExamName.Text.Substring(0,18)+"…</a>";
-				if (e.Item.Cells[2].Text.Length>10)
-					e.Item.Cells[2].Text="<a title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Substring(0,10)+"…</a>";
+				string strExamName=labExamName.Text;
+				labExamName.Text=Server.HtmlEncode(strExamName);
+				if (strExamName.Length>18)
+					labExamName.Text="<a title=\""+Server.HtmlEncode(strExamName)+"\">"+Server.HtmlEncode(strExamName.Substring(0,18))+"…</a>";
+				string strSubjectText=e.Item.Cells[2].Text;
+				if (strSubjectText!="&nbsp;")
+					e.Item.Cells[2].Text=Server.HtmlEncode(strSubjectText);
+				if (strSubjectText.Length>10)
+					e.Item.Cells[2].Text="<a title=\""+Server.HtmlEncode(strSubjectText)+"\">"+Server.HtmlEncode(strSubjectText.Substring(0,10))+"…</a>";
 
 				Label labLook=(Label)e.Item.FindControl("labLook");
 				Label labActive=(Label)e.Item.FindControl("labActive");
@@ -512,9 +519,9 @@ namespace RalvoRa.PaperInfo
 			string strSubjectID="";
 			for (int i=0;i<strSubject.Length;i++)
 				if(strSqlSubject.Trim().Length==0)
-					strSqlSubject="SubjectName='"+strSubject[i].Trim()+"'";
+					strSqlSubject="SubjectName='"+strSubject[i].Trim().Replace("'","''")+"'";
 				else
-					strSqlSubject=strSqlSubject+" or SubjectName='"+strSubject[i].Trim()+"'";
+					strSqlSubject=strSqlSubject+" or SubjectName='"+strSubject[i].Trim().Replace("'","''")+"'";
 			//执行获取科目ID
 			myConnection=new SqlConnection(strConnection);
 			myConnection.Open();
@@ -563,14 +570,14 @@ namespace RalvoRa.PaperInfo
 					while(myReader.Read())
 					{
 						strSQL="Insert into PaperData(PaperID,UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,SortInfo) ";
-						strSQL=strSQL+" select PaperID,'"+myReader["UserCode"].ToString()+"' as UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,'ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' as SortInfo from PaperDataTmp where PaperID="+intID;	
+						strSQL=strSQL+" select PaperID,'"+myReader["UserCode"].ToString().Replace("'","''")+"' as UserCode,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,RubricJ,'ID#ID#ID#ID#ID#ID#ID#ID#ID#ID' as SortInfo from PaperDataTmp where PaperID="+intID;	
 						//生成补考试卷需要将原来的“Y”改为“A”
 						strSQL=strSQL+";update PaperInfo set Flag='A' where ID="+intID;
 						//将该补考人员加入考生库
-						strSQL=strSQL+";Insert into ExamUser(UserCode,PaperID,ExamName,Subject,GetCountFen,ExamType,Flag) values('"+myReader["UserCode"].ToString()+"',"+intID+",'"+strPaperName+"','"+SubjectName+"','0','A','A')";
+						strSQL=strSQL+";Insert into ExamUser(UserCode,PaperID,ExamName,Subject,GetCountFen,ExamType,Flag) values('"+myReader["UserCode"].ToString().Replace("'","''")+"',"+intID+",'"+strPaperName.Replace("'","''")+"','"+SubjectName.Replace("'","''")+"','0','A','A')";
 						//生成补考试卷后要提示参试人员
 						strSQL=strSQL+";Insert into SysTip(InfoTitle,InfoContent,InfoURL,FormType,InputTime,Flag,GetNumber,SendNumber,FormTable,FormID) values("+
-							"'您有最新的补考信息！','','LineStudyExam/ExamInfoList.aspx','B','"+DateTime.Now.ToString()+"','A','"+myReader["UserCode"].ToString()+"','"+myUserCode.Value.Replace("'","''")+"','PaperInfo',"+intID+")";
+							"'您有最新的补考信息！','','LineStudyExam/ExamInfoList.aspx','B','"+DateTime.Now.ToString()+"','A','"+myReader["UserCode"].ToString().Replace("'","''")+"','"+myUserCode.Value.Replace("'","''")+"','PaperInfo',"+intID+")";
 
 
                         strSQL = strSQL + ";insert into SysLogInfo(LogDisp,EditUser,EditDate) values('随机组补考试卷生成成功！','" + myUserName.Value.Replace("'","''") + "','" + DateTime.Now.ToString()  +"')";
@@ -628,6 +635,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[0]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='A'",myConnection);
 				myCommand.Fill(ds,"AExamData");
+				if (ds.Tables["AExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["AExamData"].Rows.Count;	//可选试题数量,随机策略可能会导致无法完全选中所有的试题
 				while(isRandom)
 				{
@@ -648,6 +656,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[1]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='B'",myConnection);
 				myCommand.Fill(ds,"BExamData");
+				if (ds.Tables["BExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["BExamData"].Rows.Count;	//可选试题数量
 				while(isRandom)
 				{
@@ -668,6 +677,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[2]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='C'",myConnection);
 				myCommand.Fill(ds,"CExamData");
+				if (ds.Tables["CExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["CExamData"].Rows.Count;	//可选试题数量
 				while(isRandom)
 				{
@@ -688,6 +698,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[3]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='D'",myConnection);
 				myCommand.Fill(ds,"DExamData");
+				if (ds.Tables["DExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["DExamData"].Rows.Count;	//可选试题数量
 				while(isRandom)
 				{
@@ -708,6 +719,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[4]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='E'",myConnection);
 				myCommand.Fill(ds,"EExamData");
+				if (ds.Tables["EExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["EExamData"].Rows.Count;	//可选试题数量
 				while(isRandom)
 				{
@@ -728,6 +740,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[5]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='F'",myConnection);
 				myCommand.Fill(ds,"FExamData");
+				if (ds.Tables["FExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["FExamData"].Rows.Count;	//可选试题数量
 				while(isRandom)
 				{
@@ -748,6 +761,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[6]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='G'",myConnection);
 				myCommand.Fill(ds,"GExamData");
+				if (ds.Tables["GExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["GExamData"].Rows.Count;	//可选试题数量
 				while(isRandom)
 				{
@@ -768,6 +782,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[7]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='H'",myConnection);
 				myCommand.Fill(ds,"HExamData");
+				if (ds.Tables["HExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["HExamData"].Rows.Count;	//可选试题数量
 				while(isRandom)
 				{
@@ -788,6 +803,7 @@ namespace RalvoRa.PaperInfo
 				int intCount=Convert.ToInt32(strRubricData[8]);
 				SqlDataAdapter myCommand=new SqlDataAdapter(strSQL+" and RubricType='I'",myConnection);
 				myCommand.Fill(ds,"IExamData");
+				if (ds.Tables["IExamData"].Rows.Count<intCount) { myCommand.Dispose(); return 1; }
 				int i=ds.Tables["IExamData"].Rows.Count;	//可选试题数量
 				while(isRandom)
 				{
