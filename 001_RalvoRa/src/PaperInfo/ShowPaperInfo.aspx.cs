@@ -127,18 +127,18 @@ namespace RalvoRa.PaperInfo
 			objSqlDataReader=objSqlCmd.ExecuteReader(CommandBehavior.CloseConnection);
 			if(objSqlDataReader.Read())
 			{
-				labSubjectName.Text=objSqlDataReader["SubjectName"].ToString();
-				labExamName.Text=objSqlDataReader["ExamName"].ToString();
-				labPaperFen.Text=objSqlDataReader["PaperFen"].ToString()+"分";
+				labSubjectName.Text=Server.HtmlEncode(objSqlDataReader["SubjectName"].ToString());
+				labExamName.Text=Server.HtmlEncode(objSqlDataReader["ExamName"].ToString());
+				labPaperFen.Text=Server.HtmlEncode(objSqlDataReader["PaperFen"].ToString())+"分";
 				
 				
 				//设置题型
-				string strRubric=objSqlDataReader["RubricDist"].ToString();
+				string strRubric=Server.HtmlEncode(objSqlDataReader["RubricDist"].ToString());
 				string[] arrRubric=strRubric.Split('#');
 				//设置分值
-				string strFen=objSqlDataReader["FenDist"].ToString().ToString();
+				string strFen=Server.HtmlEncode(objSqlDataReader["FenDist"].ToString().ToString());
 				string[] arrFen=strFen.Split('#');
-				string strMemo=objSqlDataReader["MemoDist"].ToString().ToString();
+				string strMemo=Server.HtmlEncode(objSqlDataReader["MemoDist"].ToString().ToString());
 				string[] arrMemo=strMemo.Split('#');
 
 				labRubricDist.Text=objFun.GetRubricType("A",intID.ToString())+":<font color='red'>"+arrRubric[0].ToString()+"</font>道";
