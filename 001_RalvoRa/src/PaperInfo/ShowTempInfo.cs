@@ -115,18 +115,21 @@ namespace RalvoRa.PaperInfo
 			SqlDataReader objRead=objCmd.ExecuteReader(CommandBehavior.CloseConnection);
 			if(objRead.Read())
 			{
-				labTempName.Text=objRead["TemplateName"].ToString();
+				labTempName.Text=Server.HtmlEncode(objRead["TemplateName"].ToString());
 				labPaperFen.Text=objRead["PaperSumFen"].ToString() + "分";
 
 				string strRubricDist=objRead["RubricDist"].ToString();
 				string[] ArrayRubric;
 				ArrayRubric=strRubricDist.Split("#".ToCharArray());
+				for(int i=0;i<ArrayRubric.Length;i++) ArrayRubric[i]=Server.HtmlEncode(ArrayRubric[i]);
 				string strFenDist=objRead["FenDist"].ToString();
 				string[] ArrayFen;
 				ArrayFen=strFenDist.Split("#".ToCharArray());
+				for(int i=0;i<ArrayFen.Length;i++) ArrayFen[i]=Server.HtmlEncode(ArrayFen[i]);
 				string strMemoDist=objRead["MemoDist"].ToString();
 				string[] ArrayMemo;
 				ArrayMemo=strMemoDist.Split("#".ToCharArray());
+				for(int i=0;i<ArrayMemo.Length;i++) ArrayMemo[i]=Server.HtmlEncode(ArrayMemo[i]);
 
 				labRubricDist.Text=objFun.GetRubricType("A","0") + ":<font color='red'>" + ArrayRubric[0].ToString() + "</font>道";
 				labRubricDist.Text=labRubricDist.Text + "<br>" + objFun.GetRubricType("B","0") + ":<font color='red'>" + ArrayRubric[1].ToString() + "</font>道";
