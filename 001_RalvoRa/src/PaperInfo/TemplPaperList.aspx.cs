@@ -96,6 +96,8 @@ namespace RalvoRa.PaperInfo
 					//如果是繁体版则转换为繁体
 					if (myUserStyle.Value=="Y")
 					{
+						//清除权限
+						LBDelAll.Attributes.Add("onclick","javascript:{if(confirm('"+ objFun.ConvertGBBig("确定清除所有试卷模板信息吗")+"？')==false) return false;}");
 						//删除权限
 						LBDel.Attributes.Add("onclick","javascript:{if(confirm('"+ objFun.ConvertGBBig("确定删除所有选中信息吗")+"？')==false) return false;}");
 						//试卷类型
@@ -258,6 +260,8 @@ namespace RalvoRa.PaperInfo
 		#region 删除所有信息 
 		private void LBDelAll_Click(object sender, System.EventArgs e)
 		{
+			if (strPower!="Y")
+				return;
 			objFun.ExecuteSql("truncate table TemplatePaper");
 			this.DataGridInfo.CurrentPageIndex=0;
 			this.LoadInfo();
