@@ -354,13 +354,18 @@ namespace RalvoRa.Tests
 		public async Task AUserWithoutThePermissionPowerSeesNobodyOnThePermissionPages()
 		{
 			int dept = AddTeacher("addrubric");
+			Db.Execute("update userpower set checkpaperid=',1,' where usercode='test'");
 			try
 			{
-				Page p = await (await Browser.LoggedInUnchecked(Teacher)).Get("PowerInfo/ManagRubricInfo.aspx");
+				var t = await Browser.LoggedInUnchecked(Teacher);
+				Page p = await t.Get("PowerInfo/ManagRubricInfo.aspx");
 				Assert.Contains("权限管理权限未开放", p.Html);
 				Assert.DoesNotContain("系统管理员", p.Html);
+				// nor can it change anybody's powers with the page's buttons
+				await t.Post(await t.Get("PowerInfo/FrmSetCheckPaper.aspx?UserCode=test"), "ImgButDefault");
+				Assert.Equal(",1,", Db.Scalar("select checkpaperid from userpower where usercode='test'"));
 			}
-			finally { DropTeacher(); }
+			finally { DropTeacher(); Db.Execute("update userpower set checkpaperid='' where usercode='test'"); }
 		}
 
 		[Fact]

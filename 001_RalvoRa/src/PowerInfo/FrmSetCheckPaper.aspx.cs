@@ -82,7 +82,7 @@ namespace RalvoRa.PowerInfo
 				if (!this.IsPostBack)
 				{
 					
-					this.labTitle.Text="设置用户〖"+strUserCode+"〗批改试卷的范围";
+					this.labTitle.Text="设置用户〖"+Server.HtmlEncode(strUserCode)+"〗批改试卷的范围";
 					if (strPower!="Y"){
 						if (myUserStyle.Value=="Y")
 							Response.Write("<script>alert('"+Convert.ToString("权限管理权限未开放")+"！')</script>");
@@ -101,7 +101,7 @@ namespace RalvoRa.PowerInfo
 							if(strTemp.Trim()!=""){
 								string[] strPaper=strTemp.Split(Convert.ToChar(","));
 								for(int i=0;i<strPaper.Length;i++){
-									if(strPaper[i].Trim()!="")
+									if(strPaper[i].Trim()!="" && this.CBLPaperList.Items.FindByValue(strPaper[i].Trim())!=null)
 										this.CBLPaperList.Items.FindByValue(strPaper[i].Trim()).Selected=true;
 								}
 							}
@@ -117,6 +117,8 @@ namespace RalvoRa.PowerInfo
 		private void ImgButDefault_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			
+			if (strPower!="Y")
+				return;
 			string strPaperID=",";
 			for(int i=0;i<this.CBLPaperList.Items.Count;i++)
 				if(this.CBLPaperList.Items[i].Selected)
