@@ -80,7 +80,7 @@ namespace RalvoRa.PowerInfo
 				if (!this.IsPostBack)
 				{
 					
-					this.labTitle.Text="设置用户〖"+strUserCode+"〗批改试卷的范围";
+					this.labTitle.Text="设置用户〖"+Server.HtmlEncode(strUserCode)+"〗批改试卷的范围";
 					if (strPower!="Y"){
 						if (myUserStyle.Value=="Y")
 							Response.Write("<script>alert('"+Convert.ToString("权限管理权限未开放")+"！')</script>");
@@ -99,7 +99,7 @@ namespace RalvoRa.PowerInfo
 							if(strTemp.Trim()!=""){
 								string[] strPaper=strTemp.Split(Convert.ToChar(","));
 								for(int i=0;i<strPaper.Length;i++){
-									if(strPaper[i].Trim()!="")
+									if(strPaper[i].Trim()!="" && this.CBLPaperList.Items.FindByValue(strPaper[i].Trim())!=null)
 										this.CBLPaperList.Items.FindByValue(strPaper[i].Trim()).Selected=true;
 								}
 							}
@@ -113,7 +113,10 @@ namespace RalvoRa.PowerInfo
 		}
 		private void ImgButDefault_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			
+			if (strPower!="Y"){
+				Response.Write("<script>alert('权限管理权限未开放！')</script>");
+				return;
+			}
 			string strPaperID=",";
 			for(int i=0;i<this.CBLPaperList.Items.Count;i++)
 				if(this.CBLPaperList.Items[i].Selected)
