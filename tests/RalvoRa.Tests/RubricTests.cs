@@ -362,10 +362,12 @@ namespace RalvoRa.Tests
 				Assert.Contains("权限管理权限未开放", p.Html);
 				Assert.DoesNotContain("系统管理员", p.Html);
 				// nor can it change anybody's powers with the page's buttons
+				await t.Event(await t.Get("PowerInfo/ManagLookPaper.aspx"), "LBSetLook");
+				Assert.Equal("N", Db.Scalar("select lookpaper from userpower where usercode='test'"));
 				await t.Post(await t.Get("PowerInfo/FrmSetCheckPaper.aspx?UserCode=test"), "ImgButDefault");
 				Assert.Equal(",1,", Db.Scalar("select checkpaperid from userpower where usercode='test'"));
 			}
-			finally { DropTeacher(); Db.Execute("update userpower set checkpaperid='' where usercode='test'"); }
+			finally { DropTeacher(); Db.Execute("update userpower set checkpaperid='',lookpaper='N' where usercode='test'"); }
 		}
 
 		[Fact]

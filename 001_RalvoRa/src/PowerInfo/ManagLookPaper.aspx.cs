@@ -414,12 +414,14 @@ namespace RalvoRa.PowerInfo
 
 		private void LBSetLook_Click(object sender, System.EventArgs e)
 		{
+			if(strPower!="Y") return;
 			objFun.ExecuteSql("update UserPower set LookPaper='Y'");
 			LoadPower();
 		}
 
 		private void LBSetNotLook_Click(object sender, System.EventArgs e)
 		{
+			if(strPower!="Y") return;
 			objFun.ExecuteSql("update UserPower set LookPaper='N'");
 			LoadPower();
 		}
