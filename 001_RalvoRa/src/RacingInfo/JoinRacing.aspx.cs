@@ -203,6 +203,18 @@ namespace RalvoRa.RacingInfo
 								if (i==this.DataGridA.Items.Count)
 								{
 									this.txtCheckID.Value="-1";
+									for (i = 0; i < this.DataGridA.Items.Count; i++)
+									{
+										RadioButtonList RBLFirst = (RadioButtonList)DataGridA.Items[i].FindControl("RBLAData");
+										CheckBoxList CBLFirst = (CheckBoxList)DataGridA.Items[i].FindControl("CBLAData");
+										if ((RBLFirst.Visible==true && RBLFirst.SelectedIndex==-1) || (CBLFirst.Visible==true && CBLFirst.SelectedIndex ==-1))
+										{
+											k=Convert.ToString(i+1);
+											labCheckRubricInfo.Text="第("+ k +")题未完成！";
+											this.txtCheckID.Value=i.ToString();
+											return;
+										}
+									}
 								}
 							}
 
