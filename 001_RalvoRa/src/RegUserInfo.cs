@@ -150,7 +150,7 @@ namespace RalvoRa
 			strNo=objFun.GetValues("select UserCode from UserInfo where UserCode='"+objFun.CheckString(txtUserCode.Text)+"'","UserCode");
 			if(strNo.Trim()!="")
 			{   
-				Response.Write("<script>alert('此"+txtUserCode.Text.Trim()+"准考证号已经存在，无法注册！')</script>");
+				Response.Write("<script>alert('此"+HttpUtility.JavaScriptStringEncode(txtUserCode.Text.Trim())+"准考证号已经存在，无法注册！')</script>");
 				return;
 			}
 			
