@@ -100,7 +100,7 @@ namespace RalvoRa.RubricInfo
 				" where a.SubjectID=b.ID group by a.subjectID,b.SubjectName";
 			else
 				strSql="select a.SubjectID,b.SubjectName,Count(*) as CountRubric from RubricInfo a,SubjectInfo b " + 
-				" where a.SubjectID=b.ID and (b.BrowUserCode like ',%所有人员%' or  b.BrowUserCode like ',%"+ SqlText(myUserCode.Value) +"%' or b.EditUserCode like ',%"+ SqlText(myUserCode.Value) +"%') group by a.subjectID,b.SubjectName";
+				" where a.SubjectID=b.ID and (b.BrowUserCode like ',%所有人员%' or  (','+b.BrowUserCode+',') like '%,"+ SqlText(myUserCode.Value) +",%' or (','+b.EditUserCode+',') like '%,"+ SqlText(myUserCode.Value) +",%') group by a.subjectID,b.SubjectName";
 			
 			string strConn=ConfigurationSettings.AppSettings["strConn"];
 			SqlConnection objConn=new SqlConnection(strConn);
