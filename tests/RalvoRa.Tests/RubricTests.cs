@@ -223,6 +223,11 @@ namespace RalvoRa.Tests
 				Assert.Contains("小节的内容", show.Html);
 				Assert.Contains("FrmDownLoad.aspx?FileName=" + saved, show.Html);
 				Assert.Equal(2, Convert.ToInt32(Db.Scalar("select readnum from iteminfo where id=@i", ("i", int.Parse(row[0])))));
+
+				// the file deleted in the editor stays deleted when the section is saved afterwards
+				Page edit = await b.Event(await b.Get($"RubricInfo/EditItemDataInfo.aspx?ID={row[0]}&ItemID={chapter}"), "LBDelItemFileName");
+				Assert.Contains("修改书籍小节操作成功", await b.Upload(edit, "ImgButEdit", new Dictionary<string, string>(), ("ItemFile", "", null), ("TextFile", "", null), ("VodFile", "", null)));
+				Assert.Equal("", Db.Scalar("select itemfilename from iteminfo where id=@i", ("i", int.Parse(row[0]))));
 			}
 			finally
 			{

@@ -281,7 +281,7 @@ namespace RalvoRa.RubricInfo
                     return;
                 }
 
-                name0 = myUserCode.Value + System.DateTime.Now.Year + System.DateTime.Now.Month + System.DateTime.Now.Day + System.DateTime.Now.Month + System.DateTime.Now.Hour + System.DateTime.Now.Minute + System.DateTime.Now.Millisecond + "0" + fileEx0;
+                name0 = System.IO.Path.GetFileName(myUserCode.Value + System.DateTime.Now.Year + System.DateTime.Now.Month + System.DateTime.Now.Day + System.DateTime.Now.Month + System.DateTime.Now.Hour + System.DateTime.Now.Minute + System.DateTime.Now.Millisecond + "0" + fileEx0);
                 myFile0.SaveAs(Server.MapPath("../") + "\\PublicFile\\" + name0);
             }
             itemFileName = name0;
@@ -303,7 +303,7 @@ namespace RalvoRa.RubricInfo
                     return;
                 }
 
-                name2 = myUserCode.Value + System.DateTime.Now.Year + System.DateTime.Now.Month + System.DateTime.Now.Day + System.DateTime.Now.Month + System.DateTime.Now.Hour + System.DateTime.Now.Minute + System.DateTime.Now.Millisecond + "1" + fileEx2;
+                name2 = System.IO.Path.GetFileName(myUserCode.Value + System.DateTime.Now.Year + System.DateTime.Now.Month + System.DateTime.Now.Day + System.DateTime.Now.Month + System.DateTime.Now.Hour + System.DateTime.Now.Minute + System.DateTime.Now.Millisecond + "1" + fileEx2);
                 myFile2.SaveAs(Server.MapPath("../") + "\\PublicFile\\" + name2);
             }
             vodFileName = name2;
@@ -327,7 +327,7 @@ namespace RalvoRa.RubricInfo
                     return;
                 }
 
-                name1 = myUserCode.Value + System.DateTime.Now.Year + System.DateTime.Now.Month + System.DateTime.Now.Day + System.DateTime.Now.Month + System.DateTime.Now.Hour + System.DateTime.Now.Minute + System.DateTime.Now.Millisecond + "2" + fileEx1;
+                name1 = System.IO.Path.GetFileName(myUserCode.Value + System.DateTime.Now.Year + System.DateTime.Now.Month + System.DateTime.Now.Day + System.DateTime.Now.Month + System.DateTime.Now.Hour + System.DateTime.Now.Minute + System.DateTime.Now.Millisecond + "2" + fileEx1);
                 myFile1.SaveAs(Server.MapPath("../") + "\\PublicFile\\" + name1);
             }
             textFileName = name1;
@@ -410,6 +410,7 @@ namespace RalvoRa.RubricInfo
             {
                 File.Delete(Server.MapPath("../") + "\\PublicFile\\" + this.labItemFileName.Text.Trim());
                 this.labItemFileName.Visible = false;
+                this.labItemFileName.Text = "";
                 this.labLookItemFileName.Visible = false;
                 this.LBDelItemFileName.Visible = false;
                 objFun.ExecuteSql("update ItemInfo set ItemFileName='' where ID=" + intID);
@@ -422,6 +423,7 @@ namespace RalvoRa.RubricInfo
             {
                 File.Delete(Server.MapPath("../") + "\\PublicFile\\" + this.labTextFileName.Text.Trim());
                 this.labTextFileName.Visible = false;
+                this.labTextFileName.Text = "";
                 this.labLookTextFileName.Visible = false;
                 this.LBDelTextFileName.Visible = false;
                 objFun.ExecuteSql("update ItemInfo set TextFileName='' where ID=" + intID);
@@ -434,6 +436,7 @@ namespace RalvoRa.RubricInfo
             {
                 File.Delete(Server.MapPath("../") + "\\PublicFile\\" + this.labVodFileName.Text.Trim());
                 this.labVodFileName.Visible = false;
+                this.labVodFileName.Text = "";
                 this.labLookVodFileName.Visible = false;
                 this.LBDelVodFileName.Visible = false;
                 objFun.ExecuteSql("update ItemInfo set VodFileName='' where ID=" + intID);
