@@ -626,7 +626,7 @@ namespace RalvoRa.RubricInfo
                             labFileName.Text = MyData["RubricFileName"].ToString();
                             labLookFileName.Visible = true;
                             LBDelFileName.Visible = true;
-                            labLookFileName.Text = "<a href='../FrmDownLoad.aspx?FileName="+MyData["RubricFileName"].ToString()+"' target='_blank'>查看附件</a>";
+                            labLookFileName.Text = "<a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(MyData["RubricFileName"].ToString()).Replace("'", "&#39;")+"' target='_blank'>查看附件</a>";
                         }
                         else
                         {
