@@ -48,9 +48,21 @@ namespace RalvoRa.RubricInfo
 		private void ImgButEnter_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			Response.Write("<script>");
-			Response.Write(" window.returnValue='" + this.txtOptionAnswer.Value + "';");
+			Response.Write(" window.returnValue='" + EncodeJsString(this.txtOptionAnswer.Value) + "';");
 			Response.Write(" window.close();");
 			Response.Write("</script>");
+		}
+
+		private static string EncodeJsString(string s)
+		{
+			if (s == null) return string.Empty;
+			System.Text.StringBuilder sb = new System.Text.StringBuilder(s.Length);
+			foreach (char c in s)
+			{
+				if (char.IsLetterOrDigit(c) || c == ' ') sb.Append(c);
+				else sb.Append("\\u" + ((int)c).ToString("x4"));
+			}
+			return sb.ToString();
 		}
 	}
 }
