@@ -62,8 +62,8 @@ namespace RalvoRa.RubricInfo
 				myUserSex.Value = Server.UrlDecode(myUserSex.Value);		
 				myUserStyle.Value = Server.UrlDecode(myUserStyle.Value);
 				strSubjectID = objFun.CheckString(Convert.ToInt32(Request["SubjectID"]).ToString());
-				strLoreID=objFun.CheckString(Request["LoreID"].ToString());			
-				strTypeID=objFun.CheckString(Request["TypeID"].ToString());
+				strLoreID=objFun.CheckString(Request["LoreID"] ?? "0");			
+				strTypeID=objFun.CheckString(Request["TypeID"] ?? "0");
 
 				//根据当前用户编号读权限
 				strAddPower = objFun.GetValues("SELECT AddRubric FROM UserPower WHERE UserCode='" +  myUserCode.Value.Replace("'","''")  +  "'","AddRubric");	
