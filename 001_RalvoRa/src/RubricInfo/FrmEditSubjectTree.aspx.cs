@@ -73,7 +73,7 @@ namespace RalvoRa.RubricInfo
 				strConn =ConfigurationSettings.AppSettings["strConn"];
 				SqlConnection myConn=new SqlConnection(strConn);
 				myConn.Open();
-				SqlCommand myCommand=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%' + @UserCode + '%' or EditUserCode like ',%' + @UserCode + '%') order by ID asc",myConn);
+				SqlCommand myCommand=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (',' + BrowUserCode + ',') like '%,' + @UserCode + ',%' or (',' + EditUserCode + ',') like '%,' + @UserCode + ',%') order by ID asc",myConn);
 				myCommand.Parameters.Add("@UserCode",SqlDbType.NVarChar,4000).Value=myUserCode.Value;
 				SqlDataReader myReader=myCommand.ExecuteReader(CommandBehavior.CloseConnection); 
 				Microsoft.Web.UI.WebControls.TreeNode myTreeNode=new Microsoft.Web.UI.WebControls.TreeNode();
