@@ -261,13 +261,15 @@ namespace RalvoRa.RubricInfo
 				Label labEdit1 = (Label) e.Item.Cells[3].FindControl("labEdit");
 				Label labLook = (Label) e.Item.Cells[4].FindControl("labLook");
 				
-				if (e.Item.Cells[0].Text.Trim().Length > 30)
+				string strTitle = Server.HtmlDecode(e.Item.Cells[0].Text).Trim();
+				string strTitleAttr = Server.HtmlEncode(strTitle).Replace("'", "&#39;");
+				if (strTitle.Length > 30)
 				{
-					e.Item.Cells[0].Text = "<a  title='" + e.Item.Cells[0].Text + "'>" + e.Item.Cells[0].Text.Trim().Substring(0, 30) + "…</a>";
+					e.Item.Cells[0].Text = "<a  title='" + strTitleAttr + "'>" + Server.HtmlEncode(strTitle.Substring(0, 30)) + "…</a>";
 				}
 				else
 				{
-					e.Item.Cells[0].Text = "<a  title='" + e.Item.Cells[0].Text + "'>" + e.Item.Cells[0].Text.Trim() + "</a>";
+					e.Item.Cells[0].Text = "<a  title='" + strTitleAttr + "'>" + Server.HtmlEncode(strTitle) + "</a>";
 				}
 				
 				labLook.Text = "<a href='#' onclick=javascript:ShowItemInfo('" + e.Item.Cells[6].Text + "')>查看</a>";
