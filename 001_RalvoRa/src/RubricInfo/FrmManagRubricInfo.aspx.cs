@@ -74,8 +74,8 @@ namespace RalvoRa.RubricInfo
 				myUserSex.Value = Server.UrlDecode(myUserSex.Value);
                 myUserStyle.Value = Server.UrlDecode(myUserStyle.Value);
 				strSubjectID=objFun.CheckString(Convert.ToInt32(Request["SubjectID"]).ToString());
-				strLoreID=objFun.CheckString(Request["LoreID"].ToString()); 	
-				strTypeID=objFun.CheckString(Request["TypeID"].ToString());
+				strLoreID=objFun.CheckString((Request["LoreID"] ?? "0").ToString()); 	
+				strTypeID=objFun.CheckString((Request["TypeID"] ?? "0").ToString());
 				strAddPower=objFun.GetValues("select AddRubric from UserPower where UserCode='"+myUserCode.Value.Replace("'","''")+"'","AddRubric");
 				/////////////////////查询当前用户的信息//////////////////////////////////
 				strCheckPower=objFun.GetValues("select CheckRubric from UserPower where UserCode='"+myUserCode.Value.Replace("'","''")+"'","CheckRubric");	
@@ -321,9 +321,9 @@ namespace RalvoRa.RubricInfo
 				else
 					e.Item.Cells[1].Text="<a  title="+e.Item.Cells[1].Text+">"+e.Item.Cells[1].Text.Trim()+"</a>";
                 if (objFun.RemoveHTML(e.Item.Cells[3].Text.Trim()).Length > 13)
-                    e.Item.Cells[3].Text = "<a  title='" + e.Item.Cells[3].Text + "'>" + objFun.RemoveHTML(e.Item.Cells[3].Text.Trim()).Substring(0, 13) + "…</a>";
+                    e.Item.Cells[3].Text = "<a  title='" + Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[3].Text)) + "'>" + Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[3].Text.Trim()).Substring(0, 13))) + "…</a>";
 				else
-					e.Item.Cells[3].Text="<a  title='"+e.Item.Cells[3].Text+"'>"+e.Item.Cells[3].Text.Trim()+"</a>";
+					e.Item.Cells[3].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[3].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[3].Text.Trim())))+"</a>";
 				if(e.Item.Cells[5].Text=="未审核")
 					e.Item.Cells[5].Text="<font color='red'>未审核</font>";
 				if(e.Item.Cells[6].Text=="N")
