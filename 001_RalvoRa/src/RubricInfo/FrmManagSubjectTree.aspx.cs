@@ -66,7 +66,7 @@ namespace RalvoRa.RubricInfo
 					objConn.Open();
 					SqlCommand objCt;
 					SqlDataReader odrSubject;
-					strSql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%'+@UserCode+'%' or EditUserCode like ',%'+@UserCode+'%') order by ID asc";
+					strSql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,'+@UserCode+',%' or (','+EditUserCode+',') like '%,'+@UserCode+',%') order by ID asc";
 					objCt = new SqlCommand(strSql,objConn);
 					objCt.Parameters.AddWithValue("@UserCode",myUserCode.Value);
 					odrSubject=objCt.ExecuteReader(CommandBehavior.CloseConnection);
