@@ -195,7 +195,7 @@ namespace RalvoRa.RubricInfo
 						strOKAnser=dr["OKAnswer"].ToString().Trim().Replace("####","");
 						strOKAnser=dr["OKAnswer"].ToString().Trim().Replace("###","");
 						strOKAnser=dr["OKAnswer"].ToString().Trim().Replace("##","");
-						if (strOKAnser.Substring(strOKAnser.Length-1,1) == "#")
+						if (strOKAnser.Length>0 && strOKAnser.Substring(strOKAnser.Length-1,1) == "#")
 							strOKAnser=strOKAnser.Substring(0,strOKAnser.Length-1);
 						txtRubricDoc.Value=txtRubricDoc.Value + "<P>" + strTitle+ "//" + strOKAnser + "//" + strLoreName + "//" + strDifficulty +"。。</P>" ;
 						break;
