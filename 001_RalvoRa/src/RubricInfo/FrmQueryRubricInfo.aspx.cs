@@ -53,8 +53,8 @@ namespace RalvoRa.RubricInfo
 				strAddPower=objFun.GetValues("select AddRubric from UserPower where UserCode='"+myUserCode.Value.Replace("'","''")+"'","AddRubric");
 				strManagPower=objFun.GetValues("select ManagRubric from UserPower where UserCode='"+myUserCode.Value.Replace("'","''")+"'","ManagRubric");
 				strSubjectID=objFun.CheckString(Convert.ToInt32(Request["SubjectID"]).ToString());
-				strLoreID=objFun.CheckString(Convert.ToInt32(Request["LoreID"].ToString()).ToString());
-				strTypeID=objFun.CheckString(Request["TypeID"].ToString());
+				strLoreID=objFun.CheckString(Convert.ToInt32(Request["LoreID"]).ToString());
+				strTypeID=objFun.CheckString(Request["TypeID"]==null?"0":Request["TypeID"]);
 				int i;
 				if (!IsPostBack)
 				{
