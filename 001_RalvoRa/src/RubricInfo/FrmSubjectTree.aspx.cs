@@ -78,7 +78,7 @@ namespace RalvoRa.RubricInfo
 				strConn=ConfigurationSettings.AppSettings["strConn"];
 				SqlConnection myCn=new SqlConnection(strConn);
 				myCn.Open();
-				SqlCommand myCm=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%'+@UserCode+'%' or EditUserCode like ',%'+@UserCode+'%') order by ID asc",myCn);
+				SqlCommand myCm=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  ','+BrowUserCode+',' like '%,'+@UserCode+',%' or ','+EditUserCode+',' like '%,'+@UserCode+',%') order by ID asc",myCn);
 				myCm.Parameters.Add(new SqlParameter("@UserCode",myUserCode.Value));
 				SqlDataReader myCr=myCm.ExecuteReader(CommandBehavior.CloseConnection);
 				TreeNode tnTemp;
