@@ -322,18 +322,18 @@ namespace RalvoRa.RubricInfo
                         break;
                     case "I":
                         if (OptionAnswerInfo.Trim() != "")
-                            labOptionAnswer.Text = "<a href='../FrmDownLoad.aspx?FileName=" + OptionAnswerInfo + "' target='_blank'>查看原题</a>";
+                            labOptionAnswer.Text = "<a href='../FrmDownLoad.aspx?FileName=" + HttpUtility.HtmlEncode(OptionAnswerInfo) + "' target='_blank'>查看原题</a>";
                         else
                             labOptionAnswer.Text = "";
                         if (myReader["OKAnswer"].ToString().Trim() != "")
-                            labOKAnswer.Text = "<a href='../FrmDownLoad.aspx?FileName=" + myReader["OKAnswer"].ToString() + "' target='_blank'>查看答案</a>";
+                            labOKAnswer.Text = "<a href='../FrmDownLoad.aspx?FileName=" + HttpUtility.HtmlEncode(myReader["OKAnswer"].ToString()) + "' target='_blank'>查看答案</a>";
                         else
                             labOKAnswer.Text = "";
 
                         break;
                     case "J":
-                        labOptionAnswer.Text = OptionAnswerInfo;
-                        labOKAnswer.Text = myReader["OKAnswer"].ToString();
+                        labOptionAnswer.Text = HttpUtility.HtmlEncode(OptionAnswerInfo);
+                        labOKAnswer.Text = HttpUtility.HtmlEncode(myReader["OKAnswer"].ToString());
                         break;
                 }
 
@@ -358,9 +358,9 @@ namespace RalvoRa.RubricInfo
                         break;
                 }
                 if (myReader["RubricFileName"].ToString() != "")
-                    labFileName.Text = "<a href='../FrmDownLoad.aspx?FileName=" + myReader["RubricFileName"].ToString() + "' target='_blank'>查看附件</a>";
+                    labFileName.Text = "<a href='../FrmDownLoad.aspx?FileName=" + HttpUtility.HtmlEncode(myReader["RubricFileName"].ToString()) + "' target='_blank'>查看附件</a>";
                 if (myReader["VodFileName"].ToString() != "")
-                    labVodFile.Text = "<a href='#' onclick=javascript:ShowVodInfo('" + myReader["VodFileName"].ToString() + "')>在线播放</a>";
+                    labVodFile.Text = "<a href='#' onclick=\"javascript:ShowVodInfo('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(myReader["VodFileName"].ToString())) + "')\">在线播放</a>";
                 if (myReader["ISCheck"].ToString() == "No")
                     labIsCheck.Text = "已审核";
                 else
