@@ -188,6 +188,10 @@ namespace RalvoRa.Tests
 				Assert.Equal(1, Db.Long("select count(*) from systip where formtable='StudyPlanInfo' and formid=@i and getnumber='test'", ("i", id)));
 				Browser test = await Browser.LoggedIn("test");
 				Assert.Contains("ShowSStudyDocInfo.aspx?PlanID=" + id, (await test.Get("StudyInfo/FrmStudyList.aspx")).Html);
+				await admin.Post(await admin.Get("StudyInfo/EditStudyPlanInfo.aspx?ID=" + id), "ImgButEdit", new Dictionary<string, string> { ["txtusername"] = "所有人员", ["txtname"] = "所有人员" });
+				Assert.Equal(0, Db.Long("select count(*) from userinfo u where flag='A' and not exists(select 1 from studyuser s where s.planid=@i and s.usercode=u.usercode)", ("i", id)));   // every user has the task
+				await admin.Post(await admin.Get("StudyInfo/EditStudyPlanInfo.aspx?ID=" + id), "ImgButEdit", new Dictionary<string, string> { ["txtusername"] = "test", ["txtname"] = "测试考生" });
+				Assert.Equal("test", Db.Scalar("select string_agg(usercode, ',' order by usercode) from studyuser where planid=@i", ("i", id)));
 
 				plans = await admin.Get("StudyInfo/PlanList.aspx");
 				await admin.Event(plans, "LBDel", new Dictionary<string, string> { [Page.NameIn(plans.Row("测试学习任务"), "CheckBoxSelect")] = "on" });

@@ -297,6 +297,13 @@ namespace RalvoRa.StudyInfo
                     String strStartTime,strEndTime;
                     strStartTime = txtStartDate.Text.Trim() + " " + DDLStartH.SelectedItem.Value + ":" + DDLStartM.SelectedItem.Value+":00";
                     strEndTime = txtEndDate.Text.Trim() + " " + DDLEndH.SelectedItem.Value + ":" + DDLEndM.SelectedItem.Value+":00";
+                    if (DDLStudyDoc.SelectedItem == null)
+                    {
+                        Response.Write("<script>alert('请选择学习任务类别信息！')</script>");
+                        strReUserCode = strRUserCode;
+                        strReUserName = strRUserName;
+                        return;
+                    }
                     string strBody="";
                     if (strID!=0)
                     {//修改
@@ -328,6 +335,37 @@ namespace RalvoRa.StudyInfo
                         strBody=strBody+"PlanStartTime='"+SqlText(strStartTime)+"',PlanEndTime='"+SqlText(strEndTime)+"',IsCheck='Y',CheckMan='',InputMan='"+SqlText(myUserCode.Value)+"',InputTime='"+DateTime.Now.ToString()+"' where ID="+strID;
                         objFun.ExecuteSql(strBody);
 
+                        bool bAllNew=strRUserCode.IndexOf("所有人员") > -1;
+                        bool bAllOld=ViewState["UserCode"].ToString().IndexOf("所有人员") > -1;
+                        if (bAllNew)
+                        {
+                            if (!bAllOld)
+                            {
+                                strBody="Insert into SysTip(InfoTitle,InfoURL,InputTime,GetNumber,SendNumber,FormTable,FormID) select '<font color=red>学习任务:</font>您有最新的学习任务信息！','StudyInfo/FrmStudyList.aspx','"+DateTime.Now.ToString()+"',UserCode,'"+SqlText(myUserName.Value)+"','StudyPlanInfo',"+strID+" from UserInfo where Flag='A' and UserCode not in (select UserCode from StudyUser where PlanID="+strID+")";
+                                strBody=strBody+";insert into StudyUser(UserCode,PlanID,PlanName,CountTime,LoginIP,LastDate) select UserCode,"+strID+",'"+SqlText(txtPlanName.Text.Trim())+"',0,'','1900-01-01' from UserInfo where Flag='A' and UserCode not in (select UserCode from StudyUser where PlanID="+strID+")";
+                                objFun.ExecuteSql(strBody);
+                            }
+                        }
+                        else if (bAllOld)
+                        {
+                            string strKeep="''";
+                            for(int i=0;i < UserCode.Length;i++)
+                                if (UserCode[i].Trim() != "")
+                                    strKeep=strKeep+",'"+SqlText(UserCode[i].Trim())+"'";
+                            strBody="delete UserStudyFen where FormID="+strID+" and ExamOrStudy='S' and UserCode not in ("+strKeep+");";
+                            strBody=strBody+"delete from SysTip where FormTable='StudyPlanInfo' and FormID="+strID+" and GetNumber not in ("+strKeep+");";
+                            strBody=strBody+"delete from StudyUser where PlanID="+strID+" and UserCode not in ("+strKeep+")";
+                            objFun.ExecuteSql(strBody);
+                            for(int i=0;i < UserCode.Length;i++)
+                                if (UserCode[i].Trim() != "")
+                                {
+                                    strBody="Insert into SysTip(InfoTitle,InfoURL,InputTime,GetNumber,SendNumber,FormTable,FormID) select '<font color=red>学习任务:</font>您有最新的学习任务信息！','StudyInfo/FrmStudyList.aspx','"+DateTime.Now.ToString()+"','"+SqlText(UserCode[i].Trim())+"','"+SqlText(myUserName.Value)+"','StudyPlanInfo',"+strID+" where not exists(select UserCode from StudyUser where UserCode='"+SqlText(UserCode[i].Trim())+"' and PlanID="+strID+")";
+                                    strBody=strBody+";insert into StudyUser(UserCode,PlanID,PlanName,CountTime,LoginIP,LastDate) select '"+SqlText(UserCode[i].Trim())+"',"+strID+",'"+SqlText(txtPlanName.Text.Trim())+"',0,'','1900-01-01' where not exists(select UserCode from StudyUser where UserCode='"+SqlText(UserCode[i].Trim())+"' and PlanID="+strID+")";
+                                    objFun.ExecuteSql(strBody);
+                                }
+                        }
+                        else
+                        {
                         String[] NewUserCode=newReUserCode.Split(',');
                         for(int i=0;i < NewUserCode.Length;i++)
                             if (NewUserCode[i].Trim() != "")
@@ -346,6 +384,7 @@ namespace RalvoRa.StudyInfo
                                 strBody=strBody+"delete from StudyUser where UserCode='"+SqlText(UserCodes[i].Trim())+"' and PlanID="+strID+"";
                                 objFun.ExecuteSql(strBody);
                             }
+                        }
 
                     }
                     else
