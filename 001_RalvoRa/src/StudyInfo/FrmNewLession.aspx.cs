@@ -186,7 +186,7 @@ namespace RalvoRa.StudyInfo
 								return;
 							}
 
-							strFileName = myUserCode.Value+System.DateTime.Now.Year+System.DateTime.Now.Month+System.DateTime.Now.Day+System.DateTime.Now.Month+System.DateTime.Now.Hour+
+							strFileName = System.IO.Path.GetFileName(myUserCode.Value)+System.DateTime.Now.Year+System.DateTime.Now.Month+System.DateTime.Now.Day+System.DateTime.Now.Month+System.DateTime.Now.Hour+
 						              System.DateTime.Now.Minute+System.DateTime.Now.Millisecond+
 						              strExtension;
 							postedFile.SaveAs(Server.MapPath("../")+"\\PublicFile\\"+strFileName);
