@@ -52,7 +52,7 @@ namespace RalvoRa.StudyInfo
 				SqlConnectionObj.Dispose();
 				if(strCust.Trim()!="")
 				{
-					switch(strCust.Substring(strCust.LastIndexOf(".")).ToLower())
+					switch((strCust.LastIndexOf(".")<0?"":strCust.Substring(strCust.LastIndexOf("."))).ToLower())
 					{
 						case ".rmvb":
 							strURL="FrmShowRA.aspx?strName="+Server.HtmlEncode(strCust);
