@@ -104,9 +104,11 @@ namespace RalvoRa.Tests
 				Assert.Contains("FrmUpdateTime.aspx?PlanID=" + Plan + "&amp;DocID=" + Book + "&amp;TypeID=A", viewer.Html);
 				Assert.Contains("FrmShowSubjectStudyInfo.aspx?DocID=" + Book, viewer.Html);
 				Assert.Contains("BookTree.aspx?SubjectID=" + Book, (await b.Get("StudyInfo/FrmShowSubjectStudyInfo.aspx?DocID=" + Book)).Html);
+				Db.Execute("update studyuser set counttime=64 where usercode='test' and planid=@p", ("p", Plan));   // studied before
 				Page timer = await b.Get("StudyInfo/FrmUpdateTime.aspx?PlanID=" + Plan + "&DocID=" + Book + "&TypeID=A");
-				Assert.Contains("0小时0分", timer.Html);
-				Page updated = await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "65" }, imageButton: false);
+				Assert.Contains("1小时4分", timer.Html);
+				await Task.Delay(61000);   // the page's timer posts the whole minutes the frame has been open; the server takes no more
+				Page updated = await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "1" }, imageButton: false);
 				Assert.Contains("1小时5分", updated.Html);
 				Assert.Equal(65.0, System.Convert.ToDouble(Db.Scalar("select counttime from studyuser where usercode='test' and planid=@p", ("p", Plan))));
 				Assert.Equal(2.0, System.Convert.ToDouble(Db.Scalar("select studyfen from userstudyfen where usercode='test' and formid=@p and examorstudy='S'", ("p", Plan))));
@@ -126,8 +128,9 @@ namespace RalvoRa.Tests
 			{
 				Db.Execute("update studyuser set lastdate='2000-01-01' where usercode='test'");
 				Browser b = await Browser.LoggedIn("test");
+				Db.Execute("update studyuser set counttime=30 where usercode='test' and planid=@p", ("p", Plan));   // studied before
 				Page timer = await b.Get("StudyInfo/FrmUpdateTime.aspx?PlanID=" + Plan + "&DocID=" + Book + "&TypeID=A");
-				Page updated = await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "30" }, imageButton: false);
+				Page updated = await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "0" }, imageButton: false);
 				Assert.Contains("0小时30分", updated.Html);
 				Assert.Equal(0, Db.Long("select count(*) from userstudyfen where usercode='test' and formid=@p", ("p", Plan)));
 				Page again = await b.Post(updated, "update", new Dictionary<string, string> { ["passedtime"] = "40" }, imageButton: false);
@@ -149,11 +152,12 @@ namespace RalvoRa.Tests
 			{
 				Db.Execute("update studyuser set lastdate='2000-01-01' where usercode='test'");
 				Browser b = await Browser.LoggedIn("test");
+				Db.Execute("update studyuser set counttime=60 where usercode='test' and planid=@p", ("p", Plan));   // studied before
 				Page timer = await b.Get("StudyInfo/FrmUpdateTime.aspx?PlanID=" + Plan + "&DocID=" + Book + "&TypeID=A");
-				await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "60" }, imageButton: false);
+				await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "0" }, imageButton: false);
 				Db.Execute("update studyuser set lastdate=now() - interval '1 hour' where usercode='test' and planid=@p", ("p", Plan));
-				await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "20" }, imageButton: false);
-				Assert.Equal(80.0, System.Convert.ToDouble(Db.Scalar("select counttime from studyuser where usercode='test' and planid=@p", ("p", Plan))));
+				Assert.DoesNotContain("不要作弊", (await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "0" }, imageButton: false)).Html);
+				Assert.Equal(60.0, System.Convert.ToDouble(Db.Scalar("select counttime from studyuser where usercode='test' and planid=@p", ("p", Plan))));
 				Assert.Equal(1, Db.Long("select count(*) from userstudyfen where usercode='test' and formid=@p", ("p", Plan)));
 			}
 			finally

@@ -74,6 +74,7 @@ namespace RalvoRa.StudyInfo
 					}
 
 					objFun.ExecuteSql("Delete from Systip where GetNumber='"+SqlEscape(myUserCode.Value)+"' and FormTable='StudyPlanInfo' and FormID="+strPlanID+"");
+					ViewState["StartTicks"]=System.DateTime.Now.Ticks;
 				}
 			}
 		}
@@ -111,7 +112,15 @@ namespace RalvoRa.StudyInfo
 			string strUseTime=Request.Form["passedtime"].Trim();
 			double dblUseTime;
 			if(!double.TryParse(strUseTime,System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out dblUseTime))
-				strUseTime="0";
+				dblUseTime=0;
+			double dblMaxTime=0;
+			if(ViewState["StartTicks"]!=null)
+				dblMaxTime=System.DateTime.Now.Subtract(new System.DateTime((long)ViewState["StartTicks"])).TotalMinutes;
+			if(!(dblUseTime>=0))
+				dblUseTime=0;
+			if(dblUseTime>dblMaxTime)
+				dblUseTime=System.Math.Floor(dblMaxTime);
+			strUseTime=dblUseTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			if(strMaxDate.Trim()=="")
 			{
 				objFun.ExecuteSql("update StudyUser set CountTime=CountTime+"+strUseTime+",LoginIP='"+SqlEscape(strHost)+"',LastDate='"+System.DateTime.Now.ToString()+"' where UserCode='"+SqlEscape(myUserCode.Value)+"' and PlanID="+strPlanID+"");
