@@ -257,6 +257,8 @@ namespace RalvoRa.StudyInfo
 			{
 				if (objFun.GetValues("select ID from LessionInfo where LessionTypeID="+strID,"ID")!="")
 					Response.Write("<script>alert('此课件体系存在课件,无法删除！')</script>");
+				else if (objFun.GetValues("select ID from TypeList where UPID="+strID,"ID")!="")
+					Response.Write("<script>alert('此课件体系存在下级课件体系,无法删除！')</script>");
 				else
 				{
 					objFun.ExecuteSql("Delete from TypeList where ID="+strID);
