@@ -255,11 +255,11 @@ namespace RalvoRa.StudyInfo
 				string strBText=labTitleInfo.Text.Trim();
 				if(strBText.Length>20)
 				{
-					labTitleInfo.Text="<a href='FrmManagShowSubject.aspx?SubjectID=" + e.Item.Cells[5].Text + "' target='mainFrame' title='" + strBText + "'>" + labTitleInfo.Text.Substring(0,20) + "…</a>";
+					labTitleInfo.Text="<a href='FrmManagShowSubject.aspx?SubjectID=" + e.Item.Cells[5].Text + "' target='mainFrame' title='" + Server.HtmlEncode(strBText).Replace("'","&#39;") + "'>" + Server.HtmlEncode(labTitleInfo.Text.Substring(0,20)).Replace("'","&#39;") + "…</a>";
 				}
 				else
 				{
-					labTitleInfo.Text="<a href='FrmManagShowSubject.aspx?SubjectID=" + e.Item.Cells[5].Text + "' target='mainFrame' title='" + strBText + "'>" + labTitleInfo.Text + "</a>";
+					labTitleInfo.Text="<a href='FrmManagShowSubject.aspx?SubjectID=" + e.Item.Cells[5].Text + "' target='mainFrame' title='" + Server.HtmlEncode(strBText).Replace("'","&#39;") + "'>" + Server.HtmlEncode(labTitleInfo.Text).Replace("'","&#39;") + "</a>";
 				}
 				e.Item.Cells[3].Text="<a href='FrmNewSubject.aspx?ID=" + e.Item.Cells[5].Text +"'>修改</a>";
 				if(e.Item.Cells[1].Text.Length>10)
