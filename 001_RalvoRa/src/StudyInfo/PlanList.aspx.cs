@@ -222,8 +222,8 @@ namespace RalvoRa.StudyInfo
 			{
 				e.Item.Cells[2].Text=e.Item.Cells[2].Text + "小时";
 				Label labTitleInfo=(Label)(e.Item.Cells[1].FindControl("labTitleInfo"));
-				string strBText=labTitleInfo.Text.Trim();
-				labTitleInfo.Text="<a onclick=javascript:EditInfo('" + e.Item.Cells[5].Text + "','Y') href='#' title='" + strBText + "'>" + labTitleInfo.Text + "</a>";
+				string strBText=HttpUtility.HtmlEncode(labTitleInfo.Text.Trim());
+				labTitleInfo.Text="<a onclick=javascript:EditInfo('" + e.Item.Cells[5].Text + "','Y') href='#' title=\"" + strBText + "\">" + HttpUtility.HtmlEncode(labTitleInfo.Text) + "</a>";
 			}
 		}
 		#endregion
