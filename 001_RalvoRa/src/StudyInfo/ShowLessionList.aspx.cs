@@ -191,11 +191,11 @@ namespace RalvoRa.StudyInfo
                 string myTitle = labTitle.Text.Trim();
                 if (myTitle.Length > 26)
                 {
-                    labTitle.Text = "<a href='FrmShowLessionInfo.aspx?ID=" + e.Item.Cells[3].Text + "' target='mainFrame' title='" + myTitle + "'>" + labTitle.Text.Substring(0, 26) + "…</a>";
+                    labTitle.Text = "<a href='FrmShowLessionInfo.aspx?ID=" + e.Item.Cells[3].Text + "' target='mainFrame' title='" + Server.HtmlEncode(myTitle) + "'>" + Server.HtmlEncode(labTitle.Text.Substring(0, 26)) + "…</a>";
                 }
                 else
                 {
-                    labTitle.Text = "<a href='FrmShowLessionInfo.aspx?ID=" + e.Item.Cells[3].Text + "' target='mainFrame' title='" + myTitle + "'>" + labTitle.Text + "</a>";
+                    labTitle.Text = "<a href='FrmShowLessionInfo.aspx?ID=" + e.Item.Cells[3].Text + "' target='mainFrame' title='" + Server.HtmlEncode(myTitle) + "'>" + Server.HtmlEncode(labTitle.Text) + "</a>";
                 }
                 if (e.Item.Cells[1].Text.Length > 10)
                     e.Item.Cells[1].Text = "<a title='" + e.Item.Cells[1].Text + "'>" + e.Item.Cells[1].Text.Substring(0, 10) + "…</a>";
