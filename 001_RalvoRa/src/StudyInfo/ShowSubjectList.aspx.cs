@@ -229,13 +229,13 @@ namespace RalvoRa.StudyInfo
 				Label labTitleInfoTmp=(Label)e.Item.Cells[0].FindControl("labTitleInfo");
 				string strTmp=labTitleInfoTmp.Text.Trim();
 				if(strTmp.Length>28)
-					labTitleInfoTmp.Text="<a href='FrmShowSubjectInfo.aspx?SubjectID="+e.Item.Cells[3].Text+"' target='mainFrame' title='"+strTmp+"'>"+labTitleInfoTmp.Text.Substring(0,28)+"…</a>";
+					labTitleInfoTmp.Text="<a href='FrmShowSubjectInfo.aspx?SubjectID="+e.Item.Cells[3].Text+"' target='mainFrame' title='"+Server.HtmlEncode(strTmp)+"'>"+Server.HtmlEncode(labTitleInfoTmp.Text.Substring(0,28))+"…</a>";
 				else
-					labTitleInfoTmp.Text="<a href='FrmShowSubjectInfo.aspx?SubjectID="+e.Item.Cells[3].Text+"' target='mainFrame' title='"+strTmp+"'>"+labTitleInfoTmp.Text+"</a>";
+					labTitleInfoTmp.Text="<a href='FrmShowSubjectInfo.aspx?SubjectID="+e.Item.Cells[3].Text+"' target='mainFrame' title='"+Server.HtmlEncode(strTmp)+"'>"+Server.HtmlEncode(labTitleInfoTmp.Text)+"</a>";
 				if(e.Item.Cells[1].Text.Length>10)
-					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Substring(0,10)+"…</a>";
+					e.Item.Cells[1].Text="<a title='"+Server.HtmlEncode(e.Item.Cells[1].Text)+"'>"+Server.HtmlEncode(e.Item.Cells[1].Text.Substring(0,10))+"…</a>";
 				if(e.Item.Cells[2].Text.Length>8)
-					e.Item.Cells[2].Text="<a title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Substring(0,8)+"…</a>";
+					e.Item.Cells[2].Text="<a title='"+Server.HtmlEncode(e.Item.Cells[2].Text)+"'>"+Server.HtmlEncode(e.Item.Cells[2].Text.Substring(0,8))+"…</a>";
 			}
 		}
 	}
