@@ -259,10 +259,15 @@ namespace RalvoRa.Tests
 				Assert.Contains("SubjectManagTypeEditInfo.aspx?ID=" + id, (await admin.Get("StudyInfo/SubjectManagTypeTree.aspx")).Html);
 				Page mine = await admin.Get("StudyInfo/SubjectManagTypeEditInfo.aspx?ID=" + id);
 				Assert.Equal("测试教材体系", mine.Fields["txtUPTypeName"]);
-				await admin.Post(mine, "ImgButDel");
+				await admin.Post(mine, "ImgButAdd", new Dictionary<string, string>
+				{ ["txtNewTypeName"] = "测试下级体系", ["DDLNewUPType"] = id.ToString(), ["txtNBUserCode"] = "所有人员", ["txtNBUserName"] = "所有人员", ["txtNEUserCode"] = "admin", ["txtNEUserName"] = "系统管理员" });
+				Assert.Contains("此教材体系存在下级教材体系,无法删除", (await admin.Post(await admin.Get("StudyInfo/SubjectManagTypeEditInfo.aspx?ID=" + id), "ImgButDel")).Html);
+				Assert.Equal(1, Db.Long("select count(*) from typelist where id=@i", ("i", id)));
+				Db.Execute("delete from typelist where typename='测试下级体系' and upid=@i", ("i", id));
+				await admin.Post(await admin.Get("StudyInfo/SubjectManagTypeEditInfo.aspx?ID=" + id), "ImgButDel");
 				Assert.Equal(0, Db.Long("select count(*) from typelist where id=@i", ("i", id)));
 			}
-			finally { Db.Execute("delete from typelist where typename='测试教材体系'"); }
+			finally { Db.Execute("delete from typelist where typename in ('测试教材体系','测试下级体系')"); }
 		}
 
 		[Fact]

@@ -292,8 +292,13 @@ namespace RalvoRa.StudyInfo
 		{
 			if(strManagPower == "Y" || strAddPower =="Y")
 			{
+				//判断此教材体系下是否有下级教材体系
+				if(objFun.GetValues("select ID from TypeList where UPID=" + strID ,"ID") !="")
+				{
+					Response.Write("<script>alert('此教材体系存在下级教材体系,无法删除！')</script>");
+				}
 				//判断此教材体系下是否有教材信息
-				if(objFun.GetValues("select ID from BookInfo where SubjectTypeID=" + strID ,"ID") !="")
+				else if(objFun.GetValues("select ID from BookInfo where SubjectTypeID=" + strID ,"ID") !="")
 				{
 					Response.Write("<script>alert('此教材体系存在教材,无法删除！')</script>");
 				}
