@@ -387,7 +387,7 @@ namespace RalvoRa.Tests
 				Assert.Equal("admin,", set.Fields["txtusername"]);
 				Page picker = await b.Get("SysInfoSet/FrmSelectUser.aspx?strFlag=M");
 				Assert.Contains("<option value='test'>[test]测试考生</option>", picker.Html);
-				Assert.Contains("<option value=test>测试考生</option>", (await b.Get("SysInfoSet/FrmSelectOneUser.aspx?strFlag=O")).Html);
+				Assert.Contains("<option value=\"test\">测试考生</option>", (await b.Get("SysInfoSet/FrmSelectOneUser.aspx?strFlag=O")).Html);
 				await b.Post(set, "ImgButAdd", new Dictionary<string, string> { ["txtusername"] = "admin,test,", ["txtname"] = "系统管理员,测试考生," });
 				Assert.Equal(",admin,test,", Id("select editusercode from subjectinfo where id=" + subject));
 				Assert.Equal(",系统管理员,测试考生,", Id("select editusername from subjectinfo where id=" + subject));

@@ -127,7 +127,7 @@ namespace RalvoRa.SysInfoSet
 			SqlDataReader dr=myCommand.ExecuteReader(CommandBehavior.CloseConnection);
 			while(dr.Read())
 			{
-				strUserList=strUserList+"<option value="+dr["UserCode"].ToString()+">"+dr["DeptUser"].ToString()+"</option>";
+				strUserList=strUserList+"<option value=\""+HttpUtility.HtmlEncode(dr["UserCode"].ToString())+"\">"+HttpUtility.HtmlEncode(dr["DeptUser"].ToString())+"</option>";
 			}
 			dr.Close();
 			myCommand.Dispose();
