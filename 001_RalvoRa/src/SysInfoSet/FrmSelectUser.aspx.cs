@@ -122,15 +122,15 @@ namespace RalvoRa.SysInfoSet
 					IntWaited=IntWaited+1;
 					if (myUserLevel.Value !="C")
 					{
-						strUserList=strUserList+"<option value='"+dr["UserCode"].ToString()+"'>";
-						strUserList=strUserList+dr["Name"];
+						strUserList=strUserList+"<option value='"+Server.HtmlEncode(dr["UserCode"].ToString()).Replace("'","&#39;")+"'>";
+						strUserList=strUserList+Server.HtmlEncode(dr["Name"].ToString());
 						strUserList=strUserList+"</option>";
 					}
 					else
 					{
-						strUserList=strUserList+"<option value='"+dr["UserCode"].ToString()+"'>";
-						strUserList=strUserList+"["+dr["UserCode"].ToString()+"]";
-						strUserList=strUserList+dr["Name"];
+						strUserList=strUserList+"<option value='"+Server.HtmlEncode(dr["UserCode"].ToString()).Replace("'","&#39;")+"'>";
+						strUserList=strUserList+"["+Server.HtmlEncode(dr["UserCode"].ToString())+"]";
+						strUserList=strUserList+Server.HtmlEncode(dr["Name"].ToString());
 						strUserList=strUserList+"</option>";
 					}
 				}
