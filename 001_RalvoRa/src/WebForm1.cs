@@ -87,7 +87,7 @@ namespace RalvoRa
 
 				if(strTemp.Length>20)
 					strTemp=strTemp.Substring(0,20)+"…";
-				myHtml=myHtml+"<a href='#' onclick=javascript:ShowNewsInfo('"+myReader[0].ToString()+"');>"+strTemp+"</a>";
+				myHtml=myHtml+"<a href='#' onclick=javascript:ShowNewsInfo('"+myReader[0].ToString()+"');>"+Server.HtmlEncode(strTemp)+"</a>";
 				
 				myHtml=myHtml+"</td>";
 				myHtml=myHtml+"</tr>";
@@ -189,7 +189,7 @@ namespace RalvoRa
 
 				if(strTemp.Length>20)
 					strTemp=strTemp.Substring(0,20)+"…";
-				myHtml=myHtml+"<a href='OnLineInter/ShowForumInfo.aspx?ID="+myReader[0].ToString()+"&UPID="+myReader[2].ToString()+"'>"+strTemp+"</a>";
+				myHtml=myHtml+"<a href='OnLineInter/ShowForumInfo.aspx?ID="+myReader[0].ToString()+"&UPID="+myReader[2].ToString()+"'>"+Server.HtmlEncode(strTemp)+"</a>";
 				
 				myHtml=myHtml+"</td>";
 				myHtml=myHtml+"</tr>";
@@ -238,7 +238,7 @@ namespace RalvoRa
 
 				if(strTemp.Length>20)
 					strTemp=strTemp.Substring(0,20)+"…";
-				myHtml=myHtml+"<a href='#' onclick=javascript:LookQuestInfo('"+myReader[0].ToString()+"');>"+strTemp+"</a>";
+				myHtml=myHtml+"<a href='#' onclick=javascript:LookQuestInfo('"+myReader[0].ToString()+"');>"+Server.HtmlEncode(strTemp)+"</a>";
 				
 				myHtml=myHtml+"</td>";
 				myHtml=myHtml+"</tr>";
