@@ -356,7 +356,7 @@ namespace RalvoRa.WorkExam
 			catch
 			{
 				Tran.Rollback();
-				objFun.ExecuteSql("delete from WorkGradeReule where PaperID="+intPaperID+";delete from CombSendInfo where Flag='A';Delete from WorkPaperData where ID="+intPaperID+";Delete from WorkExamUser where PaperID="+intPaperID+"Delete from WorkPaperInfo where PaperID="+intPaperID+";delete from SysTip where FormTable='WorkPaperInfo' and FormID="+intPaperID);
+				objFun.ExecuteSql("delete from WorkGradeReule where PaperID="+intPaperID+";delete from CombSendInfo where Flag='A';Delete from WorkPaperData where PaperID="+intPaperID+";Delete from WorkExamUser where PaperID="+intPaperID+";Delete from WorkPaperInfo where ID="+intPaperID+";delete from SysTip where FormTable='WorkPaperInfo' and FormID="+intPaperID);
 				Response.Write("<script>alert('确定考试人员时出错！')</script>");
 				Response.Write("<script>setTimeout(function(){window.location='FrmWorkPaperList.aspx'},500)</script>");
 			}
