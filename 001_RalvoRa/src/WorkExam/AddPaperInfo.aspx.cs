@@ -205,6 +205,7 @@ namespace RalvoRa.WorkExam
 		{
 			string strSQL="";
 			int RubricACount=0;
+			DateTime dtStart,dtEnd;
 			if(txtExamName.Text.Trim()=="")
 			{
 				if(myUserStyle.Value=="Y")
@@ -252,7 +253,7 @@ namespace RalvoRa.WorkExam
 					else
 						Response.Write("<script>alert('请选择知识点信息！')</script>");
 				}
-				else if(Convert.ToDateTime(txtStartDate.Text)>Convert.ToDateTime(txtEndDate.Text))
+				else if(!DateTime.TryParse(txtStartDate.Text,out dtStart) || !DateTime.TryParse(txtEndDate.Text,out dtEnd) || dtStart>dtEnd)
 				{
 					if(myUserStyle.Value=="Y")
 						Response.Write("<script>alert('"+objFun.ConvertGBBig("考试有效期限不合法")+"！')</script>");
