@@ -42,7 +42,10 @@ namespace RalvoRa.WorkExam
 			intPaperID=Convert.ToInt32(Request["ID"].ToString().Trim());
 			//没有登录则跳转到登录页面
 			if(myUserCode == null || myUserCode.Value=="")
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);
