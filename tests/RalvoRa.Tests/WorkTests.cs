@@ -135,6 +135,7 @@ namespace RalvoRa.Tests
 				Page back = await b.Post(choose, "ImgButEnter", new Dictionary<string, string> { [ExamHelp.Names(choose, "CheckBoxSelect")[0]] = "on" });
 				Assert.Contains("AddPaperInfo.aspx", back.Url);
 				Assert.NotEqual("", back.Fields["txtRubricDocAA"]);
+				Assert.Contains("checked", (await b.Post(back, null, basics)).Row("遇到不会用的软件功能"));   // choosing again shows the pick ticked
 				string today = System.DateTime.Now.ToString("yyyy-MM-dd"), later = System.DateTime.Now.AddDays(7).ToString("yyyy-MM-dd");
 				Page reule = await b.Post(back, "ImgButNext", new Dictionary<string, string> { ["txtSubjectName"] = "计算机基础", ["txtSubjectID"] = "1", ["txtLoreName"] = "计算机软件", ["txtLoreValue"] = "计算机软件", ["txtStartDate"] = today, ["txtEndDate"] = later });
 				Assert.Contains("AddWorkExamReule.aspx", reule.Url);

@@ -86,7 +86,7 @@ namespace RalvoRa.WorkExam
 				}
 				labChooseRubricInfo.Text=SumItems.ToString();
 
-                Response.Write("<script>setTimeout(function(){window.location='ChooseRubricInfo.aspx?SubjectID=" + Server.UrlEncode(strSubjectID) + "&SumNum=" + Server.UrlEncode(strSum) + "&RubricType=" + Server.UrlEncode(strRubricType) + "#A" + Server.UrlEncode(aIndex) + "'},10)</script>");
+                Response.Write("<script>setTimeout(function(){window.location.hash='A" + Server.UrlEncode(aIndex) + "'},10)</script>");
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace RalvoRa.WorkExam
 			}
 			else
 			{
-				str=" ID<>0 ";
+				str=" a.ID<>0 ";
 			}
 
 			for(int i=0;i<LoreSubStr.Length;i++)//生成科目查询语句
@@ -156,7 +156,7 @@ namespace RalvoRa.WorkExam
 			}
 			else
 			{
-				strSub=" ID<>0 ";
+				strSub=" a.ID<>0 ";
 			}
 
 			strSql="select a.ID,a.RubricTitle,a.LoreName from  WorkRubric a,SubjectInfo b where a.SubjectID=b.ID and a.RubricType=@RubricType and a.IsDel='N' and "+strSub+" and "+str+"  order by a.ID ";
@@ -194,7 +194,7 @@ namespace RalvoRa.WorkExam
 			{
 				for(int j=0;j<DataGridInfo.Items.Count;j++)
 				{
-					if(DataGridInfo.Items[j].Cells[4].Text.Trim()==id[i].ToString().Trim())
+					if(DataGridInfo.Items[j].Cells[3].Text.Trim()==id[i].ToString().Trim())
 					{
 						CheckBox cbx=(CheckBox)DataGridInfo.Items[j].FindControl("CheckBoxSelect");
 						cbx.Checked=true;
