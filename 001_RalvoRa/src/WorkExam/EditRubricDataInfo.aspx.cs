@@ -331,7 +331,7 @@ namespace RalvoRa.WorkExam
 			else
 			{
 				strLoreID=DDLSubject.SelectedItem.Value;
-				if(DDLLoreName.SelectedItem.Value =="0" || DDLLoreName.SelectedIndex==-1)
+				if(DDLLoreName.SelectedIndex==-1 || DDLLoreName.SelectedItem.Value =="0")
 				{
 					if(myUserStyle.Value=="Y")
 					{
