@@ -315,7 +315,7 @@ namespace RalvoRa.WorkExam
 			{
 				Label myLookPaper =((Label)e.Item.Cells[5].FindControl("labLook"));
 				
-				myLookPaper.Text = "<a href='LookUserPaper.aspx?PaperID=" + e.Item.Cells[6].Text + "&UserCode=" + e.Item.Cells[0].Text + "&UserName=" + e.Item.Cells[1].Text + "'  Target='_blank'>" + myLookPaper.Text + "</a>";
+				myLookPaper.Text = "<a href=\"LookUserPaper.aspx?PaperID=" + Server.UrlEncode(e.Item.Cells[6].Text) + "&UserCode=" + Server.UrlEncode(e.Item.Cells[0].Text) + "&UserName=" + Server.UrlEncode(e.Item.Cells[1].Text) + "\"  Target='_blank'>" + myLookPaper.Text + "</a>";
 			}	
 		}
 
@@ -327,6 +327,9 @@ namespace RalvoRa.WorkExam
 			if (File.Exists(strFileName)) File.Delete(strFileName);
 			StreamWriter myWriter = new StreamWriter(strFileName,true, Encoding.GetEncoding("GB2312"));
 			myWriter.WriteLine("准考证号,考生姓名,测评名称,测评科目,总分,测评结果");
+			bool blnPaging = DataGridInfo.AllowPaging;
+			DataGridInfo.AllowPaging = false;
+			LoadInfo();
 			for (int i=0;i<DataGridInfo.Items.Count;i++)
 			{
 				strValue = objFun.GetValues("select ReuleName from WorkGradeReule where  PaperID=" + DataGridInfo.Items[i].Cells[6].Text + " and MinValue<=" + DataGridInfo.Items[i].Cells[4].Text.Trim() + " and " + DataGridInfo.Items[i].Cells[4].Text.Trim() + "<=MaxValue" ,"ReuleName");
@@ -342,6 +345,8 @@ namespace RalvoRa.WorkExam
 			}
 			myWriter.Flush();
 			myWriter.Close();
+			DataGridInfo.AllowPaging = blnPaging;
+			LoadInfo();
 			this.RegisterClientScriptBlock("ExamExp","<script>ShowExpInfo()</script>");
 		}
 	}
