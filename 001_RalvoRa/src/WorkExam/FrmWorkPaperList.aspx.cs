@@ -52,7 +52,10 @@ namespace RalvoRa.WorkExam
 
 			//检验Cookies信息
 			if (myUserCode==null || myUserCode.Value=="") 
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else 
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);
@@ -90,7 +93,7 @@ namespace RalvoRa.WorkExam
 			if(objFun.GetValues("select ManagSubject from UserPower where UserCode='" + myUserCode.Value.Replace("'","''") + "'","ManagSubject")=="Y")
 				strSql="select ID,SubjectName from SubjectInfo order by ID desc";
 			else
-				strSql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%" + myUserCode.Value.Replace("'","''") + "%' or EditUserCode like ',%" + myUserCode.Value.Replace("'","''") + "%') order by ID desc";
+				strSql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (',' + BrowUserCode + ',') like '%," + myUserCode.Value.Replace("'","''") + ",%' or (',' + EditUserCode + ',') like '%," + myUserCode.Value.Replace("'","''") + ",%') order by ID desc";
 			
 			string myconn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 			SqlConnection myconnection=new SqlConnection(myconn);
@@ -274,6 +277,8 @@ namespace RalvoRa.WorkExam
 		//清空指定试卷
 		private void LBDelAll_Click(object sender, System.EventArgs e)
 		{
+			if(strPower!="Y")
+				return;
 			//试卷、考生、试题、阅卷评分细则表及系统提示栏信息
 			objFun.ExecuteSql("delete from WorkPaperInfo where ID<>0;delete from WorkExamUser;delete from WorkPaperData;delete from  WorkGradeReule;delete from  SysTip where FormTable='WorkPaperInfo'");
 		
@@ -357,13 +362,15 @@ namespace RalvoRa.WorkExam
 				Label mylbname=(Label)e.Item.FindControl("labExamName");
 				if (mylbname.Text.Length>30)
 				{
-					mylbname.Text="<a title='" + mylbname.Text + "'>" + mylbname.Text.Substring(0,30)+"…</a>";
+					mylbname.Text="<a title='" + Server.HtmlEncode(mylbname.Text) + "'>" + Server.HtmlEncode(mylbname.Text.Substring(0,30))+"…</a>";
 				}
+				else
+					mylbname.Text=Server.HtmlEncode(mylbname.Text);
 
 				//截取科目
 				if (e.Item.Cells[2].Text.Length>15)
 				{
-					e.Item.Cells[2].Text="<a title='" + e.Item.Cells[2].Text + "'>" + e.Item.Cells[2].Text.Substring(0,15)+"…</a>";
+					e.Item.Cells[2].Text="<a title='" + Server.HtmlEncode(e.Item.Cells[2].Text) + "'>" + Server.HtmlEncode(e.Item.Cells[2].Text.Substring(0,15))+"…</a>";
 				}
 
 				//控制浏览编辑连接
