@@ -276,6 +276,8 @@ namespace RalvoRa.WorkExam
             for(int i=0; i<DataGridA.Items.Count;i++)
             {
                 //正确答案选项分数
+                int intWriteLen=strSWriteAnswer.Length,intFenLen=strSGetFen.Length;
+                double dblSumFen=PaperSumFen;
                 try
                 {
                     Label labAOKAnswer=(Label) DataGridA.Items[i].FindControl("labAOKAnswer");
@@ -323,9 +325,12 @@ namespace RalvoRa.WorkExam
                 }
                 catch
                 {
+                    strSWriteAnswer=strSWriteAnswer.Substring(0,intWriteLen);
+                    strSGetFen=strSGetFen.Substring(0,intFenLen);
+                    PaperSumFen=dblSumFen;
                     strSWriteAnswer=strSWriteAnswer+"未填写"+"|";
                     strSGetFen=strSGetFen+"0"+"|";
-                    break;
+                    continue;
                 }
             }
         }
