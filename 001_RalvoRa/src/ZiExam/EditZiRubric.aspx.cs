@@ -151,7 +151,7 @@ namespace RalvoRa.ZiExam
 
 		private void ImgButEdit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if(strAddPower=="N" && strManagPower=="N")
+			if(strAddPower!="Y" && strManagPower!="Y")
 			{				
 				Response.Write("<script>alert('题库管理权限未开放！')</script>");	
 				return;				
@@ -194,6 +194,8 @@ namespace RalvoRa.ZiExam
 		
 				strsql+="InputUser='" + EscapeSql(myUserName.Value) + "',";
 				strsql+="InputTime='" + DateTime.Now.ToShortDateString() + "' where ID=" + intID;
+				if(strManagPower!="Y")
+					strsql+=" and InputUser='" + EscapeSql(myUserName.Value) + "'";
 				objFun.ExecuteSql(strsql);
 
 				CBLFlag.SelectedIndex=-1;
