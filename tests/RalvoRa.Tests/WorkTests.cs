@@ -22,13 +22,12 @@ namespace RalvoRa.Tests
 			return (b, await b.Get("ZiExam/" + m.Value), m.Groups[1].Value);
 		}
 
-		/// <summary>Hands the typed text in as if typing began the given number of seconds ago.</summary>
-		private static Task<Page> HandIn(Browser b, Page window, string typed, int secondsAgo) =>
-			b.Post(window, null, new Dictionary<string, string>
-			{
-				["txtWriteDoc"] = typed, ["txtHideComm"] = "EndExam",
-				["StartTime"] = System.DateTime.Now.AddSeconds(-secondsAgo).ToString("H:mm:ss"),
-			});
+		/// <summary>Hands the typed text in after typing for the given number of seconds (the page times it from its opening).</summary>
+		private static async Task<Page> HandIn(Browser b, Page window, string typed, int seconds = 1)
+		{
+			await Task.Delay(seconds * 1000);
+			return await b.Post(window, null, new Dictionary<string, string> { ["txtWriteDoc"] = typed, ["txtHideComm"] = "EndExam" });
+		}
 
 		private static async Task Typing(System.Func<Task> body)
 		{
@@ -44,7 +43,7 @@ namespace RalvoRa.Tests
 			{
 				var (b, window, id) = await StartTyping("A");
 				Assert.Contains("value=\"计\"", window.Html);
-				Page done = await HandIn(b, window, TypingText, 70);
+				Page done = await HandIn(b, window, TypingText);
 				Assert.Contains("恭喜,打字考试顺利通过", done.Html);
 				Assert.Equal("Y", Db.Scalar("select ispass from zigradeinfo where id=@i", ("i", int.Parse(id))));
 				Assert.Equal(100.0, System.Convert.ToDouble(Db.Scalar("select rightnum from zigradeinfo where id=@i", ("i", int.Parse(id)))));
@@ -270,7 +269,7 @@ namespace RalvoRa.Tests
 			await Typing(async () =>
 			{
 				var (b, window, id) = await StartTyping("A");
-				Page done = await HandIn(b, window, TypingText.Substring(0, 10), 70);
+				Page done = await HandIn(b, window, TypingText.Substring(0, 1), 4);   // 15 a minute, below 职员's 20
 				Assert.Contains("很遗憾,打字考试未能通过", done.Html);
 				Assert.Equal("N", Db.Scalar("select ispass from zigradeinfo where id=@i", ("i", int.Parse(id))));
 			});
@@ -283,7 +282,7 @@ namespace RalvoRa.Tests
 			{
 				var (b, window, id) = await StartTyping("A");
 				string typed = "X" + TypingText.Substring(1, 19);   // 20 typed, 19 right
-				await HandIn(b, window, typed, 70);
+				await HandIn(b, window, typed);
 				Assert.Equal(95.0, System.Convert.ToDouble(Db.Scalar("select rightnum from zigradeinfo where id=@i", ("i", int.Parse(id)))));
 			});
 		}
@@ -295,7 +294,7 @@ namespace RalvoRa.Tests
 			{
 				var (b, window, id) = await StartTyping("B");
 				Assert.Contains("value=\"学\"", window.Html);
-				await HandIn(b, window, "学习使用键盘", 70);
+				await HandIn(b, window, "学习使用键盘");
 				Assert.Equal(0L, (long)Db.Scalar("select count(*) from zigradeinfo where id=@i", ("i", int.Parse(id))));
 			});
 		}
@@ -324,7 +323,7 @@ namespace RalvoRa.Tests
 				var (b, window, id) = await StartTyping("A", "管理员");
 				Db.Execute("update zigradeinfo set worker='无此岗位' where id=@i", ("i", int.Parse(id)));
 				window = await b.Get($"ZiExam/JoinExam.aspx?ID={id}&ExamType=A&ExamTime=10");
-				Page done = await HandIn(b, window, TypingText, 70);
+				Page done = await HandIn(b, window, TypingText);
 				Assert.Contains("考核标准未设置", done.Html);
 				Assert.Equal("Z", Db.Scalar("select ispass from zigradeinfo where id=@i", ("i", int.Parse(id))));
 			});

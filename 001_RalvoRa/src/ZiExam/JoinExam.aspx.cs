@@ -118,9 +118,8 @@ namespace RalvoRa.ZiExam
 									strDoc=strDoc.Trim().Substring(0,strRubricDoc.Trim().Length-1);
 
 								string strEndTime=DateTime.Now.ToLongTimeString();
-								string strSumTime=Convert.ToString(Convert.ToDateTime(strEndTime)-Convert.ToDateTime(StartTime.Value));
-								DateTime dt1=Convert.ToDateTime(strSumTime);
-								double intTime=dt1.Minute;
+								TimeSpan tsSum=DateTime.Now-(DateTime)ViewState["ExamStartTime"];
+								double intTime=tsSum.TotalMinutes;
 
 								for(int i=0;i<strDoc.Trim().Length;i++)
 								{
@@ -232,6 +231,7 @@ namespace RalvoRa.ZiExam
 			iTime=Convert.ToInt32(strTime.Trim());
 			SumTime.Value=strTime.ToString().Trim(); //可以使用时长
 			StartTime.Value=DateTime.Now.ToLongTimeString();
+			ViewState["ExamStartTime"]=DateTime.Now;
 			iHint=StartTime.Value;
 
 			EndTime.Value=DateTime.Now.AddMinutes(Convert.ToDouble(SumTime.Value)).ToLongTimeString();
