@@ -199,9 +199,9 @@ namespace RalvoRa.ZiExam
 			if(e.Item.ItemType==ListItemType.AlternatingItem ||e.Item.ItemType==ListItemType.Item)
 			{
 				if(objFun.RemoveHTML(e.Item.Cells[1].Text.Trim()).Length >32)
-					e.Item.Cells[1].Text="<a  title='"+e.Item.Cells[1].Text+"'>"+objFun.RemoveHTML(e.Item.Cells[1].Text.Trim()).Substring(0,32)+"…</a>";
+					e.Item.Cells[1].Text="<a  title='"+Server.HtmlEncode(e.Item.Cells[1].Text).Replace("'","&#39;")+"'>"+Server.HtmlEncode(objFun.RemoveHTML(e.Item.Cells[1].Text.Trim()).Substring(0,32))+"…</a>";
 				else
-					e.Item.Cells[1].Text="<a  title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Trim()+"</a>";
+					e.Item.Cells[1].Text="<a  title='"+Server.HtmlEncode(e.Item.Cells[1].Text).Replace("'","&#39;")+"'>"+Server.HtmlEncode(e.Item.Cells[1].Text.Trim())+"</a>";
 				if(e.Item.Cells[2].Text=="A")
 					e.Item.Cells[2].Text="正规题库";
 				else
