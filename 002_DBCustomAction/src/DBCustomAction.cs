@@ -91,6 +91,7 @@ namespace DBCustomAction
 		/// </summary>
 		public override void Install(IDictionary stateSaver)
 		{
+			base.Install(stateSaver);
 			//创建SQL 连接串
 			string strConn = null;
 			//指向WEB.Config
