@@ -40,6 +40,7 @@ namespace RalvoRa
 			{
 			
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 				return;
 			}
 			else

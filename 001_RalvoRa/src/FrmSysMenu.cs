@@ -54,7 +54,10 @@ namespace RalvoRa
 			myUserLevel.Value=Server.UrlDecode(myUserLevel.Value);
 			myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
 			if (myUserCode==null || myUserCode.Value=="" )
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				if (!IsPostBack)

@@ -52,7 +52,10 @@ namespace RalvoRa
 			if (myUserLevel!=null) myUserLevel.Value=Server.UrlDecode(myUserLevel.Value);
 			if (myUserStyle!=null) myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
 			if (myUserCode==null || myUserCode.Value=="" )
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				string strMenu="";

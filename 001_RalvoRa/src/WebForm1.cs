@@ -48,6 +48,7 @@ namespace RalvoRa
 			if (myUserCode == null || myUserName == null || myDeptID == null || myUserLevel == null || myUserStyle == null)
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 				return;
 			}
 			myUserCode.Value=Server.UrlDecode(myUserCode.Value);
@@ -59,6 +60,7 @@ namespace RalvoRa
 			if (myUserCode == null || myUserCode.Value == "")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}else
 			{
 				if(!IsPostBack)

@@ -72,6 +72,7 @@ namespace RalvoRa.GradeInfo
 			if(myUserCode==null||myUserCode.Value=="")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 				return;
 			}
 			myUserCode.Value=Server.UrlDecode(myUserCode.Value);

@@ -53,6 +53,7 @@ namespace RalvoRa.GradeInfo
 			if (myUserCode == null || myUserCode.Value == "")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 				return;
 			}
 

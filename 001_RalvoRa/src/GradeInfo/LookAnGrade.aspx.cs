@@ -47,7 +47,10 @@ namespace RalvoRa.GradeInfo
 			myUserSex=Request.Cookies["ExamUserSex"];
 
             if (myUserCode == null || myUserCode.Value == "")            
+            {
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");            
+                Response.End();
+            }
             else
             {
                 //解码用户信息

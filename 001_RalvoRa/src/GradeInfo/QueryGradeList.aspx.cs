@@ -70,7 +70,10 @@ namespace RalvoRa.GradeInfo
 			myUserLevel  = Request.Cookies["ExamUserLevel"];
 
 			if(myUserCode==null || myUserCode.Value=="")//认证是否合法
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				//解码操作

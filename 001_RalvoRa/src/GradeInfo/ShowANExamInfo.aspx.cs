@@ -50,7 +50,10 @@ namespace RalvoRa.GradeInfo
 			myUserLevel=Request.Cookies["ExamUserLevel"];
 			intID = objFun.CheckString(Convert.ToInt32(Request["PaperID"]).ToString());
 			if((myUserCode==null) || (myUserCode.Value==""))
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);

@@ -49,6 +49,7 @@ namespace RalvoRa.LineStudyExam {
             myUserSex = Request.Cookies["ExamUserSex"];
             if (myUserCode == null || myUserCode.Value == "") {
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+                Response.End();
             }
             else {
                 myUserCode.Value = Server.UrlDecode(myUserCode.Value).Replace("'", "''");

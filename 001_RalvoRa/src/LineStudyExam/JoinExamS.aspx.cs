@@ -27,7 +27,10 @@ namespace RalvoRa.LineStudyExam
 			myUserSex=Request.Cookies["ExamUserSex"];
 			//▲>>>>>>>>>>>判断是否为空
 			if(myUserCode==null || myUserCode.Value=="")
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value = Server.UrlDecode(myUserCode.Value);

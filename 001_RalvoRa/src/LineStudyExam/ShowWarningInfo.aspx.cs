@@ -25,7 +25,10 @@ namespace RalvoRa.LineStudyExam
 			this.myUserSex=new System.Web.HttpCookie("ExamUserSex");
 			this.myUserSex=Request.Cookies["ExamUserSex"];
 			if(myUserCode==null || myUserCode.Value=="")
+			{
 				Response.Write ("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);

@@ -55,6 +55,7 @@ namespace RalvoRa.LineStudyExam
 			if((myUserCode==null) || (myUserCode.Value==""))
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{

@@ -81,6 +81,7 @@ namespace RalvoRa.ManagSys
 			if(myUserCode==null)
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 				return;
 			}
 			myUserCode.Value=Server.UrlDecode(myUserCode.Value);
@@ -104,6 +105,7 @@ namespace RalvoRa.ManagSys
 				if(myUserCode==null || myUserCode.Value=="") 
 				{
 					Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+					Response.End();
 				}
 				else
 				{

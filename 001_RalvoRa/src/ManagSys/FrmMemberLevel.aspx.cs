@@ -58,6 +58,7 @@ namespace RalvoRa.ManagSys
 			if(myUserCode==null || myUserCode.Value=="")				//用来判断是否有写入了才执行操作
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{												//对COOKIES值进行编码转换

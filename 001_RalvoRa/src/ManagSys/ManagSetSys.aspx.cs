@@ -89,6 +89,7 @@ namespace RalvoRa.ManagSys
 			if (myUserCode ==null || myUserCode.Value =="")
 			{
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+                Response.End();
 			}
 			else
 			{

@@ -43,7 +43,10 @@ namespace RalvoRa.OnLineInter
 			myUserLevel = Request.Cookies["ExamUserLevel"];
 
 			if( myUserCode == null || myUserCode.Value == "")
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value = Server.UrlDecode(myUserCode.Value);

@@ -42,7 +42,10 @@ namespace RalvoRa.OnLineInter
 			strID=objFun.CheckString(Convert.ToInt32(Request["ID"]).ToString());
 
 			if( myUserCode == null || myUserCode.Value == "")
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{  			
 				myUserCode.Value = Server.UrlDecode(myUserCode.Value);

@@ -59,7 +59,10 @@ namespace RalvoRa.OnLineInter
 
 			//检验是否有进入该功能的权限
 			if(myUserCode==null || myUserCode.Value=="")
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else			
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);

@@ -71,6 +71,7 @@ namespace RalvoRa.OnLineInter
 			if (myUserCode==null || myUserCode.Value=="")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{

@@ -70,6 +70,7 @@ namespace RalvoRa.OnLineInter
 			{
 				
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{

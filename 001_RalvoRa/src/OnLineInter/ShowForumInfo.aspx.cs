@@ -59,7 +59,7 @@ namespace RalvoRa.OnLineInter
 			intID=System.Convert.ToInt32(Request["ID"]);
 			//非法操作判断
 			if (myUserCode==null||myUserCode.Value=="")
-			{Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");}
+			{Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");Response.End();}
 			else
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);	

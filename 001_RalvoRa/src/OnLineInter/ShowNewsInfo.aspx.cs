@@ -69,6 +69,7 @@ namespace RalvoRa.OnLineInter
 			if(myUserCode==null || myUserCode.Value=="")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 				return;
 			}
 			else

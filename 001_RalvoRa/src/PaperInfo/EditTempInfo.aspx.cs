@@ -107,6 +107,7 @@ namespace RalvoRa.PaperInfo
 			if(myUserCode == null || myUserCode.Value=="")
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{

@@ -80,7 +80,10 @@ namespace RalvoRa.PaperInfo
 			myUserSex=new System.Web.HttpCookie("ExamUserSex");
 			myUserSex=Request.Cookies["ExamUserSex"];//如果用户选择记住用户名和密码。则cookie文件中有内容
 			if(myUserCode==null || myUserCode.Value=="")
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				//先把用户单位编号解码

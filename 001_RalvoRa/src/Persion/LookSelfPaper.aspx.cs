@@ -97,6 +97,7 @@ namespace RalvoRa.Persion
             if (this.myUserCode == null || this.myUserCode.Value == "")
             {
                 base.Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+                base.Response.End();
             }
             else
             {

@@ -73,7 +73,10 @@ namespace RalvoRa.Persion
 			myUserSex = Request.Cookies["ExamUserSex"];//cookie
 
 			if( myUserCode==null ||myUserCode.Value=="" )
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);
 				myUserName.Value=Server.UrlDecode(myUserName.Value);

@@ -67,7 +67,10 @@ namespace RalvoRa.PowerInfo
 			myUserLevel = Request.Cookies["ExamUserLevel"];//cookie
 
 			if( myUserCode==null ||myUserCode.Value=="" )
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);
 				myUserName.Value=Server.UrlDecode(myUserName.Value);

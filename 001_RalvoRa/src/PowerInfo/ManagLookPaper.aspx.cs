@@ -63,6 +63,7 @@ namespace RalvoRa.PowerInfo
 			if((myUserCode==null) || (myUserCode.Value==""))
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else 
 			{ 

@@ -52,7 +52,10 @@ namespace RalvoRa.PowerInfo
 			myUserLevel = Request.Cookies["ExamUserLevel"];
 
 			if((myUserCode==null) || (myUserCode.Value=="")) 
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value = Server.UrlDecode(myUserCode.Value);

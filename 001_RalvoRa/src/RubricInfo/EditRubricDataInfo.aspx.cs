@@ -137,6 +137,7 @@ namespace RalvoRa.RubricInfo
             {
                 //弹回登陆画面..............
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>"); 
+                Response.End();
             }
             else
             {

@@ -37,7 +37,10 @@ namespace RalvoRa.RubricInfo {
             myUserStyle = Request.Cookies["ExamUserStyleInfo"];
             // 在此处放置用户代码以初始化页面
             if ((myUserCode == null)||(myUserCode.Value == ""))
+            {
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+                Response.End();
+            }
             else
             {
                 myUserCode.Value = Server.UrlDecode(myUserCode.Value);

@@ -34,9 +34,15 @@ namespace RalvoRa.RubricInfo
 			myUserSex=new HttpCookie("ExamUserSex");
 			myUserSex=Request.Cookies["ExamUserSex"];
 			if(myUserCode==null)	
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else if((myUserCode.Value) ==  "")	
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);

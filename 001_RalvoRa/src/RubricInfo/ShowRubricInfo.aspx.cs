@@ -76,7 +76,10 @@ namespace RalvoRa.RubricInfo
             intID = objFun.CheckString(Convert.ToInt32(Request["ID"]).ToString());
 
             if (myUserCode == null || myUserCode.Value == "")
+            {
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+                Response.End();
+            }
             else
             {
                 myUserCode.Value = Server.UrlDecode(myUserCode.Value);

@@ -75,6 +75,7 @@ namespace RalvoRa.StudyInfo
 			if ((myUserCode==null) || (myUserCode.Value==""))
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>"); 
+				Response.End();
 				return;
 			}
 			else

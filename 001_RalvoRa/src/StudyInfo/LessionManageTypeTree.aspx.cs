@@ -41,6 +41,7 @@ namespace RalvoRa.StudyInfo
 			if(this.myUserCode==null || myUserCode.Value=="")
 			{ 
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{

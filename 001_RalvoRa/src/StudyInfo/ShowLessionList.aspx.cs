@@ -9,7 +9,10 @@ namespace RalvoRa.StudyInfo
             myUserStyle = Request.Cookies["ExamUserStyleInfo"];
             myUserSex = Request.Cookies["ExamUserSex"];
             if ((myUserCode = Request.Cookies["ExamUserCode"]) == null || myUserCode.Value == "")
+            {
                 Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+                Response.End();
+            }
             else
             {
                 myUserCode.Value = Server.UrlDecode(myUserCode.Value);

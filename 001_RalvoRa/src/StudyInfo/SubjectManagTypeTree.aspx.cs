@@ -42,7 +42,10 @@ namespace RalvoRa.StudyInfo
 			myUserSex=Request.Cookies["ExamUserSex"];
 
 			if ((myUserCode == null) || (myUserCode.Value == ""))
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value =Server.UrlDecode(myUserCode.Value );

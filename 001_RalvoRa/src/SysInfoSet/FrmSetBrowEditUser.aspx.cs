@@ -51,7 +51,10 @@ namespace RalvoRa.SysInfoSet
 			strFlag=Convert.ToString(Request["Flag"].ToString());
 
 			if(myUserCode==null || myUserCode.Value=="")
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);

@@ -63,7 +63,10 @@ namespace RalvoRa.WorkExam
 			myUserSex=Request.Cookies["ExamUserSex"];
 			//没有登录则跳转到登录页面
 			if(myUserCode == null || myUserCode.Value=="")
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value=Server.UrlDecode(myUserCode.Value);

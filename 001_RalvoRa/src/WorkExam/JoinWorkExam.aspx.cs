@@ -52,7 +52,7 @@ namespace RalvoRa.WorkExam
             myUserStyle=Request.Cookies["ExamUserStyleInfo"];
             myUserSex=new HttpCookie("ExamUserSex");
             myUserSex=Request.Cookies["ExamUserSex"];
-            if (myUserCode==null || myUserCode.Value=="") Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>"); 
+            if (myUserCode==null || myUserCode.Value=="") { Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>"); Response.End(); } 
             else 
             {            
                 myUserCode.Value=Server.UrlDecode(myUserCode.Value);

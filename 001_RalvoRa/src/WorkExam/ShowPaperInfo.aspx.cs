@@ -64,6 +64,7 @@ namespace RalvoRa.WorkExam
 			if(myUserCode==null || myUserCode.Value == "")   
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{

@@ -56,6 +56,7 @@ namespace RalvoRa.ZiExam
 			if(myUserCode==null || myUserCode.Value == "")   
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
 			}
 			else
 			{

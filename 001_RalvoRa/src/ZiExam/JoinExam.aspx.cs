@@ -55,7 +55,10 @@ namespace RalvoRa.ZiExam
 			myUserSex = new HttpCookie("ExamUserSex");
 			myUserSex = Request.Cookies["ExamUserSex"];
 			if (myUserCode == null || myUserCode.Value =="" )
+			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
+				Response.End();
+			}
 			else
 			{
 				myUserCode.Value = Server.UrlDecode(myUserCode.Value);
