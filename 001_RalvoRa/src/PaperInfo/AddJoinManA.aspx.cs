@@ -745,7 +745,7 @@ namespace RalvoRa.PaperInfo
             Random rndUser = new Random();
             int strRndID = rndUser.Next(intMaxRow);
             string strReturnID = dsmsg.Tables["ChooseUser"].Rows[strRndID]["ID"].ToString() + ",";
-            if (strUserIDList.IndexOf(strReturnID, 0) != -1)
+            if (("," + strUserIDList).IndexOf("," + strReturnID, 0) != -1)
             {
               continue;
             }

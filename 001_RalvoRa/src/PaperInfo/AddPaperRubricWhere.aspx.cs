@@ -964,17 +964,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "BExamData");
                     int intC1 = objSet.Tables["BExamData"].Rows.Count;
+                    int intFreeB = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListB).IndexOf("#" + objSet.Tables["BExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeB++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeB == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["BExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListB.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListB).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListB = strRubricIDListB + strExamIDTmp;
                             intGetNum--;
+                            intFreeB--;
                         }
                     }
                     objAdpter.Dispose();
@@ -1002,17 +1008,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "CExamData");
                     int intC1 = objSet.Tables["CExamData"].Rows.Count;
+                    int intFreeC = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListC).IndexOf("#" + objSet.Tables["CExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeC++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeC == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["CExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListC.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListC).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListC = strRubricIDListC + strExamIDTmp;
                             intGetNum--;
+                            intFreeC--;
                         }
                     }
                     objAdpter.Dispose();
@@ -1040,17 +1052,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "DExamData");
                     int intC1 = objSet.Tables["DExamData"].Rows.Count;
+                    int intFreeD = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListD).IndexOf("#" + objSet.Tables["DExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeD++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeD == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["DExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListD.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListD).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListD = strRubricIDListD + strExamIDTmp;
                             intGetNum--;
+                            intFreeD--;
                         }
                     }
                     objAdpter.Dispose();
@@ -1078,17 +1096,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "EExamData");
                     int intC1 = objSet.Tables["EExamData"].Rows.Count;
+                    int intFreeE = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListE).IndexOf("#" + objSet.Tables["EExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeE++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeE == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["EExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListE.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListE).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListE = strRubricIDListE + strExamIDTmp;
                             intGetNum--;
+                            intFreeE--;
                         }
                     }
                     objAdpter.Dispose();
@@ -1116,17 +1140,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "FExamData");
                     int intC1 = objSet.Tables["FExamData"].Rows.Count;
+                    int intFreeF = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListF).IndexOf("#" + objSet.Tables["FExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeF++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeF == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["FExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListF.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListF).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListF = strRubricIDListF + strExamIDTmp;
                             intGetNum--;
+                            intFreeF--;
                         }
                     }
                     objAdpter.Dispose();
@@ -1154,17 +1184,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "GExamData");
                     int intC1 = objSet.Tables["GExamData"].Rows.Count;
+                    int intFreeG = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListG).IndexOf("#" + objSet.Tables["GExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeG++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeG == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["GExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListG.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListG).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListG = strRubricIDListG + strExamIDTmp;
                             intGetNum--;
+                            intFreeG--;
                         }
                     }
                     objAdpter.Dispose();
@@ -1192,17 +1228,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "HExamData");
                     int intC1 = objSet.Tables["HExamData"].Rows.Count;
+                    int intFreeH = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListH).IndexOf("#" + objSet.Tables["HExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeH++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeH == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["HExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListH.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListH).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListH = strRubricIDListH + strExamIDTmp;
                             intGetNum--;
+                            intFreeH--;
                         }
                     }
                     objAdpter.Dispose();
@@ -1230,17 +1272,23 @@ namespace RalvoRa.PaperInfo
                     objAdpter = new SqlDataAdapter(strGetSql, objConn);
                     objAdpter.Fill(objSet, "IExamData");
                     int intC1 = objSet.Tables["IExamData"].Rows.Count;
+                    int intFreeI = 0;
+                    for (int r = 0; r < intC1; r++)
+                    {
+                        if (("#" + strRubricIDListI).IndexOf("#" + objSet.Tables["IExamData"].Rows[r]["ID"].ToString() + "#", 0) == -1) intFreeI++;
+                    }
                     while (blComeOn)
                     {
-                        if (intGetNum == 0) break;
+                        if (intGetNum == 0 || intFreeI == 0) break;
                         int intRnd = objRndom.Next(intC1);
                         string strExamIDTmp = objSet.Tables["IExamData"].Rows[intRnd]["ID"].ToString() + "#";
-                        int jk = strRubricIDListI.IndexOf(strExamIDTmp, 0);
+                        int jk = ("#" + strRubricIDListI).IndexOf("#" + strExamIDTmp, 0);
                         if (jk != -1) continue;
                         else
                         {
                             strRubricIDListI = strRubricIDListI + strExamIDTmp;
                             intGetNum--;
+                            intFreeI--;
                         }
                     }
                     objAdpter.Dispose();

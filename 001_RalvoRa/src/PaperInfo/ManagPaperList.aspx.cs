@@ -644,7 +644,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["AExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strA.IndexOf(strOut,0)!=-1)
+					if (("#"+strA).IndexOf("#"+strOut,0)!=-1)
 						continue;
 					strA=strA+strOut;
 					intCount=intCount-1;
@@ -665,7 +665,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["BExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strB.IndexOf(strOut,0)!=-1)
+					if (("#"+strB).IndexOf("#"+strOut,0)!=-1)
 						continue;;
 					strB=strB+strOut;
 					intCount=intCount-1;
@@ -686,7 +686,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["CExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strC.IndexOf(strOut,0)!=-1)
+					if (("#"+strC).IndexOf("#"+strOut,0)!=-1)
 						continue;
 					strC=strC+strOut;
 					intCount=intCount-1;
@@ -707,7 +707,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["DExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strD.IndexOf(strOut,0)!=-1)
+					if (("#"+strD).IndexOf("#"+strOut,0)!=-1)
 						continue;
 					strD=strD+strOut;
 					intCount=intCount-1;
@@ -728,7 +728,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["EExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strE.IndexOf(strOut,0)!=-1)
+					if (("#"+strE).IndexOf("#"+strOut,0)!=-1)
 						continue;
 					strE=strE+strOut;
 					intCount=intCount-1;
@@ -749,7 +749,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["FExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strF.IndexOf(strOut,0)!=-1)
+					if (("#"+strF).IndexOf("#"+strOut,0)!=-1)
 						continue;
 					strF=strF+strOut;
 					intCount=intCount-1;
@@ -770,7 +770,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["GExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strG.IndexOf(strOut,0)!=-1)
+					if (("#"+strG).IndexOf("#"+strOut,0)!=-1)
 						continue;
 					strG=strG+strOut;
 					intCount=intCount-1;
@@ -791,7 +791,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["HExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strH.IndexOf(strOut,0)!=-1)
+					if (("#"+strH).IndexOf("#"+strOut,0)!=-1)
 						continue;
 					strH=strH+strOut;
 					intCount=intCount-1;
@@ -812,7 +812,7 @@ namespace RalvoRa.PaperInfo
 						break;
 					int strNo=ra.Next(i);
 					string strOut=ds.Tables["IExamData"].Rows[strNo]["ID"].ToString()+"#";
-					if (strI.IndexOf(strOut,0)!=-1)
+					if (("#"+strI).IndexOf("#"+strOut,0)!=-1)
 						continue;
 					strI=strI+strOut;
 					intCount=intCount-1;			
