@@ -157,7 +157,7 @@ namespace RalvoRa.PaperInfo
 			if(strLv.Trim()!="")
 				strLv = strLv +")";
 			else
-				strLv = " ID<>0 " ;
+				strLv = " a.ID<>0 " ;
 
 			for(int b=0;b<strSubNo.Length;b++)
 				if(strSubNo[b].Trim()!="")
@@ -172,7 +172,7 @@ namespace RalvoRa.PaperInfo
 			if(strSec.Trim()!="")
 				strSec = strSec + ")";
 			else
-				strSec = " ID<>0 " ;
+				strSec = " a.ID<>0 " ;
 
 			if (strIsRead.Trim() == "1")
 				strSql = "select a.ID,a.RubricTitle,a.LoreName,Difficulty=case a.Difficulty when 'A' then '难' when 'B' then '较难' when 'C' then '中等' when 'D' then '较易' when 'E' then '容易' end " +

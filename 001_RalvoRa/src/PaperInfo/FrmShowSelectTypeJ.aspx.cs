@@ -86,7 +86,7 @@ namespace RalvoRa.PaperInfo
 			if(strSearchLoreName.Trim()!="")
 				strSearchLoreName=strSearchLoreName+")";
 			else
-				strSearchLoreName=" ID<>0 ";
+				strSearchLoreName=" a.ID<>0 ";
 			#endregion
 			#region 科目数组
 			for(int j=0;j<arrSubjectIDs.Length;j++)
@@ -102,7 +102,7 @@ namespace RalvoRa.PaperInfo
 			if(strSearchSubjectID.Trim()!="")
 				strSearchSubjectID=strSearchSubjectID+")";
 			else
-				strSearchSubjectID=" ID<>0 ";
+				strSearchSubjectID=" a.ID<>0 ";
 			#endregion
 			  //where型只能为字母型
 			if(strIsRead.Trim()=="0")
