@@ -113,8 +113,12 @@ namespace RalvoRa.Tests
 				Assert.Contains("计算机中央处理器", q1.Html);
 				Page q2 = await b.Post(q1, null, new Dictionary<string, string> { [ExamHelp.Names(q1, "RBLData")[0]] = "A", ["txtSubPaper"] = "1" });
 				Assert.Contains("CPU是计算机的核心部件", q2.Html);
+				Db.Execute("insert into gradereule(studyfen,paperid,minvalue,maxvalue) values(3,@p,0,50)", ("p", p));   // 0-50 points earn 3
+				q2 = await b.Post(q2, null, new Dictionary<string, string> { [ExamHelp.Names(q2, "RBLData")[0]] = "Y", ["txtSubPaper"] = "0" });   // right first, then changed to wrong
 				Page end = await b.Post(q2, null, new Dictionary<string, string> { [ExamHelp.Names(q2, "RBLData")[0]] = "N", ["txtSubPaper"] = "1", ["txtHideComm"] = "EndExam" });
 				Assert.Contains("top.self.close()", end.Html);
+				Db.Execute("delete from gradereule where paperid=@p", ("p", p));
+				Assert.Equal("3", Cell("select studyfen from userstudyfen where usercode='test' and formid=@p", p).ToString());
 				Assert.Equal("E", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
 				Assert.Equal("50|", Cell("select rubricsfen from checkpaper where usercode='test' and paperid=@p", p));
 				Assert.Equal("0|", Cell("select rubricbfen from checkpaper where usercode='test' and paperid=@p", p));

@@ -331,10 +331,12 @@ namespace RalvoRa.LineStudyExam {
 
                                         if (RBLData.SelectedIndex != -1) {
                                             if (labOKAnswer.Text.Trim().Replace("<BR>", "").Replace("<br>", "").Replace("&nbsp;", "").ToUpper() == RBLData.Items[RBLData.SelectedIndex].Value.Trim()) {
+												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) + Convert.ToDouble(labFen.Text.Trim()) - (RubricBFen[repeatCountC].Trim() == "" ? 0 : Convert.ToDouble(RubricBFen[repeatCountC].Trim())));
                                                 RubricBFen[repeatCountC] = labFen.Text.Trim();
-												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) + Convert.ToDouble(labFen.Text.Trim()));
-                                            } else
+                                            } else {
+												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) - (RubricBFen[repeatCountC].Trim() == "" ? 0 : Convert.ToDouble(RubricBFen[repeatCountC].Trim())));
                                                 RubricBFen[repeatCountC] = "0";
+                                            }
                                             RubricBWrite[repeatCountC] = RBLData.Items[RBLData.SelectedIndex].Value.Trim();
                                             if (txtSubPaper.Value.Trim() == "1")
                                                 txtErrorID.Value = txtErrorID.Value.Replace("," + txtRubricSortID.Value + ",", "");
@@ -673,10 +675,11 @@ namespace RalvoRa.LineStudyExam {
                                                 strSelect = strSelect.Replace("|", "｜");
                                                 strSelect = strSelect.Substring(0, strSelect.Length - 1);
                                                 RubricFWrite[repeatCountD] = strSelect;
+												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) + Convert.ToDouble(fFenNums.ToString("0.00")) - (RubricFFen[repeatCountD].Trim() == "" ? 0 : Convert.ToDouble(RubricFFen[repeatCountD].Trim())));
                                                 RubricFFen[repeatCountD] = fFenNums.ToString("0.00");
-												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) + Convert.ToDouble(fFenNums.ToString("0.00")));
                                             } else {
                                                 RubricFWrite[repeatCountD] = "未填写";
+												ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) - (RubricFFen[repeatCountD].Trim() == "" ? 0 : Convert.ToDouble(RubricFFen[repeatCountD].Trim())));
                                                 RubricFFen[repeatCountD] = "0";
                                             }
                                         }
@@ -978,6 +981,7 @@ namespace RalvoRa.LineStudyExam {
                                             if (txtSubPaper.Value.Trim() == "2")
                                                 txtErrorID.Value = txtErrorID.Value + "," + txtRubricSortID.Value + ",";
                                         }
+										ViewState["PaperSumFen"] = Convert.ToString(Convert.ToDouble(ViewState["PaperSumFen"]) - (RubricJFen[repeatCountJ].Trim() == "" ? 0 : Convert.ToDouble(RubricJFen[repeatCountJ].Trim())));
                                         RubricJFen[repeatCountJ] = " ";
                                         strOK = "";
                                         strOKAns = "";
