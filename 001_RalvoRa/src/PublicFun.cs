@@ -696,6 +696,22 @@ namespace RalvoRa
         }
 
         /// <summary>
+        /// 各题得分(以|分隔)中是否有得0分的题
+        /// </summary>
+        /// <param name="strFen">各题得分</param>
+        /// <returns></returns>
+        public bool HasZeroFen(string strFen)
+        {
+            foreach (string strItem in strFen.Split('|'))
+            {
+                double dItem;
+                if (strItem.Trim() != "" && double.TryParse(strItem.Trim(), out dItem) && dItem == 0)
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Html代码转为文本(保留图片标记)
         /// </summary>
         /// <param name="strHtmlToText">字符串到文本</param>

@@ -1649,7 +1649,7 @@ namespace RalvoRa.LineStudyExam {
             if (myDataReader.Read()) {
                 if (myDataReader["RubricAFen"].ToString().Trim() != "" || myDataReader["RubricCFen"].ToString().Trim() != "" || myDataReader["RubricTFen"].ToString().Trim() != "" || myDataReader["RubricANFen"].ToString().Trim() != "" || myDataReader["RubricOFen"].ToString().Trim() != "")
                     strUserFlag = "D";
-                else if (HasZeroFen(myDataReader["RubricFFen"].ToString().Trim()) || HasZeroFen(myDataReader["RubricJFen"].ToString().Trim())) {
+                else if (objFun.HasZeroFen(myDataReader["RubricFFen"].ToString().Trim()) || objFun.HasZeroFen(myDataReader["RubricJFen"].ToString().Trim())) {
                     strUserFlag = "D";
                 } else
                     strUserFlag = "E";
@@ -1702,15 +1702,6 @@ namespace RalvoRa.LineStudyExam {
             myCmd.Dispose();
             myConn.Close();
             myConn.Dispose();
-        }
-
-        private bool HasZeroFen(string strFen) {
-            foreach (string strItem in strFen.Split('|')) {
-                double dItem;
-                if (strItem.Trim() != "" && double.TryParse(strItem.Trim(), out dItem) && dItem == 0)
-                    return true;
-            }
-            return false;
         }
 
         /// <summary>

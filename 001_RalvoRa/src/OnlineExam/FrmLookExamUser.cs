@@ -559,7 +559,7 @@ namespace RalvoRa.OnlineExam
 				{
 					strFlag="D";
 				}
-				else if(objDr["RubricFFen"].ToString().Trim()!="" && objDr["RubricFFen"].ToString().Trim().IndexOf("0")!=-1)
+				else if(objFun.HasZeroFen(objDr["RubricFFen"].ToString().Trim()))
 				{
 					strFlag="D";
 				}
