@@ -905,7 +905,7 @@ namespace RalvoRa.LineStudyExam {
                                         strFile = System.IO.Path.GetFileName(UPFile.PostedFile.FileName);
                                         if (strFile != "") {
                                             strPath = System.IO.Path.GetExtension(strFile);
-                                            string strFileName = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg";
+                                            string strFileName = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
                                             if (strFileName.IndexOf(strPath.ToLower()) > -1) {
                                                 Response.Write("<script>alert('附件文件非法,无法上传！')</script>");
                                                 strFile = "";

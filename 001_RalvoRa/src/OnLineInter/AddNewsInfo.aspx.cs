@@ -245,7 +245,7 @@ namespace RalvoRa.OnLineInter
 				if(strFileName!="")
 				{
 					strExtendName=Path.GetExtension(strFileName);
-					strErrExt=".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo";
+					strErrExt=".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
 					if(strErrExt.IndexOf(strExtendName.ToLower())>-1)
 					{
 						if(myUserStyle.Value=="Y")

@@ -274,7 +274,7 @@ namespace RalvoRa.RubricInfo
                 fileEx0 = System.IO.Path.GetExtension(name0);
                 //先进行文件类型过滤
                 string strEx0;
-                strEx0 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo";
+                strEx0 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
                 if (strEx0.IndexOf(fileEx0.ToLower()) > -1)
                 {
                     if (myUserStyle.Value == "Y")
@@ -296,7 +296,7 @@ namespace RalvoRa.RubricInfo
                 fileEx2 = System.IO.Path.GetExtension(name2);
                 //先进行文件类型过滤
                 string strEx2;
-                strEx2 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo";
+                strEx2 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
                 if (strEx2.IndexOf(fileEx2.ToLower()) > -1)
                 {
                     if (myUserStyle.Value == "Y")
@@ -320,7 +320,7 @@ namespace RalvoRa.RubricInfo
                 fileEx1 = System.IO.Path.GetExtension(name1);
                 //先进行文件类型过滤
                 string strEx1;
-                strEx1 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo";
+                strEx1 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
                 if (strEx1.IndexOf(fileEx1.ToLower()) > -1)
                 {
                     if (myUserStyle.Value == "Y")
