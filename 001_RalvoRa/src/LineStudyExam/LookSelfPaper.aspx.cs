@@ -350,8 +350,8 @@ namespace RalvoRa.LineStudyExam
 							//作文题
 							for(i3=0;i3<DataGridF.Items.Count;i3++)
 							{
-								TextBox txtNData=(TextBox)DataGridF.Items[i3].FindControl("txtFAnswer");
-								if(txtNData.Text.Trim()=="" && txtNData.Visible==true && txtCheckID.Value!=i3.ToString() && Convert.ToInt32(txtCheckID.Value)<i3)
+								FredCK.FCKeditorV2.FCKeditor txtNData=(FredCK.FCKeditorV2.FCKeditor)DataGridF.Items[i3].FindControl("txtFAnswer");
+								if(txtNData.Value.Trim()=="" && txtNData.Visible==true && txtCheckID.Value!=i3.ToString() && Convert.ToInt32(txtCheckID.Value)<i3)
 								{
 									strID=Convert.ToString(i3+1);
 									labCheckRubricInfo.Text="作文题:第("+strID+")题未完成！";
@@ -368,8 +368,8 @@ namespace RalvoRa.LineStudyExam
 							//论述题
 							for(i3=0;i3<DataGridG.Items.Count;i3++)
 							{
-								TextBox txtNData=(TextBox)DataGridG.Items[i3].FindControl("txtGAnswer");
-								if(txtNData.Text.Trim()=="" && txtNData.Visible==true && txtCheckID.Value!=i3.ToString() && Convert.ToInt32(txtCheckID.Value)<i3)
+								FredCK.FCKeditorV2.FCKeditor txtNData=(FredCK.FCKeditorV2.FCKeditor)DataGridG.Items[i3].FindControl("txtGAnswer");
+								if(txtNData.Value.Trim()=="" && txtNData.Visible==true && txtCheckID.Value!=i3.ToString() && Convert.ToInt32(txtCheckID.Value)<i3)
 								{
 									strID=Convert.ToString(i3+1);
 									labCheckRubricInfo.Text="论述题:第("+strID+")题未完成！";
@@ -386,8 +386,8 @@ namespace RalvoRa.LineStudyExam
 							//分析题
 							for(i3=0;i3<DataGridH.Items.Count;i3++)
 							{
-								TextBox txtNData=(TextBox)DataGridH.Items[i3].FindControl("txtHAnswer");
-								if(txtNData.Text.Trim()=="" && txtNData.Visible==true && txtCheckID.Value!=i3.ToString() && Convert.ToInt32(txtCheckID.Value)<i3)
+								FredCK.FCKeditorV2.FCKeditor txtNData=(FredCK.FCKeditorV2.FCKeditor)DataGridH.Items[i3].FindControl("txtHAnswer");
+								if(txtNData.Value.Trim()=="" && txtNData.Visible==true && txtCheckID.Value!=i3.ToString() && Convert.ToInt32(txtCheckID.Value)<i3)
 								{
 									strID=Convert.ToString(i3+1);
 									labCheckRubricInfo.Text="分析题:第("+strID+")题未完成！";
