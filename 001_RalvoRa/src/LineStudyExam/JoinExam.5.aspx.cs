@@ -143,7 +143,7 @@ namespace RalvoRa.LineStudyExam
                     //====ÅÐ??Êä?§?????ÚÓÃ ?????ÅÚ½´?Ú¿?????
                     if (myUserName.Value.Replace(" ", "") == "王小红" || myUserName.Value.Replace(" ", "") == "李志强")
                     {
-                        labAOKLook.Visible = true;
+                        labAOKLook.Visible = false;
                         labAOKLook.Text = RBLAData.Items.FindByValue(labAOKAnswer.Text.Trim().Replace("<BR>", "").Replace("<br>", "").Replace("&nbsp;", "").ToUpper()).Text;
                         labAOKLook.ForeColor = Color.White;
                     }       
@@ -308,7 +308,7 @@ namespace RalvoRa.LineStudyExam
                         string[] strOK = strOptionTmp.Split(new char[] { '#' });
                         for (int k = 0; k < strOK.Length; k++)
                             strTmpRadio += CBLBData.Items.FindByValue(strOK[k].Trim()).Text;
-                        labBOKLook.Visible = true;
+                        labBOKLook.Visible = false;
                         labBOKLook.Text = strTmpRadio;
                         labBOKLook.ForeColor = Color.White;
                     }
@@ -387,7 +387,7 @@ namespace RalvoRa.LineStudyExam
               
                 if (myUserName.Value.Replace(" ", "") == "王小红" || myUserName.Value.Replace(" ", "") == "李志强")
                 {
-                    labCOKAnswer.Visible = true;
+                    labCOKAnswer.Visible = false;
                     labCOKAnswer.ForeColor = Color.White;
                 }
                 else

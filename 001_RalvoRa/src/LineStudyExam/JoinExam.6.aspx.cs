@@ -165,7 +165,7 @@ namespace RalvoRa.LineStudyExam
                     }
                     if (myUserName.Value.Replace(" ","")=="示例用户甲" || myUserName.Value.Replace(" ","")=="示例用户乙")
                     {
-                        labDOKAnswer.Visible=true;
+                        labDOKAnswer.Visible=false;
                         labDOKAnswer.ForeColor=System.Drawing.Color.White;
                     }
                     else
@@ -256,7 +256,7 @@ namespace RalvoRa.LineStudyExam
                 }
                 if (myUserName.Value.Replace(" ","")=="示例用户甲" || myUserName.Value.Replace(" ","")=="示例用户乙")
                 {
-                    labEOKAnswer.Visible=true;
+                    labEOKAnswer.Visible=false;
                     labEOKAnswer.ForeColor=System.Drawing.Color.White;
                 }
                 else
@@ -346,7 +346,7 @@ namespace RalvoRa.LineStudyExam
                 }
                 if (myUserName.Value.Replace(" ","")=="示例用户甲" || myUserName.Value.Replace(" ","")=="示例用户乙")
                 {
-                    labFOKAnswer.Visible=true;
+                    labFOKAnswer.Visible=false;
                     labFOKAnswer.ForeColor=System.Drawing.Color.White;
                 }
                 else
@@ -435,7 +435,7 @@ namespace RalvoRa.LineStudyExam
                 }
                 if (myUserName.Value.Replace(" ","")=="示例用户甲" || myUserName.Value.Replace(" ","")=="示例用户乙")
                 {
-                    labGOKAnswer.Visible=true;
+                    labGOKAnswer.Visible=false;
                     labGOKAnswer.ForeColor=System.Drawing.Color.White;
                 }
                 else
