@@ -179,6 +179,7 @@ namespace RalvoRa.ManagSys
 				{
 					switch(txtQuery.Text.Trim())
 					{
+						case "考生":
 						case "学生":
 							strQuery=strQuery+" and a.UserLevel='A'";
 							break;
@@ -449,6 +450,7 @@ namespace RalvoRa.ManagSys
 				{
 					switch(txtQuery.Text.Trim())
 					{
+						case "考生":
 						case "学生":
 							strQuery=strQuery+" and a.UserLevel='A'";
 							break;

@@ -460,9 +460,11 @@ namespace RalvoRa.ManagSys
                 {
                     switch (this.txtQuery.Text.Trim())
                     {
+                        case "考生":
                         case "学生":
                             strSql += " and a.UserLevel='A'";
                             break;
+                        case "分管员":
                         case "老师":
                             strSql += " and a.UserLevel='B'";
                             break;
