@@ -46,13 +46,13 @@ namespace RalvoRa
 			myUserStyle=Request.Cookies["ExamUserStyleInfo"];
 			myUserLevel=new HttpCookie("ExamUserLevel");
 			myUserLevel=Request.Cookies["ExamUserLevel"];
-			myUserCode.Value=Server.UrlDecode(myUserCode.Value);
-			myUserName.Value=Server.UrlDecode(myUserName.Value);
-			myDeptID.Value=Server.UrlDecode(myDeptID.Value);
-			myDeptName.Value=Server.UrlDecode(myDeptName.Value);
-			myWorker.Value=Server.UrlDecode(myWorker.Value);
-			myUserLevel.Value=Server.UrlDecode(myUserLevel.Value);
-			myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
+			if (myUserCode!=null) myUserCode.Value=Server.UrlDecode(myUserCode.Value);
+			if (myUserName!=null) myUserName.Value=Server.UrlDecode(myUserName.Value);
+			if (myDeptID!=null) myDeptID.Value=Server.UrlDecode(myDeptID.Value);
+			if (myDeptName!=null) myDeptName.Value=Server.UrlDecode(myDeptName.Value);
+			if (myWorker!=null) myWorker.Value=Server.UrlDecode(myWorker.Value);
+			if (myUserLevel!=null) myUserLevel.Value=Server.UrlDecode(myUserLevel.Value);
+			if (myUserStyle!=null) myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
 			if (myUserCode==null || myUserCode.Value=="" )
 			{
 				Response.Write("<script language=javascript>top.location.href='Index.htm';self.close();</script>");
