@@ -291,10 +291,17 @@ namespace RalvoRa.Tests
 			try
 			{
 				var b = await Browser.LoggedInUnchecked("admin");
+				string cols = "insert into gradefolder (foldernumber,foldername,upid,browusercode,browusername,editusercode,editusername,inputuser,inputtime) select ";
+				Db.Execute(cols + "'T02','测试子柜',id,',所有人员,',',所有人员,',',test,',',测试考生,','系统管理员',now() from gradefolder where foldername='成绩档案柜一'");
+				Db.Execute(cols + "'T03','测试孙柜',id,',所有人员,',',所有人员,',',test,',',测试考生,','系统管理员',now() from gradefolder where foldername='测试子柜'");
 				Page page = await b.Get("ManagSys/ManagArchiveInfo.aspx");
 				Assert.Contains("成绩档案柜一", page.Html);
-				await b.Post(page, "ImgButAdd", V(("txtMFolderNumber", "T01"), ("txtMFolderName", "测试档案柜"), ("txtMBusername", ""), ("txtMBname", ""), ("txtMCusername", "admin"), ("txtMCname", "系统管理员")));
+				Page added = await b.Post(page, "ImgButAdd", V(("txtMFolderNumber", "T01"), ("txtMFolderName", "测试档案柜"), ("txtMBusername", ""), ("txtMBname", ""), ("txtMCusername", "admin"), ("txtMCname", "系统管理员")));
 				Assert.Equal(",admin,", One("select editusercode from gradefolder where foldername='测试档案柜'"));
+				// a folder whose parent admin may not manage (so the parent list leaves it out) keeps its parent when saved
+				string node = Regex.Match(added.Html, @"TreeViewFolder(?:'|&#39;),(?:'|&#39;)([\d.]+)(?:'|&#39;)\)""><span>测试孙柜<").Groups[1].Value;
+				await b.Post(await b.Event(added, "TreeViewFolder", argument: node), "ImgButEdit");
+				Assert.Equal(One("select id from gradefolder where foldername='测试子柜'"), One("select upid from gradefolder where foldername='测试孙柜'"));
 			}
 			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("gradefolder", fold)); }
 		}

@@ -645,6 +645,8 @@ namespace RalvoRa.ManagSys
 						ListItem newUPItem=DDLNewFolderUP.Items.FindByValue(myReader["ID"].ToString());
 						if(newUPItem!=null)
 							newUPItem.Selected=true;
+						if(DDLEditFolderUP.Items.FindByValue(myReader["UPID"].ToString())==null)
+							DDLEditFolderUP.Items.Add(new ListItem(objFun.GetValues("select FolderName from GradeFolder where ID="+Convert.ToInt32(myReader["UPID"]),"FolderName"),myReader["UPID"].ToString()));
 						DDLEditFolderUP.Items.FindByValue(myReader["UPID"].ToString()).Selected=true;
 					}
 					}
