@@ -104,7 +104,7 @@ namespace RalvoRa.OnLineInter
 						CheckAnony.Enabled=true;
 					else
 						CheckAnony.Enabled=false;
-					if (strPower=="N"&&strManager.Trim()=="")
+					if (strPower!="Y"&&strManager.Trim()=="")
 					{
 						ImgButSetTop.Visible=false;
 						ImgButSetUnTop.Visible=false;

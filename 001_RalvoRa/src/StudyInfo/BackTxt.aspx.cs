@@ -72,7 +72,7 @@ namespace RalvoRa.StudyInfo
                 string StrSql = "select b.UserCode,c.CountTime/a.StudyLongTime as CountStudy,a.ID,a.PlanName,a.StudyLongTime,b.UserName,c.CountTime,c.LoginIP,c.LastDate from StudyPlanInfo a,UserInfo b,StudyUser c  where a.ID=c.PlanID and c.UserCode=b.UserCode ";
                 if (blhID != "0")
                     StrSql = StrSql + " and b.DeptID=@DeptID";
-                if (ManagText == "N" && AddText == "N")
+                if (ManagText != "Y" && AddText != "Y")
                     StrSql = StrSql + " and a.ID=0";
                 else
                     if (AddText == "Y" && ManagText == "N")

@@ -73,7 +73,7 @@ namespace RalvoRa.StudyInfo
 
 				if (!Page.IsPostBack)
 				{
-					if(strAddPower=="N" && strManagPower=="N")
+					if(strAddPower!="Y" && strManagPower!="Y")
 					{
 						ImgButEdit.Visible=false;
                         Response.Write("<script>alert('制定学习计划任务权限未开放！')</script>");

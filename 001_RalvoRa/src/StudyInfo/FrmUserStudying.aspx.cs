@@ -134,7 +134,7 @@ namespace RalvoRa.StudyInfo
 			if (DDLDept.SelectedItem.Value!="0") strSQL=strSQL+" and b.DeptID in (select b.ID from DeptInfo b where "+objFun.GetManagDeptID(DDLDept.SelectedItem.Value)+")";
 
 			if (txtQuery.Text.Trim()!="") strSQL+=" and "+DDLQuery.SelectedItem.Value+" like @QueryText"; 
-			if ((strManagPower=="N") && (strAddPower=="N"))
+			if ((strManagPower!="Y") && (strAddPower!="Y"))
 			{
 				strSQL=strSQL+" and a.ID=0"; 
 				Response.Write("<script>alert('学习任务管理权限未开放！')</script>"); 
@@ -422,7 +422,7 @@ namespace RalvoRa.StudyInfo
 			if (DDLDept.SelectedItem.Value!="0") strSQL=strSQL+" and b.DeptID in (select b.ID from DeptInfo b where "+objFun.GetManagDeptID(DDLDept.SelectedItem.Value)+")";
 
 			if (txtQuery.Text.Trim()!="") strSQL+=" and "+DDLQuery.SelectedItem.Value+" like @QueryText"; 
-			if ((strManagPower=="N") && (strAddPower=="N"))
+			if ((strManagPower!="Y") && (strAddPower!="Y"))
 			{
 				strSQL=strSQL+" and a.ID=0"; 
 				Response.Write("<script>alert('学习任务管理权限未开放！')</script>"); 

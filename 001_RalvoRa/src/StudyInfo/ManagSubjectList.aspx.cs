@@ -88,7 +88,7 @@ namespace RalvoRa.StudyInfo
 				strSqlSub="select a.ID,a.SubjectName,a.InputUnit,a.InputUser from BookInfo a,TypeList b where a.SubjectTypeID=b.ID and b.Flag='SubjectType'";
 			else
 				strSqlSub="select a.ID,a.SubjectName,a.InputUnit,a.InputUser from BookInfo a,TypeList b where a.SubjectTypeID=b.ID and b.Flag='SubjectType' and b.ID=" + intTypeID;
-			if(strAddPower=="N" && strManagPower=="N")
+			if(strAddPower!="Y" && strManagPower!="Y")
 			{
 				strSqlSub=strSqlSub + " and a.ID=0"; 
 				Response.Write("<script>alert('电子教材管理权限未开放！')</script>");

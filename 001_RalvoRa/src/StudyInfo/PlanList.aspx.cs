@@ -94,7 +94,7 @@ namespace RalvoRa.StudyInfo
 			{
 				strSqlSub=strSqlSub + " and " + this.DDLQuery.SelectedItem.Value + " like '%" + objFun.CheckString(this.txtQuery.Text.Trim()) + "%'";
 			}
-			if(strManagPower=="N" && strAddPower=="N")
+			if(strManagPower!="Y" && strAddPower!="Y")
 			{
 				strSqlSub=strSqlSub + " and a.ID=0"; 
 				Response.Write("<script>alert('学习任务管理权限未开放！')</script>");

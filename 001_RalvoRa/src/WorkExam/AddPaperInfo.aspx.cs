@@ -89,7 +89,7 @@ namespace RalvoRa.WorkExam
                         txtEndDate.Text = DateTime.Now.AddDays(7).ToShortDateString();
                         ImgButNext.Attributes.Add("onclick", "javascript:{if(confirm('确定试卷参数定义无误吗？')==false) return false;}");
                         //权限表示
-                        if (strPower == "N")
+                        if (strPower != "Y")
                         {
                             //判断语言风格
                             if (myUserStyle.Value == "Y")

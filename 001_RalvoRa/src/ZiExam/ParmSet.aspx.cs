@@ -133,7 +133,7 @@ namespace RalvoRa.ZiExam
 		//重设系统参数
 		private void ImgButEdit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if (strManagPower=="N")
+			if (strManagPower!="Y")
 				Response.Write("<script>alert('试题总管理权限未开放！')</script>");
 			else if(txtTime.Text.Trim()=="")
 				Response.Write("<script>alert('请输入考试时间时长！')</script>");

@@ -156,7 +156,7 @@ namespace RalvoRa.ZiExam
 
 		private void ImgButEdit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if(strManagPower=="N")
+			if(strManagPower!="Y")
 			{
 				Response.Write("<script>alert('试题总管理权限未开放！')</script>");
 				return;
@@ -357,7 +357,7 @@ namespace RalvoRa.ZiExam
 
 		private void LBDel_Click(object sender, System.EventArgs e)
 		{
-			if(strManagPower=="N")
+			if(strManagPower!="Y")
 			{
 				Response.Write("<script>alert('试题总管理权限未开放！')</script>");
 				return;
@@ -409,7 +409,7 @@ namespace RalvoRa.ZiExam
 
 		private void DataGridInfo_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			if(strManagPower=="N")
+			if(strManagPower!="Y")
 			{
 				Response.Write("<script>alert('试题总管理权限未开放！')</script>");
 				return;
