@@ -93,8 +93,8 @@ namespace RalvoRa.WorkExam
 				myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
 
 				strSubjectID=objFun.CheckString(Convert.ToInt32(Request["SubjectID"]).ToString());
-				strLoreID=objFun.CheckString(Request["LoreID"].ToString());
-				strTypeID=objFun.CheckString(Request["TypeID"].ToString());
+				strLoreID=objFun.CheckString((Request["LoreID"] ?? "0").ToString());
+				strTypeID=objFun.CheckString((Request["TypeID"] ?? "0").ToString());
 
 
 				strAddPower=objFun.GetValues("select AddRubric from UserPower where UserCode='"+EscapeSql(myUserCode.Value)+"'","AddRubric");
