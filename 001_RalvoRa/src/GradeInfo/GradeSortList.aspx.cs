@@ -317,6 +317,10 @@ namespace RalvoRa.GradeInfo
 			if (System.IO.File.Exists(strFlName)) System.IO.File.Delete(strFlName);
 			System.IO.StreamWriter sw = new System.IO.StreamWriter(strFlName,true,System.Text.Encoding.GetEncoding("GB2312"));
 			sw.WriteLine("准考证号,考生姓名,考试名称,考试科目,考试状态,总分,排名");
+			int intPage = DataGridInfo.CurrentPageIndex;
+			DataGridInfo.AllowPaging = false;
+			DataGridInfo.CurrentPageIndex = 0;
+			LoadInfo();
 			//遍历输出数据
 			for (int i=0;i<DataGridInfo.Items.Count;i++)
 			{
@@ -333,6 +337,9 @@ namespace RalvoRa.GradeInfo
 			}			
 			sw.Flush();
 			sw.Close();
+			DataGridInfo.AllowPaging = true;
+			DataGridInfo.CurrentPageIndex = intPage;
+			LoadInfo();
 			this.Page.RegisterClientScriptBlock("ExamExp","<script>ShowExpInfo()</script>");
 		}
 	}
