@@ -336,6 +336,8 @@ namespace RalvoRa.Tests
 				Assert.Contains("2030", page.Html);
 				await RowCommand(b, page, "2030", 0);
 				Assert.Equal(0L, One("select count(*) from \"restrict\" where flag='B' and id>@m", ("m", res)));
+				Page typo = await b.Post(page, "ImgButAdd", V(("txtStartDate", "2030-01-32"), ("txtEndDate", "2030-02-01")));   // a typed day that does not exist gets the alert
+				Assert.Contains("起止时间不能大于结止时间", typo.Html);
 			}
 			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("\"restrict\"", res)); }
 		}

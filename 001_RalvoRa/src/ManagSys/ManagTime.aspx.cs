@@ -194,7 +194,8 @@ namespace RalvoRa.ManagSys
 				return;
 			}
 			//检验时间设置是否合法
-			if (Convert.ToDateTime(txtStartDate.Text.Trim())>Convert.ToDateTime(txtEndDate.Text.Trim()))
+			DateTime dtStart,dtEnd;
+			if (!DateTime.TryParse(txtStartDate.Text.Trim(),out dtStart) || !DateTime.TryParse(txtEndDate.Text.Trim(),out dtEnd) || dtStart>dtEnd)
 			{
 				if (myUserStyle.Value=="Y")
 				{

@@ -179,6 +179,7 @@ namespace RalvoRa.OnLineInter
 		{
 			string strReUserName="",strReUserCode="",strItemName="",strItemCode="";
 			string IfOK="Y",IsDept="N";
+			DateTime dtStart,dtEnd;
 			strReUserCode=Request.Form["txtusername"].ToString();
 			strReUserName=Request.Form["txtname"].ToString();
 			this.strReUserName=strReUserName;
@@ -221,7 +222,7 @@ namespace RalvoRa.OnLineInter
 					Response.Write("<script>alert('请选择投票参与人员！')</script>");
 				else if(RowItem.Visible && strItemCode=="")
 					Response.Write("<script>alert('请选择推荐选项信息！')</script>");
-				else if(Convert.ToDateTime(txtStartDate.Text)>Convert.ToDateTime(txtEndDate.Text))
+				else if(!DateTime.TryParse(txtStartDate.Text,out dtStart) || !DateTime.TryParse(txtEndDate.Text,out dtEnd) || dtStart>dtEnd)
 					if(myUserStyle.Value=="Y")
 						Response.Write("<script>alert('"+objFun.ConvertGBBig("有效期限不合法")+"！')</script>");
 					else
@@ -278,6 +279,7 @@ namespace RalvoRa.OnLineInter
 		private void ImgButOutput_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			string IfOK="Y",IsDept="N";
+			DateTime dtStart,dtEnd;
 			string strReUserCode="",strReUserName="",strItemCode="",strItemName="";
 			strReUserCode=Request.Form["txtusername"].ToString();
 			strReUserName=Request.Form["txtname"].ToString();
@@ -321,7 +323,7 @@ namespace RalvoRa.OnLineInter
 					Response.Write("<script>alert('请选择投票参与人员！')</script>");
 				else if(RowItem.Visible && strItemCode=="")
 					Response.Write("<script>alert('请选择推荐选项信息！')</script>");
-				else if(Convert.ToDateTime(txtStartDate.Text)>Convert.ToDateTime(txtEndDate.Text))
+				else if(!DateTime.TryParse(txtStartDate.Text,out dtStart) || !DateTime.TryParse(txtEndDate.Text,out dtEnd) || dtStart>dtEnd)
 					if(myUserStyle.Value=="Y")
 						Response.Write("<script>alert('"+objFun.ConvertGBBig("有效期限不合法")+"！')</script>");
 					else

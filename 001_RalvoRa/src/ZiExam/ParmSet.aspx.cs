@@ -133,11 +133,12 @@ namespace RalvoRa.ZiExam
 		//重设系统参数
 		private void ImgButEdit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			DateTime dtStart,dtEnd;
 			if (strManagPower!="Y")
 				Response.Write("<script>alert('试题总管理权限未开放！')</script>");
 			else if(txtTime.Text.Trim()=="")
 				Response.Write("<script>alert('请输入考试时间时长！')</script>");
-			else if (Convert.ToDateTime(txtStartDate.Text)>Convert.ToDateTime(txtEndDate.Text))
+			else if (!DateTime.TryParse(txtStartDate.Text,out dtStart) || !DateTime.TryParse(txtEndDate.Text,out dtEnd) || dtStart>dtEnd)
 				Response.Write("<script>alert('考试结束时间不能早于起始时间！')</script>");
 			else
 			{
