@@ -503,7 +503,7 @@ namespace RalvoRa
             if (strIsAll == "0")
                 strSql = "select ID,FolderName from GradeFolder where UPID=" + intFolderID + " order by ID ";
             else
-                strSql = "select ID,FolderName from GradeFolder where UPID=" + intFolderID + " and  EditUserCode like '%,' + @UserCode + '%' order by ID ";
+                strSql = "select ID,FolderName from GradeFolder where UPID=" + intFolderID + " and  (','+EditUserCode+',') like '%,' + @UserCode + ',%' order by ID ";
 
             SqlCommand sqlComm = new SqlCommand(strSql, Conn);
             sqlComm.Parameters.AddWithValue("@UserCode", strUserCode ?? "");

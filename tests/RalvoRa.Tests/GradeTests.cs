@@ -226,6 +226,9 @@ namespace RalvoRa.Tests
 				Page list = await b.Get("GradeInfo/GradeArchiveList.aspx");
 				string row = list.Row("计算机基础归档样例");
 				Assert.Matches("disabled", Regex.Match(row, "<input[^>]*CheckBoxSelect[^>]*>|<span[^>]*disabled[^>]*>").Value);
+				Db.Execute("update gradefolder set editusercode=',admin01,' where foldername='样例成绩档案柜'");   // another user whose code begins with admin's
+				row = (await b.Get("GradeInfo/GradeArchiveList.aspx")).Row("计算机基础归档样例");
+				Assert.Matches("disabled", Regex.Match(row, "<input[^>]*CheckBoxSelect[^>]*>|<span[^>]*disabled[^>]*>").Value);
 			}
 			finally { Db.Execute("update gradefolder set editusercode=',admin,' where foldername='样例成绩档案柜'"); }
 		}

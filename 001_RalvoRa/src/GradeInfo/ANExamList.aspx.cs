@@ -129,7 +129,7 @@ namespace RalvoRa.GradeInfo
 			if (objFun.GetValues("select ManagSubject from UserPower where UserCode='"+myUserCode.Value.Replace("'","''")+"'","ManagSubject")=="Y" ) 
 				sqlstr="select ID,SubjectName from SubjectInfo order by ID desc"; //所有科目
 			else
-				sqlstr="select ID,SubjectName from SubjectInfo where  EditUserCode like ',%'+@UserCode+'%' order by ID desc"; //分派科目
+				sqlstr="select ID,SubjectName from SubjectInfo where  (','+EditUserCode+',') like '%,'+@UserCode+',%' order by ID desc"; //分派科目
 
 			string strConnection=ConfigurationSettings.AppSettings["strConn"];    
 			SqlConnection conn = new SqlConnection(strConnection);

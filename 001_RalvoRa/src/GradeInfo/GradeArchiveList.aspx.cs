@@ -157,13 +157,13 @@ namespace RalvoRa.GradeInfo
 						}
 
 						//加载成绩档案柜
-						objFun.GetFolderInfo(DDLArchiveFolder, "select ID,FolderName from GradeFolder where UPID=0 and  (EditUserCode like ',%"+SqlSafe(myUserCode.Value)+"%' or BrowUserCode like ',%"+SqlSafe(myUserCode.Value)+"%' or BrowUserCode like ',%所有人员%')", "1" ,myUserCode.Value);
+						objFun.GetFolderInfo(DDLArchiveFolder, "select ID,FolderName from GradeFolder where UPID=0 and  ((','+EditUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%' or (','+BrowUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%' or BrowUserCode like ',%所有人员%')", "1" ,myUserCode.Value);
             string strMsg="请选择成绩档案柜";
 						if(myUserStyle.Value=="Y") strMsg=objFun.ConvertGBBig(strMsg);
 						ListItem newItem =new ListItem ("--"+strMsg+"--","0");
 						DDLArchiveFolder.Items.Insert (0,newItem);
 						//选择移动柜
-						objFun.GetFolderInfo(DDLMoveFolder, "select ID,FolderName from GradeFolder where UPID=0 and  (EditUserCode like ',%"+SqlSafe(myUserCode.Value)+"%')", "1" ,myUserCode.Value);
+						objFun.GetFolderInfo(DDLMoveFolder, "select ID,FolderName from GradeFolder where UPID=0 and  ((','+EditUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%')", "1" ,myUserCode.Value);
 						if(myUserStyle.Value=="Y") strMsg=objFun.ConvertGBBig(strMsg);
 						DDLMoveFolder.Items.Insert (0,newItem);
 						//将变量进行赋值
@@ -207,10 +207,10 @@ namespace RalvoRa.GradeInfo
 
 			//查询权限设定和用户查询设定
 			if(CBShowType.Checked==true)
-				strSql=strSql+"  and (b.BrowUserCode like '%,所有人员%' or b.BrowUserCode like '%,"+SqlSafe(myUserCode.Value)+"%' or b.EditUserCode like '%,"+SqlSafe(myUserCode.Value)+"%') and a.ID in(select Max(ID) from GradeArchiveFile group by UserCode)";
+				strSql=strSql+"  and (b.BrowUserCode like '%,所有人员%' or (','+b.BrowUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%' or (','+b.EditUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%') and a.ID in(select Max(ID) from GradeArchiveFile group by UserCode)";
 			
 			else
-				strSql=strSql+"  and (b.BrowUserCode like '%,所有人员%' or b.BrowUserCode like '%,"+SqlSafe(myUserCode.Value)+"%' or b.EditUserCode like '%,"+SqlSafe(myUserCode.Value)+"%')";
+				strSql=strSql+"  and (b.BrowUserCode like '%,所有人员%' or (','+b.BrowUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%' or (','+b.EditUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%')";
 
 
 			//进行连接
@@ -398,7 +398,7 @@ namespace RalvoRa.GradeInfo
 
 				//判断权限，没有权限的档案柜不允许 移动和删除操作
 				CheckBox cb=(CheckBox)(e.Item.Cells[0]).FindControl("CheckBoxSelect");
-				if(((TableCell)e.Item.Cells[9]).Text.IndexOf(","+myUserCode.Value)<0)
+				if((","+((TableCell)e.Item.Cells[9]).Text+",").IndexOf(","+myUserCode.Value+",")<0)
 					cb.Enabled=false;
 
 
@@ -559,10 +559,10 @@ namespace RalvoRa.GradeInfo
 
 			//查询权限设定和用户查询设定
 			if(CBShowType.Checked==true)
-				strSql=strSql+"  and (b.BrowUserCode like '%,所有人员%' or b.BrowUserCode like '%,"+SqlSafe(myUserCode.Value)+"%' or b.EditUserCode like '%,"+SqlSafe(myUserCode.Value)+"%') and a.ID in(select Max(ID) from GradeArchiveFile group by UserCode)";
+				strSql=strSql+"  and (b.BrowUserCode like '%,所有人员%' or (','+b.BrowUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%' or (','+b.EditUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%') and a.ID in(select Max(ID) from GradeArchiveFile group by UserCode)";
 			
 			else
-				strSql=strSql+"  and (b.BrowUserCode like '%,所有人员%' or b.BrowUserCode like '%,"+SqlSafe(myUserCode.Value)+"%' or b.EditUserCode like '%,"+SqlSafe(myUserCode.Value)+"%')";
+				strSql=strSql+"  and (b.BrowUserCode like '%,所有人员%' or (','+b.BrowUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%' or (','+b.EditUserCode+',') like '%,"+SqlSafe(myUserCode.Value)+",%')";
 		
 
 

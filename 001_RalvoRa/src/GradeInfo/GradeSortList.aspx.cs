@@ -123,7 +123,7 @@ namespace RalvoRa.GradeInfo
 			if (objFun.GetValues("select ManagSubject from UserPower where UserCode='" + myUserCode.Value.Replace("'","''") + "'","ManagSubject") == "Y")
 				strSQL = "select ID,SubjectName from SubjectInfo order by ID desc";
 			else
-				strSQL = "select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like '%,' + @UserCode + '%' or EditUserCode like ',%' + @UserCode + '%') order by ID desc";			 		
+				strSQL = "select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,' + @UserCode + ',%' or (','+EditUserCode+',') like '%,' + @UserCode + ',%') order by ID desc";			 		
 
 			string strConn = System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 			SqlConnection myConn=new SqlConnection(strConn);

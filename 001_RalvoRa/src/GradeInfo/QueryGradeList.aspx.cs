@@ -160,7 +160,7 @@ namespace RalvoRa.GradeInfo
 						LoadSubject();
 						LoadInfo();
 		
-						objFun.GetFolderInfo(DDLArchiveFolder,"select ID,FolderName from GradeFolder where UPID=0 and  EditUserCode like '%,"+myUserCode.Value.Replace("'","''")+"%'","1",myUserCode.Value);
+						objFun.GetFolderInfo(DDLArchiveFolder,"select ID,FolderName from GradeFolder where UPID=0 and  (','+EditUserCode+',') like '%,"+myUserCode.Value.Replace("'","''")+",%'","1",myUserCode.Value);
 						//1.增加归档类型选择
 						string strTmpInfo="选择档案柜";
 						if(myUserStyle.Value=="Y")
@@ -187,7 +187,7 @@ namespace RalvoRa.GradeInfo
 			}
 			else
 			{
-				strSql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%'+@UserCode+'%' or EditUserCode like ',%'+@UserCode+'%') order by ID desc";
+				strSql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,'+@UserCode+',%' or (','+EditUserCode+',') like '%,'+@UserCode+',%') order by ID desc";
 			}
 
 			string strConn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];

@@ -16,7 +16,7 @@ void Page_Load(object sender, EventArgs e)
 	{
 		using (SqlConnection cn = Conn())
 		{
-			SqlDataAdapter da = new SqlDataAdapter("select ID,SubjectName from SubjectInfo where ID in (select DISTINCT SubjectID from RubricInfo where Flag='A') and (BrowUserCode like ',%所有人员%' or BrowUserCode like ',%'+@UserCode+'%' or EditUserCode like ',%'+@UserCode+'%') order by ID", cn);
+			SqlDataAdapter da = new SqlDataAdapter("select ID,SubjectName from SubjectInfo where ID in (select DISTINCT SubjectID from RubricInfo where Flag='A') and (BrowUserCode like ',%所有人员%' or (','+BrowUserCode+',') like '%,'+@UserCode+',%' or (','+EditUserCode+',') like '%,'+@UserCode+',%') order by ID", cn);
 			da.SelectCommand.Parameters.AddWithValue("@UserCode", strUserCode);
 			DataSet ds = new DataSet(); da.Fill(ds, "S");
 			DDLSubject.DataSource = ds.Tables["S"].DefaultView; DDLSubject.DataTextField = "SubjectName"; DDLSubject.DataValueField = "ID"; DDLSubject.DataBind();

@@ -72,7 +72,7 @@ namespace RalvoRa.LineStudyExam
 					string intConn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 					SqlConnection MyConn=new SqlConnection(intConn);
 					MyConn.Open();
-					SqlCommand sqlCmd=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%'+@UserCode+'%' or EditUserCode like ',%'+@UserCode+'%') order by ID asc",MyConn);
+					SqlCommand sqlCmd=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,'+@UserCode+',%' or (','+EditUserCode+',') like '%,'+@UserCode+',%') order by ID asc",MyConn);
 					sqlCmd.Parameters.AddWithValue("@UserCode",myUserCode.Value);
 					SqlDataReader sqlDR=sqlCmd.ExecuteReader(CommandBehavior.CloseConnection);
 					Microsoft.Web.UI.WebControls.TreeNode treenode=null;

@@ -61,7 +61,7 @@ namespace RalvoRa.LineStudyExam
 						this.DDLRubricType.Items.Clear();
 						this.DDLSubject.DataTextField="SubjectName";
 						this.DDLSubject.DataValueField="ID";
-						this.DDLSubject.DataSource=objFun.RetrunDataView("select ID,SubjectName from SubjectInfo where ID in(select DISTINCT SubjectID from RubricInfo where Flag='B') and (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%"+myUserCode.Value.Replace("'","''")+"%') order by ID");
+						this.DDLSubject.DataSource=objFun.RetrunDataView("select ID,SubjectName from SubjectInfo where ID in(select DISTINCT SubjectID from RubricInfo where Flag='B') and (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,"+myUserCode.Value.Replace("'","''")+",%') order by ID");
 						this.DataBind();
 						System.Web.UI.WebControls.ListItem ItemInfo=new System.Web.UI.WebControls.ListItem("--请选择练习科目--","0");
 						DDLSubject.Items.Insert(0,ItemInfo);

@@ -135,7 +135,7 @@ namespace RalvoRa.OnLineInter
 		{
 			
 			string strSql="";
-			strSql="select ReadUser,ID,TitleInfo,InputUser,Convert(char(10),InputTime,120) as InputTime,IsTopInfo=case IsTop when 'N' then '一般' when 'Y' then '置顶' end ,BrowNum from NewsInfo where IsCheck='Y' and (BrowUserCode like '%,所有人员%' or BrowUserCode like ',%"+myUserCode.Value.Replace("'","''")+"%')";
+			strSql="select ReadUser,ID,TitleInfo,InputUser,Convert(char(10),InputTime,120) as InputTime,IsTopInfo=case IsTop when 'N' then '一般' when 'Y' then '置顶' end ,BrowNum from NewsInfo where IsCheck='Y' and (BrowUserCode like '%,所有人员%' or (','+BrowUserCode+',') like '%,"+myUserCode.Value.Replace("'","''")+",%')";
 			
 			if(txtQuery.Text.Trim() != "")
 			{
@@ -214,7 +214,7 @@ namespace RalvoRa.OnLineInter
 			{
 				case ListItemType.Item : 
 				case ListItemType.AlternatingItem :   //查找该遍中是否有该用户
-					if (e.Item.Cells[6].Text.Trim().IndexOf(","+myUserCode.Value)==-1)
+					if ((e.Item.Cells[6].Text.Trim()+",").IndexOf(","+myUserCode.Value+",")==-1)
 					{
 							if (e.Item.Cells[1].Text.Trim().Length>35)
 							{

@@ -135,7 +135,7 @@ namespace RalvoRa.PaperInfo
 			if (objFun.GetValues("select ManagSubject from UserPower where UserCode='"+myUserCode.Value.Replace("'","''")+"'","ManagSubject")=="Y")
 				strSql="select ID,SubjectName from SubjectInfo order by ID desc";
 			else
-				strSql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%"+myUserCode.Value.Replace("'","''")+"%' or EditUserCode like ',%"+myUserCode.Value.Replace("'","''")+"%') order by ID desc";
+				strSql="select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,"+myUserCode.Value.Replace("'","''")+",%' or (','+EditUserCode+',') like '%,"+myUserCode.Value.Replace("'","''")+",%') order by ID desc";
 
 			string strConnection=ConfigurationSettings.AppSettings["strConn"];
 			SqlConnection myConnection=new SqlConnection(strConnection);

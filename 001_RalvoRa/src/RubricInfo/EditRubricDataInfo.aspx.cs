@@ -256,7 +256,7 @@ namespace RalvoRa.RubricInfo
             }
             else
             {
-                strSql = "select ID,SubjectName from SubjectInfo where EditUserCode like ',%' + @UserCode + '%' order by ID desc";
+                strSql = "select ID,SubjectName from SubjectInfo where (','+EditUserCode+',') like '%,' + @UserCode + ',%' order by ID desc";
             }                      
             string strConn = System.Configuration.ConfigurationSettings.AppSettings["strConn"];
             SqlConnection MyConn = new SqlConnection( strConn );

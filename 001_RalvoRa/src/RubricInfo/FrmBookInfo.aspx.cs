@@ -98,14 +98,14 @@ namespace RalvoRa.RubricInfo
 			if (strManagPower=="Y")
 			{
 				if (intSubjectID=="0")
-					strSqlInfo="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and (b.BrowUserCode like ',%所有人员%' or  b.BrowUserCode like ',%" + SqlText(myUserCode.Value) + "%' or b.EditUserCode like ',%" + SqlText(myUserCode.Value) + "%') order by a.ID";				
+					strSqlInfo="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and (b.BrowUserCode like ',%所有人员%' or  (','+b.BrowUserCode+',') like '%," + SqlText(myUserCode.Value) + ",%' or (','+b.EditUserCode+',') like '%," + SqlText(myUserCode.Value) + ",%') order by a.ID";				
 				else
 					strSqlInfo="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and b.ID=" + intSubjectID + " order by a.ID";									
 			}
 			else
 			{
 				if (intSubjectID=="0")
-					strSqlInfo="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and (b.BrowUserCode like ',%所有人员%' or  b.BrowUserCode like ',%" + SqlText(myUserCode.Value) + "%' or b.EditUserCode like ',%" + SqlText(myUserCode.Value) + "%') and a.InputUser='" + SqlText(myUserName.Value) + "' order by a.ID";								
+					strSqlInfo="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and (b.BrowUserCode like ',%所有人员%' or  (','+b.BrowUserCode+',') like '%," + SqlText(myUserCode.Value) + ",%' or (','+b.EditUserCode+',') like '%," + SqlText(myUserCode.Value) + ",%') and a.InputUser='" + SqlText(myUserName.Value) + "' order by a.ID";								
 				else
 					strSqlInfo="select a.SubjectID,a.ID,b.SubjectName,a.ItemName,a.InputUser from SubjectItem a,SubjectInfo b where a.SubjectID=b.ID and b.ID=" + intSubjectID + " and a.InputUser='" + SqlText(myUserName.Value) + "' order by a.ID";				
 			}

@@ -71,7 +71,7 @@ namespace RalvoRa.RubricInfo
 						strConn=ConfigurationSettings.AppSettings["strConn"];
 						SqlConnection myConn1=new SqlConnection(strConn);
 						myConn1.Open();
-						SqlCommand myCmd1=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%' + @UserCode + '%' or EditUserCode like ',%' + @UserCode + '%') order by ID asc",myConn1);
+						SqlCommand myCmd1=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,' + @UserCode + ',%' or (','+EditUserCode+',') like '%,' + @UserCode + ',%') order by ID asc",myConn1);
 						myCmd1.Parameters.Add("@UserCode",SqlDbType.NVarChar).Value=myUserCode.Value;
 						SqlDataReader myReader1=myCmd1.ExecuteReader(CommandBehavior.CloseConnection);
 						while(myReader1.Read())

@@ -127,7 +127,7 @@ namespace RalvoRa.RubricInfo
 				strSelect=strSelect+"when 'C' then '模拟题库' when 'D' then '竞赛题库' end "; 
 				strSelect=strSelect+" FROM RubricInfo a,SubjectInfo b,SysParmInfo c ";
 				strSelect=strSelect+" WHERE c.ParmValue=b.ID and c.ParmMemo='LoreInfo' ";
-				strSelect=strSelect+" and a.SubjectID=b.ID  and c.ParmName=a.LoreName and b.EditUserCode like '%," + myUserCode.Value.Replace("'","''") + "%'";	
+				strSelect=strSelect+" and a.SubjectID=b.ID  and c.ParmName=a.LoreName and (','+b.EditUserCode+',') like '%," + myUserCode.Value.Replace("'","''") + ",%'";	
 			}
 			else
 			{

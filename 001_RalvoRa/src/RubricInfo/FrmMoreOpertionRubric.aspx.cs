@@ -84,7 +84,7 @@ namespace RalvoRa.RubricInfo
 			if (strMPower=="Y")
 				strSql="select ID,SubjectName from SubjectInfo order by ID desc";
 			else
-				strSql="select ID,SubjectName from SubjectInfo where EditUserCode like ',%' + @UserCode + '%' order by ID desc";
+				strSql="select ID,SubjectName from SubjectInfo where (','+EditUserCode+',') like '%,' + @UserCode + ',%' order by ID desc";
 			string strConn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 			SqlConnection cnn=new SqlConnection(strConn);
 			SqlDataAdapter cmd = new SqlDataAdapter(strSql,cnn);

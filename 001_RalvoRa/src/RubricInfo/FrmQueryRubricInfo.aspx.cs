@@ -95,7 +95,7 @@ namespace RalvoRa.RubricInfo
 			strSql=strSql+"a.LoreName,Difficulty=case a.Difficulty when 'A' then '难' when 'B' then '较难' when 'C' then '中等' when 'D' then '较易' when 'E' then '容易' end ,flag=case a.Flag when 'A' then '正规题库' when 'B' then '练习题库' when 'C' then '模拟题库' when 'D' then '竞赛题库' end ";
 			strSql=strSql+" from RubricInfo a,SubjectInfo b,SysParmInfo c where c.ParmValue=b.ID and c.ParmMemo='LoreInfo' and a.SubjectID=b.ID  and c.ParmName=a.LoreName";
 			if (strManagPower!="Y")
-				strSql=strSql+" and (b.BrowUserCode like '%,所有人员%' or b.BrowUserCode like '%,"+myUserCode.Value.Replace("'","''")+"%' or b.EditUserCode like '%,"+myUserCode.Value.Replace("'","''")+"%')";
+				strSql=strSql+" and (b.BrowUserCode like '%,所有人员%' or (','+b.BrowUserCode+',') like '%,"+myUserCode.Value.Replace("'","''")+",%' or (','+b.EditUserCode+',') like '%,"+myUserCode.Value.Replace("'","''")+",%')";
 			if (strSubjectID.Trim()!="0")
 				strSql=strSql+" and b.ID="+strSubjectID.Trim();
 			if (strLoreID.Trim()!="0")

@@ -101,7 +101,7 @@ namespace RalvoRa.WorkExam
 			}
 			else
 			{
-				strSql="select ID,SubjectName from SubjectInfo where EditUserCode like ',%'+@UserCode+'%' order by ID desc";
+				strSql="select ID,SubjectName from SubjectInfo where (','+EditUserCode+',') like '%,'+@UserCode+',%' order by ID desc";
 			}
 
 			string strConn=ConfigurationSettings.AppSettings["strConn"];

@@ -95,7 +95,7 @@ namespace RalvoRa.WorkExam
 					SqlConnection myConn=new SqlConnection(mySqlConn);
 					myConn.Open();
 
-					SqlCommand cmd=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%'+@UserCode+'%' or EditUserCode like ',%'+@UserCode+'%') order by ID asc",myConn);
+					SqlCommand cmd=new SqlCommand("select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,'+@UserCode+',%' or (','+EditUserCode+',') like '%,'+@UserCode+',%') order by ID asc",myConn);
 					cmd.Parameters.Add(new SqlParameter("@UserCode",myUserCode.Value));
 					SqlDataReader dr= cmd.ExecuteReader(CommandBehavior.CloseConnection);
 					Microsoft.Web.UI.WebControls.TreeNode tmpNode=new Microsoft.Web.UI.WebControls.TreeNode();

@@ -112,7 +112,7 @@ namespace RalvoRa.WorkExam
 			}
 			else
 			{
-				strSql = "select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  BrowUserCode like ',%' + @UserCode + '%' or EditUserCode like ',%' + @UserCode + '%') order by ID desc";
+				strSql = "select ID,SubjectName from SubjectInfo where (BrowUserCode like ',%所有人员%' or  (','+BrowUserCode+',') like '%,' + @UserCode + ',%' or (','+EditUserCode+',') like '%,' + @UserCode + ',%') order by ID desc";
 			}
 
 			string strConn;
