@@ -391,6 +391,9 @@ namespace RalvoRa.Tests
 			try
 			{
 				Browser b = await Browser.LoggedIn("test");
+				Db.Execute("update zxtcinfo set allowusercode=',atest,' where id=@i", ("i", id));   // only another user, whose code ends in test, may vote
+				Assert.DoesNotContain("name=\"ImgButAdd\"", (await b.Get("OnLineInter/LookZXTCInfo.aspx?ID=" + id)).Html);
+				Db.Execute("update zxtcinfo set allowusercode=',所有人员,' where id=@i", ("i", id));
 				Assert.Contains("href=OnLineInter/ZXTCTPList.aspx", (await b.Get("FrmMenu.aspx")).Html);
 				Page list = await b.Get("OnLineInter/ZXTCTPList.aspx");
 				Assert.Contains("LookZXTCInfo.aspx?ID=" + id, list.Html);
@@ -406,7 +409,7 @@ namespace RalvoRa.Tests
 			}
 			finally
 			{
-				Db.Execute("update zxtcinfo set recorduser='', lostuser='', inputip='', inputtime=null where id=@i", ("i", id));
+				Db.Execute("update zxtcinfo set recorduser='', lostuser='', inputip='', inputtime=null, allowusercode=',所有人员,' where id=@i", ("i", id));
 				Db.Execute("update zxtcitem set sumnum=0, recorduser='' where upid=@i", ("i", id));
 			}
 		}

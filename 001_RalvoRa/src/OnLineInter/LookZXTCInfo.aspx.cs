@@ -86,7 +86,7 @@ namespace RalvoRa.OnLineInter
 
                     ShowChar();
 
-                    if (objFun.GetValues("select ID from ZXTCInfo where ID=" + strID + " and RecordUser not like '%" + SqlText(myUserCode.Value) + ",%' and LostUser not like '%" + SqlText(myUserCode.Value) + ",%' and (AllowUserCode like '%" + SqlText(myUserCode.Value) + ",%' or AllowUserCode like '%所有人员%')", "ID") != "")
+                    if (objFun.GetValues("select ID from ZXTCInfo where ID=" + strID + " and (','+RecordUser+',') not like '%," + SqlText(myUserCode.Value) + ",%' and (','+LostUser+',') not like '%," + SqlText(myUserCode.Value) + ",%' and ((','+AllowUserCode+',') like '%," + SqlText(myUserCode.Value) + ",%' or AllowUserCode like '%所有人员%')", "ID") != "")
                         LoadZXTCItem();
 
                     //增加对话框
@@ -173,7 +173,7 @@ namespace RalvoRa.OnLineInter
                 InputItem.Visible = false;
                 strConn = System.Configuration.ConfigurationSettings.AppSettings["strConn"];
                 conn = new SqlConnection(strConn);
-                da = new SqlDataAdapter("select a.ID,a.ItemName from ZXTCItem a,ZXTCInfo b where b.ID=a.UPID and ((b.LostUser not like '%" + SqlText(myUserCode.Value) + ",%' or b.LostUser='' or b.LostUser is null) and (b.RecordUser not like '%" + SqlText(myUserCode.Value) + ",%' or b.RecordUser='' or b.RecordUser is null)) and a.UPID=" + strID, conn);
+                da = new SqlDataAdapter("select a.ID,a.ItemName from ZXTCItem a,ZXTCInfo b where b.ID=a.UPID and (((','+b.LostUser+',') not like '%," + SqlText(myUserCode.Value) + ",%' or b.LostUser='' or b.LostUser is null) and ((','+b.RecordUser+',') not like '%," + SqlText(myUserCode.Value) + ",%' or b.RecordUser='' or b.RecordUser is null)) and a.UPID=" + strID, conn);
                 ds = new DataSet();
                 da.Fill(ds, "QuestItem");
                 CBLItem.DataValueField = "ID";
@@ -199,7 +199,7 @@ namespace RalvoRa.OnLineInter
             }
             else
             {
-                if (objFun.GetValues("select ID from ZXTCInfo where ID=" + strID + " and (RecordUser not like '%" + SqlText(myUserCode.Value) + ",%' or RecordUser='' or RecordUser is null)", "ID") != "")
+                if (objFun.GetValues("select ID from ZXTCInfo where ID=" + strID + " and ((','+RecordUser+',') not like '%," + SqlText(myUserCode.Value) + ",%' or RecordUser='' or RecordUser is null)", "ID") != "")
                 {
                     ChooseItem.Visible = false;
                     InputItem.Visible = true;
@@ -244,7 +244,7 @@ namespace RalvoRa.OnLineInter
             string strEndTimeCheck = objFun.GetValues("select EndTime from ZXTCInfo where ID=" + strID + "");
             if (DateTime.Now > Convert.ToDateTime(strEndTimeCheck))
                 return;
-            if (objFun.GetValues("select ID from ZXTCInfo where ID=" + strID + " and RecordUser not like '%" + SqlText(myUserCode.Value) + ",%' and LostUser not like '%" + SqlText(myUserCode.Value) + ",%' and (AllowUserCode like '%" + SqlText(myUserCode.Value) + ",%' or AllowUserCode like '%所有人员%')", "ID") == "")
+            if (objFun.GetValues("select ID from ZXTCInfo where ID=" + strID + " and (','+RecordUser+',') not like '%," + SqlText(myUserCode.Value) + ",%' and (','+LostUser+',') not like '%," + SqlText(myUserCode.Value) + ",%' and ((','+AllowUserCode+',') like '%," + SqlText(myUserCode.Value) + ",%' or AllowUserCode like '%所有人员%')", "ID") == "")
                 return;
             if (objFun.GetValues("select IsChoosed from ZXTCInfo where ID=" + strID, "IsChoosed") == "Y")
             {

@@ -101,7 +101,7 @@ namespace RalvoRa.OnLineInter
 			string strConn=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 			// 声明连接对象
 			SqlConnection myConn=new SqlConnection(strConn);
-			SqlDataAdapter myCommand=new SqlDataAdapter("select StartTime,EndTime,ID,TitleInfo,CreatTime,CreatUser,Flag=case Flag when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from ZXTCInfo where Flag<>'A' and (IsAlllook='Y' or (IsAllLook='N' and (AllowUserCode like '%'+@UserCode+',%' or AllowUserCode like '%所有人员%'))) order by ID desc",myConn);
+			SqlDataAdapter myCommand=new SqlDataAdapter("select StartTime,EndTime,ID,TitleInfo,CreatTime,CreatUser,Flag=case Flag when 'A' then '未开始' when 'B' then '进行中' when 'C' then '已结束' end from ZXTCInfo where Flag<>'A' and (IsAlllook='Y' or (IsAllLook='N' and ((','+AllowUserCode+',') like '%,'+@UserCode+',%' or AllowUserCode like '%所有人员%'))) order by ID desc",myConn);
 			myCommand.SelectCommand.Parameters.AddWithValue("@UserCode",myUserCode.Value);
 			DataSet DS=new DataSet();
 			myCommand.Fill(DS,"ZXTCInfo");
