@@ -193,6 +193,7 @@ namespace RalvoRa
 				e.Item.Cells[2].Text=e.Item.Cells[2].Text+"小时";
 				e.Item.Cells[4].Text=e.Item.Cells[10].Text+"--"+e.Item.Cells[11].Text;
 				Label labTitleInfo=(Label)e.Item.Cells[1].FindControl("labTitleInfo");
+				labTitleInfo.Text=Server.HtmlEncode(labTitleInfo.Text);
 				string strtitlestr=labTitleInfo.Text.Trim();
 				DateTime DateBeginTime=Convert.ToDateTime(e.Item.Cells[10].Text);
 				DateTime DateEndTime=Convert.ToDateTime(e.Item.Cells[11].Text);
@@ -246,7 +247,9 @@ namespace RalvoRa
 			{
 				e.Item.Cells[10].Text=e.Item.Cells[6].Text+"--"+e.Item.Cells[7].Text;
 				if (e.Item.Cells[1].Text.Length>20)
-					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+e.Item.Cells[1].Text.Substring(0, 20)+"…</a>";
+					e.Item.Cells[1].Text="<a title='"+Server.HtmlEncode(e.Item.Cells[1].Text)+"'>"+Server.HtmlEncode(e.Item.Cells[1].Text.Substring(0, 20))+"…</a>";
+				else if (e.Item.Cells[1].Text!="&nbsp;")
+					e.Item.Cells[1].Text=Server.HtmlEncode(e.Item.Cells[1].Text);
 				e.Item.Cells[3].Text=e.Item.Cells[3].Text+"分钟";
 				Label labEnter=(Label)e.Item.Cells[4].FindControl("labEnter");
                 Label labWarning = (Label)e.Item.Cells[8].FindControl("labWarning");

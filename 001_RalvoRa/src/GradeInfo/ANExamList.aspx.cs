@@ -308,10 +308,14 @@ namespace RalvoRa.GradeInfo
 				labExamName.Text="示例软件--"+labExamName.Text;
 				string strShow=labExamName.Text.Trim();
 				if (labExamName.Text.Length>16)
-					labExamName.Text="<a title='"+strShow+"'>" + labExamName.Text.Substring(0,16) + "…</a>";
+					labExamName.Text="<a title='"+Server.HtmlEncode(strShow)+"'>" + Server.HtmlEncode(labExamName.Text.Substring(0,16)) + "…</a>";
+				else
+					labExamName.Text=Server.HtmlEncode(labExamName.Text);
 
 				if (e.Item.Cells[2].Text.Length>10)
-					e.Item.Cells[2].Text="<a title='"+e.Item.Cells[2].Text+"'>" + e.Item.Cells[2].Text.Substring(0,10)+ "…</a>";
+					e.Item.Cells[2].Text="<a title='"+Server.HtmlEncode(e.Item.Cells[2].Text)+"'>" + Server.HtmlEncode(e.Item.Cells[2].Text.Substring(0,10))+ "…</a>";
+				else if (e.Item.Cells[2].Text!="&nbsp;")
+					e.Item.Cells[2].Text=Server.HtmlEncode(e.Item.Cells[2].Text);
 			
 				e.Item.Cells[5].Text=e.Item.Cells[5].Text + "分钟";
 				

@@ -830,15 +830,15 @@ namespace RalvoRa.GradeInfo
 			if(e.Item.ItemType==ListItemType.AlternatingItem||e.Item.ItemType==ListItemType.Item)
 			{
 				if(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text.Trim().Length>12)
-					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text="<a  title="+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text+">"+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text.Trim().Substring(0,12)+"…</a>";
+					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text="<a  title=\""+Server.HtmlEncode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text)+"\">"+Server.HtmlEncode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text.Trim().Substring(0,12))+"…</a>";
 		
 				else
-					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text="<a  title="+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text+">"+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text.Trim()+"</a>";
+					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text="<a  title=\""+Server.HtmlEncode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text)+"\">"+Server.HtmlEncode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text.Trim())+"</a>";
 
 				if(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text.Trim()).Length>36)
-					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text="<a  title='"+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text+"'>"+objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text.Trim()).Substring(0,36)+"…</a>";
+					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text.Trim()).Substring(0,36)))+"…</a>";
 				else
-					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text="<a  title='"+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text+"'>"+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text.Trim()+"</a>";
+					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text.Trim())))+"</a>";
 		
 				((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[2].Text=objFun.GetRubricType(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[2].Text.Trim(),"0");
 				

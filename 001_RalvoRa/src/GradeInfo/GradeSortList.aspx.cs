@@ -280,9 +280,9 @@ namespace RalvoRa.GradeInfo
 			if (e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.Item)
 			{
 				if (e.Item.Cells[2].Text.Length > 14)
-					e.Item.Cells[2].Text = "<a title='" + e.Item.Cells[2].Text + "'>" + e.Item.Cells[2].Text.Substring(0,14) + "…</a>";	
+					e.Item.Cells[2].Text = "<a title='" + Server.HtmlEncode(e.Item.Cells[2].Text) + "'>" + Server.HtmlEncode(e.Item.Cells[2].Text.Substring(0,14)) + "…</a>";	
 				if (e.Item.Cells[3].Text.Length > 10)
-					e.Item.Cells[3].Text = "<a title='" + e.Item.Cells[3].Text + "'>" + e.Item.Cells[3].Text.Substring(0,10) + "…</a>";	
+					e.Item.Cells[3].Text = "<a title='" + Server.HtmlEncode(e.Item.Cells[3].Text) + "'>" + Server.HtmlEncode(e.Item.Cells[3].Text.Substring(0,10)) + "…</a>";	
 				if (e.Item.Cells[4].Text.Trim() != "") dblTmp = Convert.ToDouble(e.Item.Cells[4].Text.Trim());
 				else dblTmp = 0;
 				Label labTemp = (Label)e.Item.FindControl("labSort");

@@ -443,8 +443,10 @@ namespace RalvoRa.GradeInfo
 
 				if(e.Item.Cells[3].Text.Length>13)
 				{
-					e.Item.Cells[3].Text="<a title='"+e.Item.Cells[3].Text+"'>"+e.Item.Cells[3].Text.Substring(0,13)+"…</a>";
+					e.Item.Cells[3].Text="<a title='"+Server.HtmlEncode(e.Item.Cells[3].Text)+"'>"+Server.HtmlEncode(e.Item.Cells[3].Text.Substring(0,13))+"…</a>";
 				}
+				else
+					e.Item.Cells[3].Text=Server.HtmlEncode(e.Item.Cells[3].Text);
 
 				if(e.Item.Cells[4].Text.Trim().Replace("&nbsp;","") =="")
 					e.Item.Cells[4].Text="0分";
@@ -484,11 +486,11 @@ namespace RalvoRa.GradeInfo
 					labPrint.Text=objFun.ConvertGBBig(labPrint.Text);
 					labAnGarde.Text=objFun.ConvertGBBig(labAnGarde.Text);
 				}
-					labLook.Text="<a href='LookUserPaper.aspx?PaperID="+e.Item.Cells[9].Text+"&UserCode="+e.Item.Cells[1].Text+"&UserName="+e.Item.Cells[2].Text+"'  Target='_blank'>"+labLook.Text+"</a>";
-					labPrint.Text="<a href='#' onclick=javascript:ShowGradeInfo('"+e.Item.Cells[9].Text+"','"+e.Item.Cells[1].Text+"')>"+labPrint.Text+"</a>";
+					labLook.Text="<a href='LookUserPaper.aspx?PaperID="+Server.UrlEncode(e.Item.Cells[9].Text)+"&UserCode="+Server.UrlEncode(e.Item.Cells[1].Text)+"&UserName="+Server.UrlEncode(e.Item.Cells[2].Text)+"'  Target='_blank'>"+labLook.Text+"</a>";
+					labPrint.Text="<a href='#' onclick=\"javascript:ShowGradeInfo('"+e.Item.Cells[9].Text+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(e.Item.Cells[1].Text))+"')\">"+labPrint.Text+"</a>";
 					
 					//成绩分析打印
-					labAnGarde.Text="<a href='#' onclick=javascript:ShowAnGradeInfo('"+e.Item.Cells[9].Text+"','"+e.Item.Cells[1].Text+"','"+e.Item.Cells[2].Text+"','"+e.Item.Cells[6].Text+"')>"+labAnGarde.Text+"</a>";
+					labAnGarde.Text="<a href='#' onclick=\"javascript:ShowAnGradeInfo('"+e.Item.Cells[9].Text+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(e.Item.Cells[1].Text))+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(e.Item.Cells[2].Text))+"','"+e.Item.Cells[6].Text+"')\">"+labAnGarde.Text+"</a>";
 			}
 		}
 		//选中归档

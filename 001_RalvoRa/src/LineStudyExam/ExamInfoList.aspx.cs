@@ -188,12 +188,16 @@ namespace RalvoRa.LineStudyExam
 			{
 				if (e.Item.Cells[1].Text.Length > 25) 
 				{ 
-					e.Item.Cells[1].Text="<a title='"+e.Item.Cells[1].Text+"'>"+ e.Item.Cells[1].Text.Substring(0,25)+ "…</a>"; 
+					e.Item.Cells[1].Text="<a title='"+Server.HtmlEncode(e.Item.Cells[1].Text)+"'>"+ Server.HtmlEncode(e.Item.Cells[1].Text.Substring(0,25))+ "…</a>"; 
 				} 
+				else if (e.Item.Cells[1].Text!="&nbsp;")
+					e.Item.Cells[1].Text=Server.HtmlEncode(e.Item.Cells[1].Text);
 				if (e.Item.Cells[2].Text.Length > 10) 
 				{ 
-					e.Item.Cells[2].Text="<a title='"+e.Item.Cells[2].Text+"'>"+ e.Item.Cells[2].Text.Substring(0,10)+ "…</a>"; 
+					e.Item.Cells[2].Text="<a title='"+Server.HtmlEncode(e.Item.Cells[2].Text)+"'>"+ Server.HtmlEncode(e.Item.Cells[2].Text.Substring(0,10))+ "…</a>"; 
 				} 
+				else if (e.Item.Cells[2].Text!="&nbsp;")
+					e.Item.Cells[2].Text=Server.HtmlEncode(e.Item.Cells[2].Text);
 
 				Label labEnter=(Label)e.Item.Cells[6].FindControl("labEnter");
 				Label labWarning=(Label)e.Item.Cells[10].FindControl("labWarning");

@@ -133,14 +133,14 @@ namespace RalvoRa.LineStudyExam
 				string strTemp="";
 				strTemp="href='LookSelfPaper.aspx?PaperID="+ e.Item.Cells[6].Text +"'";
 				if(e.Item.Cells[1].Text.Length>10)
-					e.Item.Cells[1].Text="<a title='"+ e.Item.Cells[1].Text +"'>" + e.Item.Cells[1].Text.Substring(0,10) + "…</a>";
+					e.Item.Cells[1].Text="<a title='"+ Server.HtmlEncode(e.Item.Cells[1].Text) +"'>" + Server.HtmlEncode(e.Item.Cells[1].Text.Substring(0,10)) + "…</a>";
 				else
-					e.Item.Cells[1].Text="<a title='"+ e.Item.Cells[1].Text +"'>" + e.Item.Cells[1].Text + "</a>";
+					e.Item.Cells[1].Text="<a title='"+ Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text)) +"'>" + Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text)) + "</a>";
 				
 				if(e.Item.Cells[0].Text.Length>30)
-					e.Item.Cells[0].Text="<a "+ strTemp + " title='"+ e.Item.Cells[0].Text +"' Target='_blank'>" + e.Item.Cells[0].Text.Substring(0,30) + "...</a>";
+					e.Item.Cells[0].Text="<a "+ strTemp + " title='"+ Server.HtmlEncode(e.Item.Cells[0].Text) +"' Target='_blank'>" + Server.HtmlEncode(e.Item.Cells[0].Text.Substring(0,30)) + "...</a>";
 				else
-					e.Item.Cells[0].Text="<a " + strTemp + " title='"+ e.Item.Cells[0].Text +"' Target='_blank'>" + e.Item.Cells[0].Text + "</a>";
+					e.Item.Cells[0].Text="<a " + strTemp + " title='"+ Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text)) +"' Target='_blank'>" + Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text)) + "</a>";
 			}
 		}
 

@@ -250,7 +250,11 @@ namespace RalvoRa.OnlineExam
 				labExamName.Text="样例科技--"+labExamName.Text;
 				if (labExamName.Text.Length>23)
 				{
-					labExamName.Text="<a title='"+labExamName.Text+"'>"+labExamName.Text.Substring(0,23)+"…</a>";
+					labExamName.Text="<a title=\""+Server.HtmlEncode(labExamName.Text)+"\">"+Server.HtmlEncode(labExamName.Text.Substring(0,23))+"…</a>";
+				}
+				else
+				{
+					labExamName.Text=Server.HtmlEncode(labExamName.Text);
 				}
 
 				string strCellText=Server.HtmlDecode(e.Item.Cells[1].Text);

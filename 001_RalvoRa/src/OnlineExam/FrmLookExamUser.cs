@@ -438,12 +438,16 @@ namespace RalvoRa.OnlineExam
 				Label objLabExam=(Label)e.Item.Cells[3].FindControl("labExamName");
 				if (objLabExam.Text.Length>10)
 				{
-					objLabExam.Text="<a title='" + objLabExam.Text + "'>" + objLabExam.Text.Substring(0,10) + "…</a>";
+					objLabExam.Text="<a title='" + Server.HtmlEncode(objLabExam.Text) + "'>" + Server.HtmlEncode(objLabExam.Text.Substring(0,10)) + "…</a>";
 				}
+				else
+					objLabExam.Text=Server.HtmlEncode(objLabExam.Text);
 				if (e.Item.Cells[4].Text.Length>8)
 				{
-					e.Item.Cells[4].Text="<a title='" + e.Item.Cells[4].Text + "'>" + e.Item.Cells[4].Text.Substring(0,8) + "…</a>";
+					e.Item.Cells[4].Text="<a title='" + Server.HtmlEncode(e.Item.Cells[4].Text) + "'>" + Server.HtmlEncode(e.Item.Cells[4].Text.Substring(0,8)) + "…</a>";
 				}
+				else if (e.Item.Cells[4].Text!="&nbsp;")
+					e.Item.Cells[4].Text=Server.HtmlEncode(e.Item.Cells[4].Text);
 
 				if (e.Item.Cells[6].Text.Trim().IndexOf("正在考试")>-1)   //判断当前状态是正在考试中是否为异常
 				{
@@ -657,7 +661,7 @@ namespace RalvoRa.OnlineExam
 
 		private void labPrint_Click(object sender, System.EventArgs e)
 		{
-			Page.RegisterClientScriptBlock("PrintUserScript","<script>PrintUser('"+DDLDept.SelectedItem.Value + "','" + DDLSubject.SelectedItem.Text.Trim() + "','" +  DDLSubject.SelectedItem.Value + "')</script>");
+			Page.RegisterClientScriptBlock("PrintUserScript","<script>PrintUser('"+DDLDept.SelectedItem.Value + "','" + HttpUtility.JavaScriptStringEncode(DDLSubject.SelectedItem.Text.Trim()) + "','" +  DDLSubject.SelectedItem.Value + "')</script>");
 		}
 
 		private void LBStop_Click(object sender, System.EventArgs e)

@@ -120,7 +120,7 @@ namespace RalvoRa.Persion
 				Label lab=(Label)DataGridInfo.Items[s].FindControl("labTitle");  
 				if(lab.Text.Trim().Length>30)
 					lab.Text=lab.Text.Trim().Substring(0,30)+"...";
-				lab.Text="<a href='#'  onclick=javascript:ShowHelpInfo('"+DataGridInfo.Items[s].Cells[4].Text+"')>"+lab.Text.Trim()+"</a>";
+				lab.Text="<a href='#'  onclick=javascript:ShowHelpInfo('"+DataGridInfo.Items[s].Cells[4].Text+"')>"+Server.HtmlEncode(lab.Text.Trim())+"</a>";
 				if(DataGridInfo.Items[s].Cells[1].Text=="新")
 					DataGridInfo.Items[s].Cells[1].Text="<font color='red'>新</font>";
 			}

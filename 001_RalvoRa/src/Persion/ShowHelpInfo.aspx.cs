@@ -132,7 +132,7 @@ namespace RalvoRa.Persion
 
 		private void ImgButRep_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("AddHelpSysUser.aspx?UserCode=" + this.labInputUserCode.Text+ "&TitleInfo=" + this.labTitleInfo.Text.Trim());
+			Response.Redirect("AddHelpSysUser.aspx?UserCode=" + Server.UrlEncode(this.labInputUserCode.Text)+ "&TitleInfo=" + Server.UrlEncode(this.labTitleInfo.Text.Trim()));
 		}
 
 	}

@@ -226,19 +226,19 @@ namespace RalvoRa.Persion
 				}
 				if(e.Item.Cells[1].Text.Length>10)
 				{
-					e.Item.Cells[1].Text="<a title='" + e.Item.Cells[1].Text+ "'>" + e.Item.Cells[1].Text.Substring(0,10) + "…</a>";
+					e.Item.Cells[1].Text="<a title='" + Server.HtmlEncode(e.Item.Cells[1].Text)+ "'>" + Server.HtmlEncode(e.Item.Cells[1].Text.Substring(0,10)) + "…</a>";
 				}
 				else
 				{
-					e.Item.Cells[1].Text="<a title='" + e.Item.Cells[1].Text+ "'>" +  e.Item.Cells[1].Text + "</a>";
+					e.Item.Cells[1].Text="<a title='" + Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text))+ "'>" +  Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text)) + "</a>";
 				}
 				if(e.Item.Cells[0].Text.Length>20)
 				{
-					e.Item.Cells[0].Text="<a " + strTemp1 + " title='" + e.Item.Cells[0].Text + "' Target='_blank'>" + e.Item.Cells[0].Text.Substring(0,20) + "…</a>";
+					e.Item.Cells[0].Text="<a " + strTemp1 + " title='" + Server.HtmlEncode(e.Item.Cells[0].Text) + "' Target='_blank'>" + Server.HtmlEncode(e.Item.Cells[0].Text.Substring(0,20)) + "…</a>";
 				}
 				else
 				{
-					e.Item.Cells[0].Text="<a " + strTemp1 + " title='" + e.Item.Cells[0].Text + "' Target='_blank'>" + e.Item.Cells[0].Text + "</a>";
+					e.Item.Cells[0].Text="<a " + strTemp1 + " title='" + Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text)) + "' Target='_blank'>" + Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text)) + "</a>";
 				}
 				double d1,d2;
 				d1=System.Convert.ToDouble(e.Item.Cells[4].Text.Trim());

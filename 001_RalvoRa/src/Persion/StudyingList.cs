@@ -182,7 +182,7 @@ namespace RalvoRa.Persion
 					e.Item.Cells[1].Text="<font color=green>"+countStudy.ToString("0.00")+"%</font>";
 				else
 					e.Item.Cells[1].Text="<font color=red>"+countStudy.ToString("0.00")+"%</font>";
-				objLabTitle.Text="<a href='#' onclick=javascript:ShowInfo('"+e.Item.Cells[4].Text+"')>"+objLabTitle.Text+"</a>";
+				objLabTitle.Text="<a href='#' onclick=javascript:ShowInfo('"+e.Item.Cells[4].Text+"')>"+Server.HtmlEncode(objLabTitle.Text)+"</a>";
 			} 
 		
 

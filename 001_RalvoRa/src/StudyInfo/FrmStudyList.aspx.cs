@@ -200,6 +200,7 @@ namespace RalvoRa.StudyInfo
 				e.Item.Cells[2].Text=e.Item.Cells[2].Text+"小时";
 
 				Label labTitleInfo=(Label)e.Item.Cells[1].FindControl("labTitleInfo");
+				labTitleInfo.Text=Server.HtmlEncode(labTitleInfo.Text);
 				string strTitleInfo=labTitleInfo.Text.Trim();
 
 				DateTime PlanStartTime=System.Convert.ToDateTime(e.Item.Cells[10].Text);

@@ -264,9 +264,9 @@ namespace RalvoRa.StudyInfo
 				}
 				e.Item.Cells[3].Text="<a href='FrmNewSubject.aspx?ID=" + e.Item.Cells[5].Text +"'>修改</a>";
 				if(e.Item.Cells[1].Text.Length>10)
-					e.Item.Cells[1].Text="<a title='" + e.Item.Cells[1].Text + "'>" + e.Item.Cells[1].Text.Substring(0,10) + "…</a>";
+					e.Item.Cells[1].Text="<a title='" + Server.HtmlEncode(e.Item.Cells[1].Text) + "'>" + Server.HtmlEncode(e.Item.Cells[1].Text.Substring(0,10)) + "…</a>";
 				if(e.Item.Cells[2].Text.Length>8)
-					e.Item.Cells[2].Text="<a title='" + e.Item.Cells[2].Text + "'>" + e.Item.Cells[2].Text.Substring(0,8) + "…</a>";
+					e.Item.Cells[2].Text="<a title='" + Server.HtmlEncode(e.Item.Cells[2].Text) + "'>" + Server.HtmlEncode(e.Item.Cells[2].Text.Substring(0,8)) + "…</a>";
 			}
 		}
 
