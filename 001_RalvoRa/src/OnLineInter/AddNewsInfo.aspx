@@ -34,8 +34,8 @@ function SaveEditor() { document.getElementById('txtNewsContent').value = docume
 <asp:ListItem Value="N">不允许</asp:ListItem>
 </asp:RadioButtonList></td></tr>
 <tr><td><asp:Label id="labBrowUserTip" runat="server">浏览成员</asp:Label></td><td>
-<input type="text" id="txtname" name="txtname" value="<%= strReUserName %>" size="50" readonly>
-<input type="hidden" id="txtusername" name="txtusername" value="<%= strReUserCode %>">
+<input type="text" id="txtname" name="txtname" value="<%= Server.HtmlEncode(strReUserName) %>" size="50" readonly>
+<input type="hidden" id="txtusername" name="txtusername" value="<%= Server.HtmlEncode(strReUserCode) %>">
 <a href="#" onclick="SelectItem('A','txtusername','txtname');return false;">选择</a></td></tr>
 <tr><td valign="top"><asp:Label id="labNewsContentTip" runat="server">新闻公告内容</asp:Label></td><td>
 <textarea id="edNewsContent" rows="12" cols="70" onchange="SaveEditor();"></textarea>

@@ -14,8 +14,8 @@ function SelectItem(flag, codeId, nameId) { window.open('FrmSelectItem.aspx?Flag
 <tr><td width="100"><asp:Label id="labTypeNameTip" runat="server">版块名称</asp:Label></td><td><asp:TextBox id="txtTypeName" runat="server" Columns="40" /></td></tr>
 <tr><td><asp:Label id="labTypeInfoTip" runat="server">版块描述</asp:Label></td><td><asp:TextBox id="txtTypeInfo" runat="server" TextMode="MultiLine" Rows="3" Columns="40" /></td></tr>
 <tr><td><asp:Label id="labManagUserTip" runat="server">版块版主</asp:Label></td><td>
-<input type="text" id="txtmname" name="txtmname" value="<%= strManagerName %>" readonly>
-<input type="hidden" id="txtmusername" name="txtmusername" value="<%= strManagerCode %>">
+<input type="text" id="txtmname" name="txtmname" value="<%= Server.HtmlEncode(strManagerName) %>" readonly>
+<input type="hidden" id="txtmusername" name="txtmusername" value="<%= Server.HtmlEncode(strManagerCode) %>">
 <a href="#" onclick="SelectItem('B','txtmusername','txtmname');return false;">选择</a></td></tr>
 <tr><td><asp:Label id="labTipInfoTip" runat="server">版块公告</asp:Label></td><td><asp:TextBox id="txtTipInfo" runat="server" TextMode="MultiLine" Rows="3" Columns="40" /></td></tr>
 <tr><td><asp:Label id="labIsAnonyTip" runat="server">允许匿名</asp:Label></td><td>

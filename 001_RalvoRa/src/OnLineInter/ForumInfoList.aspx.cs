@@ -147,7 +147,7 @@ namespace RalvoRa.OnLineInter
 			{
 				Label labTypeName=(Label) e.Item.Cells[0].FindControl("labTypeName");
 				Label labID=(Label) e.Item.Cells[0].FindControl("labID");
-				labTypeName.Text="<a href='ListForumInfo.aspx?TypeID=" + labID.Text + "'><B>" + labTypeName.Text + "</b></a>";
+				labTypeName.Text="<a href='ListForumInfo.aspx?TypeID=" + labID.Text + "'><B>" + Server.HtmlEncode(labTypeName.Text) + "</b></a>";
 			}   
 		}
 	}

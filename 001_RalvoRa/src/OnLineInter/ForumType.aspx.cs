@@ -125,7 +125,7 @@ namespace RalvoRa.OnLineInter
 			{ 
 				Label labTypeName=(Label)e.Item.Cells[0].FindControl("labTypeName");
 				Label labID=(Label)e.Item.Cells[0].FindControl("labID");
-				labTypeName.Text="<a href='#' onclick=javascript:EditTypeInfo('" + labID.Text + "','Y');><B>" + labTypeName.Text + "</b></a>";
+				labTypeName.Text="<a href='#' onclick=javascript:EditTypeInfo('" + labID.Text + "','Y');><B>" + Server.HtmlEncode(labTypeName.Text) + "</b></a>";
 			}
 			
 		}

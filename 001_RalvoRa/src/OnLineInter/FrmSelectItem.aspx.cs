@@ -153,7 +153,7 @@ namespace RalvoRa.OnLineInter
 				conn.Open();
 				SqlDataReader objTrainInfo=Commcd.ExecuteReader(CommandBehavior.CloseConnection);
 				while (objTrainInfo.Read())
-					strUserList=strUserList+"<option value="+objTrainInfo["ID"].ToString()+">"+objTrainInfo["DeptName"].ToString()+"</option>"; 
+					strUserList=strUserList+"<option value=\""+Server.HtmlEncode(objTrainInfo["ID"].ToString())+"\">"+Server.HtmlEncode(objTrainInfo["DeptName"].ToString())+"</option>"; 
 				objTrainInfo.Close();
 				Commcd.Dispose(); 
 				conn.Close();

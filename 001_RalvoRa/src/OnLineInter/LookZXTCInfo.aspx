@@ -14,8 +14,8 @@ function SelectItem(flag, codeId, nameId) { window.open('FrmSelectItem.aspx?Flag
 <tr><td align="center"><asp:Label id="labImg" runat="server" /></td></tr>
 <tr><td><asp:Label id="labZXTC" runat="server" /></td></tr>
 <tr id="ChooseItem" runat="server"><td><asp:CheckBoxList id="CBLItem" runat="server" RepeatColumns="4" /></td></tr>
-<tr id="InputItem" runat="server"><td>推荐：<input type="text" id="txtItemName" name="txtItemName" value="<%= strItemName %>" size="50" readonly>
-<input type="hidden" id="txtItemCode" name="txtItemCode" value="<%= strItemCode %>">
+<tr id="InputItem" runat="server"><td>推荐：<input type="text" id="txtItemName" name="txtItemName" value="<%= Server.HtmlEncode(strItemName) %>" size="50" readonly>
+<input type="hidden" id="txtItemCode" name="txtItemCode" value="<%= Server.HtmlEncode(strItemCode) %>">
 <a href="#" onclick="SelectItem('<%= strFlag %>','txtItemCode','txtItemName');return false;">选择</a></td></tr>
 <tr><td align="center"><asp:ImageButton id="ImgButAdd" runat="server" ImageUrl="../image/button/butPoll.gif" AlternateText="投票" />
 <asp:ImageButton id="ImgButLost" runat="server" ImageUrl="../image/button/butLost.gif" AlternateText="弃权" />

@@ -33,8 +33,8 @@ function SaveEditor() { document.getElementById('txtTitleInfo').value = document
 </asp:RadioButtonList></td></tr>
 <tr><td><asp:Label id="labEndDateTip" runat="server">结束日期</asp:Label></td><td><asp:TextBox id="txtEndDate" runat="server" Columns="20" />（如 2026-12-31）</td></tr>
 <tr><td><asp:Label id="labAddUserTip" runat="server">参与人员</asp:Label></td><td>
-<input type="text" id="txtname" name="txtname" value="<%= strReUserName %>" size="50" readonly>
-<input type="hidden" id="txtusername" name="txtusername" value="<%= strReUserCode %>">
+<input type="text" id="txtname" name="txtname" value="<%= Server.HtmlEncode(strReUserName) %>" size="50" readonly>
+<input type="hidden" id="txtusername" name="txtusername" value="<%= Server.HtmlEncode(strReUserCode) %>">
 <a href="#" onclick="SelectItem('A','txtusername','txtname');return false;">选择</a></td></tr>
 <tr><td colspan="2" align="center"><asp:ImageButton id="ImgButAdd" runat="server" ImageUrl="../image/button/butEnter.gif" AlternateText="提交" />
 <a href="#" onclick="window.close();return false;">关闭</a></td></tr>

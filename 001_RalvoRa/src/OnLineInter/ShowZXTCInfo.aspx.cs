@@ -194,11 +194,11 @@ namespace RalvoRa.OnLineInter
 			{
 				if(((TableRow)e.Item).Cells[2].Text.Trim().Length>40)
 				{
-					((TableRow)e.Item).Cells[2].Text="<a title='"+((TableRow)e.Item).Cells[2].Text+"'>"+((TableRow)e.Item).Cells[2].Text.Trim().Substring(0,40)+"…</a>";
+					((TableRow)e.Item).Cells[2].Text="<a title='"+Server.HtmlEncode(Server.HtmlDecode(((TableRow)e.Item).Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(((TableRow)e.Item).Cells[2].Text.Trim().Substring(0,40)))+"…</a>";
 				}
 				else
 				{
-					((TableRow)e.Item).Cells[2].Text="<a  title='"+((TableRow)e.Item).Cells[2].Text+"'>"+((TableRow)e.Item).Cells[2].Text.Trim()+"</a>";
+					((TableRow)e.Item).Cells[2].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((TableRow)e.Item).Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(((TableRow)e.Item).Cells[2].Text.Trim()))+"</a>";
 				}
 			}
 		}

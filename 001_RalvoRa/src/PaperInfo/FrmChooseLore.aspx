@@ -7,7 +7,7 @@
 function LoadLore() {
   var d = window.opener ? window.opener.document : null, list = [], html = '';
   if (d && d.getElementById('hidLoreList')) list = d.getElementById('hidLoreList').value.split('|');
-  for (var i = 0; i < list.length; i++) if (list[i] != '') html += '<input type="checkbox" name="chkLore" value="' + list[i] + '">' + list[i] + '<br>';
+  for (var i = 0; i < list.length; i++) if (list[i] != '') { var t = list[i].replace(/&/g, '&amp;').replace(/"/g, '&quot;').replace(/</g, '&lt;'); html += '<input type="checkbox" name="chkLore" value="' + t + '">' + t + '<br>'; }
   document.getElementById('divLore').innerHTML = html == '' ? '请先选择考试科目。' : html;
 }
 function ChooseOK() {

@@ -94,8 +94,8 @@ namespace RalvoRa.PaperInfo
 			SqlDataReader drTemp=myCmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 			while(drTemp.Read())
 			{
-				strSubjectList=strSubjectList+"<option value="+drTemp["ID"].ToString()+">"+drTemp["SubjectName"].ToString().Replace(",","，")+"</option>";
-				strSubjectName+=drTemp["SubjectName"].ToString().Replace(",","，")+",";
+				strSubjectList=strSubjectList+"<option value="+drTemp["ID"].ToString()+">"+Server.HtmlEncode(drTemp["SubjectName"].ToString().Replace(",","，"))+"</option>";
+				strSubjectName+=HttpUtility.JavaScriptStringEncode(drTemp["SubjectName"].ToString().Replace(",","，"))+",";
 				strSubjectID+=drTemp["ID"].ToString()+",";
 				
 				strLoreName+=ReturnLoreName(drTemp["ID"].ToString())+",";
@@ -123,7 +123,7 @@ namespace RalvoRa.PaperInfo
 			SqlDataReader drTemp=objCmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 			while(drTemp.Read())
 			{
-				strResult+=drTemp["ParmName"].ToString().Replace(",","，")+"|";
+				strResult+=HttpUtility.JavaScriptStringEncode(drTemp["ParmName"].ToString().Replace(",","，"))+"|";
 			}
 			drTemp.Close();
 			objCmd.Dispose();

@@ -159,9 +159,9 @@ namespace RalvoRa.PaperInfo
 			{
 				string strTempRubricAFen=objFun.RemoveHTML(e.Item.Cells[0].Text.Trim());
 				if(objFun.RemoveHTML(e.Item.Cells[0].Text.Trim()).Length>40)
-					e.Item.Cells[0].Text="<a  title='"+e.Item.Cells[0].Text+"'>"+objFun.RemoveHTML(e.Item.Cells[0].Text.Trim()).Substring(0,40)+"...</a>";
+					e.Item.Cells[0].Text="<a  title='"+objFun.RemoveHTML(e.Item.Cells[0].Text.Trim()).Replace("'", "&#39;")+"'>"+objFun.RemoveHTML(e.Item.Cells[0].Text.Trim()).Substring(0,40)+"...</a>";
 				else
-					e.Item.Cells[0].Text="<a  title='"+e.Item.Cells[0].Text+"'>"+e.Item.Cells[0].Text.Trim()+"</a>";
+					e.Item.Cells[0].Text="<a  title='"+objFun.RemoveHTML(e.Item.Cells[0].Text.Trim()).Replace("'", "&#39;")+"'>"+e.Item.Cells[0].Text.Trim()+"</a>";
 				Label labSumF = (Label)e.Item.Cells[5].FindControl("labSumF");
 				Label labLook = (Label)e.Item.Cells[4].FindControl("labLook");
 				Label labHref = (Label)e.Item.Cells[4].FindControl("labHref");

@@ -531,10 +531,10 @@ namespace RalvoRa.PaperInfo
 						labChooseDataA.Text=labChooseDataA.Text+"<br>F、"+str[5];
 				//文件				
 				if (labAFileName.Text.Length > 6)
-					labAFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labAFileName.Text+"' target='_blank'>查看附件</a>";
+					labAFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labAFileName.Text)+"' target='_blank'>查看附件</a>";
 				//视频
 				if (labAVodFile.Text.Length > 6)
-					labAVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labAVodFile.Text+"')>在线播放</a>";
+					labAVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labAVodFile.Text))+"')\">在线播放</a>";
 				//答案说明
 				Label labAOKMemo=(Label)DataGridA.Items[it].FindControl("labAOKMemo");
 				//答案说明				
@@ -640,9 +640,9 @@ namespace RalvoRa.PaperInfo
 				Label labBOKAnswer=(Label)DataGridB.Items[it].FindControl("labOKBAnswer");
 				labBOKAnswer.Text=labBOKAnswer.Text.Replace("#","");
 				if (labBFileName.Text.Length > 6)
-					labBFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labBFileName.Text+"' target='_blank'>查看附件</a>";
+					labBFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labBFileName.Text)+"' target='_blank'>查看附件</a>";
 				if (labBVodFile.Text.Length > 6)
-					labBVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labBVodFile.Text+"')>在线播放</a>";
+					labBVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labBVodFile.Text))+"')\">在线播放</a>";
 				//答案说明
 				Label labBOKMemo=(Label)DataGridB.Items[it].FindControl("labBOKMemo");
 				//答案说明
@@ -696,9 +696,9 @@ namespace RalvoRa.PaperInfo
 				Label labChooseDataC=(Label)DataGridC.Items[it].FindControl("labChooseDataC");
 				labChooseDataC.Text="<br>正确<br>错误";
 				if (labCFileName.Text.Length >6)
-					labCFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labCFileName.Text+"' target='_blank'>查看附件</a>";	
+					labCFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labCFileName.Text)+"' target='_blank'>查看附件</a>";	
 				if (labCVodFile.Text.Length >6)
-					labCVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labCVodFile.Text+"')>在线播放</a>";
+					labCVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labCVodFile.Text))+"')\">在线播放</a>";
 				Label labOKCAnswer=(Label)DataGridC.Items[it].FindControl("labOKCAnswer");
 				switch (labOKCAnswer.Text.Trim())
 				{
@@ -762,9 +762,9 @@ namespace RalvoRa.PaperInfo
 				Label labDVodFile=(Label)DataGridD.Items[it].FindControl("labDVodFile");
 				labDDataTitle.Text=p.ToString()+"、"+labDDataTitle.Text.ToString();
 				if (labDFileName.Text.Length >6)
-					labDFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labDFileName.Text+"' target='_blank'>查看附件</a>";	
+					labDFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labDFileName.Text)+"' target='_blank'>查看附件</a>";	
 				if (labDVodFile.Text.Length >6)
-					labDVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labDVodFile.Text+"')>在线播放</a>";
+					labDVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labDVodFile.Text))+"')\">在线播放</a>";
 			
 				//条目效果
 				Label labOKDAnswer=(Label)DataGridD.Items[it].FindControl("labOKDAnswer");			
@@ -819,9 +819,9 @@ namespace RalvoRa.PaperInfo
 				Label labEVodFile=(Label)DataGridE.Items[it].FindControl("labEVodFile");
 				labEDataTitle.Text=p.ToString()+"、"+labEDataTitle.Text.ToString();
 				if (labEFileName.Text.Length >6)
-					labEFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labEFileName.Text+"' target='_blank'>查看附件</a>";	
+					labEFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labEFileName.Text)+"' target='_blank'>查看附件</a>";	
 				if (labEVodFile.Text.Length >6)
-					labEVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labEVodFile.Text+"')>在线播放</a>";
+					labEVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labEVodFile.Text))+"')\">在线播放</a>";
 				//答案说明
 				Label labEOKMemo=(Label)DataGridE.Items[it].FindControl("labEOKMemo");
 				//答案说明
@@ -872,9 +872,9 @@ namespace RalvoRa.PaperInfo
 				Label labFVodFile=(Label)DataGridF.Items[it].FindControl("labFVodFile");
 				labFDataTitle.Text=p.ToString()+"、"+labFDataTitle.Text.ToString();
 				if (labFFileName.Text.Length >6)
-					labFFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labFFileName.Text+"' target='_blank'>查看附件</a>";	
+					labFFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labFFileName.Text)+"' target='_blank'>查看附件</a>";	
 				if (labFVodFile.Text.Length >6)
-					labFVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labFVodFile.Text+"')>在线播放</a>";
+					labFVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labFVodFile.Text))+"')\">在线播放</a>";
 				//答案说明
 				Label labFOKMemo=(Label)DataGridF.Items[it].FindControl("labFOKMemo");
 				//答案说明
@@ -925,9 +925,9 @@ namespace RalvoRa.PaperInfo
 				Label labGVodFile=(Label)DataGridG.Items[it].FindControl("labGVodFile");
 				labGDataTitle.Text=p.ToString()+"、"+labGDataTitle.Text.ToString();
 				if (labGFileName.Text.Length >6)
-					labGFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labGFileName.Text+"' target='_blank'>查看附件</a>";	
+					labGFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labGFileName.Text)+"' target='_blank'>查看附件</a>";	
 				if (labGVodFile.Text.Length >6)
-					labGVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labGVodFile.Text+"')>在线播放</a>";
+					labGVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labGVodFile.Text))+"')\">在线播放</a>";
 				//答案说明
 				Label labGOKMemo=(Label)DataGridG.Items[it].FindControl("labGOKMemo");
 				//答案说明
@@ -978,9 +978,9 @@ namespace RalvoRa.PaperInfo
 				Label labHVodFile=(Label)DataGridH.Items[it].FindControl("labHVodFile");
 				labHDataTitle.Text=p.ToString()+"、"+labHDataTitle.Text.ToString();
 				if (labHFileName.Text.Length >6)
-					labHFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labHFileName.Text+"' target='_blank'>查看附件</a>";	
+					labHFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labHFileName.Text)+"' target='_blank'>查看附件</a>";	
 				if (labHVodFile.Text.Length >6)
-					labHVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labHVodFile.Text+"')>在线播放</a>";
+					labHVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labHVodFile.Text))+"')\">在线播放</a>";
 				//答案说明
 				Label labHOKMemo=(Label)DataGridH.Items[it].FindControl("labHOKMemo");
 				//答案说明
@@ -1033,13 +1033,13 @@ namespace RalvoRa.PaperInfo
 				Label labOKIAnswer=(Label)DataGridI.Items[it].FindControl("labOKIAnswer");
 				labIDataTitle.Text=p.ToString()+"、"+labIDataTitle.Text.ToString();
 				if (labIAnswer.Text.Length >6)
-					labIAnswer.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labIAnswer.Text+"' target='_blank'>下载原题</a>";	
+					labIAnswer.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labIAnswer.Text)+"' target='_blank'>下载原题</a>";	
 				if (labOKIAnswer.Text.Length >6)
-					labOKIAnswer.Text="<a href='../FrmDownLoad.aspx?FileName="+labOKIAnswer.Text+"' target='_blank'>下载答案</a>";	
+					labOKIAnswer.Text="<a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labOKIAnswer.Text)+"' target='_blank'>下载答案</a>";	
 				if (labIFileName.Text.Length >6)
-					labIFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labIFileName.Text+"' target='_blank'>查看附件</a>";	
+					labIFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labIFileName.Text)+"' target='_blank'>查看附件</a>";	
 				if (labIVodFile.Text.Length >6)
-					labIVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labIVodFile.Text+"')>在线播放</a>";
+					labIVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labIVodFile.Text))+"')\">在线播放</a>";
 				//答案说明
 				Label labIOKMemo=(Label)DataGridI.Items[it].FindControl("labIOKMemo");
 				//答案说明
@@ -1090,9 +1090,9 @@ namespace RalvoRa.PaperInfo
 				Label labJVodFile=(Label)DataGridJ.Items[it].FindControl("labJVodFile");
 				labJDataTitle.Text=p.ToString()+"、"+labJDataTitle.Text.ToString();
 				if (labJFileName.Text.Length >6)
-					labJFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labJFileName.Text+"' target='_blank'>查看附件</a>";	
+					labJFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labJFileName.Text)+"' target='_blank'>查看附件</a>";	
 				if (labJVodFile.Text.Length >6)
-					labJVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labJVodFile.Text+"')>在线播放</a>";
+					labJVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labJVodFile.Text))+"')\">在线播放</a>";
 				//答案说明
 				Label labJOKMemo=(Label)DataGridJ.Items[it].FindControl("labJOKMemo");
 				//答案说明

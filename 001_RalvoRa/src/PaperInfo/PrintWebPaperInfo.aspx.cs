@@ -707,11 +707,11 @@ namespace RalvoRa.PaperInfo
 				}
 				if(labAFileName.Text.Length>6)
 				{
-					labAFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labAFileName.Text+"' target='_blank'>查看附件</a>";
+					labAFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labAFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labAVodFile.Text.Length>6)
 				{
-					labAVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labAVodFile.Text+"')>在线播放</a>";
+					labAVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labAVodFile.Text))+"')\">在线播放</a>";
 				}
 			}
 			objConn.Close();
@@ -871,11 +871,11 @@ namespace RalvoRa.PaperInfo
 				}
 				if(labBFileName.Text.Length>6)
 				{
-					labBFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labBFileName.Text+"' target='_blank'>查看附件</a>";
+					labBFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labBFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labBVodFile.Text.Length>6)
 				{
-					labBVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labBVodFile.Text+"')>在线播放</a>";
+					labBVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labBVodFile.Text))+"')\">在线播放</a>";
 				}
 			}
 			objConn.Close();
@@ -924,11 +924,11 @@ namespace RalvoRa.PaperInfo
 				Label labCVodFile=(Label)DataGridC.Items[intTmp].FindControl("labCVodFile");
 				if(labCFileName.Text.Length>6)
 				{
-					labCFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labCFileName.Text+"' target='_blank'>查看附件</a>";
+					labCFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labCFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labCVodFile.Text.Length>6)
 				{
-					labCVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labCVodFile.Text+"')>在线播放</a>";
+					labCVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labCVodFile.Text))+"')\">在线播放</a>";
 				}
 				Label labChooseDataC=(Label)DataGridC.Items[intTmp].FindControl("labChooseDataC");
                 labChooseDataC.Text = "<br>正确<br>错误";
@@ -1012,11 +1012,11 @@ namespace RalvoRa.PaperInfo
                 labDDataTitle.Text = i.ToString() + "、" + labDDataTitle.Text.ToString();
 				if(labDFileName.Text.Length>6)
 				{
-					labDFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labDFileName.Text+"' target='_blank'>查看附件</a>";
+					labDFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labDFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labDVodFile.Text.Length>6)
 				{
-					labDVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labDVodFile.Text+"')>在线播放</a>";
+					labDVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labDVodFile.Text))+"')\">在线播放</a>";
 				}
 			}
 			objConn.Close();
@@ -1065,11 +1065,11 @@ namespace RalvoRa.PaperInfo
 				Label labEVodFile=(Label)DataGridE.Items[intTmp].FindControl("labEVodFile");
 				if(labEFileName.Text.Length>6)
 				{
-					labEFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labEFileName.Text+"' target='_blank'>查看附件</a>";
+					labEFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labEFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labEVodFile.Text.Length>6)
 				{
-					labEVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labEVodFile.Text+"')>在线播放</a>";
+					labEVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labEVodFile.Text))+"')\">在线播放</a>";
 				}
 				Label labChooseDataE=(Label)DataGridE.Items[intTmp].FindControl("labChooseDataE");
                 labChooseDataE.Text = "答：<br><br><br><br><br><br><br><br><br><br>";
@@ -1121,11 +1121,11 @@ namespace RalvoRa.PaperInfo
 				Label labFVodFile=(Label)DataGridF.Items[intTmp].FindControl("labFVodFile");
 				if(labFFileName.Text.Length>6)
 				{
-					labFFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labFFileName.Text+"' target='_blank'>查看附件</a>";
+					labFFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labFFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labFVodFile.Text.Length>6)
 				{
-					labFVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labFVodFile.Text+"')>在线播放</a>";
+					labFVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labFVodFile.Text))+"')\">在线播放</a>";
 				}
 				Label labChooseDataF=(Label)DataGridF.Items[intTmp].FindControl("labChooseDataF");
                 labChooseDataF.Text = "正文：<br><br><br><br><br><br><br><br><br><br>";
@@ -1176,11 +1176,11 @@ namespace RalvoRa.PaperInfo
 				Label labGVodFile=(Label)DataGridG.Items[intTmp].FindControl("labGVodFile");
 				if(labGFileName.Text.Length>6)
 				{
-					labGFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labGFileName.Text+"' target='_blank'>查看附件</a>";
+					labGFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labGFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labGVodFile.Text.Length>6)
 				{
-					labGVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labGVodFile.Text+"')>在线播放</a>";
+					labGVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labGVodFile.Text))+"')\">在线播放</a>";
 				}
 				Label labChooseDataG=(Label)DataGridG.Items[intTmp].FindControl("labChooseDataG");
                 labChooseDataG.Text = "答：<br><br><br><br><br><br><br><br><br><br>";
@@ -1231,11 +1231,11 @@ namespace RalvoRa.PaperInfo
 				Label labHVodFile=(Label)DataGridH.Items[intTmp].FindControl("labHVodFile");
 				if(labHFileName.Text.Length>6)
 				{
-					labHFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labHFileName.Text+"' target='_blank'>查看附件</a>";
+					labHFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labHFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labHVodFile.Text.Length>6)
 				{
-					labHVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labHVodFile.Text+"')>在线播放</a>";
+					labHVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labHVodFile.Text))+"')\">在线播放</a>";
 				}
 				Label labChooseDataH=(Label)DataGridH.Items[intTmp].FindControl("labChooseDataH");
                 labChooseDataH.Text = "答：<br><br><br><br><br><br><br><br><br><br>";
@@ -1288,15 +1288,15 @@ namespace RalvoRa.PaperInfo
 				Label labIAnswer=(Label)DatagridI.Items[intTmp].FindControl("labIAnswer");
 				if(labIAnswer.Text.Length>6)
 				{
-					labIAnswer.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labIAnswer.Text+"' target='_blank'>下载原题</a>";
+					labIAnswer.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labIAnswer.Text)+"' target='_blank'>下载原题</a>";
 				}				
 				if(labIFileName.Text.Length>6)
 				{
-					labIFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labIFileName.Text+"' target='_blank'>查看附件</a>";
+					labIFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labIFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labIVodFile.Text.Length>6)
 				{
-					labIVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labIVodFile.Text+"')>在线播放</a>";
+					labIVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labIVodFile.Text))+"')\">在线播放</a>";
 				}
 			}
 			objConn.Close();
@@ -1345,11 +1345,11 @@ namespace RalvoRa.PaperInfo
 				Label labJVodFile=(Label)DataGridJ.Items[intTmp].FindControl("labJVodFile");
 				if(labJFileName.Text.Length>6)
 				{
-					labJFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+labJFileName.Text+"' target='_blank'>查看附件</a>";
+					labJFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(labJFileName.Text)+"' target='_blank'>查看附件</a>";
 				}
 				if(labJVodFile.Text.Length>6)
 				{
-					labJVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+labJVodFile.Text+"')>在线播放</a>";
+					labJVodFile.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(labJVodFile.Text))+"')\">在线播放</a>";
 				}
 				Label labJAnswer=(Label)DataGridJ.Items[intTmp].FindControl("labJAnswer");
                 labJAnswer.Text = "<br><br><br><br><br><br><br><br><br><br><br><br>";

@@ -140,7 +140,7 @@ namespace RalvoRa.RubricInfo
 					this.labItemFileName.Text=myReader["ItemFileName"].ToString();
 					this.labLookItemFileName.Visible=true;
 					this.LBDelItemFileName.Visible=true;
-						labLookItemFileName.Text="<a href='../FrmDownLoad.aspx?FileName="+myReader["ItemFileName"].ToString()+"' target='_blank'>查看附件</a>";
+						labLookItemFileName.Text="<a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(myReader["ItemFileName"].ToString())+"' target='_blank'>查看附件</a>";
 				}
 				else
 				{
@@ -156,7 +156,7 @@ namespace RalvoRa.RubricInfo
 					this.labLookVodFileName.Visible=true;
 					this.LBDelVodFileName.Visible=true;
 					
-						labLookVodFileName.Text="<a href='#' onclick=javascript:ShowVodInfo('"+myReader["VodFileName"].ToString()+"')>在线播放</a>";
+						labLookVodFileName.Text="<a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(myReader["VodFileName"].ToString()))+"')\">在线播放</a>";
 				}
 				else
 				{
@@ -173,7 +173,7 @@ namespace RalvoRa.RubricInfo
 					this.labTextFileName.Text=myReader["TextFileName"].ToString();
 					this.labLookTextFileName.Visible=true;
 					this.LBDelTextFileName.Visible=true;
-						labLookTextFileName.Text="<a href='../FrmDownLoad.aspx?FileName="+myReader["TextFileName"].ToString()+"' target='_blank'>查看课件</a>";
+						labLookTextFileName.Text="<a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(myReader["TextFileName"].ToString())+"' target='_blank'>查看课件</a>";
 				}
 				else
 				{

@@ -581,7 +581,7 @@ namespace RalvoRa.RubricInfo
                                     labOptionAnswerFileH.Text = OptionAnswer;
                                     labLookOptionAnswerFileH.Visible = true;
                                     LBDelOptionAnswerFileH.Visible = true;
-                                    labLookOptionAnswerFileH.Text = "<a href='../FrmDownLoad.aspx?FileName="+OptionAnswer+"' target='_blank'>查看原题</a>";
+                                    labLookOptionAnswerFileH.Text = "<a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(OptionAnswer).Replace("'", "&#39;")+"' target='_blank'>查看原题</a>";
                                 }
                                 else
                                 {
@@ -597,7 +597,7 @@ namespace RalvoRa.RubricInfo
                                     labOKAnswerFileH.Text = MyData["OKAnswer"].ToString().Trim();
                                     labLookOKAnswerFileH.Visible = true;
                                     LBDelOKAnswerFileH.Visible = true;
-                                    labLookOKAnswerFileH.Text = "<a href='../FrmDownLoad.aspx?FileName="+MyData["OKAnswer"].ToString().Trim()+"' target='_blank'>查看答案</a>";
+                                    labLookOKAnswerFileH.Text = "<a href='../FrmDownLoad.aspx?FileName="+Server.HtmlEncode(MyData["OKAnswer"].ToString().Trim()).Replace("'", "&#39;")+"' target='_blank'>查看答案</a>";
                                 }
                                 else
                                 {
@@ -643,7 +643,7 @@ namespace RalvoRa.RubricInfo
                             labVodFile.Text = MyData["VodFileName"].ToString();
                             labLookVodFile.Visible = true;
                             LBDelVodFile.Visible = true;
-                            labLookVodFile.Text = "<a href='#' onclick=javascript:ShowVodInfo('"+MyData["VodFileName"].ToString()+"')>在线播放</a>";
+                            labLookVodFile.Text = "<a href='#' onclick=\"javascript:ShowVodInfo('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(MyData["VodFileName"].ToString()))+"')\">在线播放</a>";
                         }
                         else
                         {

@@ -334,13 +334,13 @@ namespace RalvoRa.RubricInfo
 			if(e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
 			{
 				if(e.Item.Cells[0].Text.Trim().Length>8)
-					e.Item.Cells[0].Text="<a  title='"+e.Item.Cells[0].Text+"'>"+e.Item.Cells[0].Text.Trim().Substring(0,8)+"…</a>";
+					e.Item.Cells[0].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text.Trim().Substring(0,8)))+"…</a>";
 				else
-					e.Item.Cells[0].Text="<a  title='"+e.Item.Cells[0].Text+"'>"+e.Item.Cells[0].Text.Trim()+"</a>";
+					e.Item.Cells[0].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text.Trim()))+"</a>";
 				if((objFun.RemoveHTML(e.Item.Cells[2].Text.Trim())).Length>18)
-					e.Item.Cells[2].Text="<a  title='"+e.Item.Cells[2].Text+"'>"+objFun.RemoveHTML(e.Item.Cells[2].Text.Trim()).Substring(0,18)+"…</a>";
+					e.Item.Cells[2].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[2].Text.Trim()).Substring(0,18)))+"…</a>";
 				else
-					e.Item.Cells[2].Text="<a  title='"+e.Item.Cells[2].Text+"'>"+e.Item.Cells[2].Text.Trim()+"</a>";				
+					e.Item.Cells[2].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[2].Text.Trim())))+"</a>";				
 
 				Label labEdit;
 				Label labLook;

@@ -320,9 +320,9 @@ namespace RalvoRa.RubricInfo
 			if(e.Item.ItemType==ListItemType.AlternatingItem||e.Item.ItemType==ListItemType.Item)
 			{
 				if(e.Item.Cells[1].Text.Trim().Length>8)
-					e.Item.Cells[1].Text="<a  title="+e.Item.Cells[1].Text+">"+e.Item.Cells[1].Text.Trim().Substring(0,8)+"…</a>";
+					e.Item.Cells[1].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text.Trim().Substring(0,8)))+"…</a>";
 				else
-					e.Item.Cells[1].Text="<a  title="+e.Item.Cells[1].Text+">"+e.Item.Cells[1].Text.Trim()+"</a>";
+					e.Item.Cells[1].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text.Trim()))+"</a>";
                 if (objFun.RemoveHTML(e.Item.Cells[3].Text.Trim()).Length > 13)
                     e.Item.Cells[3].Text = "<a  title='" + Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[3].Text)) + "'>" + Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[3].Text.Trim()).Substring(0, 13))) + "…</a>";
 				else

@@ -277,13 +277,13 @@ namespace RalvoRa.RubricInfo
 			if (e.Item.ItemType==ListItemType.Item || e.Item.ItemType==ListItemType.AlternatingItem)
 			{
 				if (((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.Trim().Length>8) 
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text = "<a  title='"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text+"'>"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.Trim().Substring(0,8)+"…</a>";
+					((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.Trim().Substring(0,8)))+"…</a>";
 				else
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text = "<a  title='"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text+"'>"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.Trim()+"</a>";
+					((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.Trim()))+"</a>";
 				if (objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text.Trim()).Length>18) 
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text = "<a  title='"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text+"'>"+objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text.Trim()).Substring(0,18)+"…</a>";
+					((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text.Trim()).Substring(0,18)))+"…</a>";
 				else
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text = "<a  title='"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text+"'>"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text.Trim()+"</a>";
+					((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text.Trim())))+"</a>";
 				((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].Text=objFun.GetRubricType(((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].Text,"0");
 				Label labEdit = (Label)((System.Web.UI.WebControls.TableRow)e.Item).Cells[4].FindControl("labEdit");
 				Label labLook = (Label)((System.Web.UI.WebControls.TableRow)e.Item).Cells[5].FindControl("labLook");

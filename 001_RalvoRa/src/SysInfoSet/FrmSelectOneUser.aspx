@@ -12,7 +12,7 @@ function OKUser() {
     var d = window.opener.document;
     if (d.getElementById('txtusername')) d.getElementById('txtusername').value = code;
     if (d.getElementById('txtname')) d.getElementById('txtname').value = name;
-    if (d.getElementById('ShowUserName')) d.getElementById('ShowUserName').innerHTML = name;
+    if (d.getElementById('ShowUserName')) d.getElementById('ShowUserName').textContent = name;
   }
   window.close();
 }

@@ -56,7 +56,7 @@ function OKUser() {
     var d = window.opener.document;
     if (d.getElementById('txtusername')) d.getElementById('txtusername').value = codes;
     if (d.getElementById('txtname')) d.getElementById('txtname').value = names;
-    if (d.getElementById('ShowUserName')) d.getElementById('ShowUserName').innerHTML = names;
+    if (d.getElementById('ShowUserName')) d.getElementById('ShowUserName').textContent = names;
   }
   window.close();
 }

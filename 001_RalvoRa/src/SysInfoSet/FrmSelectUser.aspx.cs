@@ -106,7 +106,7 @@ namespace RalvoRa.SysInfoSet
 				while(dr.Read())
 				{
 					strDept=strDept+"<option value='"+ dr["ID"].ToString()+"'>";
-					strDept=strDept+ dr["DeptName"].ToString();
+					strDept=strDept+ Server.HtmlEncode(dr["DeptName"].ToString());
 					strDept=strDept+"</option>";
 					ChildMenu(dr["ID"].ToString(),1);
 				}
@@ -151,15 +151,15 @@ namespace RalvoRa.SysInfoSet
 				while(dr.Read())
 				{
 					if (myUserLevel.Value !="C")
-						strUserName=strUserName+dr["UserName"].ToString()+",";
+						strUserName=strUserName+HttpUtility.JavaScriptStringEncode(dr["UserName"].ToString())+",";
 					else
-						strUserName=strUserName+"["+dr["UserCode"].ToString()+"]"+dr["UserName"].ToString()+",";
+						strUserName=strUserName+HttpUtility.JavaScriptStringEncode("["+dr["UserCode"].ToString()+"]"+dr["UserName"].ToString())+",";
 
 
-					strUserCode=strUserCode+dr["UserCode"].ToString()+",";
-					strDeptName=strDeptName+dr["DeptName"].ToString()+",";
+					strUserCode=strUserCode+HttpUtility.JavaScriptStringEncode(dr["UserCode"].ToString())+",";
+					strDeptName=strDeptName+HttpUtility.JavaScriptStringEncode(dr["DeptName"].ToString())+",";
 					strDeptID=strDeptID+dr["DeptID"].ToString()+",";
-                    strWorker = strWorker + dr["Worker"].ToString() + ",";
+                    strWorker = strWorker + HttpUtility.JavaScriptStringEncode(dr["Worker"].ToString()) + ",";
 				}
 				myCommand.Dispose();
 				myConnection.Close();
@@ -189,7 +189,7 @@ namespace RalvoRa.SysInfoSet
 					else
 						strDept=strDept+"├";
 				}
-				strDept=strDept+dr["DeptName"]+"</option>";
+				strDept=strDept+Server.HtmlEncode(dr["DeptName"].ToString())+"</option>";
 				ChildMenu(dr["ID"].ToString(),Leavel+1);
 			}
 			myCommand.Dispose();

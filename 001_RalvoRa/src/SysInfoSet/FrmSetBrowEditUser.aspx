@@ -24,12 +24,12 @@ function ClearUser() {
 </head>
 <body>
 <form id="Form1" method="post" runat="server">
-<input type="hidden" id="txtusername" name="txtusername" value="<%= strReUserCode %>">
-<input type="hidden" id="txtname" name="txtname" value="<%= strReUserName %>">
+<input type="hidden" id="txtusername" name="txtusername" value="<%= Server.HtmlEncode(strReUserCode) %>">
+<input type="hidden" id="txtname" name="txtname" value="<%= Server.HtmlEncode(strReUserName) %>">
 <table align="center" width="95%" border="0" cellpadding="4" cellspacing="0">
 <tr><td align="center"><b><asp:Label id="labTitle" runat="server">设置人员</asp:Label></b></td></tr>
 <tr><td>已选择人员：</td></tr>
-<tr><td style="border:1px solid #9CC1E6;height:80px" valign="top"><span id="ShowUserName"><%= strReUserName %></span></td></tr>
+<tr><td style="border:1px solid #9CC1E6;height:80px" valign="top"><span id="ShowUserName"><%= Server.HtmlEncode(strReUserName) %></span></td></tr>
 <tr><td align="center">
 <a href="#" onclick="SelectUser();return false;">选择人员</a>
 &nbsp;<a href="#" onclick="SelectOneUser();return false;">选择单个人员</a>

@@ -281,9 +281,9 @@ namespace RalvoRa.WorkExam
 			if(e.Item.ItemType==ListItemType.AlternatingItem || e.Item.ItemType==ListItemType.Item)
 			{
 				if((e.Item.Cells[1].Text.Trim()).Length>10)
-					e.Item.Cells[1].Text="<a  title="+ e.Item.Cells[1].Text +">" +e.Item.Cells[1].Text.Trim().Substring(0,10)+"…</a>";
+					e.Item.Cells[1].Text="<a  title='"+ Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text)) +"'>" +Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text.Trim().Substring(0,10)))+"…</a>";
 				else
-					e.Item.Cells[1].Text="<a  title="+ e.Item.Cells[1].Text +">" +e.Item.Cells[1].Text.Trim()+"</a>";
+					e.Item.Cells[1].Text="<a  title='"+ Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text)) +"'>" +Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[1].Text.Trim()))+"</a>";
 
 				if((objFun.RemoveHTML(e.Item.Cells[2].Text.Trim())).Length>20)
 					e.Item.Cells[2].Text="<a  title='"+ e.Item.Cells[2].Text +"'>"+objFun.RemoveHTML(e.Item.Cells[2].Text.Trim()).Substring(0,20)+"…</a>";
