@@ -259,6 +259,7 @@ namespace RalvoRa.ManagSys
 			else
 			{
 				objFun.ExecuteSql("delete  MemberLevel where ID='"+strID+"'");
+				if(DataGridInfo.Items.Count==1 && DataGridInfo.CurrentPageIndex>0) DataGridInfo.CurrentPageIndex--;
 				LoadUserInfo();	
 			}		
 		}

@@ -224,6 +224,7 @@ namespace RalvoRa.ManagSys
 			}
 
 			objFun.ExecuteSql("Delete from SubjectInfo  where ID=" + lngId + ";delete from SysParmInfo where ParmMemo='LoreInfo' and ParmValue='" + lngId +"'");					
+			if(DataGridInfo.Items.Count==1 && DataGridInfo.CurrentPageIndex>0) DataGridInfo.CurrentPageIndex--;
 			LoadSubjectInfo();
 			objFun.ExecuteSql("insert into SysLogInfo(LogDisp,EditUser,EditDate) values('删除考试科目信息！','" + SqlText(myUserName.Value) + "','" + DateTime.Now.ToString() + "')");					
 

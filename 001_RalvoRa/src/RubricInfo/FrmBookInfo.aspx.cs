@@ -196,6 +196,7 @@ namespace RalvoRa.RubricInfo
 		{
 			int intTip=Convert.ToInt32(e.Item.Cells[0].Text);
 			objFun.ExecuteSql("Delete from SubjectItem  where ID=" + intTip + ";delete from ItemInfo where ItemID=" + intTip);
+			if(DataGridInfo.Items.Count==1 && DataGridInfo.CurrentPageIndex>0) DataGridInfo.CurrentPageIndex--;
 			LoadItemInfo();
 			objFun.ExecuteSql("insert into SysLogInfo(LogDisp,EditUser,EditDate) values('删除书籍章节信息！','" + SqlText(myUserName.Value) + "','" + DateTime.Now.ToString() + "')");			
 		}

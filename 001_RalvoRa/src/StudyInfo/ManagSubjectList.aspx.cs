@@ -280,6 +280,7 @@ namespace RalvoRa.StudyInfo
 					if(ObjFun.GetValues("select ID from SubjectItem where SubjectID=" + intID,"ID")=="")
 					{
 						ObjFun.ExecuteSql("Delete from BookInfo  where ID=" + intID + ";delete from SubjectItem where SubjectID=" + intID);
+						if(DataGridInfo.Items.Count==1 && DataGridInfo.CurrentPageIndex>0) DataGridInfo.CurrentPageIndex--;
 						LoadInfo();
 					}
 					else
