@@ -1224,7 +1224,7 @@ INSERT INTO StudyUser (CountTime,UserCode,PlanID,LoginIP,LastDate,PlanName) SELE
 
 GO
 
--- ================================================================ Exam area (issue 10): taking exams, practice, invigilation, racing
+-- ================================================================ Exam area: taking exams, practice, invigilation, racing
 -- Run after ExamV3.sql. Pages: LineStudyExam/*, OnlineExam/*, RacingInfo/*.
 
 GO
@@ -1317,7 +1317,7 @@ GO
 
 GO
 
--- ExamV3.Grade.sql: seed rows for the grade pages (GradeInfo/*, issue 9). Run after ExamV3.sql.
+-- Seed rows for the grade pages (GradeInfo/*).
 
 -- Menu: the grade group (B/C users only) and a group of its own (Flag A) for the examinee's own study credits.
 INSERT INTO MainMenu (MenuTitle,MenuLength,Flag,IsHide,MenuSort,MenuICO) VALUES (N'成绩管理',125,'B','N',60,'image/MenuICO/Menu02.gif');
@@ -1351,7 +1351,7 @@ INSERT INTO ExamRubricInfo (ID,SubjectID,RubricType,RubricTitle,OptionAnswer,Rub
 
 GO
 
--- ExamV3.Paper.sql: seed rows for the paper pages (PaperInfo/*, issue 8). Run after ExamV3.sql.
+-- Seed rows for the paper pages (PaperInfo/*).
 
 -- Menu: the paper group (B/C users only). MenuLength = 25 per item.
 -- RndAddPaper / CustomAddPaper are the first steps of the random and the hand-picked paper;
@@ -1372,7 +1372,7 @@ INSERT INTO JoinExamTemp (TemplateName,DeptDist,UserDist,JoinUserCount,InputMan,
 
 GO
 
--- ================================================================ Work area (issue 11): typing tests (ZiExam) and evaluations (WorkExam)
+-- ================================================================ Work area: typing tests (ZiExam) and evaluations (WorkExam)
 -- Run after ExamV3.sql.
 
 -- Menu: the examinee entries (Flag A) and the administration group.
