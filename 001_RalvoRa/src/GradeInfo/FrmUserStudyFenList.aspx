@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="frmUserStudyFenList.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.GradeInfo.FrmUserStudyFenList" %>
+<%@ Page language="c#" Codebehind="FrmUserStudyFenList.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.GradeInfo.FrmUserStudyFenList" %>
 <html>
 <head>
 <meta http-equiv="Content-Type" content="text/html; charset=utf-8">

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="ZXTCGLList.aspx_temp.cs" AutoEventWireup="false" Inherits="RalvoRa.OnLineInter.ZXTCGLList" %>
+<%@ Page language="c#" Codebehind="ZXTCGLList.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.OnLineInter.ZXTCGLList" %>
 <html>
 <head>
 <meta http-equiv="Content-Type" content="text/html; charset=utf-8">

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="ZXTCTPList.aspx_temp.cs" AutoEventWireup="false" Inherits="RalvoRa.OnLineInter.ZXTCTPList" %>
+<%@ Page language="c#" Codebehind="ZXTCTPList.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.OnLineInter.ZXTCTPList" %>
 <html>
 <head>
 <meta http-equiv="Content-Type" content="text/html; charset=utf-8">

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="ExamList__zhong_.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.OnlineExam.ExamList" %>
+<%@ Page language="c#" Codebehind="ExamList.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.OnlineExam.ExamList" %>
 <html>
 <head>
 <meta http-equiv="Content-Type" content="text/html; charset=utf-8">

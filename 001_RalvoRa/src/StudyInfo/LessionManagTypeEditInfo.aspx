@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="LessionManageTypeEdit.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.StudyInfo.LessionManagTypeEditInfo" %>
+<%@ Page language="c#" Codebehind="LessionManagTypeEditInfo.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.StudyInfo.LessionManagTypeEditInfo" %>
 <html>
 <head>
 <meta http-equiv="Content-Type" content="text/html; charset=utf-8">

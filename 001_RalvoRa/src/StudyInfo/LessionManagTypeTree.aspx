@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="LessionManageTypeTree.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.StudyInfo.LessionManagTypeTree" %>
+<%@ Page language="c#" Codebehind="LessionManagTypeTree.aspx.cs" AutoEventWireup="false" Inherits="RalvoRa.StudyInfo.LessionManagTypeTree" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <html>
 <head>
