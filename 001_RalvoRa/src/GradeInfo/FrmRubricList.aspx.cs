@@ -829,27 +829,27 @@ namespace RalvoRa.GradeInfo
 			//加入Html信息
 			if(e.Item.ItemType==ListItemType.AlternatingItem||e.Item.ItemType==ListItemType.Item)
 			{
-				if(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text.Trim().Length>12)
-					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text="<a  title=\""+Server.HtmlEncode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text)+"\">"+Server.HtmlEncode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text.Trim().Substring(0,12))+"…</a>";
+				if(e.Item.Cells[1].Text.Trim().Length>12)
+					e.Item.Cells[1].Text="<a  title=\""+Server.HtmlEncode(e.Item.Cells[1].Text)+"\">"+Server.HtmlEncode(e.Item.Cells[1].Text.Trim().Substring(0,12))+"…</a>";
 		
 				else
-					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text="<a  title=\""+Server.HtmlEncode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text)+"\">"+Server.HtmlEncode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[1].Text.Trim())+"</a>";
+					e.Item.Cells[1].Text="<a  title=\""+Server.HtmlEncode(e.Item.Cells[1].Text)+"\">"+Server.HtmlEncode(e.Item.Cells[1].Text.Trim())+"</a>";
 
-				if(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text.Trim()).Length>36)
-					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text.Trim()).Substring(0,36)))+"…</a>";
+				if(objFun.RemoveHTML(e.Item.Cells[3].Text.Trim()).Length>36)
+					e.Item.Cells[3].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[3].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[3].Text.Trim()).Substring(0,36)))+"…</a>";
 				else
-					((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[3].Text.Trim())))+"</a>";
+					e.Item.Cells[3].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[3].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[3].Text.Trim())))+"</a>";
 		
-				((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[2].Text=objFun.GetRubricType(((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[2].Text.Trim(),"0");
+				e.Item.Cells[2].Text=objFun.GetRubricType(e.Item.Cells[2].Text.Trim(),"0");
 				
-				System.Web.UI.WebControls.Label labCount=(System.Web.UI.WebControls.Label)((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[4].FindControl("labCount");
-				System.Web.UI.WebControls.Label labEdit=(System.Web.UI.WebControls.Label)((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[5].FindControl("labEdit");
-				System.Web.UI.WebControls.Label labLook=(System.Web.UI.WebControls.Label)((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[6].FindControl("labLook");
-				labLook.Text="<a href='#' onclick=javascript:ShowRubricInfo('"+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[9].Text+"')>查看</a>";
-				labEdit.Text="<a href='#' onclick=javascript:EditRubricInfo('"+((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[9].Text+"','"+strManagPower+"')>修改</a>";
+				System.Web.UI.WebControls.Label labCount=(System.Web.UI.WebControls.Label)e.Item.Cells[4].FindControl("labCount");
+				System.Web.UI.WebControls.Label labEdit=(System.Web.UI.WebControls.Label)e.Item.Cells[5].FindControl("labEdit");
+				System.Web.UI.WebControls.Label labLook=(System.Web.UI.WebControls.Label)e.Item.Cells[6].FindControl("labLook");
+				labLook.Text="<a href='#' onclick=javascript:ShowRubricInfo('"+e.Item.Cells[9].Text+"')>查看</a>";
+				labEdit.Text="<a href='#' onclick=javascript:EditRubricInfo('"+e.Item.Cells[9].Text+"','"+strManagPower+"')>修改</a>";
 		
 				
-				String tmpRubricType=((System.Web.UI.WebControls.TableRow)((System.Web.UI.WebControls.DataGridItem)e.Item)).Cells[14].Text.Trim();
+				String tmpRubricType=e.Item.Cells[14].Text.Trim();
 				object objRubricType=ht[tmpRubricType];
 				if(objRubricType==null)
 					return;
@@ -860,7 +860,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricA.Length;i++)
 						{
-							if(arrRubricA[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricA[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricAFen[i]));
 								if(douDouble==0)
@@ -879,7 +879,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricB.Length;i++)
 						{
-							if(arrRubricB[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricB[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricBFen[i]));
 								if(douDouble==0)
@@ -898,7 +898,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricC.Length;i++)
 						{
-							if(arrRubricC[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricC[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricCFen[i]));
 								if(douDouble==0)
@@ -917,7 +917,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricD.Length;i++)
 						{
-							if(arrRubricD[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricD[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricDFen[i]));
 								if(douDouble==0)
@@ -936,7 +936,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricE.Length;i++)
 						{
-							if(arrRubricE[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricE[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricEFen[i]));
 								if(douDouble==0)
@@ -955,7 +955,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricF.Length;i++)
 						{
-							if(arrRubricF[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricF[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricFFen[i]));
 								if(douDouble==0)
@@ -974,7 +974,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricG.Length;i++)
 						{
-							if(arrRubricG[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricG[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricGFen[i]));
 								if(douDouble==0)
@@ -993,7 +993,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricH.Length;i++)
 						{
-							if(arrRubricH[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricH[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricHFen[i]));
 								if(douDouble==0)
@@ -1012,7 +1012,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricI.Length;i++)
 						{
-							if(arrRubricI[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricI[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricIFen[i]));
 								if(douDouble==0)
@@ -1031,7 +1031,7 @@ namespace RalvoRa.GradeInfo
 					{
 						for(int i=0;i<arrRubricJ.Length;i++)
 						{
-							if(arrRubricJ[i].Trim()==((TableRow)((DataGridItem)e.Item)).Cells[9].Text.Trim())
+							if(arrRubricJ[i].Trim()==e.Item.Cells[9].Text.Trim())
 							{
 								double douDouble=(Convert.ToDouble(arrRubricJFen[i]));
 								if(douDouble==0)

@@ -379,10 +379,10 @@ namespace RalvoRa.GradeInfo
 
 			if(e.Item.ItemType == ListItemType.Item ||e.Item.ItemType == ListItemType.AlternatingItem)
 			{
-				if(((TableCell)e.Item.Cells[3]).Text.Length>16)
-					((TableCell)e.Item.Cells[3]).Text ="<a title=\""+Server.HtmlEncode(((TableCell)e.Item.Cells[3]).Text) +"\">"+Server.HtmlEncode(((TableCell)e.Item.Cells[3]).Text.Substring(0,16))+ "…</a>" ;
-				if(((TableCell)e.Item.Cells[4]).Text.Length>10)
-					((TableCell)e.Item.Cells[4]).Text ="<a title=\""+Server.HtmlEncode(((TableCell)e.Item.Cells[4]).Text) +"\">"+Server.HtmlEncode(((TableCell)e.Item.Cells[4]).Text.Substring(0,10))+ "…</a>" ;
+				if(e.Item.Cells[3].Text.Length>16)
+					e.Item.Cells[3].Text ="<a title=\""+Server.HtmlEncode(e.Item.Cells[3].Text) +"\">"+Server.HtmlEncode(e.Item.Cells[3].Text.Substring(0,16))+ "…</a>" ;
+				if(e.Item.Cells[4].Text.Length>10)
+					e.Item.Cells[4].Text ="<a title=\""+Server.HtmlEncode(e.Item.Cells[4].Text) +"\">"+Server.HtmlEncode(e.Item.Cells[4].Text.Substring(0,10))+ "…</a>" ;
 
 				Label LBCtl=(Label)(e.Item.Cells[7]).FindControl ("labLook");				
 				Label LBHistory=(Label)(e.Item.Cells[7]).FindControl ("labHistory");				
@@ -393,12 +393,12 @@ namespace RalvoRa.GradeInfo
 					LBHistory.Text = objFun.ConvertGBBig(LBHistory.Text);
 				}
 
-				LBCtl.Text="<a href=\"LookArchiveUserPaper.aspx?ID="+Server.UrlEncode(((TableCell)e.Item.Cells[8]).Text)+"&amp;UserCode="+Server.UrlEncode(((TableCell)e.Item.Cells[1]).Text) +"&amp;UserName="+Server.UrlEncode(((TableCell)e.Item.Cells[2]).Text) +"\"  Target='_blank'>"+LBCtl.Text+"</a>";
-				LBHistory.Text="<a href=\"LookUserHistory.aspx?UserCode="+Server.UrlEncode(((TableCell)e.Item.Cells[1]).Text) +"\"  Target='_blank'>"+LBHistory.Text+"</a>";
+				LBCtl.Text="<a href=\"LookArchiveUserPaper.aspx?ID="+Server.UrlEncode(e.Item.Cells[8].Text)+"&amp;UserCode="+Server.UrlEncode(e.Item.Cells[1].Text) +"&amp;UserName="+Server.UrlEncode(e.Item.Cells[2].Text) +"\"  Target='_blank'>"+LBCtl.Text+"</a>";
+				LBHistory.Text="<a href=\"LookUserHistory.aspx?UserCode="+Server.UrlEncode(e.Item.Cells[1].Text) +"\"  Target='_blank'>"+LBHistory.Text+"</a>";
 
 				//判断权限，没有权限的档案柜不允许 移动和删除操作
 				CheckBox cb=(CheckBox)(e.Item.Cells[0]).FindControl("CheckBoxSelect");
-				if((","+((TableCell)e.Item.Cells[9]).Text+",").IndexOf(","+myUserCode.Value+",")<0)
+				if((","+e.Item.Cells[9].Text+",").IndexOf(","+myUserCode.Value+",")<0)
 					cb.Enabled=false;
 
 

@@ -193,9 +193,9 @@ namespace RalvoRa.ManagSys
                 Response.Write("<script>alert('用户管理权限未开放！')</script>");
                 return;
             }
-            int UserID = Convert.ToInt32((((TableRow)e.Item).Cells[0]).Text.Trim());
-            string strOldValue = (((TableRow)e.Item).Cells[1]).Text.Trim();
-            string strWork = ((TextBox)((TableRow)e.Item).Cells[2].Controls[0]).Text;
+            int UserID = Convert.ToInt32(e.Item.Cells[0].Text.Trim());
+            string strOldValue = e.Item.Cells[1].Text.Trim();
+            string strWork = ((TextBox)e.Item.Cells[2].Controls[0]).Text;
             if (objFun.GetValues("select ParmName from SysParminfo where ParmName='" + SqlText(strWork) + "' and ParmMemo='Worker' and ID<>" + UserID, "ParmName") == "")
             {
                 objFun.ExecuteSql("update UserInfo set Worker='" + SqlText(strWork) + "' where Worker='" + SqlText(strOldValue) + "';update SysParminfo set ParmValue='" + SqlText(strWork) + "',ParmName='" + SqlText(strWork) + "' where ID=" + UserID);
@@ -246,9 +246,9 @@ namespace RalvoRa.ManagSys
             if (strPower == "Y" && myUserLevel.Value.Trim() != "B")
             {
 
-                int UserID = Convert.ToInt32((((TableRow)e.Item).Cells[0]).Text);
+                int UserID = Convert.ToInt32(e.Item.Cells[0].Text);
 
-                string strWork = (((TableRow)e.Item).Cells[2]).Text.Trim();
+                string strWork = e.Item.Cells[2].Text.Trim();
 
                 if (objFun.GetValues("select Worker from UserInfo where Worker='" + SqlText(strWork) + "'", "Worker") == "")
                 {
@@ -315,7 +315,7 @@ namespace RalvoRa.ManagSys
 			}
 			if( e.Item.ItemType ==ListItemType.EditItem )
 			{
-				TextBox txt=(TextBox)((TableRow)e.Item).Cells[2].Controls[0];
+				TextBox txt=(TextBox)e.Item.Cells[2].Controls[0];
 				txt.Width=216;
                 txt.CssClass = "Text";
                 txt.MaxLength = 50;

@@ -158,9 +158,9 @@ namespace RalvoRa.ManagSys
 
 		private void DataGridInfo_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-            int ID = Convert.ToInt32((((TableRow)e.Item).Cells[0]).Text.Trim());
-            string strName = ((TextBox)((TableRow)e.Item).Cells[1].Controls[0]).Text.Replace(" ", "").Replace(",", "，");
-            string strOldValue = (((TableRow)e.Item).Cells[4]).Text.Trim();
+            int ID = Convert.ToInt32(e.Item.Cells[0].Text.Trim());
+            string strName = ((TextBox)e.Item.Cells[1].Controls[0]).Text.Replace(" ", "").Replace(",", "，");
+            string strOldValue = e.Item.Cells[4].Text.Trim();
             objFun.ExecuteSql("update SysParmInfo set ParmName='" + SqlText(strName) + "' where ID=" + ID + ";update RubricInfo set LoreName='" + SqlText(strName) + "' where SubjectID=" + intSubjectID + " and LoreName='" + SqlText(strOldValue) + "'");
 			DataGridInfo.EditItemIndex=-1;
 			LoadLoreInfo();
@@ -183,8 +183,8 @@ namespace RalvoRa.ManagSys
                 Response.Write("<script>alert('知识点不可以为空！')</script>");
                 return;
             }
-			int intID=Convert.ToInt32((((TableRow)e.Item).Cells[0]).Text);
-			string strLoreName=(((TableRow)e.Item).Cells[4]).Text.Trim();
+			int intID=Convert.ToInt32(e.Item.Cells[0].Text);
+			string strLoreName= e.Item.Cells[4].Text.Trim();
 
 			if(objFun.GetValues("select ID from RubricInfo where SubjectID=" + intSubjectID + " and LoreName='" + SqlText(strLoreName) + "'","ID")!="")
 			{
@@ -226,7 +226,7 @@ namespace RalvoRa.ManagSys
 			}
 			if( e.Item.ItemType ==ListItemType.EditItem )
 			{
-				TextBox txt=(TextBox)((TableRow)e.Item).Cells[1].Controls[0];
+				TextBox txt=(TextBox)e.Item.Cells[1].Controls[0];
 				txt.Width=216;
                 txt.CssClass = "Text";
                 txt.MaxLength = 50;
@@ -234,7 +234,7 @@ namespace RalvoRa.ManagSys
 
 			if(e.Item.ItemType==ListItemType.Item || e.Item.ItemType==ListItemType.AlternatingItem )
 			{
-				LinkButton imgbtn=(LinkButton)((TableRow)e.Item).Cells[3].FindControl("LBDel");
+				LinkButton imgbtn=(LinkButton)e.Item.Cells[3].FindControl("LBDel");
 				if(myUserStyle.Value=="Y")
 				{
 					imgbtn.Attributes.Add("onclick","javascript:{if(confirm('" + objFun.ConvertGBBig("确定要删除吗") + "？')==false) return false;}");

@@ -45,15 +45,15 @@ namespace RalvoRa.OnLineInter
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//Get Cookie
-			myUserCode=(HttpCookie)new HttpCookie("ExamUserCode");
+			myUserCode=new HttpCookie("ExamUserCode");
 			myUserCode=Request.Cookies["ExamUserCode"];
-			myUserName=(HttpCookie)new HttpCookie("ExamUserName");
+			myUserName=new HttpCookie("ExamUserName");
 			myUserName=Request.Cookies["ExamUserName"];
-			myDeptID=(HttpCookie)new HttpCookie("ExamDeptID");
+			myDeptID=new HttpCookie("ExamDeptID");
 			myDeptID=Request.Cookies["ExamDeptID"];
-			myUserStyle=(HttpCookie)new HttpCookie("ExamUserStyleInfo");
+			myUserStyle=new HttpCookie("ExamUserStyleInfo");
 			myUserStyle=Request.Cookies["ExamUserStyleInfo"];
-			myUserSex=(HttpCookie)new HttpCookie("ExamUserSex");
+			myUserSex=new HttpCookie("ExamUserSex");
 			myUserSex=Request.Cookies["ExamUserSex"];
 			intUPID=System.Convert.ToInt32(Request["UPID"]);
 			intID=System.Convert.ToInt32(Request["ID"]);

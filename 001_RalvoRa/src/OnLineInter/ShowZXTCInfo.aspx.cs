@@ -192,13 +192,13 @@ namespace RalvoRa.OnLineInter
 
 			if(e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
 			{
-				if(((TableRow)e.Item).Cells[2].Text.Trim().Length>40)
+				if(e.Item.Cells[2].Text.Trim().Length>40)
 				{
-					((TableRow)e.Item).Cells[2].Text="<a title='"+Server.HtmlEncode(Server.HtmlDecode(((TableRow)e.Item).Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(((TableRow)e.Item).Cells[2].Text.Trim().Substring(0,40)))+"…</a>";
+					e.Item.Cells[2].Text="<a title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[2].Text.Trim().Substring(0,40)))+"…</a>";
 				}
 				else
 				{
-					((TableRow)e.Item).Cells[2].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((TableRow)e.Item).Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(((TableRow)e.Item).Cells[2].Text.Trim()))+"</a>";
+					e.Item.Cells[2].Text="<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[2].Text.Trim()))+"</a>";
 				}
 			}
 		}

@@ -137,9 +137,9 @@ namespace RalvoRa.PaperInfo
 				string strRubric=Server.HtmlEncode(objSqlDataReader["RubricDist"].ToString());
 				string[] arrRubric=strRubric.Split('#');
 				//设置分值
-				string strFen=Server.HtmlEncode(objSqlDataReader["FenDist"].ToString().ToString());
+				string strFen=Server.HtmlEncode(objSqlDataReader["FenDist"].ToString());
 				string[] arrFen=strFen.Split('#');
-				string strMemo=Server.HtmlEncode(objSqlDataReader["MemoDist"].ToString().ToString());
+				string strMemo=Server.HtmlEncode(objSqlDataReader["MemoDist"].ToString());
 				string[] arrMemo=strMemo.Split('#');
 
 				labRubricDist.Text=objFun.GetRubricType("A",intID.ToString())+":<font color='red'>"+arrRubric[0].ToString()+"</font>道";

@@ -276,22 +276,22 @@ namespace RalvoRa.RubricInfo
 			}
 			if (e.Item.ItemType==ListItemType.Item || e.Item.ItemType==ListItemType.AlternatingItem)
 			{
-				if (((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.Trim().Length>8) 
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.Trim().Substring(0,8)))+"…</a>";
+				if (e.Item.Cells[0].Text.Trim().Length>8) 
+					e.Item.Cells[0].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text.Trim().Substring(0,8)))+"…</a>";
 				else
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text.Trim()))+"</a>";
-				if (objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text.Trim()).Length>18) 
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text.Trim()).Substring(0,18)))+"…</a>";
+					e.Item.Cells[0].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[0].Text.Trim()))+"</a>";
+				if (objFun.RemoveHTML(e.Item.Cells[2].Text.Trim()).Length>18) 
+					e.Item.Cells[2].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[2].Text.Trim()).Substring(0,18)))+"…</a>";
 				else
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].Text.Trim())))+"</a>";
-				((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].Text=objFun.GetRubricType(((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].Text,"0");
-				Label labEdit = (Label)((System.Web.UI.WebControls.TableRow)e.Item).Cells[4].FindControl("labEdit");
-				Label labLook = (Label)((System.Web.UI.WebControls.TableRow)e.Item).Cells[5].FindControl("labLook");
-				labLook.Text="<a href='#' onclick=javascript:ShowRubricInfo('"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[8].Text+"')>查看</a>";
-				if (strAddPower=="Y" && ((System.Web.UI.WebControls.TableRow)e.Item).Cells[7].Text==myUserCode.Value)
-					labEdit.Text="<a href='#' onclick=javascript:EditRubricInfo('"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[8].Text+"')>修改</a>";
+					e.Item.Cells[2].Text = "<a  title='"+Server.HtmlEncode(Server.HtmlDecode(e.Item.Cells[2].Text))+"'>"+Server.HtmlEncode(Server.HtmlDecode(objFun.RemoveHTML(e.Item.Cells[2].Text.Trim())))+"</a>";
+				e.Item.Cells[1].Text=objFun.GetRubricType(e.Item.Cells[1].Text,"0");
+				Label labEdit = (Label)e.Item.Cells[4].FindControl("labEdit");
+				Label labLook = (Label)e.Item.Cells[5].FindControl("labLook");
+				labLook.Text="<a href='#' onclick=javascript:ShowRubricInfo('"+e.Item.Cells[8].Text+"')>查看</a>";
+				if (strAddPower=="Y" && e.Item.Cells[7].Text==myUserCode.Value)
+					labEdit.Text="<a href='#' onclick=javascript:EditRubricInfo('"+e.Item.Cells[8].Text+"')>修改</a>";
 				else if (strManagPower=="Y")
-					labEdit.Text="<a href='#' onclick=javascript:EditRubricInfo('"+((System.Web.UI.WebControls.TableRow)e.Item).Cells[8].Text+"')>修改</a>";
+					labEdit.Text="<a href='#' onclick=javascript:EditRubricInfo('"+e.Item.Cells[8].Text+"')>修改</a>";
 			}
 		}
 

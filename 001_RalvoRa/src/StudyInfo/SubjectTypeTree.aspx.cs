@@ -28,19 +28,19 @@ namespace RalvoRa.StudyInfo
 		{
 			// 在此处放置用户代码以初始化页面
 			myUserCode = new HttpCookie("ExamUserCode");
-			myUserCode=(HttpCookie)Request.Cookies["ExamUserCode"];
+			myUserCode=Request.Cookies["ExamUserCode"];
 
 			myUserName = new HttpCookie("ExamUserName");
-			myUserName=(HttpCookie)Request.Cookies["ExamUserName"];
+			myUserName=Request.Cookies["ExamUserName"];
 
 			myDeptID = new HttpCookie("ExamDeptID");
-			myDeptID=(HttpCookie)Request.Cookies["ExamDeptID"];
+			myDeptID=Request.Cookies["ExamDeptID"];
 			
 			myUserStyle=new HttpCookie("ExamUserStyleInfo");
-			myUserStyle=(HttpCookie)Request.Cookies["ExamUserStyleInfo"];
+			myUserStyle=Request.Cookies["ExamUserStyleInfo"];
 
 			myUserSex=new HttpCookie("ExamUserSex");
-			myUserSex=(HttpCookie)Request.Cookies["ExamUserSex"];
+			myUserSex=Request.Cookies["ExamUserSex"];
 			
 			
 			if(myUserCode==null || myUserCode.Value=="")

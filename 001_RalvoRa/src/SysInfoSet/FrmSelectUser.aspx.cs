@@ -33,22 +33,22 @@ namespace RalvoRa.SysInfoSet
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			myUserCode = new HttpCookie("ExamUserCode");
-			myUserCode=(HttpCookie)Request.Cookies["ExamUserCode"];
+			myUserCode=Request.Cookies["ExamUserCode"];
 
 			myUserName = new HttpCookie("ExamUserName");
-			myUserName=(HttpCookie)Request.Cookies["ExamUserName"];
+			myUserName=Request.Cookies["ExamUserName"];
 
 			myDeptID = new HttpCookie("ExamDeptID");
-			myDeptID=(HttpCookie)Request.Cookies["ExamDeptID"];
+			myDeptID=Request.Cookies["ExamDeptID"];
 			
 			myUserStyle=new HttpCookie("ExamUserStyleInfo");
-			myUserStyle=(HttpCookie)Request.Cookies["ExamUserStyleInfo"];
+			myUserStyle=Request.Cookies["ExamUserStyleInfo"];
 
 			myUserSex=new HttpCookie("ExamUserSex");
-			myUserSex=(HttpCookie)Request.Cookies["ExamUserSex"];
+			myUserSex=Request.Cookies["ExamUserSex"];
 			
 			myUserLevel=new HttpCookie("ExamUserLevel");
-			myUserLevel=(HttpCookie)Request.Cookies["ExamUserLevel"];
+			myUserLevel=Request.Cookies["ExamUserLevel"];
 
 			string strFlag=Request["strFlag"].ToString();
 

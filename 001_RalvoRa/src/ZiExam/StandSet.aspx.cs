@@ -282,12 +282,12 @@ namespace RalvoRa.ZiExam
 
 			if(e.Item.ItemType==ListItemType.EditItem)
 			{
-				TextBox txtWorker=(TextBox)((TableRow)e.Item).Cells[1].Controls[0];
-				TextBox txtAgeStart=(TextBox)((TableRow)e.Item).Cells[2].Controls[0];
-				TextBox txtAgeEnd=(TextBox)((TableRow)e.Item).Cells[3].Controls[0];
-				TextBox txtLevelName=(TextBox)((TableRow)e.Item).Cells[4].Controls[0];
-				TextBox txtPassNum=(TextBox)((TableRow)e.Item).Cells[5].Controls[0];
-				TextBox txtFenValue=(TextBox)((TableRow)e.Item).Cells[6].Controls[0];
+				TextBox txtWorker=(TextBox)e.Item.Cells[1].Controls[0];
+				TextBox txtAgeStart=(TextBox)e.Item.Cells[2].Controls[0];
+				TextBox txtAgeEnd=(TextBox)e.Item.Cells[3].Controls[0];
+				TextBox txtLevelName=(TextBox)e.Item.Cells[4].Controls[0];
+				TextBox txtPassNum=(TextBox)e.Item.Cells[5].Controls[0];
+				TextBox txtFenValue=(TextBox)e.Item.Cells[6].Controls[0];
 
 				txtWorker.CssClass="text";
 				txtAgeStart.CssClass="text";
@@ -415,12 +415,12 @@ namespace RalvoRa.ZiExam
 				return;
 			}
 			int ID=Convert.ToInt32(e.Item.Cells[8].Text.Trim());
-			TextBox txtWorker=(TextBox)((TableRow)e.Item).Cells[1].Controls[0];
-			TextBox txtAgeStart=(TextBox)((TableRow)e.Item).Cells[2].Controls[0];
-			TextBox txtAgeEnd=(TextBox)((TableRow)e.Item).Cells[3].Controls[0];
-			TextBox txtLevelName=(TextBox)((TableRow)e.Item).Cells[4].Controls[0];
-			TextBox txtPassNum=(TextBox)((TableRow)e.Item).Cells[5].Controls[0];
-			TextBox txtFenValue=(TextBox)((TableRow)e.Item).Cells[6].Controls[0];
+			TextBox txtWorker=(TextBox)e.Item.Cells[1].Controls[0];
+			TextBox txtAgeStart=(TextBox)e.Item.Cells[2].Controls[0];
+			TextBox txtAgeEnd=(TextBox)e.Item.Cells[3].Controls[0];
+			TextBox txtLevelName=(TextBox)e.Item.Cells[4].Controls[0];
+			TextBox txtPassNum=(TextBox)e.Item.Cells[5].Controls[0];
+			TextBox txtFenValue=(TextBox)e.Item.Cells[6].Controls[0];
 
 			
 			if(txtWorker.Text.Trim()=="")
