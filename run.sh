@@ -38,16 +38,16 @@ wait_port "$TDS_PORT"
 
 echo "== stage the site and run the installer"
 mkdir -p "$SITE"
-(cd 001_RalvoRa/src && find . -type f ! -name '*.cs' -exec cp --parents {} "$SITE" \;)
+(cd RalvoRa/src && find . -type f ! -name '*.cs' -exec cp --parents {} "$SITE" \;)
 mkdir -p "$SITE/PublicFile"
-cp 001_RalvoRa/src/bin/RalvoRa.dll "$SITE/RalvoRa.dll"
-cp 001_RalvoRa/db/ExamV3.sql "$SITE/ExamV3"
+cp RalvoRa/src/bin/RalvoRa.dll "$SITE/RalvoRa.dll"
+cp RalvoRa/db/ExamV3.sql "$SITE/ExamV3"
 # What the installer copies and nothing else uses: blank placeholders (empty assemblies that ASP.NET can load).
 echo > "$WORK/empty.cs"
 for d in eWebEditorAdmin eWebEditorControl eWebEditorServer; do mcs -nologo -target:library -out:"$SITE/$d.dll" "$WORK/empty.cs"; done
 : > "$SITE/FrmUserFile.aspx"; : > "$SITE/PaperTemp.aspx"
 (cd "$WORK" && mono "$ROOT/stubs/InstallUtil/bin/Debug/net48/InstallUtil.exe" /server=127.0.0.1,$TDS_PORT /user=sa /pwd=sa /dbname=$DB_NAME \
-	/targetdir="$SITE" "$ROOT/002_DBCustomAction/bin/Debug/net48/DBCustomAction.dll" > "$WORK/installer.log" 2>&1) \
+	/targetdir="$SITE" "$ROOT/DBCustomAction/bin/Debug/net48/DBCustomAction.dll" > "$WORK/installer.log" 2>&1) \
 	|| { cat "$WORK/installer.log"; exit 1; }
 
 echo "== web server"
