@@ -125,6 +125,7 @@ namespace RalvoRa
 					Response.Cookies["ExamUserSex"].Value=Server.UrlEncode(Convert.ToString(objrs["UserSex"]));
 					Response.Cookies["ExamUserLevel"].Value=Server.UrlEncode(Convert.ToString(objrs["UserLevel"]));
 					Response.Cookies["ExamUserStyleInfo"].Value=Server.UrlEncode(Convert.ToString(objrs["StyleInfo"]));
+					Response.Cookies["ExamUserSign"].Value=ObjFun.SignUser(Response.Cookies);
 
 					strPageLoan="";
 					if(objrs["UserLevel"].ToString()=="A")

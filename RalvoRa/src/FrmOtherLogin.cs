@@ -112,6 +112,7 @@ namespace RalvoRa
                             Response.Cookies["ExamUserSex"].Value = Server.UrlEncode(Convert.ToString(mydr["UserSex"]));
                             Response.Cookies["ExamUserLevel"].Value = Server.UrlEncode(Convert.ToString(mydr["UserLevel"]));
                             Response.Cookies["ExamUserStyleInfo"].Value = Server.UrlEncode(Convert.ToString(mydr["StyleInfo"]));
+                            Response.Cookies["ExamUserSign"].Value = ObjFun.SignUser(Response.Cookies);
                             string strFile = "";
 
                             if (mydr["UserLevel"].ToString() == "A")

@@ -32,7 +32,11 @@ namespace RalvoRa
 
 		protected void Application_BeginRequest(Object sender, EventArgs e)
 		{
-
+			//用户信息Cookie须与登录时的签名相符，否则按未登录处理
+			HttpCookie mySign=Request.Cookies["ExamUserSign"];
+			if(mySign==null || mySign.Value!=new PublicFun().SignUser(Request.Cookies))
+				foreach(string strName in PublicFun.UserCookies)
+					Request.Cookies.Remove(strName);
 		}
 
 		protected void Application_EndRequest(Object sender, EventArgs e)

@@ -14,6 +14,23 @@ namespace RalvoRa
 		public PublicFun()
 		{
 		}
+
+		//登录时写入的用户信息Cookie，及签名它们的密钥(每次启动随机生成)
+		public static readonly string[] UserCookies={"ExamUserCode","ExamUserName","ExamDeptName","ExamDeptID","ExamWorker","ExamUserSex","ExamUserLevel","ExamUserStyleInfo"};
+		private static readonly byte[] UserKey=new System.Security.Cryptography.HMACSHA256().Key;
+
+		/// <summary>
+		/// 用户信息Cookie的签名(ExamUserSign)，客户端改写任一Cookie后签名即不符
+		/// </summary>
+		/// <param name="cookies">登录时为Response.Cookies，之后为Request.Cookies</param>
+		/// <returns>String 签名</returns>
+		public string SignUser(System.Web.HttpCookieCollection cookies)
+		{
+			string str="";
+			foreach(string strName in UserCookies)
+				str+=(cookies[strName]==null?"":cookies[strName].Value)+"\n";
+			return BitConverter.ToString(new System.Security.Cryptography.HMACSHA256(UserKey).ComputeHash(System.Text.Encoding.UTF8.GetBytes(str))).Replace("-","");
+		}
 		
 		/// <summary>
 		/// 过滤一些特殊字符(防止SQL输入

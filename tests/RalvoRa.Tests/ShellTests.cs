@@ -93,6 +93,11 @@ namespace RalvoRa.Tests
 			Page entry = await b.Get("Persion/Index.htm");
 			Assert.Equal(Browser.Site + "Index.htm", entry.Url);
 			Assert.Contains("FrmLogin.aspx", entry.Html);
+			// an examinee who rewrites the user cookies of the login as the administrator's is not logged in any more
+			Browser test = await Browser.LoggedIn("test");
+			test.Cookies.Add(new System.Uri(Browser.Site), new System.Net.Cookie("ExamUserCode", "admin"));
+			test.Cookies.Add(new System.Uri(Browser.Site), new System.Net.Cookie("ExamUserLevel", "C"));
+			Assert.Contains("top.location.href='Index.htm'", (await test.Get("FrmMenu.aspx")).Html);
 		}
 
 		// ------------------------------------------------------------------ registration, password reset, single sign-on
