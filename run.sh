@@ -49,6 +49,8 @@ for d in eWebEditorAdmin eWebEditorControl eWebEditorServer; do mcs -nologo -tar
 (cd "$WORK" && mono "$ROOT/stubs/InstallUtil/bin/Debug/net48/InstallUtil.exe" /server=127.0.0.1,$TDS_PORT /user=sa /pwd=sa /dbname=$DB_NAME \
 	/targetdir="$SITE" "$ROOT/DBCustomAction/bin/Debug/net48/DBCustomAction.dll" > "$WORK/installer.log" 2>&1) \
 	|| { cat "$WORK/installer.log"; exit 1; }
+# The secret shared with the other site (FrmOtherLogin, FrmRegOther): a new one each run.
+sed -i "s|\"OtherLoginKey\" value=\"\"|\"OtherLoginKey\" value=\"$(head -c 16 /dev/urandom | od -An -tx1 | tr -d ' \n')\"|" "$SITE/Web.config"
 
 echo "== web server"
 # The staged site does not change while served: no file watchers (Mono takes an inotify instance for each,

@@ -33,10 +33,12 @@ namespace RalvoRa
             
             if (!IsPostBack)
             {
-                if (strGetUserPwd != "")
+                //与对方网站共有的密钥，未设置时不接受登录
+                string strOtherKey = Convert.ToString(System.Configuration.ConfigurationSettings.AppSettings["OtherLoginKey"]);
+                if (strGetUserPwd != "" && strOtherKey != "")
                 {
                     ////通过Hash算法获得密文[把空格去掉]
-                    strValiUser = FormsAuthentication.HashPasswordForStoringInConfigFile(strGetUserCode, "MD5").Trim();
+                    strValiUser = FormsAuthentication.HashPasswordForStoringInConfigFile(strGetUserCode + strOtherKey, "MD5").Trim();
                     if (strValiUser.Length > 20)
                     {
                         strValiUser = strValiUser.Substring(0, 20);

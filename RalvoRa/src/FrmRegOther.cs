@@ -37,6 +37,14 @@ namespace RalvoRa
                         Response.Write("UserCode is Error");
                         return;
                     }
+                    //校验码：用户编号加上与对方网站共有的密钥(OtherLoginKey)的密文，与FrmOtherLogin相同
+                    string strOtherKey = Convert.ToString(System.Configuration.ConfigurationSettings.AppSettings["OtherLoginKey"]);
+                    string strValiUser = FormsAuthentication.HashPasswordForStoringInConfigFile(Request["UserCode"].ToString() + strOtherKey, "MD5").Trim();
+                    if (strOtherKey == "" || Convert.ToString(Request["ValiCode"]) != strValiUser.Substring(0, 5) + strValiUser.Substring(15, 5))
+                    {
+                        Response.Write("ValiCode is Error");
+                        return;
+                    }
                     //用户姓名
                     if (strUserName.Trim() == "")
                     {

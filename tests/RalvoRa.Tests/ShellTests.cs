@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -13,6 +14,13 @@ namespace RalvoRa.Tests
 		private const string Pwd000000 = "670B14728AD9902AECBA";
 
 		private static string Md5Code(string text) => System.Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).Substring(0, 20);
+
+		/// <summary>The ValiCode that the other site sends for a user: from the user code and the shared OtherLoginKey of the staged Web.config.</summary>
+		private static string ValiCode(string user)
+		{
+			string md5 = Md5Code(user + Regex.Match(File.ReadAllText(Path.Combine(System.Environment.GetEnvironmentVariable("SITE_DIR"), "Web.config")), "\"OtherLoginKey\" value=\"([^\"]+)\"").Groups[1].Value);
+			return md5.Substring(0, 5) + md5.Substring(15, 5);
+		}
 
 		/// <summary>The value of the option shown as text in the select named name.</summary>
 		private static string Option(Page page, string name, string text)
@@ -171,13 +179,15 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task SingleSignOnWithTheRightCodeOpensTheShell()
 		{
-			string md5 = Md5Code("test");
 			var b = new Browser();
-			Page answer = await b.Get("FrmOtherLogin.aspx?UserID=test&ValiCode=" + md5.Substring(0, 5) + md5.Substring(15, 5));
+			Page answer = await b.Get("FrmOtherLogin.aspx?UserID=test&ValiCode=" + ValiCode("test"));
 			Assert.Contains("OpenMainFrm('FrmSysMain.htm')", answer.Html);
 			Assert.Equal("test", b.Cookies.GetCookies(new System.Uri(Browser.Site))["ExamUserCode"]?.Value);
 			Page refused = await new Browser().Get("FrmOtherLogin.aspx?UserID=test&ValiCode=0000000000");
 			Assert.Contains("单点登录验证失败", refused.Html);
+			// a code made from the user code alone, without the shared key, is refused too
+			string md5 = Md5Code("admin");
+			Assert.Contains("单点登录验证失败", (await new Browser().Get("FrmOtherLogin.aspx?UserID=admin&ValiCode=" + md5.Substring(0, 5) + md5.Substring(15, 5))).Html);
 		}
 
 		[Fact]
@@ -186,7 +196,9 @@ namespace RalvoRa.Tests
 			try
 			{
 				var b = new Browser();
-				string q = "FrmRegOther.aspx?UserCode=shellext1&UserName=外部用户&UserPwd=pw1234&UserSex=男&UserDeptID=1&UserWorker=职员&IsNew=";
+				string q = "FrmRegOther.aspx?UserCode=shellext1&ValiCode=" + ValiCode("shellext1") + "&UserName=外部用户&UserPwd=pw1234&UserSex=男&UserDeptID=1&UserWorker=职员&IsNew=";
+				Assert.Contains("ValiCode is Error", (await b.Get(q.Replace(ValiCode("shellext1"), "0000000000") + "Y")).Html);
+				Assert.Null(Db.Scalar("select usercode from userinfo where usercode='shellext1'"));
 				Assert.Contains("window.close()", (await b.Get(q + "Y")).Html);
 				Assert.Equal("外部用户", Id("select username from userinfo where usercode='shellext1'"));
 				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("shellext1", "pw1234")).Html);
