@@ -52,6 +52,11 @@ namespace RalvoRa.Tests
 			Assert.Contains("30", print.Html);
 			Page an = await b.Get("GradeInfo/LookAnGrade.aspx?PaperID=" + paper + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生") + "&CountNum=30");
 			Assert.Contains("计算机硬件", an.Html);
+
+			// another examinee who names test sees none of test's answers
+			var stu = await Browser.LoggedIn("stu01");
+			Assert.DoesNotContain("计算机中央处理器的英文简称是", (await stu.Get("GradeInfo/LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html);
+			Assert.DoesNotContain("计算机硬件", (await stu.Get("GradeInfo/LookAnGrade.aspx?PaperID=" + paper + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生") + "&CountNum=30")).Html);
 		}
 
 		[Fact]
@@ -176,6 +181,9 @@ namespace RalvoRa.Tests
 			Assert.Contains("计算机基础归档样例", history.Html);
 			Page paper = await b.Get("GradeInfo/LookArchiveUserPaper.aspx?ID=" + id + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"));
 			Assert.Contains("计算机中央处理器的英文简称是", paper.Html);
+			var stu = await Browser.LoggedIn("stu01");
+			Assert.DoesNotContain("计算机基础归档样例", (await stu.Get("GradeInfo/LookUserHistory.aspx?UserCode=test")).Html);
+			Assert.DoesNotContain("计算机中央处理器的英文简称是", (await stu.Get("GradeInfo/LookArchiveUserPaper.aspx?ID=" + id + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html);
 			string folder = Db.Scalar("select id from gradefolder where foldername='样例成绩档案柜'").ToString();
 			Assert.Contains("FileName=", (await b.Get("GradeInfo/BackFolderExcel.aspx?FolderID=" + folder)).Html);
 			Assert.Contains("FileName=ExamFolderRec.txt", (await b.Get("GradeInfo/BackFolderTxt.aspx?FolderID=" + folder)).Html);

@@ -258,6 +258,7 @@ namespace RalvoRa.Tests
 				Page paper = await b.Get($"WorkExam/LookUserPaper.aspx?PaperID={p}&UserCode=test");
 				Assert.Contains("一般", paper.Html);
 				Assert.Contains("遇到不会用的软件功能", paper.Html);
+				Assert.DoesNotContain("遇到不会用的软件功能", (await (await Browser.LoggedIn("stu01")).Get($"WorkExam/LookUserPaper.aspx?PaperID={p}&UserCode=test")).Html);
 			});
 		}
 

@@ -82,6 +82,8 @@ namespace RalvoRa.GradeInfo
 						string strSQL="",strRubricDist="",strSort="",strLoreDist="",strFenDist="";
 						string strPaperID=objFun.CheckString(Convert.ToInt32(Request["PaperID"]).ToString());
 						string strUserCode=objFun.CheckString(Request["UserCode"].ToString());
+						if(Request.Cookies["ExamUserLevel"].Value=="A")//考生只能查看自己的成绩
+							strUserCode=objFun.CheckString(myUserCode.Value);
 						string strUserName=objFun.CheckString(Request["UserName"].ToString());
 						string strCountNum=objFun.CheckString(Request["CountNum"].ToString());
 						string strRubricS="",strRubricD="",strRubricB="",strRubricF="",strRubricA="",strRubricC="";

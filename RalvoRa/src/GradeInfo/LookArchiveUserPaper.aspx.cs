@@ -89,6 +89,8 @@ namespace RalvoRa.GradeInfo
 				//取得页面参数值
 				intPaperID=Convert.ToInt32(Request["ID"].ToString());
 				strUserCode=objFun.CheckString(Request["UserCode"].ToString());
+				if(Request.Cookies["ExamUserLevel"].Value=="A")//考生只能查看自己的试卷
+					strUserCode=objFun.CheckString(myUserCode.Value);
 				strUserName=objFun.CheckString(Request["UserName"].ToString());
 
 				if(!IsPostBack)

@@ -37,6 +37,8 @@ namespace RalvoRa.GradeInfo
 		{
 			//参数获取 用户代码
 			strUserCode = objFun.CheckString(Request["UserCode"].ToString());
+			if (Request.Cookies["ExamUserLevel"] == null || Request.Cookies["ExamUserLevel"].Value == "A")//考生(及未登录者)只能查看自己的成绩
+				strUserCode = Request.Cookies["ExamUserCode"] == null ? "" : objFun.CheckString(Server.UrlDecode(Request.Cookies["ExamUserCode"].Value));
 			//显示日期
 			labDate.Text = System.DateTime.Now.ToLongDateString();
 			//显示用户信息

@@ -115,6 +115,8 @@ namespace RalvoRa.GradeInfo
 
 				intPaperID=System.Convert.ToInt32(Request["PaperID"].ToString());
 				strUserCode=objFun.CheckString(Request["UserCode"].ToString());
+				if(Request.Cookies["ExamUserLevel"].Value=="A")//考生只能查看自己的试卷
+					strUserCode=objFun.CheckString(myUserCode.Value);
 				strUserName=objFun.CheckString(Request["UserName"].ToString());
 				
 				if (!IsPostBack)

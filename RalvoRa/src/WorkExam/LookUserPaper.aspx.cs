@@ -48,6 +48,8 @@ namespace RalvoRa.WorkExam {
         myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
         intPaperID=System.Convert.ToInt32(Request["PaperID"].ToString());
 				strUserCode=objFun.CheckString(Request["UserCode"].ToString());
+        if(Request.Cookies["ExamUserLevel"].Value == "A")//考生只能查看自己的试卷
+          strUserCode=objFun.CheckString(myUserCode.Value);
         if(!IsPostBack) {
           if(objFun.CheckInfo() != "Yes") {
             Response.Write("<script>alert('此版本暂未授权,请拔打(0)13800000000手机号进行授权！')</script>");
