@@ -83,11 +83,13 @@ namespace RalvoRa.Tests
 				Page list = await admin.Get("OnLineInter/NewsInfoList.aspx");
 				Assert.Contains("href=\"AddNewsInfo.aspx?ID=0\"", list.Html);
 				Page add = await admin.Get("OnLineInter/AddNewsInfo.aspx?ID=0");
-				string answer = await admin.Upload(add, "ImgButDefault", new Dictionary<string, string>
+				var fields = new Dictionary<string, string>
 				{
 					["txtTitle"] = "测试新闻待审核", ["txtNewsContent"] = "测试新闻内容", ["txtusername"] = "test", ["txtname"] = "测试考生",
 					["RBLCheck"] = "N", ["RBLFlag"] = "Y"
-				}, ("File1", "fujian.txt", "附件内容"));
+				};
+				Assert.Contains("附件文件非法,无法上传", await admin.Upload(add, "ImgButDefault", fields, ("File1", "fujian.xml", "<x/>")));
+				string answer = await admin.Upload(add, "ImgButDefault", fields, ("File1", "fujian.txt", "附件内容"));
 				Assert.Contains("提交新闻公告信息成功", answer);
 				int id = Db.Int("select id from newsinfo where titleinfo='测试新闻待审核'");
 				Assert.Equal("N", Db.Scalar("select ischeck from newsinfo where id=@i", ("i", id)));

@@ -426,6 +426,8 @@ namespace RalvoRa.Tests
 				string answer = await b.Upload(editor, "ImgButEdit", new Dictionary<string, string> { ["txtItemTitle"] = "非法附件", ["txtItemDoc"] = "内容" },
 					("ItemFile", "evil.aspx", "<%@ Page %>"), ("TextFile", "", null), ("VodFile", "", null));
 				Assert.Contains("附件文件非法,无法上传", answer);
+				Assert.Contains("附件文件非法,无法上传", await b.Upload(editor, "ImgButEdit", new Dictionary<string, string> { ["txtItemTitle"] = "非法附件", ["txtItemDoc"] = "内容" },
+					("ItemFile", "note.xml", "<x/>"), ("TextFile", "", null), ("VodFile", "", null)));
 				Assert.Equal(0L, Db.Scalar("select count(*) from iteminfo where titleinfo='非法附件'"));
 			}
 			finally { Db.DeleteRowsAfter(("iteminfo", sections)); }

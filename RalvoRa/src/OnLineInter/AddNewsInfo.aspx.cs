@@ -245,8 +245,9 @@ namespace RalvoRa.OnLineInter
 				if(strFileName!="")
 				{
 					strExtendName=Path.GetExtension(strFileName);
-					strErrExt=".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
-					if(strErrExt.IndexOf(strExtendName.ToLower())>-1)
+					//只允许文档、图片、压缩包及音视频附件
+					strErrExt=".doc.docx.xls.xlsx.ppt.pptx.pps.pdf.txt.rtf.wps.zip.rar.7z.jpg.jpeg.gif.png.bmp.wmv.wma.mp3.mp4.avi.rm.flv";
+					if(strErrExt.IndexOf(strExtendName.ToLower())<=-1)
 					{
 						if(myUserStyle.Value=="Y")
 						{

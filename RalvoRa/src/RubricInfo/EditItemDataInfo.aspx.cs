@@ -272,10 +272,10 @@ namespace RalvoRa.RubricInfo
             if (name0 != "")
             {
                 fileEx0 = System.IO.Path.GetExtension(name0);
-                //先进行文件类型过滤
+                //先进行文件类型过滤(只允许以下类型)
                 string strEx0;
-                strEx0 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
-                if (strEx0.IndexOf(fileEx0.ToLower()) > -1)
+                strEx0 = ".doc.docx.xls.xlsx.ppt.pptx.pps.pdf.txt.rtf.wps.zip.rar.7z.jpg.jpeg.gif.png.bmp.wmv.wma.mp3.mp4.avi.rm.flv";
+                if (strEx0.IndexOf(fileEx0.ToLower()) <= -1)
                 {
                     if (myUserStyle.Value == "Y")
                         Response.Write("<script>alert('" + objFun.ConvertGBBig("附件文件非法,无法上传") + "！')</script>");
@@ -294,10 +294,10 @@ namespace RalvoRa.RubricInfo
             if (name2 != "")
             {
                 fileEx2 = System.IO.Path.GetExtension(name2);
-                //先进行文件类型过滤
+                //先进行文件类型过滤(只允许以下类型)
                 string strEx2;
-                strEx2 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
-                if (strEx2.IndexOf(fileEx2.ToLower()) > -1)
+                strEx2 = ".wmv.rm.mp3.wav.mid.midi.ra.avi.mpg.mpeg.asf.asx.wma.mov.swf.pps.flv.ppt";
+                if (strEx2.IndexOf(fileEx2.ToLower()) <= -1)
                 {
                     if (myUserStyle.Value == "Y")
                         Response.Write("<script>alert('" + objFun.ConvertGBBig("视频文件非法,无法上传") + "！')</script>");
@@ -318,10 +318,10 @@ namespace RalvoRa.RubricInfo
             if (name1 != "")
             {
                 fileEx1 = System.IO.Path.GetExtension(name1);
-                //先进行文件类型过滤
+                //先进行文件类型过滤(只允许以下类型)
                 string strEx1;
-                strEx1 = ".asp.exe.dll.bat.aspx.asa.asax.ascx.ashx.asmx.axd.cdx.cer.config.cs.csproj.idc.java.jsl.licx.rem.resources.resx.shtm.shtml.soap.stm.vb.vbproj.vjsproj.vsdisco.webinfo.htm.html.xhtml.svg.svc.xamlx.xoml";
-                if (strEx1.IndexOf(fileEx1.ToLower()) > -1)
+                strEx1 = ".doc.docx.xls.xlsx.ppt.pptx.pps.pdf.txt.rtf.wps.zip.rar.7z.jpg.jpeg.gif.png.bmp.wmv.wma.mp3.mp4.avi.rm.flv";
+                if (strEx1.IndexOf(fileEx1.ToLower()) <= -1)
                 {
                     if (myUserStyle.Value == "Y")
                         Response.Write("<script>alert('" + objFun.ConvertGBBig("课件文件非法,无法上传") + "！')</script>");
