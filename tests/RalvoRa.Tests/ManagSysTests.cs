@@ -450,6 +450,7 @@ namespace RalvoRa.Tests
 			int paper = PaperId();
 			try
 			{
+				Db.Execute("insert into userstudyfen(usercode,formid,examstudyname,studyfen,inputdate,examorstudy) values('stu01',@p,'学习计划',5,now(),'S')", ("p", paper));   // a study-plan credit whose plan ID equals the paper's
 				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("CheckPaper/CheckPaperList.aspx");
 				string link = System.Net.WebUtility.HtmlDecode(Regex.Match(list.Html, "href=\"(CheckInfoing.aspx\\?PaperID=" + paper + "&amp;UserCode=stu01)\"").Groups[1].Value);
@@ -465,6 +466,7 @@ namespace RalvoRa.Tests
 				Assert.Equal(8.0, Convert.ToDouble(One("select getcountfen from examuser where usercode='stu01' and paperid=@p", ("p", paper))));
 				Assert.Equal(1L, One("select count(*) from userstudyfen where usercode='stu01' and formid=@p and examorstudy='E'", ("p", paper)));   // the examinee's credit, not the grader's
 				Assert.Equal(0L, One("select count(*) from userstudyfen where usercode='admin' and formid=@p", ("p", paper)));
+				Assert.Equal(1L, One("select count(*) from userstudyfen where usercode='stu01' and formid=@p and examorstudy='S'", ("p", paper)));   // the study credit is kept
 				Assert.DoesNotContain("stu01", (await b.Get("CheckPaper/CheckPaperList.aspx")).Html);
 			}
 			finally

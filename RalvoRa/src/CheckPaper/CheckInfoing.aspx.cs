@@ -1540,7 +1540,7 @@ namespace RalvoRa.CheckPaper
 
 			//添加或者更新积分表
 			string strTestName=labExamName.Text.Trim();
-			objFun.ExecuteSql("delete  UserStudyFen where UserCode='"+SqlText(strUserCode)+"' and FormID="+intPaperID+
+			objFun.ExecuteSql("delete  UserStudyFen where UserCode='"+SqlText(strUserCode)+"' and FormID="+intPaperID+" and ExamOrStudy='E'"+
 				";insert into UserStudyFen(UserCode,ExamStudyName,StudyFen,InputDate,FormID,ExamOrStudy) values('"+SqlText(strUserCode)+"','"+SqlText(strTestName)+"','"+intTotalScore+
 				"','"+DateTime.Now.ToShortDateString()+"','"+intPaperID+"','E')");
 		}

@@ -1108,7 +1108,7 @@ namespace RalvoRa.LineStudyExam {
 
 			//练习保存用户所得培训分数
 			string strStudyExamName = objFun.GetValues("select ExamName from PaperInfo where ID=" + intPaperID + "", "ExamName");
-			objFun.ExecuteSql("delete UserStudyFen where UserCode='" + myUserCode.Value + "' and FormID=" + intPaperID + ";insert into UserStudyFen(UserCode,ExamStudyName,StudyFen,InputDate,FormID,ExamOrStudy) values('" + myUserCode.Value + "','" + strStudyExamName + "','" + iServerFen + "','" + DateTime.Now.ToShortDateString() + "','" + intPaperID + "','E')");
+			objFun.ExecuteSql("delete UserStudyFen where UserCode='" + myUserCode.Value + "' and FormID=" + intPaperID + " and ExamOrStudy='E';insert into UserStudyFen(UserCode,ExamStudyName,StudyFen,InputDate,FormID,ExamOrStudy) values('" + myUserCode.Value + "','" + strStudyExamName + "','" + iServerFen + "','" + DateTime.Now.ToShortDateString() + "','" + intPaperID + "','E')");
 		}
 
         private void ShowRubricInfo() {

@@ -28,7 +28,7 @@ namespace RalvoRa.LineStudyExam
 			if(strGetFen.Trim()=="") strGetFen="0";
 			intNewFen=Convert.ToInt32(strGetFen);
 			string strName=this.labExamName.Text.Trim();
-			objFun.ExecuteSql("delete  UserStudyFen where UserCode='"+SqlText(myUserCode.Value)+"' and FormID="+intPaperID+";insert into UserStudyFen(UserCode,ExamStudyName,StudyFen,InputDate,FormID,ExamOrStudy) values('"+SqlText(myUserCode.Value)+"','"+SqlText(strName)+"','"+intNewFen+"','"+System.DateTime.Now.ToShortDateString()+"','"+intPaperID+"','E')");
+			objFun.ExecuteSql("delete  UserStudyFen where UserCode='"+SqlText(myUserCode.Value)+"' and FormID="+intPaperID+" and ExamOrStudy='E';insert into UserStudyFen(UserCode,ExamStudyName,StudyFen,InputDate,FormID,ExamOrStudy) values('"+SqlText(myUserCode.Value)+"','"+SqlText(strName)+"','"+intNewFen+"','"+System.DateTime.Now.ToShortDateString()+"','"+intPaperID+"','E')");
 		}
 		private void  EditUserStatus(string strFlag) 
 		{
