@@ -126,6 +126,28 @@ namespace RalvoRa.Tests
 		}
 
 		[Fact]
+		public async Task AFillInLeftForTheTeacherSendsTheOneQuestionPaperToGrading()
+		{
+			int p = Paper("计算机基础正规考试");
+			Db.Execute("update sysparminfo set parmvalue='Y' where parmmemo='IsCheckDRubric'");   // 填空题人工批改
+			try
+			{
+				await WithPaper(p, async () =>
+				{
+					var b = new Browser();
+					await b.Login("test");
+					Page q = await b.Get($"LineStudyExam/FrmShowJoinExamRubric.aspx?PaperID={p}&ExamType=A");
+					// 单选 单选 多选 判断 填空, a question a page
+					foreach (var (id, a, end) in new[] { ("RBLData", "A", ""), ("RBLData", "A", ""), ("CBLData$0", "A", ""), ("RBLData", "Y", ""), ("txtDAnswerA", "1024", "EndExam") })
+						q = await b.Post(q, null, new Dictionary<string, string> { ["DataGridInfo$ctl01$" + id] = a, ["txtSubPaper"] = "1", ["txtHideComm"] = end });
+					Assert.Equal("还未批改", Cell("select checkuserf from checkpaper where usercode='test' and paperid=@p", p));
+					Assert.Equal("D", Cell("select flag from examuser where usercode='test' and paperid=@p", p));   // waits for grading
+				});
+			}
+			finally { Db.Execute("update sysparminfo set parmvalue='N' where parmmemo='IsCheckDRubric'"); }
+		}
+
+		[Fact]
 		public async Task SimulatedExamIsMadeAndTaken()
 		{
 			long paperBefore = Db.MaxId("paperinfo"), log = Db.MaxId("sysloginfo");

@@ -1644,12 +1644,12 @@ namespace RalvoRa.LineStudyExam {
             string strConn = System.Configuration.ConfigurationSettings.AppSettings["strConn"];
             System.Data.SqlClient.SqlConnection myConn = new System.Data.SqlClient.SqlConnection(strConn);
             myConn.Open();
-            System.Data.SqlClient.SqlCommand myCmd = new System.Data.SqlClient.SqlCommand("select RubricSFen,RubricDFen,RubricBFen,RubricFFen,RubricAFen,RubricCFen,RubricTFen,RubricANFen,RubricOFen,RubricJFen from CheckPaper where UserCode='" + strUserCode + "' and PaperID='" + strPaperID + "'", myConn);
+            System.Data.SqlClient.SqlCommand myCmd = new System.Data.SqlClient.SqlCommand("select RubricSFen,RubricDFen,RubricBFen,RubricFFen,RubricAFen,RubricCFen,RubricTFen,RubricANFen,RubricOFen,RubricJFen,CheckUserF,CheckUserJ from CheckPaper where UserCode='" + strUserCode + "' and PaperID='" + strPaperID + "'", myConn);
             System.Data.SqlClient.SqlDataReader myDataReader = myCmd.ExecuteReader(System.Data.CommandBehavior.Default);
             if (myDataReader.Read()) {
                 if (myDataReader["RubricAFen"].ToString().Trim() != "" || myDataReader["RubricCFen"].ToString().Trim() != "" || myDataReader["RubricTFen"].ToString().Trim() != "" || myDataReader["RubricANFen"].ToString().Trim() != "" || myDataReader["RubricOFen"].ToString().Trim() != "")
                     strUserFlag = "D";
-                else if (objFun.HasZeroFen(myDataReader["RubricFFen"].ToString().Trim()) || objFun.HasZeroFen(myDataReader["RubricJFen"].ToString().Trim())) {
+                else if (objFun.HasZeroFen(myDataReader["RubricFFen"].ToString().Trim()) || objFun.HasZeroFen(myDataReader["RubricJFen"].ToString().Trim()) || myDataReader["CheckUserF"].ToString().Trim() == "还未批改" || myDataReader["CheckUserJ"].ToString().Trim() == "还未批改") {
                     strUserFlag = "D";
                 } else
                     strUserFlag = "E";
