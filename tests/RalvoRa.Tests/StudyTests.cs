@@ -151,6 +151,8 @@ namespace RalvoRa.Tests
 			try
 			{
 				Db.Execute("update studyuser set lastdate='2000-01-01' where usercode='test'");
+				// an exam credit of a paper with the plan's number does not stand for the plan's credit
+				Db.Execute("insert into userstudyfen (usercode,formid,examstudyname,studyfen,inputdate,examorstudy) values ('test',@p,'同号试卷',1,now(),'E')", ("p", Plan));
 				Browser b = await Browser.LoggedIn("test");
 				Db.Execute("update studyuser set counttime=60 where usercode='test' and planid=@p", ("p", Plan));   // studied before
 				Page timer = await b.Get("StudyInfo/FrmUpdateTime.aspx?PlanID=" + Plan + "&DocID=" + Book + "&TypeID=A");
@@ -158,7 +160,7 @@ namespace RalvoRa.Tests
 				Db.Execute("update studyuser set lastdate=now() - interval '1 hour' where usercode='test' and planid=@p", ("p", Plan));
 				Assert.DoesNotContain("不要作弊", (await b.Post(timer, "update", new Dictionary<string, string> { ["passedtime"] = "0" }, imageButton: false)).Html);
 				Assert.Equal(60.0, System.Convert.ToDouble(Db.Scalar("select counttime from studyuser where usercode='test' and planid=@p", ("p", Plan))));
-				Assert.Equal(1, Db.Long("select count(*) from userstudyfen where usercode='test' and formid=@p", ("p", Plan)));
+				Assert.Equal(1, Db.Long("select count(*) from userstudyfen where usercode='test' and formid=@p and examorstudy='S'", ("p", Plan)));
 			}
 			finally
 			{

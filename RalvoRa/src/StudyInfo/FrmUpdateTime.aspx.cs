@@ -187,7 +187,7 @@ namespace RalvoRa.StudyInfo
 
 			if(System.Convert.ToDouble(intTmpUseTime)>=intStudyLongTime)
 			{
-				if(objFun.GetValues("select ID from UserStudyFen where UserCode='"+SqlEscape(myUserCode.Value)+"' and FormID="+strPlanID+"","ID")=="")
+				if(objFun.GetValues("select ID from UserStudyFen where UserCode='"+SqlEscape(myUserCode.Value)+"' and FormID="+strPlanID+" and ExamOrStudy='S'","ID")=="")
 				{
 					objFun.ExecuteSql("insert into UserStudyFen(UserCode,ExamStudyName,StudyFen,InputDate,FormID,ExamOrStudy) values('"+SqlEscape(myUserCode.Value)+"','"+SqlEscape(strPlanName)+"','"+intStudyFen+"','"+System.DateTime.Now.ToShortDateString()+"','"+strPlanID+"','S')");
 				}
