@@ -22,7 +22,7 @@ namespace RalvoRa
 				{
 					string strUserCode=ObjFun.CheckString(Request["UserCode"].ToString());
 					string strUserName=ObjFun.CheckString(Request["UserName"].ToString());
-					string strUserPwd=ObjFun.CheckString(Request["UserPwd"].ToString());
+					string strUserPwd=Request["UserPwd"].ToString().Trim().Replace("'","");
 					string strUserSex=Request["UserSex"].ToString();
 					string strUserDeptID=Request["UserDeptID"].ToString().Replace("'", "''");
 					string strUserWorker=Request["UserWorker"].ToString().Replace("'", "''");

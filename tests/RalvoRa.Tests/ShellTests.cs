@@ -196,12 +196,12 @@ namespace RalvoRa.Tests
 			try
 			{
 				var b = new Browser();
-				string q = "FrmRegOther.aspx?UserCode=shellext1&ValiCode=" + ValiCode("shellext1") + "&UserName=外部用户&UserPwd=pw1234&UserSex=男&UserDeptID=1&UserWorker=职员&IsNew=";
+				string q = "FrmRegOther.aspx?UserCode=shellext1&ValiCode=" + ValiCode("shellext1") + "&UserName=外部用户&UserPwd=password123&UserSex=男&UserDeptID=1&UserWorker=职员&IsNew=";
 				Assert.Contains("ValiCode is Error", (await b.Get(q.Replace(ValiCode("shellext1"), "0000000000") + "Y")).Html);
 				Assert.Null(Db.Scalar("select usercode from userinfo where usercode='shellext1'"));
 				Assert.Contains("window.close()", (await b.Get(q + "Y")).Html);
 				Assert.Equal("外部用户", Id("select username from userinfo where usercode='shellext1'"));
-				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("shellext1", "pw1234")).Html);
+				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("shellext1", "password123")).Html);
 				Assert.Contains("Have UserCode", (await b.Get(q + "Y")).Html);
 				await b.Get(q.Replace("外部用户", "外部用户二") + "E");
 				Assert.Equal("外部用户二", Id("select username from userinfo where usercode='shellext1'"));
