@@ -105,6 +105,7 @@ namespace RalvoRa
 
 						ObjFun.ExecuteSql(strSql);
                         ObjFun.AddUserPaper(strUserCode.Trim());
+                        ObjFun.AddUserWorkPaper(strUserCode.Trim());
 					}
 					else if(strIsNew=="E")
 					{

@@ -529,7 +529,7 @@ namespace SqlServerStandIn
 
         void FixEmptyStringsInInsert()
         {
-            // insert into T [(cols)] values (...)[, (...)]
+            // insert into T [(cols)] values (...)[, (...)]  or  insert into T [(cols)] select ..., '', ... [from ...]
             if (t.Count < 4 || (t[2].Kind != TK.Word && t[2].Kind != TK.Quoted)) return;
             string table = t[2].Low;
             int i = 3;
@@ -542,6 +542,16 @@ namespace SqlServerStandIn
             }
             else if (Cat.Tables.TryGetValue(table, out var all)) cols = all.Select(c => c.Col).ToList();
             else return;
+            if (i < t.Count && t[i].Is("select"))
+            {
+                int f = i + 1, depth = 0;
+                for (; f < t.Count && !(depth == 0 && t[f].Is("from")); f++)
+                    if (t[f].IsOp("(")) depth++; else if (t[f].IsOp(")")) depth--;
+                var sel = SplitCommas(i + 1, f);
+                for (int k = 0; k < sel.Count && k < cols.Count; k++)
+                    if (sel[k].b - sel[k].a == 1) ReplaceEmpty(sel[k].a, table, cols[k]);
+                return;
+            }
             if (i >= t.Count || !t[i].Is("values")) return;
             i++;
             while (i < t.Count && t[i].IsOp("("))

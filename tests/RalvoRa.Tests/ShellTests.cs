@@ -193,6 +193,8 @@ namespace RalvoRa.Tests
 		[Fact]
 		public async Task AnotherSystemCreatesEditsAndDeletesAUser()
 		{
+			int work = Db.Int("select min(id) from workpaperinfo where examname='计算机使用习惯测评'");
+			Db.Execute("update workpaperinfo set lastjoin='Y' where id=@p", ("p", work));
 			try
 			{
 				var b = new Browser();
@@ -202,13 +204,18 @@ namespace RalvoRa.Tests
 				Assert.Contains("window.close()", (await b.Get(q + "Y")).Html);
 				Assert.Equal("外部用户", Id("select username from userinfo where usercode='shellext1'"));
 				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("shellext1", "password123")).Html);
+				Assert.Equal(1L, Db.Long("select count(*) from workexamuser where usercode='shellext1' and paperid=@p", ("p", work)));
 				Assert.Contains("Have UserCode", (await b.Get(q + "Y")).Html);
 				await b.Get(q.Replace("外部用户", "外部用户二") + "E");
 				Assert.Equal("外部用户二", Id("select username from userinfo where usercode='shellext1'"));
 				await b.Get(q + "D");
 				Assert.Null(Db.Scalar("select usercode from userinfo where usercode='shellext1'"));
 			}
-			finally { DeleteUser("shellext1"); }
+			finally
+			{
+				Db.Execute("update workpaperinfo set lastjoin='N' where id=@p", ("p", work));
+				DeleteUser("shellext1");
+			}
 		}
 
 		// ------------------------------------------------------------------ static and utility pages
