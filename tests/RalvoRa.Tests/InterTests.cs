@@ -86,13 +86,14 @@ namespace RalvoRa.Tests
 				var fields = new Dictionary<string, string>
 				{
 					["txtTitle"] = "测试新闻待审核", ["txtNewsContent"] = "测试新闻内容", ["txtusername"] = "test", ["txtname"] = "测试考生",
-					["RBLCheck"] = "N", ["RBLFlag"] = "Y"
+					["RBLCheck"] = "N", ["RBLFlag"] = "Y", ["RBLIsTop"] = "Y"
 				};
 				Assert.Contains("附件文件非法,无法上传", await admin.Upload(add, "ImgButDefault", fields, ("File1", "fujian.xml", "<x/>")));
 				string answer = await admin.Upload(add, "ImgButDefault", fields, ("File1", "fujian.txt", "附件内容"));
 				Assert.Contains("提交新闻公告信息成功", answer);
 				int id = Db.Int("select id from newsinfo where titleinfo='测试新闻待审核'");
 				Assert.Equal("N", Db.Scalar("select ischeck from newsinfo where id=@i", ("i", id)));
+				Assert.Equal("Y", Db.Scalar("select istop from newsinfo where id=@i", ("i", id)));
 				Assert.Equal(",test", Db.Scalar("select browusercode from newsinfo where id=@i", ("i", id)));
 				Assert.EndsWith(".txt", Db.Scalar("select filename from newsinfo where id=@i", ("i", id)).ToString());
 				Assert.Equal("OnLineInter/ManagNews.aspx", Db.Scalar("select infourl from systip where formtable='NewsInfo' and formid=@i", ("i", id)));
@@ -108,9 +109,12 @@ namespace RalvoRa.Tests
 				Assert.Contains("测试新闻待审核", (await test.Get("OnLineInter/NewsInfoList.aspx")).Html);
 				Assert.Contains("FrmDownLoad.aspx?FileName=", (await test.Get("OnLineInter/ShowNewsInfo.aspx?ID=" + id)).Html);
 
-				// the author deletes it again, with its attachment
+				// the author unpins it, then deletes it again, with its attachment
 				Page edit = await admin.Get("OnLineInter/AddNewsInfo.aspx?ID=" + id);
 				Assert.Equal("测试新闻待审核", edit.Fields["txtTitle"]);
+				Assert.Equal("Y", edit.Fields["RBLIsTop"]);
+				await admin.Upload(edit, "ImgButDefault", new Dictionary<string, string> { ["RBLIsTop"] = "N" }, ("File1", "", ""));
+				Assert.Equal("N", Db.Scalar("select istop from newsinfo where id=@i", ("i", id)));
 				Assert.Contains("删除新闻公告信息成功", (await admin.Post(edit, "ImgButDel")).Html);
 				Assert.Equal(0, Db.Long("select count(*) from newsinfo where id=@i", ("i", id)));
 			}

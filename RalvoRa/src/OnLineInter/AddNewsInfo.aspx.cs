@@ -155,6 +155,8 @@ namespace RalvoRa.OnLineInter
 				RBLCheck.Items.FindByValue(myReader["IsCheck"].ToString()).Selected=true;
 				RBLFlag.SelectedIndex=-1;
 				RBLFlag.Items.FindByValue(myReader["Flag"].ToString()).Selected=true;
+				RBLIsTop.SelectedIndex=-1;
+				RBLIsTop.Items.FindByValue(myReader["IsTop"].ToString()).Selected=true;
 				strReUserName=myReader["BrowUserName"].ToString().Substring(1);
 				strReUserCode=myReader["BrowUserCode"].ToString().Substring(1);
 				if(myReader["FileName"].ToString()!="")
@@ -264,22 +266,22 @@ namespace RalvoRa.OnLineInter
 
 					if(strID=="0")		//添加新闻
 					{
-						strSql="Insert into NewsInfo(TitleInfo,FileName,Flag,InputUser,IsCheck,IsTop,BrowNum,BrowUserName,BrowUserCode) values('"+objFun.CheckString(txtTitle.Text)+"','"+objFun.CheckString(strFileName)+"','"+RBLFlag.SelectedItem.Value+"','"+objFun.CheckString(myUserName.Value)+"','"+RBLCheck.SelectedItem.Value+"','N',0,'"+strusername+"','"+strusercode+"')";
+						strSql="Insert into NewsInfo(TitleInfo,FileName,Flag,InputUser,IsCheck,IsTop,BrowNum,BrowUserName,BrowUserCode) values('"+objFun.CheckString(txtTitle.Text)+"','"+objFun.CheckString(strFileName)+"','"+RBLFlag.SelectedItem.Value+"','"+objFun.CheckString(myUserName.Value)+"','"+RBLCheck.SelectedItem.Value+"','"+RBLIsTop.SelectedItem.Value+"',0,'"+strusername+"','"+strusercode+"')";
 					}
 					else				//修改新闻
 					{
-						strSql="Update NewsInfo set TitleInfo='"+objFun.CheckString(txtTitle.Text)+"',FileName='"+objFun.CheckString(strFileName)+"',InputUser='"+objFun.CheckString(myUserName.Value)+"',InputTime='"+System.DateTime.Now.ToShortDateString()+"',IsCheck='"+RBLCheck.SelectedItem.Value+"',BrowUserName='"+strusername+"',BrowUserCode='"+strusercode+"',Flag='"+RBLFlag.SelectedItem.Value+"' where ID="+strID;
+						strSql="Update NewsInfo set TitleInfo='"+objFun.CheckString(txtTitle.Text)+"',FileName='"+objFun.CheckString(strFileName)+"',InputUser='"+objFun.CheckString(myUserName.Value)+"',InputTime='"+System.DateTime.Now.ToShortDateString()+"',IsCheck='"+RBLCheck.SelectedItem.Value+"',IsTop='"+RBLIsTop.SelectedItem.Value+"',BrowUserName='"+strusername+"',BrowUserCode='"+strusercode+"',Flag='"+RBLFlag.SelectedItem.Value+"' where ID="+strID;
 					}
 				}
 				else	//没有附件的情况，防止异常发生
 				{
 					if(strID=="0")		//添加新闻
 					{
-						strSql="Insert into NewsInfo(TitleInfo,Flag,InputUser,IsCheck,IsTop,BrowNum,BrowUserName,BrowUserCode) values('"+objFun.CheckString(txtTitle.Text)+"','"+RBLFlag.SelectedItem.Value+"','"+objFun.CheckString(myUserName.Value)+"','"+RBLCheck.SelectedItem.Value+"','N',0,'"+strusername+"','"+strusercode+"')";
+						strSql="Insert into NewsInfo(TitleInfo,Flag,InputUser,IsCheck,IsTop,BrowNum,BrowUserName,BrowUserCode) values('"+objFun.CheckString(txtTitle.Text)+"','"+RBLFlag.SelectedItem.Value+"','"+objFun.CheckString(myUserName.Value)+"','"+RBLCheck.SelectedItem.Value+"','"+RBLIsTop.SelectedItem.Value+"',0,'"+strusername+"','"+strusercode+"')";
 					}
 					else	
 					{
-						strSql="Update NewsInfo set TitleInfo='"+objFun.CheckString(txtTitle.Text)+"',InputUser='"+objFun.CheckString(myUserName.Value)+"',InputTime='"+System.DateTime.Now.ToShortDateString()+"',IsCheck='"+RBLCheck.SelectedItem.Value+"',BrowUserName='"+strusername+"',BrowUserCode='"+strusercode+"',Flag='"+RBLFlag.SelectedItem.Value+"' where ID="+strID;
+						strSql="Update NewsInfo set TitleInfo='"+objFun.CheckString(txtTitle.Text)+"',InputUser='"+objFun.CheckString(myUserName.Value)+"',InputTime='"+System.DateTime.Now.ToShortDateString()+"',IsCheck='"+RBLCheck.SelectedItem.Value+"',IsTop='"+RBLIsTop.SelectedItem.Value+"',BrowUserName='"+strusername+"',BrowUserCode='"+strusercode+"',Flag='"+RBLFlag.SelectedItem.Value+"' where ID="+strID;
 					}
 				}
 				//执行SQL语句
