@@ -89,7 +89,10 @@ namespace RalvoRa.Tests
 					["RBLCheck"] = "N", ["RBLFlag"] = "Y", ["RBLIsTop"] = "Y"
 				};
 				Assert.Contains("附件文件非法,无法上传", await admin.Upload(add, "ImgButDefault", fields, ("File1", "fujian.xml", "<x/>")));
-				string answer = await admin.Upload(add, "ImgButDefault", fields, ("File1", "fujian.txt", "附件内容"));
+				// refused for want of a title, the page keeps the readers picked, and sent again with a title goes to them
+				Page noTitle = await admin.Post(add, "ImgButDefault", new Dictionary<string, string>(fields) { ["txtTitle"] = "" });
+				Assert.Contains("请输入新闻公告标题", noTitle.Html);
+				string answer = await admin.Upload(noTitle, "ImgButDefault", new Dictionary<string, string> { ["txtTitle"] = "测试新闻待审核" }, ("File1", "fujian.txt", "附件内容"));
 				Assert.Contains("提交新闻公告信息成功", answer);
 				int id = Db.Int("select id from newsinfo where titleinfo='测试新闻待审核'");
 				Assert.Equal("N", Db.Scalar("select ischeck from newsinfo where id=@i", ("i", id)));

@@ -206,6 +206,8 @@ namespace RalvoRa.OnLineInter
 
 			strusercode=","+objFun.CheckString(Request.Form["txtusername"].ToString());
 			strusername=","+objFun.CheckString(Request.Form["txtname"].ToString());
+			this.strReUserCode=Request.Form["txtusername"].ToString();
+			this.strReUserName=Request.Form["txtname"].ToString();
 			if(strusercode==",")
 			{
 				if(myUserStyle.Value=="Y")
