@@ -74,6 +74,19 @@ namespace RalvoRa.Tests
 			await b.Get($"GradeInfo/BackExcel.aspx?SubjectID=&DeptID=0&SDate={from}&EDate={to}");
 			Assert.Contains(SampleExam, await b.Download("ExamRec.csv"));   // a paper that runs within the dates
 			Assert.Contains("FileName=", (await b.Get("GradeInfo/BackTxt.aspx?SubjectID=&DeptID=0&SDate=&EDate=")).Html);
+
+			// an exam from 08:30 to 17:45 (33300 seconds) lists and exports, its time as the paper's 60 minutes
+			int paper = SamplePaper;
+			var times = (Db.Scalar("select starttime from examuser where paperid=@p and usercode='test'", ("p", paper)), Db.Scalar("select endtime from examuser where paperid=@p and usercode='test'", ("p", paper)));
+			try
+			{
+				Db.Execute("update examuser set starttime='08:30:00',endtime='17:45:00' where paperid=@p and usercode='test'", ("p", paper));
+				list = await b.Get("GradeInfo/QueryGradeList.aspx");
+				Assert.Contains(">60分<", list.Row("LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test"));
+				await b.Post(list, "ImgExp");
+				Assert.Contains(",60分,", await b.Download("ExpGradeInfo.csv"));
+			}
+			finally { Db.Execute("update examuser set starttime=@s,endtime=@e where paperid=@p and usercode='test'", ("s", times.Item1), ("e", times.Item2), ("p", paper)); }
 		}
 
 		[Fact]

@@ -452,22 +452,22 @@ namespace RalvoRa.GradeInfo
 					e.Item.Cells[4].Text="0分";
 				else
 				{
-					int intTimeLimit=System.Convert.ToInt16(e.Item.Cells[4].Text.Replace("&nbsp;",""));
+					int intTimeLimit=System.Convert.ToInt32(e.Item.Cells[4].Text.Replace("&nbsp;",""));
 						
 					if(intTimeLimit<0)//修复网络异常无法计算用时的问题
 					{
 						intTimeLimit=System.Convert.ToInt16(e.Item.Cells[13].Text.ToString().Trim().Replace("&nbsp;",""));
 						e.Item.Cells[4].Text=intTimeLimit.ToString()+"分";
 					}
-					else if(System.Convert.ToInt16(e.Item.Cells[13].Text.ToString().Trim().Replace("&nbsp;",""))<=(System.Convert.ToInt16(e.Item.Cells[4].Text.Replace("&nbsp;",""))/60))
+					else if(System.Convert.ToInt16(e.Item.Cells[13].Text.ToString().Trim().Replace("&nbsp;",""))<=(System.Convert.ToInt32(e.Item.Cells[4].Text.Replace("&nbsp;",""))/60))
 					{
 						intTimeLimit=System.Convert.ToInt16(e.Item.Cells[13].Text.Trim().Replace("&nbsp;",""));
 						e.Item.Cells[4].Text=intTimeLimit.ToString()+"分";
 					}
 					else
 					{
-					int secondNumber=System.Convert.ToInt16(e.Item.Cells[4].Text.Replace("&nbsp;",""))%60;
-					int intminNumber=System.Convert.ToInt16(e.Item.Cells[4].Text.Replace("&nbsp;",""))/60;
+					int secondNumber=System.Convert.ToInt32(e.Item.Cells[4].Text.Replace("&nbsp;",""))%60;
+					int intminNumber=System.Convert.ToInt32(e.Item.Cells[4].Text.Replace("&nbsp;",""))/60;
 					if(secondNumber==0)
 						e.Item.Cells[4].Text=intminNumber.ToString()+"分";
 					else
@@ -803,7 +803,7 @@ namespace RalvoRa.GradeInfo
 				strTmpStr=strTmpStr+dr["LastDate"].ToString().Trim()+" "+dr["StartTime"].ToString().Trim()+"---"+dr["LastDate"].ToString().Trim()+" "+dr["EndTime"].ToString().Trim()+",";
 				
 				bool blnNoTimeSpan=(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;","")=="");
-				int intTimeLimit=(blnNoTimeSpan ? 0 : System.Convert.ToInt16(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;","")));
+				int intTimeLimit=(blnNoTimeSpan ? 0 : System.Convert.ToInt32(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;","")));
 						
 				if(blnNoTimeSpan)
 					strTmpStr=strTmpStr+"0分,";
@@ -812,15 +812,15 @@ namespace RalvoRa.GradeInfo
 					intTimeLimit=System.Convert.ToInt16(dr["ExamTime"].ToString().Trim().Replace("&nbsp;",""));
 					strTmpStr=strTmpStr+intTimeLimit.ToString()+"分,";
 				}
-				else if(System.Convert.ToInt16(dr["ExamTime"].ToString().Trim().Replace("&nbsp;",""))<=(System.Convert.ToInt16(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;",""))/60))
+				else if(System.Convert.ToInt16(dr["ExamTime"].ToString().Trim().Replace("&nbsp;",""))<=(System.Convert.ToInt32(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;",""))/60))
 				{
 					intTimeLimit=System.Convert.ToInt16(dr["ExamTime"].ToString().Trim().Replace("&nbsp;",""));
 					strTmpStr=strTmpStr+intTimeLimit.ToString()+"分,";
 				}
 				else
 				{
-					int secondNumber=System.Convert.ToInt16(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;",""))%60;
-					int intminNumber=System.Convert.ToInt16(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;",""))/60;
+					int secondNumber=System.Convert.ToInt32(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;",""))%60;
+					int intminNumber=System.Convert.ToInt32(dr["TimeSpan"].ToString().Trim().Replace("&nbsp;",""))/60;
 					if(secondNumber==0)
 						strTmpStr=strTmpStr+intminNumber.ToString()+"分,";
 					else
