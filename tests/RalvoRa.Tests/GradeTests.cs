@@ -130,6 +130,17 @@ namespace RalvoRa.Tests
 				list.Fields["txtStartDate"] = "2000-01-01"; list.Fields["txtEndDate"] = "2000-12-31";
 				await b.Event(list, "LBSelect");
 				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@p", ("p", other)));
+
+				int all = CopySampleExam("归档所有考试");   // 归档所有 keeps the exam's date and the paper's questions
+				Db.Execute("update examuser set lastdate='2021-03-04' where paperid=@p", ("p", all));
+				if (rubrics != "") Db.Execute($"delete from examrubricinfo where id not in ({rubrics})");
+				list = await b.Get("GradeInfo/QueryGradeList.aspx");
+				list.Fields["DDLArchiveFolder"] = Db.Scalar("select id from gradefolder where foldername='样例成绩档案柜'").ToString();
+				list.Fields["DDLQuery"] = "a.ExamName"; list.Fields["txtQuery"] = "归档所有考试";
+				await b.Event(list, "LBSelect");
+				Assert.Equal(1L, Db.Scalar("select count(*) from gradearchivefile where examname='归档所有考试' and lastdate='2021-03-04'"));
+				string id = Db.Scalar("select id from gradearchivefile where examname='归档所有考试'").ToString();
+				Assert.Contains("CPU是计算机的核心部件", (await b.Get("GradeInfo/LookArchiveUserPaper.aspx?ID=" + id + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html);
 			}
 			finally
 			{

@@ -538,14 +538,15 @@ namespace RalvoRa.GradeInfo
 				{
 					//将用户ID列表给存档
 					//==开始
+					InsertExamRubricInfo(dr["UserCode"].ToString(),dr["PaperID"].ToString());
 					string strUserCode=SqlString(dr["UserCode"].ToString());
 					string strUserName=SqlString(dr["UserName"].ToString());
 					string strPaperID=SqlNumber(dr["PaperID"].ToString());
-					strSql="insert into GradeArchiveFile(FolderID,ExamName,SubjectName,PaperFen,PaperDiff,RubricDist,FenDist,LoreDist,MemoDist,ExamTime,StartTime,EndTime,GetOldCountFen,GetCountFen,Flag,";
+					strSql="insert into GradeArchiveFile(LastDate,FolderID,ExamName,SubjectName,PaperFen,PaperDiff,RubricDist,FenDist,LoreDist,MemoDist,ExamTime,StartTime,EndTime,GetOldCountFen,GetCountFen,Flag,";
 					strSql+="UserCode,UserName,RubricS,RubricD,RubricB,RubricF,RubricA,RubricC,RubricT,RubricAN,RubricO,SortInfo,RubricSWrite,RubricSOK,RubricSFen,RubricDWrite,RubricDOK,RubricDFen,RubricBWrite,";
 					strSql+="RubricBOK,RubricBFen,RubricFWrite,RubricFOK,RubricFFen,RubricAWrite,RubricAOK,RubricAFen,RubricCWrite,RubricCOK,RubricCFen,RubricTWrite,RubricTOK,RubricTFen,";
 					strSql+="RubricANWrite,RubricANOK,RubricANFen,RubricOWrite,RubricOOK,RubricOFen,CheckUserS,CheckUserD,CheckUserB,CheckUserF,CheckUserA,CheckUserC,CheckUserT,CheckUserAN,CheckUserO,InputUser,InputTime,RubricJ,RubricJWrite,RubricJOK,RubricJFen,CheckUserJ,RubricUserAFen,RubricUserTFen,RubricUserAnFen) ";
-					strSql+=" select "+strFolderID+" as FolderID,a.ExamName,a.SubjectName,a.PaperFen,a.PaperDiff,a.RubricDist,a.FenDist,a.LoreDist,a.MemoDist,a.ExamTime,c.StartTime,c.EndTime,ROUND(c.GetOldCountFen,2) as GetOldCountFen,ROUND(c.GetCountFen,2) as GetCountFen,c.Flag,";
+					strSql+=" select c.LastDate,"+strFolderID+" as FolderID,a.ExamName,a.SubjectName,a.PaperFen,a.PaperDiff,a.RubricDist,a.FenDist,a.LoreDist,a.MemoDist,a.ExamTime,c.StartTime,c.EndTime,ROUND(c.GetOldCountFen,2) as GetOldCountFen,ROUND(c.GetCountFen,2) as GetCountFen,c.Flag,";
 					strSql+="'"+strUserCode+"' as UserCode, '"+strUserName+"' as UserName,d.RubricS,d.RubricD,d.RubricB,d.RubricF,d.RubricA,d.RubricC,d.RubricT,d.RubricAN,d.RubricO,d.SortInfo,";
 					strSql+="b.RubricSWrite,b.RubricSOK,b.RubricSFen,b.RubricDWrite,b.RubricDOK,b.RubricDFen,b.RubricBWrite,b.RubricBOK,b.RubricBFen,b.RubricFWrite,b.RubricFOK,b.RubricFFen,b.RubricAWrite,b.RubricAOK,b.RubricAFen,b.RubricCWrite,";
 					strSql+="b.RubricCOK,b.RubricCFen,b.RubricTWrite,b.RubricTOK,b.RubricTFen,b.RubricANWrite,b.RubricANOK,b.RubricANFen,b.RubricOWrite,b.RubricOOK,b.RubricOFen,b.CheckUserS,b.CheckUserD,b.CheckUserB,b.CheckUserF,b.CheckUserA,b.CheckUserC,";
