@@ -141,6 +141,21 @@ namespace RalvoRa.Tests
 				Assert.Equal(1L, Db.Scalar("select count(*) from gradearchivefile where examname='归档所有考试' and lastdate='2021-03-04'"));
 				string id = Db.Scalar("select id from gradearchivefile where examname='归档所有考试'").ToString();
 				Assert.Contains("CPU是计算机的核心部件", (await b.Get("GradeInfo/LookArchiveUserPaper.aspx?ID=" + id + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html);
+
+				int blank = CopySampleExam("无答卷考试");   // a result without an answer sheet is neither archived nor deleted
+				Db.Execute("delete from checkpaper where paperid=@p", ("p", blank));
+				string folder = Db.Scalar("select id from gradefolder where foldername='样例成绩档案柜'").ToString();
+				list = await b.Get("GradeInfo/QueryGradeList.aspx");
+				list.Fields[Page.NameIn(list.Row("LookUserPaper.aspx?PaperID=" + blank + "&UserCode=test"), "CheckBoxSelect")] = "on";
+				list.Fields["DDLArchiveFolder"] = folder;
+				await b.Event(list, "LBDel");
+				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@p", ("p", blank)));
+				list = await b.Get("GradeInfo/QueryGradeList.aspx");
+				list.Fields["DDLArchiveFolder"] = folder;
+				list.Fields["DDLQuery"] = "a.ExamName"; list.Fields["txtQuery"] = "无答卷考试";
+				await b.Event(list, "LBSelect");
+				Assert.Equal(1L, Db.Scalar("select count(*) from examuser where paperid=@p", ("p", blank)));
+				Assert.Equal(1L, Db.Scalar("select count(*) from paperdata where paperid=@p", ("p", blank)));
 			}
 			finally
 			{

@@ -509,7 +509,7 @@ namespace RalvoRa.GradeInfo
 			{
 				string strSql="";
 				string strFolderID=SqlNumber(DDLArchiveFolder.SelectedItem.Value);
-				strSql="select b.UserName,c.DeptName,a.UserCode,a.PaperID,a.ExamName,a.ExamName as ExamNameA,a.Subject,ROUND(a.GetOldCountFen,2) as GetOldCountFen,ROUND(a.GetCountFen,2) as GetCountFen,Flag=case a.Flag when 'C' then '考试完成' when 'D' then '客观题批改完成' when 'E' then '考试批改完成' when 'G' then '考试异常' end  from ExamUser a,UserInfo b,DeptInfo c where  a.UserCode=b.UserCode and b.DeptID=c.ID and (a.Flag<>'A' and a.Flag<>'B') and  a.ExamType<>'C' ";
+				strSql="select b.UserName,c.DeptName,a.UserCode,a.PaperID,a.ExamName,a.ExamName as ExamNameA,a.Subject,ROUND(a.GetOldCountFen,2) as GetOldCountFen,ROUND(a.GetCountFen,2) as GetCountFen,Flag=case a.Flag when 'C' then '考试完成' when 'D' then '客观题批改完成' when 'E' then '考试批改完成' when 'G' then '考试异常' end  from ExamUser a,UserInfo b,DeptInfo c where  a.UserCode=b.UserCode and b.DeptID=c.ID and (a.Flag<>'A' and a.Flag<>'B') and  a.ExamType<>'C' and exists(select ID from CheckPaper e where e.UserCode=a.UserCode and e.PaperID=a.PaperID) ";//没有答卷的成绩不归档
 
 				if(DDLDept.SelectedItem.Value!="0")//里面过滤部门
 					strSql+=" and b.DeptID in (select b.ID from DeptInfo b where "+(objFun.GetManagDeptID(DDLDept.SelectedItem.Value))+")";
@@ -622,8 +622,8 @@ namespace RalvoRa.GradeInfo
 						strSql+="b.CheckUserT,b.CheckUserAN,b.CheckUserO,'"+myUserName.Value.Replace("'","''")+"' as InputUser,PaperStartTime as InputTime,d.RubricJ,b.RubricJWrite,b.RubricJOK,b.RubricJFen,b.CheckUserJ,b.RubricUserAFen,b.RubricUserTFen,b.RubricUserANFen from PaperInfo a,CheckPaper b,ExamUser c,PaperData d where c.UserCode='"+strUserCode+"' and c.PaperID="+strPaperID;
 						strSql+=" and a.ID=c.PaperID and d.PaperID=c.PaperID and d.UserCode=c.UserCode and c.PaperID=b.PaperID and c.UserCode=b.UserCode";
 						
-						strSql+=";delete from PaperData where UserCode='"+strUserCode+"' and PaperID="+strPaperID;
-						strSql+=";delete from ExamUser where UserCode='"+strUserCode+"' and PaperID="+strPaperID;
+						strSql+=";delete from PaperData where UserCode='"+strUserCode+"' and PaperID="+strPaperID+" and exists(select ID from CheckPaper e where e.UserCode=PaperData.UserCode and e.PaperID=PaperData.PaperID)";//没有答卷的成绩不归档，也不删除
+						strSql+=";delete from ExamUser where UserCode='"+strUserCode+"' and PaperID="+strPaperID+" and exists(select ID from CheckPaper e where e.UserCode=ExamUser.UserCode and e.PaperID=ExamUser.PaperID)";
 						strSql+=";delete from CheckPaper where UserCode='"+strUserCode+"' and PaperID="+strPaperID;
 
 
