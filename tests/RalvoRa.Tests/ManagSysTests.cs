@@ -302,6 +302,10 @@ namespace RalvoRa.Tests
 				string node = Regex.Match(added.Html, @"TreeViewFolder(?:'|&#39;),(?:'|&#39;)([\d.]+)(?:'|&#39;)\)""><span>测试孙柜<").Groups[1].Value;
 				await b.Post(await b.Event(added, "TreeViewFolder", argument: node), "ImgButEdit");
 				Assert.Equal(One("select id from gradefolder where foldername='测试子柜'"), One("select upid from gradefolder where foldername='测试孙柜'"));
+				// a sub-folder added under such a folder is saved under it, not at the top level
+				string sub = Regex.Match(added.Html, @"TreeViewFolder(?:'|&#39;),(?:'|&#39;)([\d.]+)(?:'|&#39;)\)""><span>测试子柜<").Groups[1].Value;
+				await b.Post(await b.Event(added, "TreeViewFolder", argument: sub), "ImgButCAdd", V(("txtCFolderNumber", "T04"), ("txtCFolderName", "测试新子柜"), ("txtCCusername", "admin"), ("txtCCname", "系统管理员")));
+				Assert.Equal(One("select id from gradefolder where foldername='测试子柜'"), One("select upid from gradefolder where foldername='测试新子柜'"));
 			}
 			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("gradefolder", fold)); }
 		}

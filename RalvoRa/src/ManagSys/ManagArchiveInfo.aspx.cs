@@ -642,6 +642,8 @@ namespace RalvoRa.ManagSys
 							strMCUserName=strMCUserName.Substring(1,strMCUserName.Length-2);
 							strMCUserCode=strMCUserCode.Substring(1,strMCUserCode.Length-2);
 						}
+						if(DDLNewFolderUP.Items.FindByValue(myReader["ID"].ToString())==null)
+							DDLNewFolderUP.Items.Add(new ListItem(myReader["FolderName"].ToString(),myReader["ID"].ToString()));
 						ListItem newUPItem=DDLNewFolderUP.Items.FindByValue(myReader["ID"].ToString());
 						if(newUPItem!=null)
 							newUPItem.Selected=true;
