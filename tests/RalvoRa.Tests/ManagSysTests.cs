@@ -306,6 +306,10 @@ namespace RalvoRa.Tests
 				string sub = Regex.Match(added.Html, @"TreeViewFolder(?:'|&#39;),(?:'|&#39;)([\d.]+)(?:'|&#39;)\)""><span>测试子柜<").Groups[1].Value;
 				await b.Post(await b.Event(added, "TreeViewFolder", argument: sub), "ImgButCAdd", V(("txtCFolderNumber", "T04"), ("txtCFolderName", "测试新子柜"), ("txtCCusername", "admin"), ("txtCCname", "系统管理员")));
 				Assert.Equal(One("select id from gradefolder where foldername='测试子柜'"), One("select upid from gradefolder where foldername='测试新子柜'"));
+				// a folder that holds sub-folders is not deleted, so that they stay in the tree
+				Page del = await b.Post(await b.Event(added, "TreeViewFolder", argument: sub), "ImgButDel");
+				Assert.Contains("档案柜中存在子档案柜,无法删除", del.Html);
+				Assert.Equal(1L, One("select count(*) from gradefolder where foldername='测试子柜'"));
 			}
 			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("gradefolder", fold)); }
 		}

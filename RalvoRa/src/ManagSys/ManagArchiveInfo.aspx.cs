@@ -445,7 +445,20 @@ namespace RalvoRa.ManagSys
 		{
 			if(strPower=="Y")
 			{
-				if(objFun.GetValues("select ID from GradeArchiveFile where FolderID="+Convert.ToInt32(labMFolderID.Text),"ID")=="")
+				// 档案柜中存在子档案柜时不能删除
+				SqlCommand myChildCommand=new SqlCommand("select count(*) from GradeFolder where UPID=@UPID",new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["strConn"]));
+				myChildCommand.Parameters.Add("@UPID",Convert.ToInt32(labMFolderID.Text));
+				myChildCommand.Connection.Open();
+				int intChildCount=Convert.ToInt32(myChildCommand.ExecuteScalar());
+				myChildCommand.Connection.Close();
+				if(intChildCount>0)
+				{
+					if(myUserStyle.Value=="Y")
+						Response.Write("<script>alert('"+objFun.ConvertGBBig("档案柜中存在子档案柜,无法删除")+"！')</script>");
+					else
+						Response.Write("<script>alert('档案柜中存在子档案柜,无法删除！')</script>");
+				}
+				else if(objFun.GetValues("select ID from GradeArchiveFile where FolderID="+Convert.ToInt32(labMFolderID.Text),"ID")=="")
 				{
 					objFun.ExecuteSql("Delete from GradeFolder where ID="+Convert.ToInt32(labMFolderID.Text));
 					objFun.ExecuteSql("insert into SysLogInfo(LogDisp,EditUser,EditDate) values('删除["+objFun.CheckString(txtMFolderName.Text)+"]成绩档案柜信息！','"+EscapeSql(myUserName.Value)+"','"+System.DateTime.Now.ToString()+"')");
