@@ -346,6 +346,9 @@ namespace RalvoRa.Tests
 				Assert.Equal(0L, One("select count(*) from \"restrict\" where flag='B' and id>@m", ("m", res)));
 				Page typo = await b.Post(page, "ImgButAdd", V(("txtStartDate", "2030-01-32"), ("txtEndDate", "2030-02-01")));   // a typed day that does not exist gets the alert
 				Assert.Contains("起止时间不能大于结止时间", typo.Html);
+				Page reversed = await b.Post(page, "ImgButAdd", V(("txtStartDate", "2030-01-01"), ("DDLStartH", "18"), ("DDLStartM", "00"), ("txtEndDate", "2030-01-01"), ("DDLEndH", "08"), ("DDLEndM", "00")));   // a same-day window that ends before it starts gets the alert
+				Assert.Contains("起止时间不能大于结止时间", reversed.Html);
+				Assert.Equal(0L, One("select count(*) from \"restrict\" where flag='B' and id>@m", ("m", res)));
 			}
 			finally { Db.DeleteRowsAfter(("sysloginfo", log), ("\"restrict\"", res)); }
 		}

@@ -195,7 +195,7 @@ namespace RalvoRa.ManagSys
 			}
 			//检验时间设置是否合法
 			DateTime dtStart,dtEnd;
-			if (!DateTime.TryParse(txtStartDate.Text.Trim(),out dtStart) || !DateTime.TryParse(txtEndDate.Text.Trim(),out dtEnd) || dtStart>dtEnd)
+			if (!DateTime.TryParse(txtStartDate.Text.Trim() + " " + DDLStartH.SelectedItem.Value + ":" + DDLStartM.SelectedItem.Value + ":00",out dtStart) || !DateTime.TryParse(txtEndDate.Text.Trim() + " " + DDLEndH.SelectedItem.Value + ":" + DDLEndM.SelectedItem.Value + ":00",out dtEnd) || dtStart>dtEnd)
 			{
 				if (myUserStyle.Value=="Y")
 				{
