@@ -243,6 +243,38 @@ namespace RalvoRa.Tests
 			});
 		}
 
+		/// <summary>Runs body (inside WithPaper) with the practice paper given the sections dist/fen and the test examinee's question lists set, put back afterwards.</summary>
+		private static async Task WithSections(int paper, string dist, string fen, string set, System.Func<Task> body)
+		{
+			ExamHelp.Save("paperinfo", "id=" + paper, "t_exam_pi"); ExamHelp.Save("paperdata", "usercode='test' and paperid=" + paper, "t_exam_pd");
+			try
+			{
+				Db.Execute("update paperinfo set rubricdist=@d,fendist=@f where id=@p", ("d", dist), ("f", fen), ("p", paper));
+				Db.Execute("update paperdata set " + set + " where usercode='test' and paperid=@p", ("p", paper));
+				await WithPaper(paper, body);
+			}
+			finally { ExamHelp.Restore("paperinfo", "id=" + paper, "t_exam_pi"); ExamHelp.Restore("paperdata", "usercode='test' and paperid=" + paper, "t_exam_pd"); }
+		}
+
+		[Fact]
+		public async Task RedoKeepsTheAnswersOfTheQuestionsItDoesNotRedo()
+		{
+			int p = Paper("计算机基础在线练习");
+			await WithSections(p, "2#0#0#1#1#0#0#0#0#0", "50#0#0#10#10#0#0#0#0#0",
+				"rubricf=(select min(id) from rubricinfo where rubrictitle like '计算机硬件由运算器%')||'#',rubrica=(select min(id) from rubricinfo where rubrictitle='简述操作系统的主要功能。')||'#'", async () =>
+			{
+				// a fill-in and a short answer with some points: not offered again
+				Db.Execute("update checkpaper set rubricfwrite='控制器#显示器|',rubricffen='5.00|',rubricawrite='文件管理|',rubricafen='2.00|' where usercode='test' and paperid=@p", ("p", p));
+				var b = new Browser();
+				await b.Login("test");
+				Page redo = await b.Get("LineStudyExam/LookSelfPaper.aspx?PaperID=" + p);
+				await b.Post(redo, null, new Dictionary<string, string> { [ExamHelp.Names(redo, "RBLAData")[0]] = "B", ["txtHideComm"] = "EndExam" });
+				Assert.Equal("50|50|", Cell("select rubricsfen from checkpaper where usercode='test' and paperid=@p", p));
+				Assert.Equal("控制器#显示器|", Cell("select rubricfwrite from checkpaper where usercode='test' and paperid=@p", p));
+				Assert.Equal("文件管理|", Cell("select rubricawrite from checkpaper where usercode='test' and paperid=@p", p));
+			});
+		}
+
 		[Fact]
 		public async Task StudyMaterialIsBrowsedBySubjectChapterAndSection()
 		{

@@ -95,6 +95,11 @@ namespace RalvoRa.LineStudyExam
 		private string strTOKAnswer="";
 		private string strANWriteAnswer="";
 		private string strANOKAnswer="";
+		private string[] arrFOldWrite;
+		private string[] arrAOldWrite;
+		private string[] arrCOldWrite;
+		private string[] arrTOldWrite;
+		private string[] arrANOldWrite;
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -141,6 +146,25 @@ namespace RalvoRa.LineStudyExam
 					string strUserCode=myUserCode.Value.Replace("'","''");
 					try
 					{
+						//读出已保存的答案,未重做的题保留原答案
+						SqlConnection myConn=new SqlConnection(ConfigurationSettings.AppSettings["strConn"]);
+						myConn.Open();
+						SqlCommand cmd=new SqlCommand("select RubricFWrite,RubricAWrite,RubricCWrite,RubricTWrite,RubricANWrite from CheckPaper where PaperID=@PaperID and UserCode=@UserCode",myConn);
+						cmd.Parameters.AddWithValue("@PaperID",intPaperID);
+						cmd.Parameters.AddWithValue("@UserCode",myUserCode.Value);
+						SqlDataReader myReader=cmd.ExecuteReader(CommandBehavior.CloseConnection);
+						if(myReader.Read())
+						{
+							arrFOldWrite=myReader["RubricFWrite"].ToString().Split('|');
+							arrAOldWrite=myReader["RubricAWrite"].ToString().Split('|');
+							arrCOldWrite=myReader["RubricCWrite"].ToString().Split('|');
+							arrTOldWrite=myReader["RubricTWrite"].ToString().Split('|');
+							arrANOldWrite=myReader["RubricANWrite"].ToString().Split('|');
+						}
+						myReader.Close();
+						cmd.Dispose();
+						myConn.Dispose();
+
 						if(DataGridA.Visible==true)
 						{
 							GetADataFen();
@@ -1082,6 +1106,7 @@ namespace RalvoRa.LineStudyExam
 				Label LabDataTitle=(Label)DataGridE.Items[i].FindControl("labEDataTitle");
 				Label LabFileName=(Label)DataGridE.Items[i].FindControl("labEFileName");
 				Label LabVodFile=(Label)DataGridE.Items[i].FindControl("labEVodFile");
+				FredCK.FCKeditorV2.FCKeditor txtEAnswer=(FredCK.FCKeditorV2.FCKeditor)DataGridE.Items[i].FindControl("txtEAnswer");
 				if(arySFen[i].Trim()=="0")
 				{
 					DisFileID=DisFileID+1;
@@ -1092,6 +1117,7 @@ namespace RalvoRa.LineStudyExam
 					LabDataTitle.Visible=false;
 					LabFileName.Visible=false;
 					LabVodFile.Visible=false;
+					txtEAnswer.Visible=false;
 				}
 				LabDataTitle.Text=DisFileID.ToString()+"、"+LabDataTitle.Text.ToString();
 				if(LabFileName.Text.Length>6)
@@ -1144,6 +1170,7 @@ namespace RalvoRa.LineStudyExam
 				Label LabDataTitle=(Label)DataGridF.Items[i].FindControl("labFDataTitle");
 				Label LabFileName=(Label)DataGridF.Items[i].FindControl("labFFileName");
 				Label LabVodFile=(Label)DataGridF.Items[i].FindControl("labFVodFile");
+				FredCK.FCKeditorV2.FCKeditor txtFAnswer=(FredCK.FCKeditorV2.FCKeditor)DataGridF.Items[i].FindControl("txtFAnswer");
 				if(arySFen[i].Trim()=="0")
 				{
 					DisFileID=DisFileID+1;
@@ -1154,6 +1181,7 @@ namespace RalvoRa.LineStudyExam
 					LabDataTitle.Visible=false;
 					LabFileName.Visible=false;
 					LabVodFile.Visible=false;
+					txtFAnswer.Visible=false;
 				}
 				LabDataTitle.Text=DisFileID.ToString()+"、"+LabDataTitle.Text.ToString();
 				if(LabFileName.Text.Length>6)
@@ -1206,6 +1234,7 @@ namespace RalvoRa.LineStudyExam
 				Label LabDataTitle=(Label)DataGridG.Items[i].FindControl("labGDataTitle");
 				Label LabFileName=(Label)DataGridG.Items[i].FindControl("labGFileName");
 				Label LabVodFile=(Label)DataGridG.Items[i].FindControl("labGVodFile");
+				FredCK.FCKeditorV2.FCKeditor txtGAnswer=(FredCK.FCKeditorV2.FCKeditor)DataGridG.Items[i].FindControl("txtGAnswer");
 				if(arySFen[i].Trim()=="0")
 				{
 					DisFileID=DisFileID+1;
@@ -1216,6 +1245,7 @@ namespace RalvoRa.LineStudyExam
 					LabDataTitle.Visible=false;
 					LabFileName.Visible=false;
 					LabVodFile.Visible=false;
+					txtGAnswer.Visible=false;
 				}
 				LabDataTitle.Text=DisFileID.ToString()+"、"+LabDataTitle.Text.ToString();
 				if(LabFileName.Text.Length>6)
@@ -1268,6 +1298,7 @@ namespace RalvoRa.LineStudyExam
 				Label LabDataTitle=(Label)DataGridH.Items[i].FindControl("labHDataTitle");
 				Label LabFileName=(Label)DataGridH.Items[i].FindControl("labHFileName");
 				Label LabVodFile=(Label)DataGridH.Items[i].FindControl("labHVodFile");
+				FredCK.FCKeditorV2.FCKeditor txtHAnswer=(FredCK.FCKeditorV2.FCKeditor)DataGridH.Items[i].FindControl("txtHAnswer");
 				if(arySFen[i].Trim()=="0")
 				{
 					DisFileID=DisFileID+1;
@@ -1278,6 +1309,7 @@ namespace RalvoRa.LineStudyExam
 					LabDataTitle.Visible=false;
 					LabFileName.Visible=false;
 					LabVodFile.Visible=false;
+					txtHAnswer.Visible=false;
 				}
 				LabDataTitle.Text=DisFileID.ToString()+"、"+LabDataTitle.Text.ToString();
 				if(LabFileName.Text.Length>6)
@@ -1606,7 +1638,7 @@ namespace RalvoRa.LineStudyExam
 						strFWriteAnswer=strFWriteAnswer+"未填写"+"|";
 				}
 				else
-					this.strFWriteAnswer=this.strFWriteAnswer+labDData.Text.Trim()+"|";
+					this.strFWriteAnswer=this.strFWriteAnswer+arrFOldWrite[i]+"|";
 			}
 		}
 
@@ -1625,7 +1657,7 @@ namespace RalvoRa.LineStudyExam
 						strAWriteAnswer=strAWriteAnswer+txtEAnswer.Value.Trim().Replace("|","｜").Replace("'","＇")+"|";
 				}
 				else
-					this.strAWriteAnswer=this.strAWriteAnswer+labEData.Text.Trim()+"|";
+					this.strAWriteAnswer=this.strAWriteAnswer+arrAOldWrite[i]+"|";
 			}
 		}
 
@@ -1644,7 +1676,7 @@ namespace RalvoRa.LineStudyExam
 						strCWriteAnswer=strCWriteAnswer+txtFAnswer.Value.Trim().Replace("|","｜").Replace("'","＇")+"|";
 				}
 				else
-					this.strCWriteAnswer=this.strCWriteAnswer+labFData.Text.Trim()+"|";
+					this.strCWriteAnswer=this.strCWriteAnswer+arrCOldWrite[i]+"|";
 			}
 		}
 
@@ -1663,7 +1695,7 @@ namespace RalvoRa.LineStudyExam
 						strTWriteAnswer=strTWriteAnswer+txtGAnswer.Value.Trim().Replace("|","｜").Replace("'","＇")+"|";
 				}
 				else
-					this.strTWriteAnswer=this.strTWriteAnswer+labGData.Text.Trim()+"|";
+					this.strTWriteAnswer=this.strTWriteAnswer+arrTOldWrite[i]+"|";
 			}
 		}
 
@@ -1682,7 +1714,7 @@ namespace RalvoRa.LineStudyExam
 						strANWriteAnswer=strANWriteAnswer+txtHAnswer.Value.Trim().Replace("|","｜").Replace("'","＇")+"|";
 				}
 				else
-					this.strANWriteAnswer=this.strANWriteAnswer+labHData.Text.Trim()+"|";
+					this.strANWriteAnswer=this.strANWriteAnswer+arrANOldWrite[i]+"|";
 			}
 
 		}
