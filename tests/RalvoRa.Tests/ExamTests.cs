@@ -276,6 +276,26 @@ namespace RalvoRa.Tests
 		}
 
 		[Fact]
+		public async Task RedoOffersTheQuestionsScoredZeroPointZeroZero()
+		{
+			int p = Paper("计算机基础在线练习");
+			await WithSections(p, "2#1#0#1#0#0#0#0#0#0", "50#20#0#10#0#0#0#0#0#0",
+				"rubricd=(select min(id) from rubricinfo where rubrictitle='下列属于存储设备的有（ ）。')||'#',rubricf=(select min(id) from rubricinfo where rubrictitle='1KB等于___个字节。')||'#'", async () =>
+			{
+				// a wrong multiple choice (多选题答案区分顺序=N) and a wrong fill-in are saved as 0.00
+				Db.Execute("update checkpaper set rubricsfen='50|50|',rubricdwrite='A#D|',rubricdfen='0.00|',rubricfwrite='1000|',rubricffen='0.00|' where usercode='test' and paperid=@p", ("p", p));
+				var b = new Browser();
+				await b.Login("test");
+				Page redo = await b.Get("LineStudyExam/LookSelfPaper.aspx?PaperID=" + p);
+				Assert.Single(ExamHelp.Names(redo, "txtDAnswerA"));
+				var boxes = Assert.Single(ExamHelp.Boxes(redo, "CBLBData"));
+				await b.Post(redo, null, new Dictionary<string, string> { [boxes[0]] = "硬盘", [boxes[1]] = "内存", [boxes[2]] = "U盘", ["txtHideComm"] = "EndExam" });
+				Assert.Equal("20|", Cell("select rubricdfen from checkpaper where usercode='test' and paperid=@p", p));
+				Assert.Equal(70.0, System.Convert.ToDouble(Cell("select getcountfen from examuser where usercode='test' and paperid=@p", p)));
+			});
+		}
+
+		[Fact]
 		public async Task StudyMaterialIsBrowsedBySubjectChapterAndSection()
 		{
 			var b = new Browser();

@@ -175,7 +175,7 @@ namespace RalvoRa.LineStudyExam
 							{
 								for(int i2=0;i2<strTemp.Length-1;i2++)
 								{
-									if(strTemp[i2].Trim()=="0")
+									if(objFun.HasZeroFen(strTemp[i2]))
 									{
 										k2++;
 										strTemp[i2]=arrNFen[i2];
@@ -198,7 +198,7 @@ namespace RalvoRa.LineStudyExam
 							{
 								for(int i4=0;i4<strTemp1.Length-1;i4++)
 								{
-									if(strTemp1[i4].Trim()=="0")
+									if(objFun.HasZeroFen(strTemp1[i4]))
 									{
 										k3++;
 										strTemp1[i4]=arrNFen1[i4];
@@ -221,7 +221,7 @@ namespace RalvoRa.LineStudyExam
 							{
 								for(int j2=0;j2<strTemp11.Length-1;j2++)
 								{
-									if(strTemp11[j2].Trim()=="0")
+									if(objFun.HasZeroFen(strTemp11[j2]))
 									{
 										k1++;
 										strTemp11[j2]=arrNFen11[j2];
@@ -718,7 +718,7 @@ namespace RalvoRa.LineStudyExam
 				Label LabFileName=(Label)DataGridA.Items[i].FindControl("labAFileName");
 				Label LabVodFile=(Label)DataGridA.Items[i].FindControl("labAVodFile");
 				RadioButtonList RBLData=(RadioButtonList)DataGridA.Items[i].FindControl("RBLAData");
-				if(arySFen[i].Trim()=="0")
+				if(objFun.HasZeroFen(arySFen[i]))
 				{
 					DisFileID=DisFileID+1;
 				}
@@ -837,7 +837,7 @@ namespace RalvoRa.LineStudyExam
 				{
 					CBLData.Items.Add(arrRelust[5]);
 				}
-				if(arySFen[i].Trim()=="0")
+				if(objFun.HasZeroFen(arySFen[i]))
 				{
 					DisFileID=DisFileID+1;
 				}
@@ -903,7 +903,7 @@ namespace RalvoRa.LineStudyExam
 				Label LabFileName=(Label)DataGridC.Items[i].FindControl("labCFileName");
 				Label LabVodFile=(Label)DataGridC.Items[i].FindControl("labCVodFile");
 				RadioButtonList RBLData=(RadioButtonList)DataGridC.Items[i].FindControl("RBLCData");
-				if(arySFen[i].Trim()=="0")
+				if(objFun.HasZeroFen(arySFen[i]))
 				{
 					DisFileID=DisFileID+1;
 				}
@@ -1038,7 +1038,7 @@ namespace RalvoRa.LineStudyExam
 						txtAnswerF.Visible=true;
 						break;
 				}
-				if(arySFen[i].Trim()=="0")
+				if(objFun.HasZeroFen(arySFen[i]))
 				{
 					DisFileID=DisFileID+1;
 				}
