@@ -126,6 +126,42 @@ namespace RalvoRa.Tests
 		}
 
 		[Fact]
+		public async Task ReenteringTheOneQuestionExamChargesTheMemberPointsOnce()
+		{
+			int p = Paper("计算机基础逐题考试");
+			int member = Db.Int("select usermember from userinfo where usercode='test'"), fen = Db.Int("select userfen from userinfo where usercode='test'");
+			Db.Execute("insert into memberlevel(levelname,levelfen,levelremove,removevalue) values('计件会员',0,'D',0)");
+			Db.Execute("update userinfo set usermember=(select max(id) from memberlevel),userfen=100 where usercode='test'");
+			Db.Execute("update paperinfo set memberfen=10 where id=@p", ("p", p));
+			try
+			{
+				await WithPaper(p, async () =>
+				{
+					var b = new Browser();
+					await b.Login("test");
+					await b.Get($"LineStudyExam/JoinExamS.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID={p}");
+					await b.Get($"LineStudyExam/FrmShowJoinExamParm.aspx?PaperID={p}&ExamType=A");
+					await b.Get($"LineStudyExam/FrmShowJoinExamRubric.aspx?PaperID={p}&ExamType=A");
+					Db.Execute("update examuser set flag='A' where usercode='test' and paperid=@p", ("p", p));   // 正在考试 reset by the invigilator
+					Page again = await b.Get($"LineStudyExam/JoinExamS.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID={p}");
+					Assert.Contains("FrmShowJoinExamRubric.aspx", again.Html);
+					Assert.Equal(90, Db.Int("select userfen from userinfo where usercode='test'"));
+					Db.Execute("update examuser set flag='A',loginip='' where usercode='test' and paperid=@p", ("p", p));
+					Db.Execute("update userinfo set userfen=5 where usercode='test'");
+					Page refused = await b.Get($"LineStudyExam/JoinExamS.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID={p}");
+					Assert.Contains("会员积分不足", refused.Html);
+					Assert.DoesNotContain("FrmShowJoinExamRubric.aspx", refused.Html);
+				});
+			}
+			finally
+			{
+				Db.Execute("update paperinfo set memberfen=0 where id=@p", ("p", p));
+				Db.Execute("update userinfo set usermember=@m,userfen=@f where usercode='test'", ("m", member), ("f", fen));
+				Db.Execute("delete from memberlevel where levelname='计件会员'");
+			}
+		}
+
+		[Fact]
 		public async Task AFillInLeftForTheTeacherSendsTheOneQuestionPaperToGrading()
 		{
 			int p = Paper("计算机基础正规考试");

@@ -56,11 +56,12 @@ namespace RalvoRa.LineStudyExam
 						//▲▲▶防止同时两个人同时考这份试则是本息轮候的信息
 						string strUserCode="";
 						string strFlag="";
+						string strLoginIP="";
 						//连接字符串
 						string ConnString = System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 						SqlConnection myConnection = new SqlConnection(ConnString);
 						myConnection.Open();
-						string strExam="select ExamType,Flag from ExamUser where UserCode=@UserCode and PaperID="+intPaperID+"";
+						string strExam="select ExamType,Flag,LoginIP from ExamUser where UserCode=@UserCode and PaperID="+intPaperID+"";
 						SqlCommand myCommand=new SqlCommand(strExam,myConnection);
 						myCommand.Parameters.AddWithValue("@UserCode",myUserCode.Value.Trim());
 						SqlDataReader myReader=myCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
@@ -68,6 +69,7 @@ namespace RalvoRa.LineStudyExam
 						{
 							strUserCode=(myReader["ExamType"].ToString());
 							strFlag=(myReader["Flag"].ToString());
+							strLoginIP=(myReader["LoginIP"].ToString());
 						}
 						myReader.Close();
 						myCommand.Dispose();
@@ -84,11 +86,13 @@ namespace RalvoRa.LineStudyExam
 							string strMemberFen=objFun.GetValues("select MemberFen from PaperInfo where ID="+intPaperID,"MemberFen");
 							if(strMemberFen.Trim()=="")
 								strMemberFen="0";
-							//2.调用会员扣费函数
-							BMember=objFun.OpertionMemberFen(myUserCode.Value,System.Convert.ToInt32(strMemberFen));
+							//2.调用会员扣费函数(只在首次进入且试卷收费时扣费)
+							if(strLoginIP=="" && strMemberFen.Trim()!="0")
+								BMember=objFun.OpertionMemberFen(myUserCode.Value,System.Convert.ToInt32(strMemberFen));
 							if(BMember==false)
 							{
 								Response.Write("<script>alert('会员积分不足,充值方可进行考试学习！');window.close();</script>");
+								Response.End();
 							}
 							//▲▲▶判断是否会员扣费操作结束--------------------------
 						}
