@@ -162,6 +162,28 @@ namespace RalvoRa.Tests
 		}
 
 		[Fact]
+		public async Task AOneQuestionPaperSubmittedOnAFillInGrantsTheStudyCredit()
+		{
+			int p = Paper("计算机基础正规考试");
+			await WithPaper(p, async () =>
+			{
+				Db.Execute("insert into gradereule(studyfen,paperid,minvalue,maxvalue) values(3,@p,0,100)", ("p", p));
+				try
+				{
+					var b = new Browser();
+					await b.Login("test");
+					Page q = await b.Get($"LineStudyExam/FrmShowJoinExamRubric.aspx?PaperID={p}&ExamType=A");
+					// 单选 单选 多选 判断 填空 (graded at once), handed in on the fill-in
+					foreach (var (id, a, end) in new[] { ("RBLData", "A", ""), ("RBLData", "A", ""), ("CBLData$0", "A", ""), ("RBLData", "Y", ""), ("txtDAnswerA", "1024", "EndExam") })
+						q = await b.Post(q, null, new Dictionary<string, string> { ["DataGridInfo$ctl01$" + id] = a, ["txtSubPaper"] = "1", ["txtHideComm"] = end });
+					Assert.Equal("E", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
+					Assert.Equal("3", Cell("select studyfen from userstudyfen where usercode='test' and formid=@p and examorstudy='E'", p)?.ToString());
+				}
+				finally { Db.Execute("delete from gradereule where paperid=@p", ("p", p)); }
+			});
+		}
+
+		[Fact]
 		public async Task AFillInLeftForTheTeacherSendsTheOneQuestionPaperToGrading()
 		{
 			int p = Paper("计算机基础正规考试");

@@ -32,6 +32,7 @@ namespace RalvoRa.LineStudyExam {
         private string strExamType = "";
         private string strIsSave = "";
         private string strExamName = "";
+        private string strPaperUserFlag = "";//交卷后写入的考试状态(E:已批改完成)
         private void Page_Load(object sender, System.EventArgs e) {
    
             //读取cookie值
@@ -1044,7 +1045,7 @@ namespace RalvoRa.LineStudyExam {
                             objFun.ExecuteSql("update ExamUser set EndTime='" + strLastTime + "',LastDate='" + DateTime.Now.ToShortDateString() + "' where UserCode='" + myUserCode.Value.Trim() + "' and PaperID=" + intPaperID + "");
                             if (txtHideComm.Value.Trim() == "EndExam") {
                                 EditUserStatus("C");
-                                if (labPaperFlag.Text.Trim() == "Y") {
+                                if (strPaperUserFlag == "E") {
                                     EditUserStatus("E");
                                     UpdateUserStudyFen();
                                 } else
@@ -1697,6 +1698,7 @@ namespace RalvoRa.LineStudyExam {
                 objFun.ExecuteSql("update ExamUser set GetCountFen=" + GetCountFen + ",Flag='" + strUserFlag + "',EndTime='" + strLastTime + "',LastDate='" + DateTime.Now.ToShortDateString() + "' where UserCode='" + strUserCode + "' and PaperID='" + strPaperID + "'");
             } else
                 objFun.ExecuteSql("update ExamUser set GetCountFen=0,Flag='E',EndTime='" + strLastTime + "',LastDate='" + DateTime.Now.ToShortDateString() + "' where UserCode='" + strUserCode + "' and PaperID='" + strPaperID + "'");
+            strPaperUserFlag = strUserFlag;
 
             myDataReader.Close();
             myCmd.Dispose();
