@@ -57,6 +57,19 @@ namespace RalvoRa.Tests
 			var stu = await Browser.LoggedIn("stu01");
 			Assert.DoesNotContain("计算机中央处理器的英文简称是", (await stu.Get("GradeInfo/LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html);
 			Assert.DoesNotContain("计算机硬件", (await stu.Get("GradeInfo/LookAnGrade.aspx?PaperID=" + paper + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生") + "&CountNum=30")).Html);
+
+			// the analysis counts the grader's 加减分 of a 简答题 as the paper and the total do: 计算机软件 10 + (6 +2)
+			var marks = Db.MaxIds(Tables);
+			try
+			{
+				int copy = CopySampleExam("简答加分考试");
+				Db.Execute("update paperinfo set fendist='10#0#10#0#10#0#0#0#0#0' where id=@p", ("p", copy));
+				Db.Execute("update paperdata set rubrica=(select id from rubricinfo where rubrictitle='简述操作系统的主要功能。')||'#' where paperid=@p", ("p", copy));
+				Db.Execute("update checkpaper set rubricafen='6|',rubricuserafen='+2|' where paperid=@p", ("p", copy));
+				an = await b.Get("GradeInfo/LookAnGrade.aspx?PaperID=" + copy + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生") + "&CountNum=38");
+				Assert.Contains("计算机软件</font>：总分20.0&nbsp;&nbsp;得分18.0", an.Html);
+			}
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]

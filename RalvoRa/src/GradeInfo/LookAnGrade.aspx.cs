@@ -90,6 +90,7 @@ namespace RalvoRa.GradeInfo
 						string strRubricT="",strRubricAN="",strRubricO="",strRubricJ="";
 						string strRubricSFen="",strRubricDFen="",strRubricBFen="",strRubricFFen="",strRubricAFen="",strRubricCFen="";
 						string strRubricTFen="",strRubricANFen="",strRubricOFen="",strRubricJFen="",strRubricJOK="";
+						string strRubricUserAFen="",strRubricUserTFen="",strRubricUserANFen="";//人工判分(加减分)
 						
 						labNumberNO.Text=Server.HtmlEncode(strUserCode);
 						labUserName.Text=Server.HtmlEncode(strUserName);
@@ -97,7 +98,7 @@ namespace RalvoRa.GradeInfo
 
 
 						strSQL="select c.SortInfo,a.ExamName,a.SubjectName,a.LoreDist,a.RubricDist,a.FenDist,b.RubricSFen,c.RubricS,c.RubricD,c.RubricB,c.RubricF,c.RubricA,c.RubricC,c.RubricT,c.RubricAN,c.RubricO,c.RubricJ,";
-						strSQL+="b.RubricSFen,b.RubricDFen,b.RubricBFen,b.RubricFFen,b.RubricAFen,b.RubricCFen,b.RubricTFen,b.RubricANFen,b.RubricOFen,b.RubricJFen,b.RubricJOK";
+						strSQL+="b.RubricSFen,b.RubricDFen,b.RubricBFen,b.RubricFFen,b.RubricAFen,b.RubricCFen,b.RubricTFen,b.RubricANFen,b.RubricOFen,b.RubricJFen,b.RubricJOK,b.RubricUserAFen,b.RubricUserTFen,b.RubricUserANFen";
 						strSQL+=" from PaperInfo a,CheckPaper b,PaperData c where a.ID=b.PaperID and b.PaperID=c.PaperID and b.UserCode=c.UserCode and b.UserCode=@UserCode and a.ID="+strPaperID.Trim();
 
 						string connStr;
@@ -141,6 +142,9 @@ namespace RalvoRa.GradeInfo
 							strRubricO=myDataReader2["RubricO"].ToString();
 							strRubricJ=myDataReader2["RubricJ"].ToString();
 							strRubricJOK=myDataReader2["RubricJOK"].ToString();
+							strRubricUserAFen=myDataReader2["RubricUserAFen"].ToString();
+							strRubricUserTFen=myDataReader2["RubricUserTFen"].ToString();
+							strRubricUserANFen=myDataReader2["RubricUserANFen"].ToString();
 							myDataReader2.Close();
 							mySqlCommand.Dispose();
 							myConnection.Close();
@@ -177,6 +181,9 @@ namespace RalvoRa.GradeInfo
                         string[] strJFen = strRubricJFen.Split('|');
 
                         string[] strJOK = strRubricJOK.Split('|');
+                        string[] strUserAFen = strRubricUserAFen.Split('|');
+                        string[] strUserTFen = strRubricUserTFen.Split('|');
+                        string[] strUserANFen = strRubricUserANFen.Split('|');
 
 						string[] strSorts=strSort.Split('#');
 
@@ -331,6 +338,8 @@ namespace RalvoRa.GradeInfo
 											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strAFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strAFen[S]);
+											if (S<strUserAFen.Length && strUserAFen[S].Trim()!="")//人工判分
+												totalRubricFen=totalRubricFen+Convert.ToDouble(strUserAFen[S]);
 
 											strLoreSumDist[i]=totalRubricScore.ToString("0.0");
 											strLoreCountDist[i]=totalRubricFen.ToString("0.0");
@@ -375,6 +384,8 @@ namespace RalvoRa.GradeInfo
 											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strTFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strTFen[S]);
+											if (S<strUserTFen.Length && strUserTFen[S].Trim()!="")//人工判分
+												totalRubricFen=totalRubricFen+Convert.ToDouble(strUserTFen[S]);
 
 											strLoreSumDist[i]=totalRubricScore.ToString("0.0");
 											strLoreCountDist[i]=totalRubricFen.ToString("0.0");
@@ -397,6 +408,8 @@ namespace RalvoRa.GradeInfo
 											totalRubricFen=Convert.ToDouble(strLoreCountDist[i]);
 											if (strANFen[S].Trim()!="")
 												totalRubricFen=Convert.ToDouble(strLoreCountDist[i])+Convert.ToDouble(strANFen[S]);
+											if (S<strUserANFen.Length && strUserANFen[S].Trim()!="")//人工判分
+												totalRubricFen=totalRubricFen+Convert.ToDouble(strUserANFen[S]);
 
 											strLoreSumDist[i]=totalRubricScore.ToString("0.0");
 											strLoreCountDist[i]=totalRubricFen.ToString("0.0");
