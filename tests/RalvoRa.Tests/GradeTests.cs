@@ -70,6 +70,22 @@ namespace RalvoRa.Tests
 				Assert.Contains("计算机软件</font>：总分20.0&nbsp;&nbsp;得分18.0", an.Html);
 			}
 			finally { Db.DeleteRowsAfter(marks); }
+
+			// choosing 计算机基础 lists none of the results of 计算机基础进阶, a subject whose name holds it
+			marks = Db.MaxIds(Tables.Append("subjectinfo"));
+			try
+			{
+				Db.Execute("insert into subjectinfo (subjectname,creatusername,creattime,editusername,editusercode,browusername,browusercode) values ('计算机基础进阶','系统管理员',now(),',系统管理员,',',admin,',',所有人员',',所有人员')");
+				int other = CopySampleExam("进阶科目考试");
+				Db.Execute("update paperinfo set subjectname='计算机基础进阶' where id=@p", ("p", other));
+				Db.Execute("update examuser set subject='计算机基础进阶' where paperid=@p", ("p", other));
+				list = await b.Get("GradeInfo/QueryGradeList.aspx");
+				string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
+				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+				Assert.Contains("LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test", chosen.Html);
+				Assert.DoesNotContain("LookUserPaper.aspx?PaperID=" + other + "&UserCode=test", chosen.Html);
+			}
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
@@ -195,6 +211,21 @@ namespace RalvoRa.Tests
 			Assert.Contains("计算机基础样例考试", (await b.Get("GradeInfo/CountReport.aspx?DeptID=1&DeptName=" + Uri.EscapeDataString("总公司") + "&Level=C&PaperID=" + paper)).Html);
 			Assert.Contains("测试考生", (await b.Get("GradeInfo/FrmLoreNameANList.aspx?DeptID=1&ExamName=x&Level=C&PaperID=" + paper)).Html);
 			Assert.Contains("计算机中央处理器的英文简称是", (await b.Get("GradeInfo/FrmRubricList.aspx?ExamName=x&PaperID=" + paper)).Html);
+
+			// choosing 计算机基础 lists none of the exams of 计算机基础进阶, a subject whose name holds it
+			var marks = Db.MaxIds(Tables.Append("subjectinfo"));
+			try
+			{
+				Db.Execute("insert into subjectinfo (subjectname,creatusername,creattime,editusername,editusercode,browusername,browusercode) values ('计算机基础进阶','系统管理员',now(),',系统管理员,',',admin,',',所有人员',',所有人员')");
+				int other = CopySampleExam("进阶科目考试");
+				Db.Execute("update paperinfo set subjectname='计算机基础进阶' where id=@p", ("p", other));
+				list = await b.Get("GradeInfo/ANExamList.aspx");
+				string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
+				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+				Assert.Contains("ShowANExamInfo('" + paper + "')", chosen.Html);
+				Assert.DoesNotContain("ShowANExamInfo('" + other + "')", chosen.Html);
+			}
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		[Fact]
