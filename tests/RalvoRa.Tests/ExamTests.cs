@@ -385,6 +385,22 @@ namespace RalvoRa.Tests
 				Assert.Contains($"FrmLookExamUser.aspx?PaperID={p}&Flag=C", list.Html);
 				Page users = await b.Get($"OnlineExam/FrmLookExamUser.aspx?PaperID={p}&Flag=C");
 				Assert.Contains("test", users.Html);
+
+				// choosing 计算机基础 lists and exports nothing of 计算机基础进阶, a subject whose name holds it
+				try
+				{
+					Db.Execute("update paperinfo set subjectname='计算机基础进阶' where id=@p;update examuser set subject='计算机基础进阶' where usercode='test' and paperid=@p", ("p", p));
+					var chosen = new Dictionary<string, string> { ["DDLSubject"] = "1" };
+					Page papers = await b.Event(await b.Get("OnlineExam/ExamList.aspx"), "DDLSubject", chosen);
+					Assert.Contains($"FrmLookExamUser.aspx?PaperID={Paper("计算机基础逐题考试")}&", papers.Html);
+					Assert.DoesNotContain($"FrmLookExamUser.aspx?PaperID={p}&", papers.Html);
+					Page none = await b.Event(users, "DDLSubject", chosen);
+					Assert.DoesNotContain("测试考生", none.Html);
+					await b.Post(none, "ImgButExp");
+					Assert.DoesNotContain("测试考生", await b.Download("NoJoinExamUser.csv"));
+				}
+				finally { Db.Execute("update paperinfo set subjectname='计算机基础' where id=@p;update examuser set subject='计算机基础' where usercode='test' and paperid=@p", ("p", p)); }
+
 				string box = ExamHelp.Names(users, "CheckBoxSelect")[0];
 				Page reset = await b.Post(users, null, new Dictionary<string, string> { [box] = "on", ["__EVENTTARGET"] = "LBSet", ["__EVENTARGUMENT"] = "" });
 				Assert.Equal("A", Cell("select flag from examuser where usercode='test' and paperid=@p", p));

@@ -32,6 +32,17 @@ namespace RalvoRa.Tests
 			return id;
 		}
 
+		/// <summary>A second subject, 计算机基础进阶, whose name holds 计算机基础, with copies of the sample exam under it alone (进阶科目考试)
+		/// and under both (两科目考试: a paper's subjects are joined by 、); returns their ids. Marks must include subjectinfo.</summary>
+		private static (int nested, int both) SecondSubjectExams()
+		{
+			Db.Execute("insert into subjectinfo (subjectname,creatusername,creattime,editusername,editusercode,browusername,browusercode) values ('计算机基础进阶','系统管理员',now(),',系统管理员,',',admin,',',所有人员',',所有人员')");
+			int nested = CopySampleExam("进阶科目考试"), both = CopySampleExam("两科目考试");
+			Db.Execute("update paperinfo set subjectname=case id when @a then '计算机基础进阶' else '计算机基础进阶、计算机基础' end where id in (@a,@b)", ("a", nested), ("b", both));
+			Db.Execute("update examuser set subject=(select subjectname from paperinfo where paperinfo.id=examuser.paperid) where paperid in (@a,@b)", ("a", nested), ("b", both));
+			return (nested, both);
+		}
+
 		// ---------------------------------------------------------------- jobs
 
 		[Fact]
@@ -75,10 +86,7 @@ namespace RalvoRa.Tests
 			marks = Db.MaxIds(Tables.Append("subjectinfo"));
 			try
 			{
-				Db.Execute("insert into subjectinfo (subjectname,creatusername,creattime,editusername,editusercode,browusername,browusercode) values ('计算机基础进阶','系统管理员',now(),',系统管理员,',',admin,',',所有人员',',所有人员')");
-				int other = CopySampleExam("进阶科目考试");
-				Db.Execute("update paperinfo set subjectname='计算机基础进阶' where id=@p", ("p", other));
-				Db.Execute("update examuser set subject='计算机基础进阶' where paperid=@p", ("p", other));
+				int other = SecondSubjectExams().nested;
 				list = await b.Get("GradeInfo/QueryGradeList.aspx");
 				string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
 				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
@@ -100,9 +108,25 @@ namespace RalvoRa.Tests
 			Page back = await b.Get("GradeInfo/BackExcel.aspx?SubjectID=&DeptID=0&SDate=&EDate=");
 			Assert.Contains("FileName=ExamRec.csv", back.Html);
 			string from = DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd"), to = DateTime.Now.AddDays(30).ToString("yyyy-MM-dd");
-			await b.Get($"GradeInfo/BackExcel.aspx?SubjectID=&DeptID=0&SDate={from}&EDate={to}");
+			await b.Get($"GradeInfo/BackExcel.aspx?SubjectID={Uri.EscapeDataString("--所有科目--")}&DeptID=0&SDate={from}&EDate={to}");   // what the page sends for 所有科目
 			Assert.Contains(SampleExam, await b.Download("ExamRec.csv"));   // a paper that runs within the dates
 			Assert.Contains("FileName=", (await b.Get("GradeInfo/BackTxt.aspx?SubjectID=&DeptID=0&SDate=&EDate=")).Html);
+
+			// the backups of the results of 计算机基础 (the subject chosen) leave out those of 计算机基础进阶 only, not a paper of both
+			var marks = Db.MaxIds(Tables.Append("subjectinfo"));
+			try
+			{
+				SecondSubjectExams();
+				foreach (var (page, rec) in new[] { ("BackExcel.aspx", "ExamRec.csv"), ("BackTxt.aspx", "ExamRec.txt") })
+				{
+					await b.Get("GradeInfo/" + page + "?SubjectID=" + Uri.EscapeDataString("计算机基础") + "&DeptID=0&SDate=&EDate=");
+					string text = await b.Download(rec);
+					Assert.Contains(SampleExam, text);
+					Assert.Contains("两科目考试", text);
+					Assert.DoesNotContain("进阶科目考试", text);
+				}
+			}
+			finally { Db.DeleteRowsAfter(marks); }
 
 			// an exam from 08:30 to 17:45 (33300 seconds) lists and exports, its time as the paper's 60 minutes
 			int paper = SamplePaper;
@@ -216,9 +240,7 @@ namespace RalvoRa.Tests
 			var marks = Db.MaxIds(Tables.Append("subjectinfo"));
 			try
 			{
-				Db.Execute("insert into subjectinfo (subjectname,creatusername,creattime,editusername,editusercode,browusername,browusercode) values ('计算机基础进阶','系统管理员',now(),',系统管理员,',',admin,',',所有人员',',所有人员')");
-				int other = CopySampleExam("进阶科目考试");
-				Db.Execute("update paperinfo set subjectname='计算机基础进阶' where id=@p", ("p", other));
+				int other = SecondSubjectExams().nested;
 				list = await b.Get("GradeInfo/ANExamList.aspx");
 				string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
 				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
@@ -244,6 +266,17 @@ namespace RalvoRa.Tests
 			Assert.Equal(scores.OrderByDescending(s => s), scores);   // highest first, as a ranking is read
 			ranked.Fields["CheckBoxDesc"] = "on";                      // 从低到高
 			Assert.Equal(scores.OrderBy(s => s), Scores(await b.Post(ranked, "ImgButQuery")));
+
+			// the ranking of 计算机基础 leaves out the results of 计算机基础进阶 only, not those of a paper of both
+			var marks = Db.MaxIds(Tables.Append("subjectinfo"));
+			try
+			{
+				SecondSubjectExams();
+				ranked = await b.Event(await b.Get("GradeInfo/GradeSortList.aspx"), "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+				Assert.Contains("两科目考试", ranked.Html);
+				Assert.DoesNotContain("进阶科目考试", ranked.Html);
+			}
+			finally { Db.DeleteRowsAfter(marks); }
 		}
 
 		/// <summary>The 总分 column of the ranking, top to bottom.</summary>

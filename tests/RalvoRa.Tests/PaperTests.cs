@@ -265,11 +265,17 @@ namespace RalvoRa.Tests
 			try
 			{
 				int id = AddPaper("试卷管理测试");
+				Db.Execute("update paperinfo set subjectname='计算机基础进阶' where id=@i", ("i", AddPaper("进阶科目试卷")));
 				var b = await Browser.LoggedInUnchecked("admin");
 				Page list = await b.Get("PaperInfo/ManagPaperList.aspx");
 				string row = list.Row("试卷管理测试");
 				Assert.Contains("PrintWebPaperInfo.aspx?ID=" + id, row);
 				Assert.Contains("AddJoinExamUser('" + id + "'", row);
+
+				// choosing 计算机基础 lists no paper of 计算机基础进阶, a subject whose name holds it
+				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = "1" });
+				Assert.Contains("试卷管理测试", chosen.Html);
+				Assert.DoesNotContain("进阶科目试卷", chosen.Html);
 
 				list.Fields[Page.NameIn(row, "CheckBoxSelect")] = "on";
 				Page after = await b.Event(list, "LBDel");

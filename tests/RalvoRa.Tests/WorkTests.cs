@@ -259,6 +259,10 @@ namespace RalvoRa.Tests
 				Assert.Contains("一般", paper.Html);
 				Assert.Contains("遇到不会用的软件功能", paper.Html);
 				Assert.DoesNotContain("遇到不会用的软件功能", (await (await Browser.LoggedIn("stu01")).Get($"WorkExam/LookUserPaper.aspx?PaperID={p}&UserCode=test")).Html);
+
+				// choosing 计算机基础 lists none of the results of 计算机基础进阶, a subject whose name holds it
+				Db.Execute("update workexamuser set subjectname='计算机基础进阶' where usercode='test' and paperid=@p", ("p", p));
+				Assert.DoesNotContain($"LookUserPaper.aspx?PaperID={p}&UserCode=test", (await b.Event(grades, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = "1" })).Html);
 			});
 		}
 

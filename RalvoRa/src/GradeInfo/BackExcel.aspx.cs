@@ -53,7 +53,7 @@ namespace RalvoRa.GradeInfo
 			if (DeptID!="0")
 				sqlstr=sqlstr + " and b.DeptID in (select b.ID from DeptInfo b where " + myPublicFun.GetManagDeptID(DeptID) + ")";
 			if (SubjectID!="--所有科目--")
-				sqlstr=sqlstr + " and a.Subject like '%'+@Subject+'%'";
+				sqlstr=sqlstr + " and ('、'+a.Subject+'、') like '%、'+@Subject+'、%'";
 			if (SDate.Trim()!="")
 				sqlstr=sqlstr + " and d.PaperStartTime>=@SDate";
 			if (EDate.Trim()!="")

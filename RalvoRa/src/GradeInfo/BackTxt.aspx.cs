@@ -54,7 +54,7 @@ namespace RalvoRa.GradeInfo
 			if (strDeptID!="0")
 				strSQL=strSQL + " and b.DeptID in (select b.ID from DeptInfo b where " + objPubFun.GetManagDeptID(strDeptID) + ")" ;
 			if (strSubjectID!="--所有科目--")
-				strSQL=strSQL + " and a.Subject like '%' + @Subject + '%'";
+				strSQL=strSQL + " and ('、' + a.Subject + '、') like '%、' + @Subject + '、%'";
 			if (strSDate.Trim()!="")
 				strSQL=strSQL + " and d.PaperStartTime>=@SDate + ' 00:00:00'";
 			if (strEDate.Trim()!="")

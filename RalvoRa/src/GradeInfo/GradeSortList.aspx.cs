@@ -170,7 +170,7 @@ namespace RalvoRa.GradeInfo
 			//科目考试
 			bool blnSubject = DDLSubject.SelectedIndex != -1 && DDLSubject.SelectedItem.Value != "0";
 			if (blnSubject)
-				strSQL = strSQL + " and a.Subject like '%' + @Subject + '%'";
+				strSQL = strSQL + " and ('、' + a.Subject + '、') like '%、' + @Subject + '、%'";
 			//快速查询条件
 			bool blnQuery = txtQuery.Text.Trim() != "";
 			if (blnQuery) strSQL = strSQL + " and " + DDLQuery.SelectedItem.Value + " like '%' + @Query + '%'";			

@@ -109,7 +109,7 @@ namespace RalvoRa.OnlineExam
 
 			if (DDLSubject.SelectedItem.Value!="0")
 			{
-				mySql=mySql+" and SubjectName like '%'+@SubjectName+'%'";
+				mySql=mySql+" and ('、'+SubjectName+'、') like '%、'+@SubjectName+'、%'";
 			}
 			string connectionString;
 			if (DDLQuery.SelectedItem.Value!="PaperStatus" && txtQuery.Text.Trim()!="")

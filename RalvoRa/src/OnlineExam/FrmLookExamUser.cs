@@ -213,7 +213,7 @@ namespace RalvoRa.OnlineExam
 
 			if (DDLSubject.SelectedItem.Value!="0")
 			{
-				strSql = strSql + " and Subject like '%" + this.DDLSubject.SelectedItem.Text +"%'";
+				strSql = strSql + " and ('、'+Subject+'、') like '%、" + this.DDLSubject.SelectedItem.Text +"、%'";
 			}
 
 			if (txtQuery.Text.Trim()!="")
@@ -740,7 +740,7 @@ namespace RalvoRa.OnlineExam
 
 			if (DDLSubject.SelectedItem.Value!="0")
 			{
-				strSql = strSql + " and Subject like '%" + this.DDLSubject.SelectedItem.Text +"%'";
+				strSql = strSql + " and ('、'+Subject+'、') like '%、" + this.DDLSubject.SelectedItem.Text +"、%'";
 			}
 
 			if (txtQuery.Text.Trim()!="")

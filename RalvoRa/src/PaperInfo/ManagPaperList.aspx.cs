@@ -162,7 +162,7 @@ namespace RalvoRa.PaperInfo
 				" where  (IsCheck='Yes' or IsCheck='No') and ID in (select DISTINCT PaperID from ExamUser) ";
 
             if (DDLSubject.SelectedItem.Value != "0")
-                strSql += " and SubjectName like '%" + DDLSubject.SelectedItem.Text.Replace("'","''") + "%'";
+                strSql += " and ('、'+SubjectName+'、') like '%、" + DDLSubject.SelectedItem.Text.Replace("'","''") + "、%'";
 			if (DDLQuery.SelectedItem.Value!="PaperStatus")
 			{
 				if (txtQuery.Text.Trim()!="")

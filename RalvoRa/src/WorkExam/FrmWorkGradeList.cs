@@ -152,7 +152,7 @@ namespace RalvoRa.WorkExam
 
 			if (DDLSubject.SelectedIndex >=0)
 			{
-				if (DDLSubject.SelectedItem.Value != "0") strSql = strSql + " and a.SubjectName like '%" + DDLSubject.SelectedItem.Text.Replace("'","''") +"%'";
+				if (DDLSubject.SelectedItem.Value != "0") strSql = strSql + " and ('、'+a.SubjectName+'、') like '%、" + DDLSubject.SelectedItem.Text.Replace("'","''") +"、%'";
 			}
 
 			if (txtQuery.Text.Trim() != "")
