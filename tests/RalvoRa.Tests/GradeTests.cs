@@ -82,15 +82,16 @@ namespace RalvoRa.Tests
 			}
 			finally { Db.DeleteRowsAfter(marks); }
 
-			// choosing 计算机基础 lists none of the results of 计算机基础进阶, a subject whose name holds it
+			// choosing 计算机基础 lists none of the results of 计算机基础进阶, a subject whose name holds it, but those of a paper of both
 			marks = Db.MaxIds(Tables.Append("subjectinfo"));
 			try
 			{
-				int other = SecondSubjectExams().nested;
+				var (other, both) = SecondSubjectExams();
 				list = await b.Get("GradeInfo/QueryGradeList.aspx");
 				string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
 				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
 				Assert.Contains("LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test", chosen.Html);
+				Assert.Contains("LookUserPaper.aspx?PaperID=" + both + "&UserCode=test", chosen.Html);
 				Assert.DoesNotContain("LookUserPaper.aspx?PaperID=" + other + "&UserCode=test", chosen.Html);
 			}
 			finally { Db.DeleteRowsAfter(marks); }
@@ -236,15 +237,16 @@ namespace RalvoRa.Tests
 			Assert.Contains("测试考生", (await b.Get("GradeInfo/FrmLoreNameANList.aspx?DeptID=1&ExamName=x&Level=C&PaperID=" + paper)).Html);
 			Assert.Contains("计算机中央处理器的英文简称是", (await b.Get("GradeInfo/FrmRubricList.aspx?ExamName=x&PaperID=" + paper)).Html);
 
-			// choosing 计算机基础 lists none of the exams of 计算机基础进阶, a subject whose name holds it
+			// choosing 计算机基础 lists none of the exams of 计算机基础进阶, a subject whose name holds it, but a paper of both
 			var marks = Db.MaxIds(Tables.Append("subjectinfo"));
 			try
 			{
-				int other = SecondSubjectExams().nested;
+				var (other, both) = SecondSubjectExams();
 				list = await b.Get("GradeInfo/ANExamList.aspx");
 				string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
 				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
 				Assert.Contains("ShowANExamInfo('" + paper + "')", chosen.Html);
+				Assert.Contains("ShowANExamInfo('" + both + "')", chosen.Html);
 				Assert.DoesNotContain("ShowANExamInfo('" + other + "')", chosen.Html);
 			}
 			finally { Db.DeleteRowsAfter(marks); }

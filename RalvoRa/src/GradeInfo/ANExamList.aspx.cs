@@ -158,7 +158,7 @@ namespace RalvoRa.GradeInfo
 			sqlstr="select a.Flag,a.ID,a.ExamName,a.SubjectName,a.PaperFen,a.ExamTime,PaperDiff=case a.PaperDiff when 'A' then '难' when 'B' then '较难' when 'C' then '中等' when 'D' then '较易' when 'E' then '容易' end  from PaperInfo a where a.PaperStatus<>'C' and ID in (select DISTINCT PaperID from ExamUser) ";
 			//科目查询
 			if (DDLSubject.SelectedItem.Value!="0" && DDLSubject.SelectedItem.Value!="0" )
-				sqlstr=sqlstr + " and a.SubjectName=@SubjectName";
+				sqlstr=sqlstr + " and ('、'+a.SubjectName+'、') like '%、'+@SubjectName+'、%'";
 
 			//精确查询
 			if (txtQuery.Text.Trim() != "")

@@ -229,7 +229,7 @@ namespace RalvoRa.GradeInfo
 				strSql+=" and b.DeptID in (select b.ID from DeptInfo b where "+(objFun.GetManagDeptID(DDLDept.SelectedItem.Value))+")";
 		
 			if(this.DDLSubject.SelectedIndex>=0 && this.DDLSubject.SelectedItem.Value!="0")
-				strSql+=" and a.Subject=@Subject";
+				strSql+=" and ('、'+a.Subject+'、') like '%、'+@Subject+'、%'";
 
 
 			if(txtQuery.Text.Trim()!="")
@@ -515,7 +515,7 @@ namespace RalvoRa.GradeInfo
 					strSql+=" and b.DeptID in (select b.ID from DeptInfo b where "+(objFun.GetManagDeptID(DDLDept.SelectedItem.Value))+")";
 		
 				if(this.DDLSubject.SelectedIndex>=0 && this.DDLSubject.SelectedItem.Value!="0")
-					strSql+=" and a.Subject=@Subject";
+					strSql+=" and ('、'+a.Subject+'、') like '%、'+@Subject+'、%'";
 
 				if(txtQuery.Text.Trim()!="")//快速查询
 					strSql+=" and "+this.DDLQuery.SelectedItem.Value+" like '%'+@Query+'%'";
@@ -762,7 +762,7 @@ namespace RalvoRa.GradeInfo
 				strSql+=" and b.DeptID in (select b.ID from DeptInfo b where "+(objFun.GetManagDeptID(DDLDept.SelectedItem.Value))+")";
 		
 			if(this.DDLSubject.SelectedIndex>=0 && this.DDLSubject.SelectedItem.Value!="0")
-				strSql+=" and a.Subject=@Subject";
+				strSql+=" and ('、'+a.Subject+'、') like '%、'+@Subject+'、%'";
 
 
 			if(txtQuery.Text.Trim()!="")
