@@ -43,6 +43,14 @@ namespace RalvoRa.Tests
 			return (nested, both);
 		}
 
+		/// <summary>The list page posted back with 计算机基础 chosen in its DDLSubject.</summary>
+		private static async Task<Page> ChooseComputerBasics(Browser b, Page list)
+		{
+			string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
+			Assert.NotEqual("", subject);
+			return await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+		}
+
 		// ---------------------------------------------------------------- jobs
 
 		[Fact]
@@ -88,8 +96,7 @@ namespace RalvoRa.Tests
 			{
 				var (other, both) = SecondSubjectExams();
 				list = await b.Get("GradeInfo/QueryGradeList.aspx");
-				string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
-				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+				Page chosen = await ChooseComputerBasics(b, list);
 				Assert.Contains("LookUserPaper.aspx?PaperID=" + paper + "&UserCode=test", chosen.Html);
 				Assert.Contains("LookUserPaper.aspx?PaperID=" + both + "&UserCode=test", chosen.Html);
 				Assert.DoesNotContain("LookUserPaper.aspx?PaperID=" + other + "&UserCode=test", chosen.Html);
@@ -243,8 +250,7 @@ namespace RalvoRa.Tests
 			{
 				var (other, both) = SecondSubjectExams();
 				list = await b.Get("GradeInfo/ANExamList.aspx");
-				string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
-				Page chosen = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+				Page chosen = await ChooseComputerBasics(b, list);
 				Assert.Contains("ShowANExamInfo('" + paper + "')", chosen.Html);
 				Assert.Contains("ShowANExamInfo('" + both + "')", chosen.Html);
 				Assert.DoesNotContain("ShowANExamInfo('" + other + "')", chosen.Html);
@@ -257,9 +263,7 @@ namespace RalvoRa.Tests
 		{
 			var b = await Browser.LoggedInUnchecked("admin");
 			Page list = await b.Get("GradeInfo/GradeSortList.aspx");
-			string subject = Regex.Match(list.Html, "<option[^>]*value=\"(\\d+)\">计算机基础</option>").Groups[1].Value;
-			Assert.NotEqual("", subject);
-			Page ranked = await b.Event(list, "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+			Page ranked = await ChooseComputerBasics(b, list);
 			string row = ranked.Row(SampleExam);
 			Assert.Contains("测试考生", row);
 			Assert.Matches(@"labSort_\d+"">\d+<", row);
@@ -274,7 +278,7 @@ namespace RalvoRa.Tests
 			try
 			{
 				SecondSubjectExams();
-				ranked = await b.Event(await b.Get("GradeInfo/GradeSortList.aspx"), "DDLSubject", new Dictionary<string, string> { ["DDLSubject"] = subject });
+				ranked = await ChooseComputerBasics(b, await b.Get("GradeInfo/GradeSortList.aspx"));
 				Assert.Contains("两科目考试", ranked.Html);
 				Assert.DoesNotContain("进阶科目考试", ranked.Html);
 			}
