@@ -444,6 +444,9 @@ namespace RalvoRa.Tests
 				Page ranked = await b.Get("RacingInfo/FrmEnter.aspx");
 				Assert.Contains("测试考生", ranked.Html);
 				Assert.Contains("较易", ranked.Html);
+				// the lobby's old link (容易, already passed) enters the next level, 较易, whose bank is empty
+				Page again = await b.Get("RacingInfo/" + url);
+				Assert.Contains("竞赛题库不足", again.Html);
 			}
 			finally
 			{

@@ -84,11 +84,23 @@ namespace RalvoRa.RacingInfo
 				myUserStyle.Value =Server.UrlDecode(myUserStyle.Value);
 
                 strSubjectID = objFun.CheckString(Convert.ToInt32(Request["SubjectID"]).ToString());
-                strRacingFen = objFun.CheckString(Request["RacingFen"].ToString());
-                strLevel = objFun.CheckString(Request["Level"].ToString());
-                strNum = objFun.CheckString(Request["Num"].ToString());
-                strSucc = objFun.CheckString(Request["Succ"].ToString());
-                strTime = objFun.CheckString(Request["Time"].ToString());
+                //竞赛级别及其奖励、通过题数、题数、时间取自用户当前可进入的级别(同FrmEnter),不取自请求
+                SqlDataAdapter dadRacing = new SqlDataAdapter("select Top 1 a.* from RacingSetInfo a,UserInfo b where a.RacingFen>b.RacingFen and b.UserCode=@UserCode order by a.RacingFen asc", ConfigurationSettings.AppSettings["strConn"]);
+                dadRacing.SelectCommand.Parameters.AddWithValue("@UserCode", myUserCode.Value);
+                DataTable dtRacing = new DataTable();
+                dadRacing.Fill(dtRacing);
+                strRacingFen = dtRacing.Rows[0]["RacingFen"].ToString();
+                switch (dtRacing.Rows[0]["RacingName"].ToString().Trim())
+                {
+                    case "容易": { strLevel = "E"; break; }
+                    case "较易": { strLevel = "D"; break; }
+                    case "中等": { strLevel = "C"; break; }
+                    case "较难": { strLevel = "B"; break; }
+                    case "最难": { strLevel = "A"; break; }
+                }
+                strNum = dtRacing.Rows[0]["RacingNum"].ToString();
+                strSucc = dtRacing.Rows[0]["RacingOK"].ToString();
+                strTime = dtRacing.Rows[0]["RacingTime"].ToString();
 				if (!IsPostBack)
 				{
                     labSubject.Text = objFun.GetValues("select SubjectName from SubjectInfo where ID=" + strSubjectID, "SubjectName");
