@@ -338,8 +338,13 @@ namespace RalvoRa.Tests
 				Assert.Contains("CPU是计算机的核心部件。", paper.Html);
 				Assert.Contains("考生答案:</FONT>1024", paper.Html);
 				Assert.Contains("具体得分:</FONT>10", paper.Html);
+				// a wrong fill-in is saved as 0.00: 零分试题 shows it, 得分试题 does not
+				Db.Execute("update checkpaper set rubricffen='10|0.00' where usercode='test' and paperid=" + examId);
+				paper = await b.Get("Persion/LookSelfPaper.aspx?PaperID=" + examId);
+				Assert.Contains("计算机硬件由运算器", (await b.Event(paper, "RBLShow$2", new Dictionary<string, string> { ["RBLShow"] = "2" })).Html);
+				Assert.DoesNotContain("计算机硬件由运算器", (await b.Event(paper, "RBLShow$1", new Dictionary<string, string> { ["RBLShow"] = "1" })).Html);
 			}
-			finally { Db.Execute("update userpower set lookpaper='N' where usercode='test'"); }
+			finally { Db.Execute("update userpower set lookpaper='N' where usercode='test'"); Db.Execute("update checkpaper set rubricffen='10|10' where usercode='test' and paperid=(select id from paperinfo where examname='计算机基础期中考试')"); }
 		}
 
 		[Fact]

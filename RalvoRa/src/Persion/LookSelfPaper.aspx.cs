@@ -756,7 +756,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strSFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strSFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -774,7 +774,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strSFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strSFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -975,7 +975,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strDFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strDFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -993,7 +993,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strDFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strDFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1101,7 +1101,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strBFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strBFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1119,7 +1119,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strBFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strBFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1213,7 +1213,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strFFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strFFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1230,7 +1230,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strFFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strFFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1334,7 +1334,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strAFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strAFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1351,7 +1351,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strAFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strAFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1442,7 +1442,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strCFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strCFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1459,7 +1459,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strCFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strCFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1563,7 +1563,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strTFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strTFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1580,7 +1580,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strTFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strTFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1684,7 +1684,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strANFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strANFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1701,7 +1701,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strANFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strANFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1808,7 +1808,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strOFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strOFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1826,7 +1826,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strOFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strOFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1918,7 +1918,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "1":
-                        if (this.strJFen[i].Trim() == "0")
+                        if (this.objFun.HasZeroFen(this.strJFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
@@ -1935,7 +1935,7 @@ namespace RalvoRa.Persion
                         break;
 
                     case "2":
-                        if (this.strJFen[i].Trim() != "0")
+                        if (!this.objFun.HasZeroFen(this.strJFen[i]))
                         {
                             labTitle.Visible = false;
                             labFileName.Visible = false;
