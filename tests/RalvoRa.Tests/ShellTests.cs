@@ -288,6 +288,12 @@ namespace RalvoRa.Tests
 				Assert.Contains("修改个人信息操作成功", answer.Html);
 				Assert.Equal("13912345678", Id("select handcombno from userinfo where usercode='test'"));
 				Assert.Equal("测试岗位", Id("select usergw from userinfo where usercode='test'"));
+				// a changed name and sex stay when the form is opened and saved again in the same login
+				await b.Post(edit, "ImgButEdit", new Dictionary<string, string> { ["txtUserName"] = "测试考生乙", ["RBLUserSex"] = "女" });
+				edit = await b.Get("Persion/EditPersionInfo.aspx");
+				Assert.Contains("修改个人信息操作成功", (await b.Post(edit, "ImgButEdit", new Dictionary<string, string> { ["txtHandComb"] = "13900000000" })).Html);
+				Assert.Equal("测试考生乙", Id("select username from userinfo where usercode='test'"));
+				Assert.Equal("女", Id("select usersex from userinfo where usercode='test'"));
 			}
 			finally { Db.Execute("update userinfo set handcombno='', usergw=null, userage=null, inputunit=@i, username='测试考生', usersex='男', styleinfo='N' where usercode='test'", ("i", inputUnit)); }
 		}

@@ -77,6 +77,8 @@ namespace RalvoRa.Persion
 				{
 					#region 初始化信息
 					string connstr="";
+					//姓名、性别、语言取库中当前值(Cookie为登录时的值，修改后不变)
+					string strUserName=Server.UrlDecode(myUserName.Value),strUserSex=Server.UrlDecode(myUserSex.Value),strStyleInfo=Server.UrlDecode(myUserStyle.Value);
 					connstr=System.Configuration.ConfigurationSettings.AppSettings["strConn"];
 					SqlConnection objConn=new SqlConnection(connstr);
 					SqlCommand objCmd=new SqlCommand("select * from UserInfo where UserCode=@UserCode" ,objConn);
@@ -86,6 +88,9 @@ namespace RalvoRa.Persion
 					if(objRead.Read())
 					{
 						txtHandComb.Text=objRead["HandCombNO"].ToString();
+						strUserName=objRead["UserName"].ToString();
+						strUserSex=objRead["UserSex"].ToString();
+						strStyleInfo=objRead["StyleInfo"].ToString();
 						txtUserAge.Text = objRead["UserAge"].ToString();
 						txtUserGW.Text = objRead["UserGW"].ToString();
 						if ( objRead["InputUnit"].ToString() != "" )
@@ -119,11 +124,11 @@ namespace RalvoRa.Persion
 						labTip.Text=objFun.ConvertGBBig(labTip.Text);
 					}
 					labUserCode.Text=Server.UrlDecode(myUserCode.Value);
-					txtUserName.Text=Server.UrlDecode(myUserName.Value);
+					txtUserName.Text=strUserName;
 					RBLUserSex.SelectedIndex=-1;
-					RBLUserSex.Items.FindByValue(Server.UrlDecode(myUserSex.Value)).Selected=true;
+					RBLUserSex.Items.FindByValue(strUserSex).Selected=true;
 					RBLLanuge.SelectedIndex=-1;
-					RBLLanuge.Items.FindByValue(Server.UrlDecode(myUserStyle.Value)).Selected =true;
+					RBLLanuge.Items.FindByValue(strStyleInfo).Selected =true;
 
 					//系统参数不允许学员修改时禁用编辑
 					string isStuEdit =  objFun.GetValues("select ParmValue from SysParmInfo where ParmMemo='IsStuEdit'","ParmValue").Trim();
