@@ -370,6 +370,9 @@ namespace RalvoRa.Tests
 				await admin.Post(add, "ImgButAdd", new Dictionary<string, string>
 				{ ["txtTitleInfo"] = "测试投票", ["txtEndDate"] = "2099-01-01", ["txtusername"] = "所有人员", ["txtname"] = "所有人员" });
 				int id = Db.Int("select id from onlinedc where titleinfo='测试投票'");
+				manage = await admin.Get("OnLineInter/PollInfoManag.aspx");   // 开启 before its options are set is refused
+				Assert.Contains("在线调查选项未输入，无法开启调查", (await admin.Event(manage, Page.PostBackTargets(manage.Row("测试投票")).First(t => t.Contains("LBStart")))).Html);
+				Assert.Equal("A", Db.Scalar("select status from onlinedc where id=@i", ("i", id)));
 				await admin.Post(await admin.Get("OnLineInter/FrmEditItemInfo.aspx?ID=" + id), "ImgButAdd", new Dictionary<string, string> { ["txtTitleInfo"] = "<P>投票题目//甲#乙//单。。</P>" });
 
 				Browser b = await Browser.LoggedIn("test");

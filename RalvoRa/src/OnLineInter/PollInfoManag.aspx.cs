@@ -237,6 +237,16 @@ namespace RalvoRa.OnLineInter
 		private void DataGridInfo_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			int iPollID = Convert.ToInt32(e.Item.Cells[1].Text);
+			SqlCommand myItemCommand = new SqlCommand("select count(*) from DCItem where DCID=@DCID", new SqlConnection(ConfigurationSettings.AppSettings["strConn"]));
+			myItemCommand.Parameters.AddWithValue("@DCID", iPollID);
+			myItemCommand.Connection.Open();
+			int intItemCount = Convert.ToInt32(myItemCommand.ExecuteScalar());
+			myItemCommand.Connection.Close();
+			if(intItemCount == 0)
+			{
+				Response.Write("<script>alert('在线调查选项未输入，无法开启调查！')</script>");
+				return;
+			}
 			objFun.ExecuteSql("update OnlineDC set Status='B' where ID=" + iPollID);
 			LoadQuestInfo();
 		}
