@@ -185,7 +185,7 @@ namespace RalvoRa.Tests
 				Page saved = await admin.Post(edit, "ImgButEdit", new Dictionary<string, string>
 				{
 					["txtPlanName"] = "测试学习任务", ["txtLongTime"] = "2", ["txtStudyFen"] = "3", ["DDLType"] = SubjectType.ToString(), ["DDLStudyDoc"] = Book.ToString(),
-					["txtStartDate"] = "2020-01-01", ["txtEndDate"] = "2099-01-01", ["txtusername"] = "test", ["txtname"] = "测试考生"
+					["txtStartDate"] = "2020-01-01", ["txtEndDate"] = "2099-01-01", ["DDLStartH"] = "08", ["DDLStartM"] = "30", ["DDLEndH"] = "18", ["DDLEndM"] = "45", ["txtusername"] = "test", ["txtname"] = "测试考生"
 				});
 				Assert.Contains("提交学习计划任务操作成功", saved.Html);
 				int id = Db.Int("select id from studyplaninfo where planname='测试学习任务'");
@@ -196,6 +196,7 @@ namespace RalvoRa.Tests
 				Assert.Contains("ShowSStudyDocInfo.aspx?PlanID=" + id, (await test.Get("StudyInfo/FrmStudyList.aspx")).Html);
 				await admin.Post(await admin.Get("StudyInfo/EditStudyPlanInfo.aspx?ID=" + id), "ImgButEdit", new Dictionary<string, string> { ["txtusername"] = "所有人员", ["txtname"] = "所有人员" });
 				Assert.Equal(0, Db.Long("select count(*) from userinfo u where flag='A' and not exists(select 1 from studyuser s where s.planid=@i and s.usercode=u.usercode)", ("i", id)));   // every user has the task
+				Assert.Equal("2020-01-01 08:30 2099-01-01 18:45", Db.Scalar("select to_char(planstarttime,'YYYY-MM-DD HH24:MI') || ' ' || to_char(planendtime,'YYYY-MM-DD HH24:MI') from studyplaninfo where id=@i", ("i", id)));   // the edit keeps the hours
 				await admin.Post(await admin.Get("StudyInfo/EditStudyPlanInfo.aspx?ID=" + id), "ImgButEdit", new Dictionary<string, string> { ["txtusername"] = "test", ["txtname"] = "测试考生" });
 				Assert.Equal("test", Db.Scalar("select string_agg(usercode, ',' order by usercode) from studyuser where planid=@i", ("i", id)));
 

@@ -103,6 +103,11 @@ namespace RalvoRa.StudyInfo
                     txtStudyFen.Text = objRead["StudyFen"].ToString();
                     txtStartDate.Text = objRead["PlanStartTime"].ToString().Substring(0, objRead["PlanStartTime"].ToString().LastIndexOf(" "));
                     txtEndDate.Text = objRead["PlanEndTime"].ToString().Substring(0, objRead["PlanEndTime"].ToString().LastIndexOf(" "));
+                    DateTime dtStart = Convert.ToDateTime(objRead["PlanStartTime"]), dtEnd = Convert.ToDateTime(objRead["PlanEndTime"]);
+                    DDLStartH.SelectedIndex = DDLStartH.Items.IndexOf(DDLStartH.Items.FindByValue(dtStart.ToString("HH")));
+                    DDLStartM.SelectedIndex = DDLStartM.Items.IndexOf(DDLStartM.Items.FindByValue(dtStart.ToString("mm")));
+                    DDLEndH.SelectedIndex = DDLEndH.Items.IndexOf(DDLEndH.Items.FindByValue(dtEnd.ToString("HH")));
+                    DDLEndM.SelectedIndex = DDLEndM.Items.IndexOf(DDLEndM.Items.FindByValue(dtEnd.ToString("mm")));
                     txtPlanName.Text = objRead["PlanName"].ToString();
                     txtLongTime.Text = objRead["StudyLongTime"].ToString();
                     txtPlanMemo.Text = objRead["PlanMemo"].ToString();
