@@ -98,6 +98,13 @@ namespace RalvoRa.Tests
 			Assert.Contains($"ShowRubricInfo('{id}')", found.Html);
 			Assert.DoesNotContain("下列设备中属于输入设备", found.Html);
 
+			// 题目题型 searched by the name the lists and the tree show (填空题) finds the questions of that type
+			int fill = RubricId("计算机硬件由运算器、___、存储器、输入设备和___组成。");
+			Page fills = await b.Post(await b.Get("RubricInfo/FrmQueryRubricInfo.aspx?SubjectID=1&LoreID=0&TypeID=0"), "ImgButQuery",
+				new Dictionary<string, string> { ["DDLQuery"] = "a.RubricType", ["txtQuery"] = "填空题" });
+			Assert.Contains($"ShowRubricInfo('{fill}')", fills.Html);
+			Assert.DoesNotContain($"ShowRubricInfo('{id}')", fills.Html);
+
 			Page show = await b.Get($"RubricInfo/ShowRubricInfo.aspx?ID={id}");
 			Assert.Contains("计算机中央处理器的英文简称", show.Html);
 			Assert.Contains("CPU", show.Html);
@@ -115,6 +122,13 @@ namespace RalvoRa.Tests
 			int id = RubricId("下列属于存储设备的有（ ）。");
 			Assert.Contains($"EditRubricInfo('{id}','Y')", list.Html);
 			Assert.Contains("添加试题", list.Html);
+
+			// 题目题型 searched by the name the list shows (填空题) finds the questions of that type
+			int fill = RubricId("计算机硬件由运算器、___、存储器、输入设备和___组成。");
+			Page fills = await b.Post(await b.Get("RubricInfo/FrmEditRubricInfo.aspx?SubjectID=1&LoreID=0&TypeID=0"), "ImgButQuery",
+				new Dictionary<string, string> { ["DDLQuery"] = "a.RubricType", ["txtQuery"] = "填空题" });
+			Assert.Contains($"EditRubricInfo('{fill}','Y')", fills.Html);
+			Assert.DoesNotContain($"EditRubricInfo('{id}','Y')", fills.Html);
 
 			Page editor = await b.Get($"RubricInfo/EditRubricDataInfo.aspx?ID={id}");
 			Assert.Equal("下列属于存储设备的有（ ）。", editor.Fields["txtRubricDocB"]);
@@ -148,6 +162,11 @@ namespace RalvoRa.Tests
 				Page approved = await Apply("LBCheck");
 				Assert.Equal("No", Db.Scalar("select ischeck from rubricinfo where id=@i", ("i", id)));
 				Assert.Contains("已审核", approved.Row($"ShowRubricInfo('{id}')"));
+				// 题目题型 searched by the name the list shows (填空题) finds the questions of that type
+				int fill = RubricId("计算机硬件由运算器、___、存储器、输入设备和___组成。");
+				Page fills = await b.Post(await b.Get(url), "ImgButQuery", new Dictionary<string, string> { ["DDLQuery"] = "a.RubricType", ["txtQuery"] = "填空题" });
+				Assert.Contains($"ShowRubricInfo('{fill}')", fills.Html);
+				Assert.DoesNotContain($"ShowRubricInfo('{id}')", fills.Html);
 				await Apply("LBDel");
 				Assert.Equal(0L, Db.Scalar("select count(*) from rubricinfo where id=@i", ("i", id)));
 			}

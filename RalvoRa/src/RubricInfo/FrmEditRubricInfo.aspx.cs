@@ -166,7 +166,7 @@ namespace RalvoRa.RubricInfo
 							case "判断题":
 								strQuery="C";
 								break;
-							case "填写题":
+							case "填空题":
 								strQuery="D";
 								break;
 							case "简答题":

@@ -171,7 +171,7 @@ namespace RalvoRa.RubricInfo
 							case "单选题":txtQ="A";break;
 							case "多选题":txtQ="B";break;
 							case "判断题":txtQ="C";break;
-							case "填写题":txtQ="D";break;
+							case "填空题":txtQ="D";break;
 							case "简答题":txtQ="E";break;
 							case "作文题":txtQ="F";break;
 							case "论述题":txtQ="G";break;

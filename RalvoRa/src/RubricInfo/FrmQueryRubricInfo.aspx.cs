@@ -121,7 +121,7 @@ namespace RalvoRa.RubricInfo
 							case "判断题":
 								strValues="C";
 								break;
-							case "填写题":
+							case "填空题":
 								strValues="D";
 								break;
 							case "简答题":
