@@ -260,7 +260,7 @@ namespace RalvoRa.Tests
 		[InlineData("ManagRubricInfo.aspx", "CBAddRubric", "addrubric")]
 		[InlineData("ManagBookInfo.aspx", "CBManagText", "managtext")]
 		[InlineData("ManagSubjectInfo.aspx", "CBAddSubject", "addsubject")]
-		[InlineData("ManagPaperInfo.aspx", "CBCheckPaper", "checkpaper")]
+		[InlineData("ManagPaperInfo.aspx", "CBCheckPaper", "checkpaper", "審核试卷")]
 		[InlineData("ManagLookPaper.aspx", "CBLookPaper", "lookpaper")]
 		[InlineData("ManagCheckPaper.aspx", "CBRubricJ", "checkrubricj")]
 		[InlineData("ManagLookExam.aspx", "CBLookExam", "managexam")]
@@ -268,7 +268,7 @@ namespace RalvoRa.Tests
 		[InlineData("ManagForumInfo.aspx", "CBAddForum", "addforum")]
 		[InlineData("ManagPollInfo.aspx", "CBManagPoll", "managpoll")]
 		[InlineData("ManagUser.aspx", "CBManagMenu", "managmenu")]
-		public async Task AdminGrantsAPowerOnItsPermissionPage(string page, string box, string column)
+		public async Task AdminGrantsAPowerOnItsPermissionPage(string page, string box, string column, string heading = null)
 		{
 			long log = Db.MaxId("sysloginfo");
 			int dept = AddTeacher();
@@ -281,6 +281,21 @@ namespace RalvoRa.Tests
 				Assert.Contains("权限设定成功", saved.Html);
 				Assert.Equal("Y", Power(column));
 				Assert.Matches("checked[^>]*" + box + "|" + box + "[^>]*checked", saved.Row(Teacher));
+
+				if (heading != null)
+				{
+					// shown in traditional characters, the box stands under its own heading
+					Db.Execute("update userinfo set styleinfo='Y' where usercode='admin'");
+					try
+					{
+						Page shown = await PowerPage(await Browser.LoggedInUnchecked("admin"), page, dept);
+						string row = shown.Row(Teacher);
+						int cell = Regex.Matches(row.Substring(0, row.IndexOf(box)), "<td").Count - 1;
+						string head = Regex.Match(shown.Html, "id=\"DataGridInfo\".*?</tr>", RegexOptions.Singleline).Value;
+						Assert.Equal(heading, Regex.Matches(head, "<td[^>]*>(.*?)</td>")[cell].Groups[1].Value);
+					}
+					finally { Db.Execute("update userinfo set styleinfo='N' where usercode='admin'"); }
+				}
 			}
 			finally { DropTeacher(); Db.DeleteRowsAfter(("sysloginfo", log)); }
 		}

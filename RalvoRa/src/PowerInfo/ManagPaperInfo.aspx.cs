@@ -82,14 +82,14 @@ namespace RalvoRa.PowerInfo
 							LBPrevPage.Text = objFun.ConvertGBBig(LBPrevPage.Text);
 							LBNextPage.Text = objFun.ConvertGBBig(LBNextPage.Text);
 							LBLastPage.Text = objFun.ConvertGBBig(LBLastPage.Text);
-							DataGridInfo.Columns[4].HeaderText = objFun.ConvertGBBig("准考证号");
-							DataGridInfo.Columns[5].HeaderText = objFun.ConvertGBBig("人员姓名");
-							DataGridInfo.Columns[6].HeaderText = objFun.ConvertGBBig("添加试卷");
-							DataGridInfo.Columns[7].HeaderText = objFun.ConvertGBBig("审核试卷");
-							DataGridInfo.Columns[8].HeaderText = objFun.ConvertGBBig("管理试卷");
-							DataGridInfo.Columns[9].HeaderText = objFun.ConvertGBBig("试卷模板");
-							DataGridInfo.Columns[10].HeaderText = objFun.ConvertGBBig("竞赛设置");
-							DataGridInfo.Columns[11].HeaderText = objFun.ConvertGBBig("操作");
+							DataGridInfo.Columns[5].HeaderText = objFun.ConvertGBBig("准考证号");
+							DataGridInfo.Columns[6].HeaderText = objFun.ConvertGBBig("人员姓名");
+							DataGridInfo.Columns[7].HeaderText = objFun.ConvertGBBig("添加试卷");
+							DataGridInfo.Columns[8].HeaderText = objFun.ConvertGBBig("审核试卷");
+							DataGridInfo.Columns[9].HeaderText = objFun.ConvertGBBig("管理试卷");
+							DataGridInfo.Columns[10].HeaderText = objFun.ConvertGBBig("试卷模板");
+							DataGridInfo.Columns[11].HeaderText = objFun.ConvertGBBig("竞赛设置");
+							DataGridInfo.Columns[12].HeaderText = objFun.ConvertGBBig("操作");
 						}
 
 						if(strPower!="Y")
