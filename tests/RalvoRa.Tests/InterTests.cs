@@ -222,6 +222,10 @@ namespace RalvoRa.Tests
 				Assert.Contains("EditTypeInfo('" + id + "','Y')", (await test.Get("OnLineInter/ForumType.aspx")).Html);
 
 				edit = await admin.Get("OnLineInter/EditType.aspx?ID=" + id);
+				// the moderator may edit it; a user who is neither its moderator nor a forum administrator can't delete it
+				Assert.Equal("测试版块", (await test.Get("OnLineInter/EditType.aspx?ID=" + id)).Fields["txtTypeName"]);
+				Assert.Contains("论坛版块管理权限未开放", (await (await Browser.LoggedIn("stu01")).Post(edit, "ImgButDel")).Html);
+				Assert.Equal(1, Db.Long("select count(*) from forumtype where id=@i", ("i", id)));
 				Assert.Equal("测试版块", edit.Fields["txtTypeName"]);
 				Assert.Equal("test", edit.Fields["txtmusername"]);
 				await admin.Post(edit, "ImgButDel");

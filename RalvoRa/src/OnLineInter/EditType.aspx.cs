@@ -65,6 +65,18 @@ namespace RalvoRa.OnLineInter
 				myDeptID.Value=Server.UrlDecode(myDeptID.Value);
 				myUserSex.Value=Server.UrlDecode(myUserSex.Value);
 				myUserStyle.Value=Server.UrlDecode(myUserStyle.Value);
+				//新建版块须有新建版块权限,修改/删除须有论坛管理权限或为该版块版主
+				SqlCommand myPowerCmd=new SqlCommand("select (select count(*) from UserPower where UserCode=@UserCode and ((@ID=0 and AddForum='Y') or (@ID<>0 and ManagForum='Y')))+(select count(*) from ForumType where ID=@ID and Manager=@UserCode)",new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["strConn"]));
+				myPowerCmd.Parameters.AddWithValue("@UserCode",myUserCode.Value);
+				myPowerCmd.Parameters.AddWithValue("@ID",intID);
+				myPowerCmd.Connection.Open();
+				int intPower=Convert.ToInt32(myPowerCmd.ExecuteScalar());
+				myPowerCmd.Connection.Close();
+				if(intPower==0)
+				{
+					Response.Write("<script>alert('"+(myUserStyle.Value=="Y"?objFun.ConvertGBBig("论坛版块管理权限未开放"):"论坛版块管理权限未开放")+"！');window.close();</script>");
+					Response.End();
+				}
 				if(!IsPostBack)
 				{
 					if(objFun.CheckInfo()!="Yes")
