@@ -322,6 +322,8 @@ namespace RalvoRa.Tests
 			object sum = Db.Scalar("select sum(studyfen) from userstudyfen where usercode='test'");
 			Assert.Contains(">" + Convert.ToDouble(sum) + "<", row);
 
+			Assert.Contains("〖R&amp;D&lt;1&gt;〗", (await b.Get("GradeInfo/FrmUserStudyFenList.aspx?UserCode=" + Uri.EscapeDataString("R&D<1>") + "&StartDate=2000-01-01&EndDate=2099-12-31")).Html);
+
 			var t = await Browser.LoggedInUnchecked("test");
 			Page own = await t.Get("GradeInfo/FrmUserStudyFenList.aspx?UserCode=&StartDate=2000-01-01&EndDate=2099-12-31");
 			Assert.Contains(Db.Scalar("select examstudyname from userstudyfen where usercode='test' order by id limit 1").ToString(), own.Html);

@@ -71,7 +71,7 @@ namespace RalvoRa.GradeInfo
 					txtStartDate.Text=strStartDate;
 					txtEndDate.Text=strEndDate;
 				
-					labTip.Text="〖"+strUserCode+"〗"+labTip.Text;
+					labTip.Text="〖"+Server.HtmlEncode(strUserCode)+"〗"+labTip.Text;
 					LoadSubjectInfo();
 				}				
 			}
