@@ -325,6 +325,9 @@ namespace RalvoRa.Tests
 				Assert.NotEqual("", target);
 				await b.Event(list, target);
 				Assert.Equal(1L, Db.Scalar("select count(*) from paperinfo where examname='补考测试（补考）'"));
+				// the examinee who failed finds the make-up among the exams to take
+				var t = await Browser.LoggedInUnchecked("test");
+				Assert.Contains("补考测试（补考）", (await t.Get("LineStudyExam/ExamInfoList.aspx")).Html);
 			}
 			finally { Db.DeleteRowsAfter(marks); }
 		}

@@ -485,8 +485,8 @@ namespace RalvoRa.PaperInfo
 			string NowDate=DateTime.Now.ToShortDateString()+" 1:00:00";
 			string FinalDate=DateTime.Now.AddDays(3).ToShortDateString()+" 1:00:00";
 			//添加补考试卷信息
-			strSQL="insert into PaperInfo(RubricTypeName,OutPutType,MemberFen,ExamName,SubjectName,PaperFen,PaperDiff,RubricDist,FenDist,LoreDist,MemoDist,ExamTime,PaperStartTime,PaperEndTime,IsCheck,CheckMan,Flag,PaperStatus,InputMan,InputTime)";
-			strSQL=strSQL+" select RubricTypeName,OutPutType,MemberFen,ExamName+'（补考）',SubjectName,PaperFen,PaperDiff,RubricDist,FenDist,LoreDist,MemoDist,ExamTime,'"+NowDate+"','"+FinalDate+"',IsCheck,CheckMan,Flag,PaperStatus,'"+myUserName.Value.Replace("'","''")+"','"+DateTime.Now.ToShortDateString()+"'";
+			strSQL="insert into PaperInfo(StudyPlanID,RubricTypeName,OutPutType,MemberFen,ExamName,SubjectName,PaperFen,PaperDiff,RubricDist,FenDist,LoreDist,MemoDist,ExamTime,PaperStartTime,PaperEndTime,IsCheck,CheckMan,Flag,PaperStatus,InputMan,InputTime)";
+			strSQL=strSQL+" select StudyPlanID,RubricTypeName,OutPutType,MemberFen,ExamName+'（补考）',SubjectName,PaperFen,PaperDiff,RubricDist,FenDist,LoreDist,MemoDist,ExamTime,'"+NowDate+"','"+FinalDate+"',IsCheck,CheckMan,Flag,PaperStatus,'"+myUserName.Value.Replace("'","''")+"','"+DateTime.Now.ToShortDateString()+"'";
 			strSQL=strSQL+"  from PaperInfo where ID="+e.Item.Cells[8].Text.Trim();
 			intID=objFun.GetSqlID(strSQL);
 			//复制评分标准
