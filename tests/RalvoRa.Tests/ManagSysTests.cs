@@ -182,6 +182,11 @@ namespace RalvoRa.Tests
 			Page answer = await RowCommand(b, page, ">职员<", 1);
 			Assert.Contains("此职务已经存在人员", answer.Html);
 			Assert.Equal(1L, One("select count(*) from sysparminfo where parmmemo='Worker' and parmname='职员'"));
+			// also from its row while that row is being edited
+			Page editing = await RowCommand(b, page, ">职员<", 0);
+			answer = await b.Event(editing, Page.PostBackTargets(editing.Row(">职员<")).First(t => t.Contains("LBDel")));
+			Assert.Contains("此职务已经存在人员", answer.Html);
+			Assert.Equal(1L, One("select count(*) from sysparminfo where parmmemo='Worker' and parmname='职员'"));
 		}
 
 		[Fact]

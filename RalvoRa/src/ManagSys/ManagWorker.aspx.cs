@@ -248,7 +248,7 @@ namespace RalvoRa.ManagSys
 
                 int UserID = Convert.ToInt32(e.Item.Cells[0].Text);
 
-                string strWork = e.Item.Cells[2].Text.Trim();
+                string strWork = e.Item.Cells[1].Text.Trim();
 
                 if (objFun.GetValues("select Worker from UserInfo where Worker='" + SqlText(strWork) + "'", "Worker") == "")
                 {
