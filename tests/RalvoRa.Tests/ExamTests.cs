@@ -407,6 +407,14 @@ namespace RalvoRa.Tests
 				Assert.Equal(0.0, System.Convert.ToDouble(Cell("select getcountfen from examuser where usercode='test' and paperid=@p", p)));
 				Page print = await b.Get($"OnlineExam/PrintUserInfo.aspx?DeptID=1&SubjectID=1&SubjectName=计算机基础");
 				Assert.Contains("计算机基础正规考试", print.Html);
+
+				// the admission tickets of 计算机基础 leave out an exam of 计算机基础进阶
+				try
+				{
+					Db.Execute("update examuser set subject='计算机基础进阶' where usercode='test' and paperid=@p", ("p", p));
+					Assert.DoesNotContain("计算机基础正规考试", (await b.Get("OnlineExam/PrintUserInfo.aspx?DeptID=1&SubjectID=1&SubjectName=计算机基础")).Html);
+				}
+				finally { Db.Execute("update examuser set subject='计算机基础' where usercode='test' and paperid=@p", ("p", p)); }
 			});
 		}
 

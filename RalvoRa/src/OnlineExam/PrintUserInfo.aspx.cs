@@ -81,7 +81,7 @@ namespace RalvoRa.OnlineExam
                         String strSQL = "select a.UserCode,a.UserName,a.UserPhoto,b.ExamName,b.Subject,c.PaperStartTime,c.ExamTime from UserInfo a,ExamUser b,PaperInfo c where a.UserCode=b.UserCode and c.ID=b.PaperID and b.Flag='A'";
                         if (strSubjectID.Trim() != "0")
                         {
-                            strSQL = strSQL + " and b.Subject like @SubjectName";
+                            strSQL = strSQL + " and ('、'+b.Subject+'、') like @SubjectName";
                         }
 
                         if (strDeptID.Trim() != "0")
@@ -96,7 +96,7 @@ namespace RalvoRa.OnlineExam
                         SqlDataAdapter adapter = new SqlDataAdapter(strSQL, conn);
                         if (strSubjectID.Trim() != "0")
                         {
-                            adapter.SelectCommand.Parameters.AddWithValue("@SubjectName", "%" + strSubjectName + "%");
+                            adapter.SelectCommand.Parameters.AddWithValue("@SubjectName", "%、" + strSubjectName + "、%");
                         }
                         DataSet drStudent = new DataSet();
 
