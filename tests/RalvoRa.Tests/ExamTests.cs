@@ -415,6 +415,20 @@ namespace RalvoRa.Tests
 					Assert.DoesNotContain("计算机基础正规考试", (await b.Get("OnlineExam/PrintUserInfo.aspx?DeptID=1&SubjectID=1&SubjectName=计算机基础")).Html);
 				}
 				finally { Db.Execute("update examuser set subject='计算机基础' where usercode='test' and paperid=@p", ("p", p)); }
+
+				// the admission tickets of 总公司 take in the examinees of its branches, as the list above does
+				long dept = Db.MaxId("deptinfo");
+				try
+				{
+					Db.Execute("insert into deptinfo(deptname,upid,sortinfo) values('分公司',1,2)");
+					Db.Execute("update userinfo set deptid=@d where usercode='test'", ("d", (int)Db.MaxId("deptinfo")));
+					Assert.Contains("计算机基础正规考试", (await b.Get("OnlineExam/PrintUserInfo.aspx?DeptID=1&SubjectID=0&SubjectName=")).Html);
+				}
+				finally
+				{
+					Db.Execute("update userinfo set deptid=1 where usercode='test'");
+					Db.Execute("delete from deptinfo where id>@d", ("d", dept));
+				}
 			});
 		}
 

@@ -86,7 +86,7 @@ namespace RalvoRa.OnlineExam
 
                         if (strDeptID.Trim() != "0")
                         {
-                            strSQL = strSQL + " and a.DeptID=" + strDeptID;
+                            strSQL = strSQL + " and a.DeptID in (select b.ID from DeptInfo b where " + objFun.GetManagDeptID(strDeptID) + ")";
                         }
                         String strAdoConn = ConfigurationSettings.AppSettings["strConn"];
 
