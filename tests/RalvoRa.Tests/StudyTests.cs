@@ -311,6 +311,11 @@ namespace RalvoRa.Tests
 				Assert.Equal("测试第一章", chapter.Fields["txtItemName"]);
 				await admin.Post(chapter, "ImgButEdit", new Dictionary<string, string> { ["txtItemContent"] = "改过的章节内容" });
 				Assert.Contains("改过的章节内容", (await admin.Get("StudyInfo/BookDoc.aspx?SubjectID=" + book + "&ID=" + item)).Html);
+				// a textbook that has chapters is not deleted
+				list = await admin.Get("StudyInfo/ManagSubjectList.aspx?ID=" + SubjectType);
+				Page refused = await admin.Event(list, Page.PostBackTargets(list.Row("FrmNewSubject.aspx?ID=" + book)).First(t => t.Contains("LBDel")));
+				Assert.Contains("此教材中存在章节或题库信息,无法删除", refused.Html);
+				Assert.Equal(1, Db.Long("select count(*) from bookinfo where id=@i", ("i", book)));
 			}
 			finally
 			{

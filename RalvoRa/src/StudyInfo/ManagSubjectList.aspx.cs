@@ -277,9 +277,9 @@ namespace RalvoRa.StudyInfo
 				int intID=Convert.ToInt32(e.Item.Cells[5].Text);
 				if(ObjFun.GetValues("select ID from StudyPlanInfo where StudyType='A' and StudyDocID=" + intID,"ID")=="")
 				{
-					if(ObjFun.GetValues("select ID from SubjectItem where SubjectID=" + intID,"ID")=="")
+					if(ObjFun.GetValues("select ID from BookItem where SubjectID=" + intID,"ID")=="")
 					{
-						ObjFun.ExecuteSql("Delete from BookInfo  where ID=" + intID + ";delete from SubjectItem where SubjectID=" + intID);
+						ObjFun.ExecuteSql("Delete from BookInfo  where ID=" + intID + ";delete from BookItem where SubjectID=" + intID);
 						if(DataGridInfo.Items.Count==1 && DataGridInfo.CurrentPageIndex>0) DataGridInfo.CurrentPageIndex--;
 						LoadInfo();
 					}
