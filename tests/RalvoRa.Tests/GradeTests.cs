@@ -303,6 +303,19 @@ namespace RalvoRa.Tests
 			Assert.Contains("计算机基础归档样例", history.Html);
 			Page paper = await b.Get("GradeInfo/LookArchiveUserPaper.aspx?ID=" + id + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"));
 			Assert.Contains("计算机中央处理器的英文简称是", paper.Html);
+			long rubric = Db.MaxId("examrubricinfo");
+			try
+			{
+				// an archived short answer's markup is shown as typed
+				Db.Execute("insert into examrubricinfo(id,subjectid,rubrictype,rubrictitle,okanswer,okmemo) values(@r,1,'E','归档简答题','','')", ("r", rubric + 1));
+				Db.Execute("update gradearchivefile set rubricdist='2#0#0#0#1#0#0#0#0#0',rubrica=@r,rubricawrite='我的<b>答案</b>|',rubricafen='5|' where id=@i", ("r", (rubric + 1) + "#"), ("i", Convert.ToInt32(id)));
+				Assert.Contains("我的&lt;b&gt;答案&lt;/b&gt;", (await b.Get("GradeInfo/LookArchiveUserPaper.aspx?ID=" + id + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html);
+			}
+			finally
+			{
+				Db.Execute("update gradearchivefile set rubricdist='2#0#0#0#0#0#0#0#0#0',rubrica='',rubricawrite='',rubricafen='' where id=@i", ("i", Convert.ToInt32(id)));
+				Db.DeleteRowsAfter(("examrubricinfo", rubric));
+			}
 			var stu = await Browser.LoggedIn("stu01");
 			Assert.DoesNotContain("计算机基础归档样例", (await stu.Get("GradeInfo/LookUserHistory.aspx?UserCode=test")).Html);
 			Assert.DoesNotContain("计算机中央处理器的英文简称是", (await stu.Get("GradeInfo/LookArchiveUserPaper.aspx?ID=" + id + "&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html);

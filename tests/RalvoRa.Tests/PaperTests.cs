@@ -176,7 +176,7 @@ namespace RalvoRa.Tests
 				Assert.Contains("JoinExamS.aspx", (await t.Get("LineStudyExam/ExamInfoList.aspx")).Row("十种题型测试"));   // offered one question at a time
 				Page q = await t.Get($"LineStudyExam/FrmShowJoinExamRubric.aspx?PaperID={id}&ExamType=A");
 				// 单选 多选 判断 填空 简答 作文 论述 分析 操作 (a file) 综合, a question a page
-				var answers = new[] { ("RBLData", "A"), ("CBLData$0", "A"), ("RBLData", "Y"), ("txtDAnswerA", "1024"), ("txtAnswer", "处理器管理"), ("txtAnswer", "我的作文"), ("txtAnswer", "资源共享"), ("txtAnswer", "内存不足"), ("UPFile", null), ("txtAnswer", "CPU#硬盘") };
+				var answers = new[] { ("RBLData", "A"), ("CBLData$0", "A"), ("RBLData", "Y"), ("txtDAnswerA", "1024"), ("txtAnswer", "处理器管理"), ("txtAnswer", "我的<b>作文</b>"), ("txtAnswer", "资源共享"), ("txtAnswer", "内存不足"), ("UPFile", null), ("txtAnswer", "CPU#硬盘") };
 				for (int i = 0; i < answers.Length; i++)
 				{
 					var v = new Dictionary<string, string> { ["txtSubPaper"] = "1", ["txtHideComm"] = i == 9 ? "EndExam" : "" };
@@ -188,6 +188,7 @@ namespace RalvoRa.Tests
 				Assert.Equal("D", Db.Scalar("select flag from examuser where paperid=@i and usercode='test'", ("i", id)));   // waits for grading
 
 				Page check = await b.Get($"CheckPaper/CheckInfoing.aspx?PaperID={id}&UserCode=test");
+				Assert.Contains("我的&lt;b&gt;作文&lt;/b&gt;", check.Html);   // an answer's markup is shown as typed
 				var scores = new Dictionary<string, string>();
 				foreach (var (x, f) in new[] { ("E", "8"), ("F", "7"), ("G", "6"), ("H", "5"), ("I", "9") }) scores[Page.NameIn(check.Html, "txt" + x + "Fen")] = f;
 				await b.Post(check, "ImgButDefault", scores);
@@ -198,7 +199,7 @@ namespace RalvoRa.Tests
 				Assert.Matches("十、综合题.*断电后数据会丢失", (await b.Get("PaperInfo/PrintWebPaperInfo.aspx?ID=" + id)).Html.Replace("\n", ""));
 				// each part's heading stands above its own question
 				Assert.Matches("九、操作题.*在Word中新建.*十、综合题.*断电后数据会丢失", (await b.Get("PaperInfo/PrintWebAnswerInfo.aspx?ID=" + id)).Html.Replace("\n", ""));
-				Assert.Matches("九、操作题.*在Word中新建.*十、综合题.*断电后数据会丢失", (await b.Get($"GradeInfo/LookUserPaper.aspx?PaperID={id}&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html.Replace("\n", ""));
+				Assert.Matches("我的&lt;b&gt;作文&lt;/b&gt;.*九、操作题.*在Word中新建.*十、综合题.*断电后数据会丢失", (await b.Get($"GradeInfo/LookUserPaper.aspx?PaperID={id}&UserCode=test&UserName=" + Uri.EscapeDataString("测试考生"))).Html.Replace("\n", ""));
 			}
 			finally { Db.DeleteRowsAfter(marks); }
 		}

@@ -655,7 +655,7 @@ namespace RalvoRa.CheckPaper
 					myLabOKDAnswer.Text=myLabOKDAnswer.Text.Replace(":/","或者");
 	
 					Label myLabUserAnswer=(Label)DataGridD.Items[i].FindControl("labDUserAnswer");
-					myLabUserAnswer.Text=strFAnswer[i].Replace("#","，");
+					myLabUserAnswer.Text=Server.HtmlEncode(strFAnswer[i].Replace("#","，"));
 					myLabUserAnswer.Text=myLabUserAnswer.Text.Replace("，，","");
 					myLabUserAnswer.Text=myLabUserAnswer.Text.Replace("，，，","");
 					myLabUserAnswer.Text=myLabUserAnswer.Text.Replace("，，，，","");
@@ -729,7 +729,7 @@ namespace RalvoRa.CheckPaper
 
 					Label myLabUserAnswer=(Label)DataGridE.Items[i].FindControl("labEUserAnswer");
 					TextBox myTxtFen=(TextBox)DataGridE.Items[i].FindControl("txtEFen");
-					myLabUserAnswer.Text=strAAnswer[i];
+					myLabUserAnswer.Text=Server.HtmlEncode(strAAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 					myTxtFen.Text=strAFen[i].Trim();
 					if (strAFen[i].Trim().Length>0)
 						dblGetCheckFen=dblGetCheckFen+Convert.ToDouble(strAFen[i].Trim());
@@ -802,7 +802,7 @@ namespace RalvoRa.CheckPaper
 
 					Label myLabUserAnswer=(Label)DataGridF.Items[i].FindControl("labFUserAnswer");
 					TextBox myTxtFen=(TextBox)DataGridF.Items[i].FindControl("txtFFen");
-					myLabUserAnswer.Text="<font color='#0000ff'>作文总字数：("+objFun.RemoveHTML(strCAnswer[i]).Length.ToString()+")</font><br>"+strCAnswer[i];
+					myLabUserAnswer.Text="<font color='#0000ff'>作文总字数：("+objFun.RemoveHTML(strCAnswer[i]).Length.ToString()+")</font><br>"+Server.HtmlEncode(strCAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 					myTxtFen.Text=strCFen[i].Trim();
 					if (strCFen[i].Trim().Length>0)
 						dblGetCheckFen=dblGetCheckFen+Convert.ToDouble(strCFen[i].Trim());
@@ -869,7 +869,7 @@ namespace RalvoRa.CheckPaper
 						myLabVodFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+myLabVodFileName.Text+"')>在线播放</a>";
 					Label myLabUserAnswer=(Label)DataGridG.Items[i].FindControl("labGUserAnswer");
 					TextBox myTxtFen=(TextBox)DataGridG.Items[i].FindControl("txtGFen");
-					myLabUserAnswer.Text=strTAnswer[i];
+					myLabUserAnswer.Text=Server.HtmlEncode(strTAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 					myTxtFen.Text=strTFen[i].Trim();
 					if (strTFen[i].Trim().Length>0)
 						dblGetCheckFen=dblGetCheckFen+Convert.ToDouble(strTFen[i].Trim());
@@ -942,7 +942,7 @@ namespace RalvoRa.CheckPaper
 						myLabVodFileName.Text="&nbsp;&nbsp;&nbsp;&nbsp;<font color='red'>注:</font><a href='#' onclick=javascript:ShowVodInfo('"+myLabVodFileName.Text+"')>在线播放</a>";
 					Label myLabUserAnswer=(Label)DataGridH.Items[i].FindControl("labHUserAnswer");
 					TextBox myTxtFen=(TextBox)DataGridH.Items[i].FindControl("txtHFen");
-					myLabUserAnswer.Text=strANAnswer[i];
+					myLabUserAnswer.Text=Server.HtmlEncode(strANAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 					myTxtFen.Text=strANFen[i].Trim();
 					if (strANFen[i].Trim().Length>0)
 						dblGetCheckFen=dblGetCheckFen+Convert.ToDouble(strANFen[i].Trim());
@@ -1093,7 +1093,7 @@ namespace RalvoRa.CheckPaper
 
 					Label myLabUserAnswer=(Label)DataGridJ.Items[i].FindControl("labJUserAnswer");
 					TextBox myTxtFen=(TextBox)DataGridJ.Items[i].FindControl("txtJFen");
-					myLabUserAnswer.Text=strJAnswer[i];
+					myLabUserAnswer.Text=Server.HtmlEncode(strJAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 					myTxtFen.Text=strJFen[i].Trim();
 					if (strJFen[i].Trim().Length>0)
 						dblGetCheckFen=dblGetCheckFen+Convert.ToDouble(strJFen[i].Trim());

@@ -860,7 +860,7 @@ namespace RalvoRa.GradeInfo
 				//显示考生答案
 				Label labUserAnswer=(Label)DataGridD.Items[i2].FindControl("labDUserAnswer");
 				Label labUserFen=(Label)DataGridD.Items[i2].FindControl("labDUserFen");
-				labUserAnswer.Text =strFAnswer[i2].Replace("#","，&nbsp;&nbsp;&nbsp;");
+				labUserAnswer.Text =Server.HtmlEncode(strFAnswer[i2].Replace("#","\n")).Replace("\n","，&nbsp;&nbsp;&nbsp;");
 				labUserFen.Text =strFFen[i2];
 			}
 			objSDA.Dispose();
@@ -922,7 +922,7 @@ namespace RalvoRa.GradeInfo
 				Label labOKMemo=(Label)DataGridE.Items[i2].FindControl("labEOKMemo");
 				if(labOKMemo.Text.Trim()!="")
 					labOKMemo.Text="<FONT color=\'red\'>答案说明:</FONT>" + labOKMemo.Text;
-				labUserAnswer.Text =strAAnswer[i2];
+				labUserAnswer.Text =Server.HtmlEncode(strAAnswer[i2]).Replace("&lt;br/&gt;","<br/>");
 				labUserFen.Text =strAFen[i2];
 
 				double fltFen;
@@ -993,7 +993,7 @@ namespace RalvoRa.GradeInfo
 				Label labOKMemo=(Label)DataGridF.Items[i2].FindControl("labFOKMemo");
 				if(labOKMemo.Text.Trim()!="")
 					labOKMemo.Text="<FONT color=\'red\'>答案说明:</FONT>" + labOKMemo.Text;
-				labUserAnswer.Text ="<font color=\'#0000ff\'>作文总字数：(" + objFun.RemoveHTML(strCAnswer[i2]).Length.ToString() + ")</font><br>" + strCAnswer[i2];
+				labUserAnswer.Text ="<font color=\'#0000ff\'>作文总字数：(" + objFun.RemoveHTML(strCAnswer[i2]).Length.ToString() + ")</font><br>" + Server.HtmlEncode(strCAnswer[i2]).Replace("&lt;br/&gt;","<br/>");
 				labUserFen.Text =strCFen[i2];
 			}
 			objSDA.Dispose();
@@ -1055,7 +1055,7 @@ namespace RalvoRa.GradeInfo
 				Label labOKMemo=(Label)DataGridG.Items[i2].FindControl("labGOKMemo");
 				if(labOKMemo.Text.Trim()!="")
 					labOKMemo.Text="<FONT color=\'red\'>答案说明:</FONT>" + labOKMemo.Text;
-				labUserAnswer.Text =strTAnswer[i2];
+				labUserAnswer.Text =Server.HtmlEncode(strTAnswer[i2]).Replace("&lt;br/&gt;","<br/>");
 				labUserFen.Text =strTFen[i2];
 				double fltFen;
 				if(strUserTFen.Length >1)
@@ -1123,7 +1123,7 @@ namespace RalvoRa.GradeInfo
 				Label labOKMemo=(Label)DataGridH.Items[i2].FindControl("labHOKMemo");
 				if(labOKMemo.Text.Trim()!="")
 					labOKMemo.Text="<FONT color=\'red\'>答案说明:</FONT>" + labOKMemo.Text;
-				labUserAnswer.Text =strANAnswer[i2];
+				labUserAnswer.Text =Server.HtmlEncode(strANAnswer[i2]).Replace("&lt;br/&gt;","<br/>");
 				labUserFen.Text =strANFen[i2];
 				double fltFen;
 				if(strUserANFen.Length >1)
@@ -1261,7 +1261,7 @@ namespace RalvoRa.GradeInfo
 				if(labOKMemo.Text.Trim()!="")
 					labOKMemo.Text="<FONT color=\'red\'>答案说明:</FONT>" + labOKMemo.Text;
 
-				labUserAnswer.Text =strJAnswer[i2];
+				labUserAnswer.Text =Server.HtmlEncode(strJAnswer[i2]).Replace("&lt;br/&gt;","<br/>");
 				labUserFen.Text =strJFen[i2];
 			}
 			objSDA.Dispose();

@@ -1068,7 +1068,7 @@ namespace RalvoRa.GradeInfo
 
 				Label myUserAnswer=(Label)DataGridD.Items[i].FindControl("labDUserAnswer");
 				Label myUserFen=(Label)DataGridD.Items[i].FindControl("labDUserFen");
-				myUserAnswer.Text= strFAnswer[i].Replace("#","，&nbsp;&nbsp;&nbsp;");
+				myUserAnswer.Text= Server.HtmlEncode(strFAnswer[i].Replace("#","\n")).Replace("\n","，&nbsp;&nbsp;&nbsp;");
 				myUserFen.Text= strFFen[i];
 			}			
 			myData.Dispose();
@@ -1125,7 +1125,7 @@ namespace RalvoRa.GradeInfo
 				Label myOKMemo=(Label)DataGridE.Items[i].FindControl("labEOKMemo");
 				if (myOKMemo.Text.Trim()!="")
 					myOKMemo.Text="<FONT color='red'>答案说明:</FONT>"+myOKMemo.Text;
-				myUserAnswer.Text= strAAnswer[i];
+				myUserAnswer.Text= Server.HtmlEncode(strAAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 				myUserFen.Text= strAFen[i];
 		
 				if (strUserAFen.Length>1)
@@ -1193,7 +1193,7 @@ namespace RalvoRa.GradeInfo
 				if (myOKMemo.Text.Trim()!="")
 					myOKMemo.Text="<FONT color='red'>答案说明:</FONT>"+myOKMemo.Text;
 
-				myUserAnswer.Text= "<font color='#0000ff'>作文总字数：("+objFun.RemoveHTML(strCAnswer[i]).Length.ToString()+")</font><br>"+strCAnswer[i].Replace("  ","\r\n");
+				myUserAnswer.Text= "<font color='#0000ff'>作文总字数：("+objFun.RemoveHTML(strCAnswer[i]).Length.ToString()+")</font><br>"+Server.HtmlEncode(strCAnswer[i]).Replace("&lt;br/&gt;","<br/>").Replace("  ","\r\n");
 				myUserFen.Text= strCFen[i];
 			}			
 			myData.Dispose();
@@ -1251,7 +1251,7 @@ namespace RalvoRa.GradeInfo
 				if (myOKMemo.Text.Trim()!="")
 					myOKMemo.Text="<FONT color='red'>答案说明:</FONT>"+myOKMemo.Text;
 
-				myUserAnswer.Text= strTAnswer[i];
+				myUserAnswer.Text= Server.HtmlEncode(strTAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 				myUserFen.Text= strTFen[i];
 		
 				if (strUserTFen.Length>1)
@@ -1319,7 +1319,7 @@ namespace RalvoRa.GradeInfo
 				if (myOKMemo.Text.Trim()!="")
 					myOKMemo.Text="<FONT color='red'>答案说明:</FONT>"+myOKMemo.Text;
 
-				myUserAnswer.Text= strANAnswer[i];
+				myUserAnswer.Text= Server.HtmlEncode(strANAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 				myUserFen.Text= strANFen[i];
 		
 				if (strUserANFen.Length>1)
@@ -1458,7 +1458,7 @@ namespace RalvoRa.GradeInfo
 				if (myOKMemo.Text.Trim()!="")
 					myOKMemo.Text="<FONT color='red'>答案说明:</FONT>"+myOKMemo.Text;
 
-				myUserAnswer.Text= strJAnswer[i];
+				myUserAnswer.Text= Server.HtmlEncode(strJAnswer[i]).Replace("&lt;br/&gt;","<br/>");
 				myUserFen.Text= strJFen[i];
 			}			
 			myData.Dispose();
