@@ -296,10 +296,14 @@ namespace RalvoRa.Tests
 				Page manage = await admin.Get("OnLineInter/FrmOnlineDCMList.aspx");
 				Assert.Contains("EditPollInfo('0','Y')", manage.Html);
 				Page add = await admin.Get("OnLineInter/NewQuestInfo.aspx?ID=0");
-				Page saved = await admin.Post(add, "ImgButAdd", new Dictionary<string, string>
-				{ ["txtTitleInfo"] = "测试调查", ["txtEndDate"] = "2099-01-01", ["txtusername"] = "所有人员", ["txtname"] = "所有人员" });
+				// refused for want of an end date, the page keeps the members picked, and sent again with a date goes to them
+				Page noDate = await admin.Post(add, "ImgButAdd", new Dictionary<string, string>
+				{ ["txtTitleInfo"] = "测试调查", ["txtEndDate"] = "", ["txtusername"] = "test", ["txtname"] = "测试考生" });
+				Assert.Contains("请输入结束日期", noDate.Html);
+				Page saved = await admin.Post(noDate, "ImgButAdd", new Dictionary<string, string> { ["txtTitleInfo"] = "测试调查", ["txtEndDate"] = "2099-01-01" });
 				Assert.Contains("提交在线调查操作成功", saved.Html);
 				int id = Db.Int("select id from onlinedc where titleinfo='测试调查' and status='A'");
+				Assert.Equal(",test,", Db.Scalar("select dcusercode from onlinedc where id=@i", ("i", id)));
 
 				manage = await admin.Get("OnLineInter/FrmOnlineDCMList.aspx");
 				Assert.Contains("EditItemInfo('" + id + "')", manage.Html);

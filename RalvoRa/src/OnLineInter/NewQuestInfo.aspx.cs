@@ -153,6 +153,8 @@ namespace RalvoRa.OnLineInter
 		
 		private void ImgButAdd_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			strReUserCode=Request.Form["txtusername"].ToString();
+			strReUserName=Request.Form["txtname"].ToString();
 			
 			if (txtTitleInfo.Value.Trim()=="")
 			{
