@@ -147,7 +147,7 @@ namespace RalvoRa
 				return;
 			}
 			//判断准考证号是否存在
-			strNo=objFun.GetValues("select UserCode from UserInfo where UserCode='"+objFun.CheckString(txtUserCode.Text)+"'","UserCode");
+			strNo=objFun.GetValues("select UserCode from UserInfo where UserCode='"+txtUserCode.Text.Trim().Replace("'","")+"'","UserCode");
 			if(strNo.Trim()!="")
 			{   
 				Response.Write("<script>alert('此"+HttpUtility.JavaScriptStringEncode(txtUserCode.Text.Trim())+"准考证号已经存在，无法注册！')</script>");
@@ -155,12 +155,12 @@ namespace RalvoRa
 			}
 			
 			//转换
-			string strUserCode=objFun.CheckString(txtUserCode.Text);
-			string strUserName=objFun.CheckString(txtUserName.Text);		
+			string strUserCode=txtUserCode.Text.Trim().Replace("'","");
+			string strUserName=txtUserName.Text.Trim().Replace("'","");		
 			string strNewPwd="";
 			string strSql="";
 			if(txtNewUserPwd.Text.Trim()!="")
-				strNewPwd=txtNewUserPwd.Text.Trim();
+				strNewPwd=txtNewUserPwd.Text.Trim().Replace("'","");
 			else
 				strNewPwd=strUserCode;
 									

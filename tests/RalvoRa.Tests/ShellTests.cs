@@ -128,8 +128,25 @@ namespace RalvoRa.Tests
 				Assert.Contains("此准用户已被禁止使用", (await new Browser().Login("shellreg1", "abc123")).Html);
 				Db.Execute("update userinfo set flag='A' where usercode='shellreg1'");
 				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("shellreg1", "abc123")).Html);
+				// a code and a name that hold "or" (zhuoran, Gordon) and a password with an apostrophe are kept as typed:
+				// the user logs in with them, and 找回密码 finds the user by that name
+				reg = await b.Get("RegUserInfo.aspx");
+				await b.Post(reg, "ImgButDefault", new Dictionary<string, string>
+				{
+					["txtUserCode"] = "shellzhuoran", ["txtUserName"] = "Gordon", ["txtNewUserPwd"] = "it's9", ["txtRNewUserPwd"] = "it's9", ["txtHandComb"] = "13800002222",
+					["txtInputUnit"] = "2020-01-01", ["RBLUserSex"] = "女", ["DDLDept"] = Option(reg, "DDLDept", "总公司"), ["DDLWorker"] = Option(reg, "DDLWorker", "职员"),
+				});
+				Db.Execute("update userinfo set flag='A' where usercode='shellzhuoran'");
+				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("shellzhuoran", "it's9")).Html);
+				Assert.Equal("Gordon", Id("select username from userinfo where usercode='shellzhuoran'"));
+				Page find = await b.Get("FrmFindPwd.aspx");
+				Assert.Contains("您的密码已经初始化为：000000", (await b.Post(find, "ImgButEdit", new Dictionary<string, string>
+				{
+					["txtUserCode"] = "shellzhuoran", ["txtUserName"] = "Gordon", ["txtHandComb"] = "13800002222",
+					["DDLDept"] = Option(find, "DDLDept", "总公司"), ["DDLWorker"] = Option(find, "DDLWorker", "职员"),
+				})).Html);
 			}
-			finally { DeleteUser("shellreg1"); }
+			finally { DeleteUser("shellreg1"); DeleteUser("shellzhuoran"); }
 		}
 
 		[Fact]
@@ -404,8 +421,21 @@ namespace RalvoRa.Tests
 				string box = row.Groups[1].Value;
 				await admin.Post(inbox, null, new Dictionary<string, string> { [box] = "on", ["__EVENTTARGET"] = "LBDel", ["__EVENTARGUMENT"] = "" });
 				Assert.Null(Db.Scalar("select id from systip where id=" + id));
+
+				// the answer reaches an examinee whose code holds "or" or "and" (zhuoran)
+				Db.Execute("insert into userinfo (usercode,username,userpwd,usersex,deptid,worker,userlevel,sysmanager,flag,styleinfo,usermember) values ('shellzhuoran','壳层考生',@p,'男',1,'职员','A','N','A','N',1)", ("p", Pwd000000));
+				Browser zhuoran = await Browser.LoggedIn("shellzhuoran");
+				await zhuoran.Post(await zhuoran.Get("Persion/AddHelpSysUser.aspx?UserCode=&TitleInfo="), "ImgButSend", new Dictionary<string, string> { ["txtTitleInfo"] = "壳层求助二", ["txtContentInfo"] = "无法交卷" });
+				string id2 = Id("select id from systip where formtype='A' and infotitle='壳层求助二' and getnumber='admin'");
+				reply = await admin.Post(await admin.Get("Persion/ShowHelpInfo.aspx?ID=" + id2), "ImgButRep");
+				Assert.Contains("发送信息成功", (await admin.Post(reply, "ImgButSend", new Dictionary<string, string> { ["txtContentInfo"] = "请重新登录" })).Html);
+				Assert.NotNull(Db.Scalar("select id from systip where formtype='A' and infotitle='Re:壳层求助二' and getnumber='shellzhuoran'"));
 			}
-			finally { Db.Execute("delete from systip where infotitle like '%壳层求助%' or (formtable='SysTip' and sendnumber='test')"); }
+			finally
+			{
+				Db.Execute("delete from systip where infotitle like '%壳层求助%' or (formtable='SysTip' and (sendnumber in ('test','shellzhuoran') or getnumber='shellzhuoran'))");
+				DeleteUser("shellzhuoran");
+			}
 		}
 
 		// ------------------------------------------------------------------ user pickers

@@ -60,7 +60,7 @@ namespace RalvoRa.Persion
 			myUserStyle=Request.Cookies["ExamUserStyleInfo"];
 			myUserSex=new HttpCookie("ExamUserSex");
 			myUserSex=Request.Cookies["ExamUserSex"];
-			strUserCode=objFun.CheckString(Request["UserCode"].ToString());
+			strUserCode=Request["UserCode"].ToString().Trim().Replace("'","''");
 			strTitleInfo=objFun.CheckString(Request["TitleInfo"].ToString());
 			if (myUserCode == null || myUserCode.Value=="")
 			{
