@@ -92,6 +92,17 @@ namespace RalvoRa.Tests
 				Assert.Equal(80.0, System.Convert.ToDouble(Cell("select getcountfen from examuser where usercode='test' and paperid=@p", p)));
 				Assert.Equal("20|0|", Cell("select rubricsfen from checkpaper where usercode='test' and paperid=@p", p));
 				Assert.Equal("A|A|", Cell("select rubricswrite from checkpaper where usercode='test' and paperid=@p", p));
+
+				// a paper whose name holds an apostrophe is entered all the same
+				Db.Execute("update examuser set flag='A' where usercode='test' and paperid=@p; update paperinfo set examname='计算机基础正规考试(Tom''s)' where id=@p", ("p", p));
+				try
+				{
+					exam = await b.Get($"LineStudyExam/JoinExam.aspx?LoadInfo=0&ExamType=A&IsLook=N&PaperID={p}");
+					Assert.Equal(2, ExamHelp.Names(exam, "RBLAData").Count);
+					Assert.Equal("B", Cell("select flag from examuser where usercode='test' and paperid=@p", p));
+					Assert.Equal(1L, Db.Scalar("select count(*) from sysloginfo where logdisp='参加[计算机基础正规考试(Tom''s)]正规考试！'"));
+				}
+				finally { Db.Execute("update paperinfo set examname='计算机基础正规考试' where id=@p", ("p", p)); }
 			});
 		}
 

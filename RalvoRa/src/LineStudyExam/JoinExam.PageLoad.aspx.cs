@@ -110,17 +110,17 @@ namespace RalvoRa.LineStudyExam
                                 {
                                     case "A":
                                         {
-                                            strSql = strSql + ";insert into SysLogInfo(LogDisp,EditUser,EditDate) values('参加[" + labExamName.Text + "]正规考试！',@UserName,'" + DateTime.Now.ToString() + "')";
+                                            strSql = strSql + ";insert into SysLogInfo(LogDisp,EditUser,EditDate) values('参加[" + SqlText(labExamName.Text) + "]正规考试！',@UserName,'" + DateTime.Now.ToString() + "')";
                                             break;
                                         }
                                     case "B":
                                         {
-                                            strSql = strSql + ";insert into SysLogInfo(LogDisp,EditUser,EditDate) values('参加[" + labExamName.Text + "]在线练习！',@UserName,'" + DateTime.Now.ToString() + "')";
+                                            strSql = strSql + ";insert into SysLogInfo(LogDisp,EditUser,EditDate) values('参加[" + SqlText(labExamName.Text) + "]在线练习！',@UserName,'" + DateTime.Now.ToString() + "')";
                                             break;
                                         }
                                     case "C":
                                         {
-                                            strSql = strSql + ";insert into SysLogInfo(LogDisp,EditUser,EditDate) values('参加[" + labExamName.Text + "]模拟考试！',@UserName,'" + DateTime.Now.ToString() + "')";
+                                            strSql = strSql + ";insert into SysLogInfo(LogDisp,EditUser,EditDate) values('参加[" + SqlText(labExamName.Text) + "]模拟考试！',@UserName,'" + DateTime.Now.ToString() + "')";
                                             break;
                                         }
                                 }
