@@ -20,8 +20,8 @@ namespace RalvoRa
 
 				if(!IsPostBack)
 				{
-					string strUserCode=ObjFun.CheckString(Request["UserCode"].ToString());
-					string strUserName=ObjFun.CheckString(Request["UserName"].ToString());
+					string strUserCode=Request["UserCode"].ToString().Trim().Replace("'","");
+					string strUserName=Request["UserName"].ToString().Trim().Replace("'","");
 					string strUserPwd=Request["UserPwd"].ToString().Trim().Replace("'","");
 					string strUserSex=Request["UserSex"].ToString();
 					string strUserDeptID=Request["UserDeptID"].ToString().Replace("'", "''");

@@ -215,23 +215,24 @@ namespace RalvoRa.Tests
 			try
 			{
 				var b = new Browser();
-				string q = "FrmRegOther.aspx?UserCode=shellext1&ValiCode=" + ValiCode("shellext1") + "&UserName=外部用户&UserPwd=password123&UserSex=男&UserDeptID=1&UserWorker=职员&IsNew=";
-				Assert.Contains("ValiCode is Error", (await b.Get(q.Replace(ValiCode("shellext1"), "0000000000") + "Y")).Html);
-				Assert.Null(Db.Scalar("select usercode from userinfo where usercode='shellext1'"));
+				// a code that holds "or" is kept as the login reads it
+				string q = "FrmRegOther.aspx?UserCode=shellextor&ValiCode=" + ValiCode("shellextor") + "&UserName=外部用户&UserPwd=password123&UserSex=男&UserDeptID=1&UserWorker=职员&IsNew=";
+				Assert.Contains("ValiCode is Error", (await b.Get(q.Replace(ValiCode("shellextor"), "0000000000") + "Y")).Html);
+				Assert.Null(Db.Scalar("select usercode from userinfo where usercode='shellextor'"));
 				Assert.Contains("window.close()", (await b.Get(q + "Y")).Html);
-				Assert.Equal("外部用户", Id("select username from userinfo where usercode='shellext1'"));
-				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("shellext1", "password123")).Html);
-				Assert.Equal(1L, Db.Long("select count(*) from workexamuser where usercode='shellext1' and paperid=@p", ("p", work)));
+				Assert.Equal("外部用户", Id("select username from userinfo where usercode='shellextor'"));
+				Assert.Contains("OpenMainFrm('FrmSysMain.htm')", (await new Browser().Login("shellextor", "password123")).Html);
+				Assert.Equal(1L, Db.Long("select count(*) from workexamuser where usercode='shellextor' and paperid=@p", ("p", work)));
 				Assert.Contains("Have UserCode", (await b.Get(q + "Y")).Html);
 				await b.Get(q.Replace("外部用户", "外部用户二") + "E");
-				Assert.Equal("外部用户二", Id("select username from userinfo where usercode='shellext1'"));
+				Assert.Equal("外部用户二", Id("select username from userinfo where usercode='shellextor'"));
 				await b.Get(q + "D");
-				Assert.Null(Db.Scalar("select usercode from userinfo where usercode='shellext1'"));
+				Assert.Null(Db.Scalar("select usercode from userinfo where usercode='shellextor'"));
 			}
 			finally
 			{
 				Db.Execute("update workpaperinfo set lastjoin='N' where id=@p", ("p", work));
-				DeleteUser("shellext1");
+				DeleteUser("shellextor");
 			}
 		}
 
